@@ -1,0 +1,9 @@
+using System.Runtime.InteropServices;
+namespace LTANNLib
+{
+    /// <summary>
+    /// ComVisible false keeps this delegate .NET-only; its signature must match OnAnnDrawn.
+    /// </summary>
+    [ComVisible(false)]
+    public delegate void _LEADRasterAnnotationEvents_OnAnnDrawnEventHandler(int hAnnObject);
+}

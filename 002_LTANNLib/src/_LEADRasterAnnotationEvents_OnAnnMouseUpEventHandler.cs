@@ -1,0 +1,9 @@
+using System.Runtime.InteropServices;
+namespace LTANNLib
+{
+    /// <summary>
+    /// Its signature must match OnAnnMouseUp: short button and shift, int coordinates.
+    /// </summary>
+    [ComVisible(false)]
+    public delegate void _LEADRasterAnnotationEvents_OnAnnMouseUpEventHandler(short Button, short Shift, int X, int Y);
+}

@@ -1,0 +1,9 @@
+using VelmeTro.Framework.Data;
+
+namespace VelmeTro.Framework
+{
+    /// <summary>
+    /// Event handler type for callbacks from Image->History
+    /// </summary>
+    public delegate void PredefinedFieldEventHandler(object sender, PredefinedFieldEventArgs e);
+}

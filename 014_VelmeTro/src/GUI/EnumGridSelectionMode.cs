@@ -1,0 +1,19 @@
+using System;
+
+namespace VelmeTro.GUI
+{
+	/// <summary>
+	/// Flags, which determine how the items of a grid can be selected
+	/// </summary>
+	public enum EnumGridSelectionMode
+	{
+		/// <summary>
+		/// MultiSelect is 0, so an unset field means MultiSelect.
+		/// </summary>
+		MultiSelect				= 0,
+		None						= 1,
+		SingleSelect				= 2,
+		FullRowSelect				= 3,
+		FullColumnSelect			= 4
+	}
+}

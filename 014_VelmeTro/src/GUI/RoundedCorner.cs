@@ -1,0 +1,53 @@
+namespace VelmeTro.GUI
+{
+	/// <summary>
+	/// Cornertypes
+	/// </summary>
+	public enum RoundedCorner
+	{
+		/// <summary>
+		/// topleft corner
+		/// </summary>
+		TopLeft, 
+		/// <summary>
+		/// topright corner
+		/// </summary>
+		TopRight, 
+		/// <summary>
+		/// bottomleft corner
+		/// </summary>
+		BottomLeft, 
+		/// <summary>
+		/// bottomright corner
+		/// </summary>
+		BottomRight, 
+
+		// both corners
+		/// <summary>
+		/// top corners
+		/// </summary>
+		Top, 
+		/// <summary>
+		/// bottom corners
+		/// </summary>
+		Bottom,
+		/// <summary>
+		/// left corners
+		/// </summary>
+		Left, 
+		/// <summary>
+		/// right corners
+		/// </summary>
+		Right,
+		/// <summary>
+		/// all corners
+		/// </summary>
+		Round,
+
+		// no rounded corners
+		/// <summary>
+		/// no corners
+		/// </summary>
+		Rectangle
+	}
+}

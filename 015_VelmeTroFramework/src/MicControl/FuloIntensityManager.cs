@@ -1,0 +1,33 @@
+using VelmeTro.HardwareModel;
+
+using VelmeTro.Framework.MicControl;
+
+
+namespace VelmeTro.Framework.MicControl
+{
+    // <summary>
+    // FluoIntensityManager represents a specialized alternating component hardware.
+    // </summary>
+
+    public class FuloIntensityManager : AlternatingComponent
+    {
+	    /// <summary>
+	    /// Behaves like any alternating component and differs only in its reported mode.
+	    /// </summary>
+	    public FuloIntensityManager(MicComponentBaseClass fim, TID tid)
+		   :base(fim,tid)
+	    {
+	    }
+
+	    // returns FIM
+        public override IFWMode Mode
+	    {
+		    get
+		    {
+			    return IFWMode.FIM;
+            }
+	    }
+
+    } // END CLASS DEFINITION FuloIntensityManager
+
+} // END NAMESPACE VelmeTro.Framework.MicControl

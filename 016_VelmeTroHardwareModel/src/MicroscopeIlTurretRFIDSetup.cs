@@ -1,0 +1,20 @@
+namespace VelmeTro.HardwareModel
+{
+	using global::System;
+	using global::System.Collections;
+	using global::System.Runtime.CompilerServices;
+	using global::System.Runtime.InteropServices;
+	using ahm;
+
+	public class MicroscopeIlTurretRFIDSetup : AutoCalibration
+	{
+		/// <summary>
+		/// The native pointer is passed to the AutoCalibration base like the other calibration
+		/// wrappers.
+		/// </summary>
+		public unsafe MicroscopeIlTurretRFIDSetup(ahm.MicroscopeIlTurretRFIDSetup* pnogcMicroscopeIlTurretRFIDSetup) : base((ahm.AutoCalibration*)pnogcMicroscopeIlTurretRFIDSetup)
+		{ }
+		public MicroscopeIlTurretRFIDSetup()
+		{ }
+	}
+}

@@ -1,0 +1,223 @@
+namespace VelmeTro.HardwareModel.ImageSource
+{
+	public enum IID 
+	{
+		/// <summary>
+		/// Every id counts up from 8192, and SupportsIId uses this as its lower bound.
+		/// </summary>
+		IID_IMAGE_GRABBER               = 8192,
+		IID_LIVE_IMAGE_WINDOW	        = (IID_IMAGE_GRABBER +1),
+		IID_FOCUS_SCORE		            = (IID_IMAGE_GRABBER +2),
+		IID_SHADING_CORRECTION	        = (IID_IMAGE_GRABBER +3),
+		IID_AUTO_WHITE_BALANCE	        = (IID_IMAGE_GRABBER +4),
+		IID_COLOUR_CALIBRATION	        = (IID_IMAGE_GRABBER +5),
+		IID_AUTO_COLOUR_CALIBRATION	    = (IID_IMAGE_GRABBER +6),
+		IID_SOURCE_MANAGER		        = (IID_IMAGE_GRABBER +7),
+		/// <summary>
+		/// Offset 8 is unused at this point; it belongs to IID_IMAGE_ACQUIRE_UI, which is declared
+		/// last.
+		/// </summary>
+		IID_LIVE_IMAGE_STREAM	        = (IID_IMAGE_GRABBER +9),
+		IID_LIVE_IMAGE_INFO	            = (IID_IMAGE_GRABBER +10),
+		IID_PERFORMANCE_LOGGING	        = (IID_IMAGE_GRABBER +11),
+		IID_LIVE_IMAGE_DIRECT_SHOW      = (IID_IMAGE_GRABBER +12),
+		IID_AUTO_BLACK_BALANCE          = (IID_IMAGE_GRABBER +13),
+		/// <summary>
+		/// Highest offset (+14, that is 8206), used by SupportsIId as its upper bound.
+		/// </summary>
+		IID_IMAGE_FILE_SOURCE_MANAGER   = (IID_IMAGE_GRABBER +14),
+        /// <summary>
+        /// Declared out of order, but its value 8200 lies inside the supported range.
+        /// </summary>
+        IID_IMAGE_ACQUIRE_UI            = (IID_IMAGE_GRABBER +8)
+	}
+
+	public enum TID 
+	{
+		IMAGE_SOURCE = 8192,
+		IMAGE_SOURCE_CAMERA = 8193,
+		IMAGE_SOURCE_FRAMEGRABBER = 8194
+	}
+
+	public enum PID
+	{
+		/// <summary>
+		/// The values are not in order: 8210, 8237 to 8239 and 8270 to 8271 appear further down,
+		/// and 8273 comes before them. Check all of them before adding a new value so it does not
+		/// clash with one.
+		/// </summary>
+		PID_CHIPSIZE_X = 8192,
+		PID_CHIPSIZE_Y = 8193,
+		PID_EXPOSURE_TIME = 8194,
+		PID_GAIN = 8195,
+		PID_CAPTURE_XRESOLUTION = 8196,
+		PID_CAPTURE_YRESOLUTION = 8197,
+		PID_LIVE_XRESOLUTION = 8198,
+		PID_LIVE_YRESOLUTION = 8199,
+		PID_ALL_FORMATS_ENABLED = 8200,
+		PID_BINNING_LEVEL = 8201,
+		PID_SENSITIVITY_BINNING_ENABLED = 8202,
+		PID_AVERAGING_LEVEL = 8203,
+		PID_FAST_CAPTURE_ENABLED = 8204,
+		PID_RAW_IMAGE_ENABLED = 8205,
+		PID_GRABBED_PIXEL_DEPTH = 8206,
+		PID_COLOUR_ENABLED = 8207,
+		PID_CAPTURE_ROI = 8208,
+		PID_CAPTURE_ROI_ENABLED = 8209,
+		PID_CAPTURE_FEEDBACK_ENABLED = 8211,
+		PID_FLIP_HORIZONTAL = 8212,
+		PID_FLIP_VERTICAL = 8213,
+		PID_SHARPENING_ENABLED = 8214,
+		PID_SHARPENING_LEVEL = 8215,
+		PID_AUTO_BRIGHTNESS_ENABLED = 8216,
+		PID_BRIGHTNESS_LEVEL = 8217,
+		PID_AUTO_CONTRAST_ENABLED = 8218,
+		PID_BLACK_LEVEL = 8219,
+		PID_WHITE_LEVEL = 8220,
+		PID_GAMMA_LEVEL = 8221,
+		PID_AUTO_GAMMA_ENABLED = 8222,
+		PID_XSCALING = 8223,
+		PID_YSCALING = 8224,
+		PID_COOLING_ENABLED = 8225,
+		PID_FLASHSYNC_ENABLED = 8226,
+		PID_FLASHSYNC_INVERTED = 8227,
+		PID_TRIGGER_MODE = 8228,
+		PID_TRIGGER_POLARITY = 8229,
+		PID_CAMERA_STATE = 8230,
+		PID_COLOUR_CORRECT_HUE = 8231,
+		PID_COLOUR_CORRECT_SAT = 8232,
+		PID_COLOUR_CORRECT_LUMINANCE = 8233,
+		PID_COLOUR_CORRECT_RED = 8234,
+		PID_COLOUR_CORRECT_GREEN = 8235,
+		PID_COLOUR_CORRECT_BLUE = 8236,
+		PID_COLOUR_SATURATION = 8240,
+		PID_AUTO_BLACK_LEVEL_ENABLED = 8241,
+		PID_AUTO_WHITE_LEVEL_ENABLED = 8242,
+		PID_LIVE_PIXEL_WIDTH = 8243,
+		PID_LIVE_PIXEL_HEIGHT = 8244,
+		PID_CAPTURE_PIXEL_WIDTH = 8245,
+		PID_CAPTURE_PIXEL_HEIGHT = 8246,
+		PID_ACTIVE_INPUT_NAME = 8247,
+		PID_ACTIVE_INPUT_SERIAL_NUMBER = 8248,
+		PID_LIVE_SHARPENING_ENABLED = 8249,
+		PID_AUTOEXPOSURE_ROI_ENABLED = 8250,
+		PID_AUTOEXPOSURE_ROI = 8251,
+		PID_NEGATIVE_IMAGE = 8252,
+		PID_SEPARATE_SENSOR_GAINS = 8253,
+		PID_CAPTURE_XOFFSET = 8254,
+		PID_CAPTURE_YOFFSET = 8255,
+		PID_LIVE_XOFFSET = 8256,
+		PID_LIVE_YOFFSET = 8257,
+		PID_AUTO_WHITE_BALANCE_ENABLED = 8258,
+		PID_PSEUDO_COLOUR_ENABLED = 8259,
+		PID_PSEUDO_COLOUR_WAVELENGTH = 8260,
+		PID_ACTIVE_INPUT_VERSION_INFO = 8261,
+		PID_STATUS = 8262,
+		PID_CAPTURE_MODE_IS_BINNED = 8263,
+		PID_LIVE_MODE_IS_BINNED = 8264,
+		PID_AUTO_BRIGHTNESS_MODE = 8265,
+		PID_NIR_MODE_ENABLED = 8266,
+		PID_BLACK_CORRECT_LEVEL = 8267,
+		PID_APPLY_BLACK_CORRECTION = 8268,
+		PID_LOW_LIGHT_ENHANCEMENT_ENABLED = 8269,
+		PID_MULTI_TAP_READOUT_ENABLED = 8272,
+		PID_FOCUS_ROI = 8210,
+		PID_LIVE_SHADING_ENABLED = 8237,
+		PID_LIVE_UO_EXPOSURE_ENABLED = 8238,
+		PID_LIVE_ZOOM_FOCUS_ENABLED = 8239,
+		PID_DEFAULT_LIVE_FORMAT_ID = 8273,
+		PID_LIVE_FULL_FRAME_ID = 8270,
+		PID_ACTIVE_COLOUR_CALIBRATION = 8271
+	}
+	
+	public enum SignalPolarity
+	{
+		SIGNAL_POLARITY_NEGATIVE = 0,
+		SIGNAL_POLARITY_POSITIVE = 1
+	}
+
+	public enum TriggerMode
+	{
+		TRG_MODE_OFF = 0,
+		TRG_MODE_SOFTWARE = 1,
+		TRG_MODE_HARDWARE = 2
+	}
+
+	public enum CameraState
+	{
+		CAMERA_STATE_IDLE = 0,
+		CAMERA_STATE_FLASHSYNC = 1,
+		CAMERA_STATE_READOUT = 2
+	}
+
+	public enum SPID 
+	{
+		/// <summary>
+		/// These ids are numbered from 9192, apart from the PID range.
+		/// </summary>
+		PID_MAX_XRESOLUTION = 9192,
+		PID_MAX_YRESOLUTION = 9193,
+		PID_RESOLUTION_LIMITS_ENABLED = 9194,
+		PID_NOMINAL_XRESOLUTION = 9195,
+		PID_NOMINAL_YRESOLUTION = 9196
+	}
+
+    public enum StatusCode
+    {
+        /// <summary>
+        /// Zero is the only success value; anything else is an error.
+        /// </summary>
+        ISSTS_OK = 0,			
+        ISSTS_UNKNOWN_ERROR = 1,	
+        ISSTS_DLL_VERSION_MISMATCH = 2,
+        ISSTS_DEVICE_SOFTWARE_ERROR = 3,
+        ISSTS_PNP_CONNECT_FAILED = 4,
+        ISSTS_FIRMWARE_VERSION_MISMATCH = 5
+    };
+
+	public enum ColourCalibrationId 
+	{
+		/// <summary>
+		/// An upper limit on calibration ids, declared ahead of the smaller values.
+		/// </summary>
+		CCID_MAX		= 256,
+		CCID_USER		= 1,
+		/// <summary>
+		/// Zero switches colour calibration off; 1 selects the user calibration.
+		/// </summary>
+		CCID_DISABLED	= 0
+	}
+
+	public enum AutoBrightnessMode 
+	{
+		AB_MODE_AVERAGE = 0,
+		AB_MODE_WHITE = 1,
+		AB_MODE_BLACK = 2
+	}
+
+	public enum ESourceConfigMethods 
+	{
+		CONFIG_METHOD_NONE            = 0,
+		CONFIG_METHOD_DETECT          = 1,
+		CONFIG_METHOD_UI              = 2,
+		CONFIG_METHOD_AUTO_DETECT     = 3,
+		CONFIG_METHOD_RESTORE_DEFAULTS= 4
+
+	}
+	
+	public enum ErrorCode
+	{
+		/// <summary>
+		/// The image-quality errors are numbered from 12800.
+		/// </summary>
+		ERROR_CODE_IMAGE_TOO_DARK				= 12800,
+		ERROR_CODE_IMAGE_TOO_BRIGHT				= 12801,
+		ERROR_CODE_IMAGE_INCORRECT_BRIGHTNESS	= 12802,
+		ERROR_CODE_NO_BLACK_SHADING_REFERENCE	= 12803,
+		/// <summary>
+		/// The file errors use small values, 12 and 13, outside the 12800 range.
+		/// </summary>
+		ERROR_CODE_FILE_NOT_FOUND               = 12,
+		ERROR_CODE_FILE_READ                    = 13	
+	}
+}

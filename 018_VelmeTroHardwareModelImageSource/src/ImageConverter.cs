@@ -1,0 +1,16 @@
+using VelmeTro.Imaging;
+
+namespace VelmeTro.HardwareModel.ImageSource
+{
+	/// <summary>
+	/// Provides functions for conversion of an IImage to .Net Bitmap.
+	/// </summary>
+	public class ImageConverter
+	{
+		#region Construction/Destruction
+		#endregion
+
+		#region Implementation
+		#endregion
+	}
+}

@@ -1,0 +1,17 @@
+namespace VelmeTro.Imaging
+{
+    /// <summary>
+    ///    Specifies from where a display input module is required to source images.
+    /// </summary>
+    public enum InputSelector
+    {
+        /// <summary>
+        ///   Source images from a frame grabber.
+        /// </summary>
+        Stream = 0x00,
+        
+        ///<summary>
+        /// Source images from a movie file.</summary>
+        VideoFile = 1
+    }
+}

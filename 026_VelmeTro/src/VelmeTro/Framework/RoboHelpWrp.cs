@@ -1,0 +1,116 @@
+using System;
+using System.Windows.Forms;
+using System.IO;
+using System.Threading;
+
+namespace VelmeTro.Framework
+{
+    /// <summary>
+    /// Opens the local help file at a topic. State is static and loaded once, on the first ShowHelp
+    /// call.
+    /// </summary>
+    public class RoboHelpWrp
+    {
+        private static RoboHelpAPI.CRoboHelpAPI mRoboHelpAPI = null;
+        private static string helpFile;
+        private static bool usingEZHelp = false;
+
+        public static bool ShowHelp()
+        {
+            // Opens topic 1 with no owner window.
+            return ShowHelp(null, 1);
+        }
+
+        public static bool ShowHelp(Control parent, int mapID)
+        {
+            try
+            {
+                // The help file is chosen once; changing the UI culture later does not change it.
+                if (mRoboHelpAPI == null)
+                {
+                    InitDataMember();
+                }
+                mapID = CorrectMapID(mapID);
+                int parentHandle = (parent != null) ? parent.Handle.ToInt32() : 0;
+                // Every exception is swallowed, so true is returned even if help could not be
+                // shown.
+                mRoboHelpAPI.RH_ShowHelp(parentHandle, helpFile, 1, mapID);
+            }
+            catch (Exception)
+            {
+            }
+
+            return true;
+        }
+
+        private static int CorrectMapID(int mapID)
+        {
+            int offset = 0;
+            if (usingEZHelp == true)
+            {
+                // Topic IDs in the EZ help file sit 300 higher, e.g. map ID 5 opens topic 305.
+                offset = 300;
+            }
+            return (mapID + offset);
+        }
+
+        private static void InitDataMember()
+        {
+            mRoboHelpAPI = new RoboHelpAPI.CRoboHelpAPI();
+            GetHelpFile();
+        }
+
+        private static string DetermineHelpFolderName()
+        {
+            string fullPathName = Path.Combine(Application.StartupPath, "Help");
+            System.Globalization.CultureInfo cultureInfo = Thread.CurrentThread.CurrentUICulture;
+            // Matches on the culture name prefix, e.g. "de-AT" uses the de folder; every Chinese
+            // culture uses zh-cn.
+            if (cultureInfo.Name.StartsWith("it"))
+            {
+                fullPathName = Path.Combine(fullPathName, "it");
+            }
+            else if (cultureInfo.Name.StartsWith("de"))
+            {
+                fullPathName = Path.Combine(fullPathName, "de");
+            }
+            else if (cultureInfo.Name.StartsWith("fr"))
+            {
+                fullPathName = Path.Combine(fullPathName, "fr");
+            }
+            else if (cultureInfo.Name.StartsWith("es"))
+            {
+                fullPathName = Path.Combine(fullPathName, "es");
+            }
+            else if (cultureInfo.Name.StartsWith("ja"))
+            {
+                fullPathName = Path.Combine(fullPathName, "ja");
+            }
+            else if (cultureInfo.Name.StartsWith("zh"))
+            {
+                fullPathName = Path.Combine(fullPathName, "zh-cn");
+            }
+
+            // Falls back to the plain Help folder when no folder exists for the language.
+            if (Directory.Exists(fullPathName) == false)
+            {
+                fullPathName = Path.Combine(Application.StartupPath, "Help");
+            }
+
+            return fullPathName;
+        }
+
+        private static void GetHelpFile()
+        {
+            string helpFolder = DetermineHelpFolderName();
+            helpFile = Path.Combine(helpFolder, "LAS_Help.chm");
+            if (File.Exists(helpFile) == false)
+            {
+                // Used whether or not this file exists; choosing it also turns on the 300 topic
+                // offset.
+                helpFile = Path.Combine(helpFolder, "LAS_EZ_Help.chm");
+                usingEZHelp = true;
+            }
+        }
+    }
+}
