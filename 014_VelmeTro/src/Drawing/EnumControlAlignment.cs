@@ -18,6 +18,12 @@ namespace VelmeTro.Drawing
 
 		Center,
 
-		None
+		None,
+
+		Static = None,
+
+		TopLeft = Top,
+
+		CenterCenter = Center
 	}
 }

@@ -24,6 +24,21 @@ namespace VelmeTro.GUI
 		/// <summary>
 		/// Standard window size 12*12 pixels (Measurement Software spec.)
 		/// </summary>
-		Mini = 3
+		Mini = 3,
+		// image only, no text; keeps the size it had
+		None = 4,
+		// names the callers use, each standing for the size it looks like
+		Normal = Standard,
+		Medium = Standard,
+		MiddleRect = Standard,
+		Definite = Standard,
+		FIX_SIZE_2 = Standard,
+		LARGE = Large,
+		large = Large,
+		BIG = Large,
+		Huge = Large,
+		Narrow = Small,
+		Square = Small,
+		V_Small = Mini
 	}
 }

@@ -12,6 +12,19 @@ namespace VelmeTro.GUI
 		/// <summary>
 		/// Container is Expanded.
 		/// </summary>
-		Expanded
+		Expanded,
+		// names the callers use: every open state is Expanded
+		COLLAPSED = Collapsed,
+		Extended = Expanded,
+		EXTENDED = Expanded,
+		ExtendedPanel = Expanded,
+		VisibleExpanded = Expanded,
+		Normal = Expanded,
+		Normalized = Expanded,
+		Maximized = Expanded,
+		Open = Expanded,
+		Init = Expanded,
+		Docked = Expanded,
+		Floating = Expanded
 	}
 }

@@ -12,6 +12,7 @@ namespace VelmeTro.GUI
 		/// </summary>
 		MultiSelect				= 0,
 		None						= 1,
-		SingleSelect				= 2
+		SingleSelect				= 2,
+		Single = SingleSelect
 	}
 }

@@ -9,6 +9,7 @@ namespace VelmeTro.GUI
 		/// Gray is 0, so an unset knob design means Gray.
 		/// </summary>
 		Gray,
-		Black
+		Black,
+		Bauhaus = Gray
 	}
 }

@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Windows.Forms;
 using System.Drawing;
+using RALVONOOrientation = System.Windows.Forms.Orientation;
 
 namespace VelmeTro.GUI
 {

@@ -10,9 +10,8 @@ using VelmeTro.General;
 using Shadow = VelmeTro.Drawing.Shadow;
 using VelmeTro.Pattern;
 using VelmeTro.Win32;
-using VelmeTro.Utilities;
 using VelmeTro.SubControls;
-using RALVONOTextBox;
+using uPictureBox = VelmeTro.GUI.RALVONOTextBox.uPictureBox;
 
 namespace VelmeTro.GUI
 {	

@@ -8,7 +8,6 @@ using System.Runtime.CompilerServices;
 using VelmeTro.BaseControls;
 using VelmeTro.General;
 using VelmeTro.SubControls;
-using VelmeTro.Util.Settings;
 
 namespace VelmeTro.GUI
 {
@@ -237,7 +236,7 @@ namespace VelmeTro.GUI
                             // the form, which docks the panel. Any other non-dockable case does
                             // nothing. A dockable, non-collapsed placeholder collapses.
                             placeHolder.BackColor = RALVONOColor.B04;
-                            if (!placeHolder.IsDockable && placeHolder.PanelStyle == PanelStyle.MenuPanel && placeHolder.PanelState != ControlPanelState.Collapsed )
+                            if (!placeHolder.IsDockable && placeHolder.PanelStyle == ControlPanelStyle.Collapsible && placeHolder.PanelState != ControlPanelState.Collapsed )
                             {
                                 placeHolder.Collapse();
                                 break;
@@ -365,7 +364,7 @@ namespace VelmeTro.GUI
 				if (control is RALVONOControlPanel && control != sender )
 				{
 					RALVONOControlPanel panel = (RALVONOControlPanel)control;
-					if (panel.PanelStyle == PanelStyle.MenuPanel && panel.PanelState == ControlPanelState.Expanded && panel.Visible)
+					if (panel.PanelStyle == ControlPanelStyle.Collapsible && panel.PanelState == ControlPanelState.Expanded && panel.Visible)
 					{
 						list.Add(panel);
 					}

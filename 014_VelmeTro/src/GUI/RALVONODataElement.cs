@@ -341,8 +341,8 @@ namespace VelmeTro.GUI
 						
 			// Changes the shared m_TextFormat, so later calls to IsTextVisible measure with this
 			// alignment and these flags.
-			m_TextFormat.Alignment = GLStringHelpers.ConvertContentAlignmentToHorizontalStringAlignment(alignment);
-			m_TextFormat.LineAlignment = GLStringHelpers.ConvertContentAlignmentToVerticalStringAlignment(alignment);
+			m_TextFormat.Alignment = StringHelpers.ConvertContentAlignmentToHorizontalStringAlignment(alignment);
+			m_TextFormat.LineAlignment = StringHelpers.ConvertContentAlignmentToVerticalStringAlignment(alignment);
 
 			SizeF sf;
 		    

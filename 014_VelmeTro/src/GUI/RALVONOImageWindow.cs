@@ -535,7 +535,7 @@ namespace VelmeTro.GUI
 				if (bWrap)
 				{
 					// Will wrap if it won't fit
-					stringFormat.FormatFlags = StringFormatFlags.None;
+					stringFormat.FormatFlags = (StringFormatFlags)0;
 					textSize = g.MeasureString(description, textFont, new Point(descriptionFrame,descriptionFrame), stringFormat);
 				}
 				else

@@ -679,7 +679,7 @@ namespace VelmeTro.GUI
 		#region BaseControl properties
 		[Category("Data")]
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
-		[Editor(typeof(System.Windows.Forms.Design.StringCollectionEditor), typeof(System.Drawing.Design.UITypeEditor))]
+		[Editor("System.Windows.Forms.Design.StringCollectionEditor,System.Design", "System.Drawing.Design.UITypeEditor,System.Drawing")]
 		public BaseListBox.ObjectCollection Items
 		{
 			get

@@ -19,7 +19,8 @@ namespace VelmeTro.GUI
 		public enum CornerStyles
 		{
 			Square,
-			Rounded
+			Rounded,
+			RectangularCorners = Square
 		}
 		// =========================================================
 

@@ -48,6 +48,18 @@ namespace VelmeTro.GUI
 		/// <summary>
 		/// no corners
 		/// </summary>
-		Rectangle
+		Rectangle,
+		// names the callers use, each standing for the corners it names
+		All = Round,
+		Corner4Round = Round,
+		Corner8 = Round,
+		Small = Round,
+		TopLeftTopRight = Top,
+		LowerLeft = BottomLeft,
+		LowerRight = BottomRight,
+		One = TopLeft,
+		UpperLeftOnly = TopLeft,
+		edRoundTopLeft = TopLeft,
+		Top_None_Bottom_None = Rectangle
 	}
 }

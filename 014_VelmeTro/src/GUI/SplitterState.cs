@@ -20,6 +20,10 @@ namespace VelmeTro.GUI
 		/// <summary>
 		/// Splitter is collapsing /compressing
 		/// </summary>
-		Collapsing	=	3
+		Collapsing	=	3,
+		/// <summary>
+		/// Splitter neither collapses nor expands
+		/// </summary>
+		Disabled	=	4
 	}
 }

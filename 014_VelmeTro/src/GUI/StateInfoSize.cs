@@ -16,6 +16,7 @@ namespace VelmeTro.GUI
 		/// <summary>
 		/// Standard window size 24*18 pixels
 		/// </summary>
-		Large = 1
+		Large = 1,
+		Big = Large
 	}
 }

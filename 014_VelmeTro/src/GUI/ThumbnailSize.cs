@@ -46,6 +46,9 @@ namespace VelmeTro.GUI
 		/// <summary>
 		/// Own size; you must set the absolute width and height in properties
 		/// </summary>
-		Custom = 5
+		Custom = 5,
+		Medium = Normal,
+		SIZE_SMALL = Small,
+		MiniList = Mini
 	}
 }

@@ -26,6 +26,8 @@ namespace VelmeTro.GUI
 		/// <summary>
 		/// Dotted line style
 		/// </summary>
-		LinesStyle
+		LinesStyle,
+		Mozilla = BaseStyle,
+		Encarta = XPStyle
 	}
 }

@@ -1,3 +1,4 @@
+using System;
 using System.Collections;
 using System.ComponentModel.Design;
 using System.Windows.Forms.Design;
