@@ -7,15 +7,15 @@ using System.Windows.Forms;
 namespace VelmeTro.GUI
 {
 	/// <summary>
-	/// A borderless form that casts a drop shadow: a dark, half transparent window of the form's
-	/// outline, ShadowMargin pixels to the lower right, kept behind the form while it moves.
+	/// A borderless form that casts a drop shadow: two dark strips, ShadowMargin pixels wide, along
+	/// its right and bottom edges, that follow the form while it moves.
 	/// </summary>
 	public class ShadowedWindow : Form
 	{
 		private bool m_bShadow = true;
 		private int m_nShadowMargin = 5;
 		private GraphicsPath m_Path;
-		private Form m_ShadowForm;
+		private Form[] m_ShadowForms;
 		private Pen m_BorderPen = new Pen(Color.Black);
 
 		[Category("RALVONOProperties"), DefaultValue(true), Description("Casts a drop shadow.")]
@@ -72,36 +72,48 @@ namespace VelmeTro.GUI
 		{
 			if (!m_bShadow || !Visible || m_nShadowMargin <= 0 || !VelmeTro.Drawing.Shadow.SystemEnabled)
 				return;
-			if (m_ShadowForm == null || m_ShadowForm.IsDisposed)
+			if (m_ShadowForms == null || m_ShadowForms[0].IsDisposed)
 			{
-				m_ShadowForm = new Form();
-				m_ShadowForm.FormBorderStyle = FormBorderStyle.None;
-				m_ShadowForm.ShowInTaskbar = false;
-				m_ShadowForm.StartPosition = FormStartPosition.Manual;
-				m_ShadowForm.BackColor = Color.Black;
-				m_ShadowForm.Opacity = 0.3;
-				m_ShadowForm.Enabled = false;
+				m_ShadowForms = new Form[2];
+				for (int i = 0; i < 2; i++)
+				{
+					Form strip = new Form();
+					strip.FormBorderStyle = FormBorderStyle.None;
+					strip.ShowInTaskbar = false;
+					strip.StartPosition = FormStartPosition.Manual;
+					strip.BackColor = Color.FromArgb(64, 64, 64);
+					strip.Opacity = 0.3;
+					strip.Enabled = false;
+					m_ShadowForms[i] = strip;
+				}
 			}
 			UpdateShadow();
-			if (!m_ShadowForm.Visible)
+			foreach (Form strip in m_ShadowForms)
 			{
-				m_ShadowForm.Show(Owner);
-				BringToFront();
+				if (!strip.Visible)
+					strip.Show(Owner);
 			}
+			BringToFront();
 		}
 
 		public void HideShadow()
 		{
-			if (m_ShadowForm != null && !m_ShadowForm.IsDisposed)
-				m_ShadowForm.Hide();
+			if (m_ShadowForms != null && !m_ShadowForms[0].IsDisposed)
+				foreach (Form strip in m_ShadowForms)
+					strip.Hide();
 		}
 
+		/// <summary>
+		/// Places the two strips of the shadow right of and below the window, clear of its rounded
+		/// corners, so the shadow never hides the window.
+		/// </summary>
 		private void UpdateShadow()
 		{
-			if (m_ShadowForm == null || m_ShadowForm.IsDisposed)
+			if (m_ShadowForms == null || m_ShadowForms[0].IsDisposed)
 				return;
-			m_ShadowForm.Bounds = new Rectangle(Left + m_nShadowMargin, Top + m_nShadowMargin, Width, Height);
-			m_ShadowForm.Region = new Region(GetPath());
+			int m = m_nShadowMargin;
+			m_ShadowForms[0].Bounds = new Rectangle(Right, Top + 2 * m, m, Math.Max(1, Height - m));
+			m_ShadowForms[1].Bounds = new Rectangle(Left + 2 * m, Bottom, Math.Max(1, Width - 2 * m), m);
 		}
 
 		protected override void OnLoad(EventArgs e)
@@ -133,10 +145,11 @@ namespace VelmeTro.GUI
 
 		protected override void Dispose(bool disposing)
 		{
-			if (disposing && m_ShadowForm != null)
+			if (disposing && m_ShadowForms != null)
 			{
-				m_ShadowForm.Dispose();
-				m_ShadowForm = null;
+				foreach (Form strip in m_ShadowForms)
+					strip.Dispose();
+				m_ShadowForms = null;
 			}
 			base.Dispose(disposing);
 		}

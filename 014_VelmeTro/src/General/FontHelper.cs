@@ -12,6 +12,9 @@ namespace VelmeTro.General {
     /// </summary>
     public class FontHelper {
         private static PrivateFontCollection m_PFC = null;
+        // Mono's libgdiplus cannot measure text in a font of a private collection (garbage
+        // heights, FontFamilyNotFound), so there the same faces are taken by their family name.
+        private static readonly bool m_ByName = Type.GetType( "Mono.Runtime" ) != null;
         private static TextRenderingHint RenderingHint = TextRenderingHint.ClearTypeGridFit;
 
         /// <summary>
@@ -21,7 +24,7 @@ namespace VelmeTro.General {
             if ( m_PFC == null ) {
                 GetFont();
             }
-            Font f = new Font( m_PFC.Families[0], size, style );
+            Font f = m_ByName ? new Font( m_PFC.Families[0].Name, size, style ) : new Font( m_PFC.Families[0], size, style );
             return f;
         }
 
@@ -29,7 +32,7 @@ namespace VelmeTro.General {
             if ( m_PFC == null ) {
                 GetFont();
             }
-            Font f = new Font( m_PFC.Families[1], size, style );
+            Font f = m_ByName ? new Font( m_PFC.Families[1].Name, size, style ) : new Font( m_PFC.Families[1], size, style );
 
             return f;
         }

@@ -49,11 +49,6 @@ namespace VelmeTro.SubControls
 			m_Chosen = null;
 			m_DropDown = dropDown;
 			dropDown.DropShadowEnabled = m_AllowLayeredShadow;
-			dropDown.ItemClicked += delegate(object sender, ToolStripItemClickedEventArgs e)
-			{
-				if (e.ClickedItem.Tag is MenuCommand && !(e.ClickedItem is ToolStripMenuItem && ((ToolStripMenuItem)e.ClickedItem).HasDropDownItems))
-					m_Chosen = (MenuCommand)e.ClickedItem.Tag;
-			};
 			dropDown.Show(screenPos);
 			if (selectFirst && dropDown.Items.Count > 0)
 				dropDown.Items[0].Select();
@@ -62,7 +57,6 @@ namespace VelmeTro.SubControls
 				Application.DoEvents();
 				System.Threading.Thread.Sleep(5);
 			}
-			// the click of a sub-menu item arrives through its own drop-down
 			MenuCommand chosen = m_Chosen;
 			m_DropDown = null;
 			dropDown.Dispose();
@@ -90,20 +84,20 @@ namespace VelmeTro.SubControls
 				if (command.Shortcut != Shortcut.None)
 					item.ShortcutKeys = (Keys)command.Shortcut;
 				if (command.MenuCommands != null && command.MenuCommands.Count > 0)
-				{
 					AddItems(item.DropDownItems, command.MenuCommands);
-					item.DropDown.ItemClicked += delegate(object sender, ToolStripItemClickedEventArgs e)
-					{
-						if (e.ClickedItem.Tag is MenuCommand && !((ToolStripMenuItem)e.ClickedItem).HasDropDownItems)
-						{
-							m_Chosen = (MenuCommand)e.ClickedItem.Tag;
-							m_DropDown.Close(ToolStripDropDownCloseReason.ItemClicked);
-						}
-					};
-				}
+				else
+					item.Click += new EventHandler(item_Click);
 				items.Add(item);
 				command.OnPopupEnd();
 			}
+		}
+
+		/// <summary>Remembers the command of the clicked item and closes the whole menu.</summary>
+		protected void item_Click(object sender, EventArgs e)
+		{
+			m_Chosen = (MenuCommand)((ToolStripItem)sender).Tag;
+			if (m_DropDown != null)
+				m_DropDown.Close(ToolStripDropDownCloseReason.ItemClicked);
 		}
 
 		protected static Image ImageOf(Image image, ImageList imageList, int imageIndex)
@@ -147,6 +141,7 @@ namespace VelmeTro.SubControls
 				item.ToolTipText = mode.Description;
 				item.TextImageRelation = TextImageRelation.ImageAboveText;
 				item.ImageScaling = ToolStripItemImageScaling.None;
+				item.Click += new EventHandler(item_Click);
 				dropDown.Items.Add(item);
 			}
 			MenuCommand chosen = Track(dropDown, screenPos, selectFirst);
