@@ -25,21 +25,17 @@ namespace VelmeTro.GUI
 			MinimizeButton = false;
 			MaximizeButton = false;
 			ShowInTaskbar = false;
-			StartPosition = FormStartPosition.Manual;
+			StartPosition = FormStartPosition.CenterParent;
 			Text = string.IsNullOrEmpty(caption) ? ResourceObjects.Instance.S_MessageBox_Caption : caption;
 
 			int left = Gap + (IconImage != null ? 32 + Gap : 0);
 			Label label = new Label();
+			label.AutoSize = true;
+			label.MaximumSize = new Size(400, 0);
 			label.BackColor = Color.Transparent;
 			label.Font = FontHelper.F02_Medium;
 			label.Text = text;
-			// the text wraps at 400 pixels
-			Size textSize;
-			using (Bitmap bitmap = new Bitmap(1, 1))
-			using (Graphics g = Graphics.FromImage(bitmap))
-				textSize = Size.Ceiling(g.MeasureString(text, label.Font, 400));
-			textSize.Width += 4;
-			label.Size = textSize;
+			Size textSize = label.GetPreferredSize(new Size(400, 0));
 			label.Location = new Point(left, m_CaptionHeight + Gap);
 			Controls.Add(label);
 
@@ -121,10 +117,8 @@ namespace VelmeTro.GUI
 		{
 			using (RALVONOMessageBox box = new RALVONOMessageBox(text, caption, buttons, icon, defaultButton))
 			{
-				// centred on the owner's form, else on the screen
-				Control ownerControl = owner as Control;
-				Rectangle area = ownerControl != null && ownerControl.FindForm() != null ? ownerControl.FindForm().Bounds : Screen.PrimaryScreen.WorkingArea;
-				box.Location = new Point(area.X + (area.Width - box.Width) / 2, area.Y + (area.Height - box.Height) / 2);
+				if (owner == null)
+					box.StartPosition = FormStartPosition.CenterScreen;
 				DialogResult result = box.ShowDialog(owner);
 				if (Array.IndexOf(box.m_Buttons, result) < 0)
 					result = box.m_Buttons.Length == 1 ? box.m_Buttons[0] : DialogResult.Cancel;
