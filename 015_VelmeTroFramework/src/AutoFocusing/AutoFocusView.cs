@@ -9,7 +9,6 @@ using System.Resources;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using VelmeTro.Framework.Design;
-using VelmeTro.Framework.GUI;
 using VelmeTro.Framework.Diagnostics;
 using VelmeTro.GUI;
 using VelmeTro.SubControls;

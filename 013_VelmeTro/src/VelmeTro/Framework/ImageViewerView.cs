@@ -9,7 +9,6 @@ using System.Reflection;
 using System.Resources;
 using System.Windows.Forms;
 using VelmeTro.Framework.Diagnostics;
-using VelmeTro.Framework.GUI;
 using VelmeTro.Framework.Resources;
 using VelmeTro.Framework.Utilities;
 using VelmeTro.GUI;

@@ -3,12 +3,11 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 using VelmeTro.GUI;
-using VelmeTro.Framework.GUI;
 using VelmeTro.Framework.Resources;
 using VelmeTro.SubControls;
 
 
-namespace VelmeTro.Framework.GUI
+namespace VelmeTro.Framework
 {
     /// <summary>
     /// A class encapsulating the context menu according for FileManagement.
