@@ -145,7 +145,7 @@ namespace VelmeTro.Framework
                             System.IntPtr.Zero);                          //don't copy any file's attributes
 
             // -1 is INVALID_HANDLE_VALUE, the CreateFile failure result.
-            if (vHandle.ToInt32() == -1)
+            if (vHandle.ToInt64() == -1)
             {
                 // The exception message holds only the numeric Win32 error code.
                 throw new System.Exception(Marshal.GetLastWin32Error().ToString());

@@ -319,7 +319,7 @@ namespace VelmeTro.Framework
 			                    scanLine[x/8] |= (byte) (128 >> (x%8));
 			                pixel++;
 			            }
-			            Marshal.Copy(scanLine, 0, (IntPtr) ((int) target.Scan0 + target.Stride*y), scanLine.Length);
+			            Marshal.Copy(scanLine, 0, (IntPtr) ((long) target.Scan0 + target.Stride*y), scanLine.Length);
 			        }
 			        r.UnlockBitmap();
 			    }
@@ -353,7 +353,7 @@ namespace VelmeTro.Framework
 			            if (pixel.GetBrightness() >= 0.3)
 			                scanLine[x/8] |= (byte) (128 >> (x%8));
 			        }
-			        Marshal.Copy(scanLine, 0, (IntPtr) ((int) target.Scan0 + target.Stride*y), scanLine.Length);
+			        Marshal.Copy(scanLine, 0, (IntPtr) ((long) target.Scan0 + target.Stride*y), scanLine.Length);
 			    }
 			}
 			bmp.UnlockBits(target);
@@ -457,7 +457,7 @@ namespace VelmeTro.Framework
                             scanLine[x] = pixel->red;
                             pixel++;
                         }
-                        Marshal.Copy(scanLine, 0, (IntPtr)((int)bd8.Scan0 + bd8.Stride * y), scanLine.Length);
+                        Marshal.Copy(scanLine, 0, (IntPtr)((long)bd8.Scan0 + bd8.Stride * y), scanLine.Length);
                     }
                     bitmap.UnlockBitmap();
                 }

@@ -31,7 +31,7 @@ namespace VelmeTro.Framework
                     InitDataMember();
                 }
                 mapID = CorrectMapID(mapID);
-                int parentHandle = (parent != null) ? parent.Handle.ToInt32() : 0;
+                int parentHandle = (parent != null) ? (int)parent.Handle.ToInt64() : 0;
                 // Every exception is swallowed, so true is returned even if help could not be
                 // shown.
                 mRoboHelpAPI.RH_ShowHelp(parentHandle, helpFile, 1, mapID);

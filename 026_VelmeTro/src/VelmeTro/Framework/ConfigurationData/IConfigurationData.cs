@@ -1,0 +1,9 @@
+namespace VelmeTro.Framework.ConfigurationData
+{
+    /// <summary>
+    /// Marks a class whose instances ConfigurationLibrary stores and loads as XML.
+    /// </summary>
+    public interface IConfigurationData
+    {
+    }
+}

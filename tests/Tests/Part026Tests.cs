@@ -1,0 +1,186 @@
+using System;
+using System.Configuration;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using VelmeTro.Framework;
+using VelmeTro.Framework.ConfigurationData;
+using VelmeTro.Framework.Diagnostics;
+using VelmeTro.Framework.StageViewer;
+using VelmeTro.Framework.Utilities;
+using Xunit;
+
+namespace VelmeTro.Tests
+{
+    public class ScanSettings : IConfigurationData
+    {
+        public string Name;
+        public int Fields;
+    }
+
+    public class Part026Tests
+    {
+        private static T InvariantCulture<T>(Func<T> body)
+        {
+            CultureInfo old = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
+            try { return body(); }
+            finally { Thread.CurrentThread.CurrentCulture = old; }
+        }
+
+        [Fact]
+        public void ExposureFormatterPicksTheUnitByMagnitude()
+        {
+            IFormatter f = new ExposureScaleConvertor();
+            string[] texts = InvariantCulture(() => new[] { f.Format(0.0005), f.Format(0.005), f.Format(0.25), f.Format(2), f.Format(-1) });
+            Assert.Equal(new[] { "500 µs", "5.00 ms", "250.0 ms", "2.0 s", "?" }, texts);
+        }
+
+        [Fact]
+        public void CameraFormattersShowTheirUnitsAndUnknownAsQuestionMark()
+        {
+            string[] texts = InvariantCulture(() => new[]
+            {
+                new GainScaleConvertor().Format(2.36), GainScaleConvertor.Format(2.36, false),
+                new BrightnessScaleConverter().Format(42.6), new SaturationScaleConverter().Format(0.5),
+                new SaturationScaleConverter().Format(-1)
+            });
+            Assert.Equal(new[] { "2.4 x", "2.4", "43 %", "0.50", "?" }, texts);
+        }
+
+        [Fact]
+        public void GammaIndexScaleIsLogarithmicAndClamped()
+        {
+            Assert.Equal(0.1, GammaScaleConvertor.IndexToGamma(0, 0, 100), 9);
+            Assert.Equal(1.0, GammaScaleConvertor.IndexToGamma(50, 0, 100), 9);
+            Assert.Equal(10.0, GammaScaleConvertor.IndexToGamma(250, 0, 100), 9);
+            Assert.Equal(1.0, GammaScaleConvertor.IndexToGamma(7, 100, 100));
+            Assert.Equal(100, GammaScaleConvertor.GammaToIndex(10.0, 0, 100));
+            Assert.Equal(50, GammaScaleConvertor.GammaToIndex(-3.0, 0, 100));
+        }
+
+        [Fact]
+        public void WavelengthMapsToSpectrumColourFadingAtTheEnds()
+        {
+            var converter = new WavelengthToRGBConverter();
+            Assert.Equal(Color.FromArgb(0, 123, 255).ToArgb(), converter.WavelengthToColour(460).ToArgb());
+            Assert.Equal(Color.FromArgb(131, 0, 181).ToArgb(), converter.WavelengthToColour(400).ToArgb());
+            Assert.Equal(Color.FromArgb(161, 0, 0).ToArgb(), converter.WavelengthToColour(750).ToArgb());
+            Assert.Equal(Color.FromArgb(0, 0, 0).ToArgb(), converter.WavelengthToColour(800).ToArgb());
+        }
+
+        [Fact]
+        public void SettingsRoundTripThroughTheUserConfigurationFolder()
+        {
+            string home = Path.Combine(Path.GetTempPath(), "h026cfg" + Guid.NewGuid().ToString("N"));
+            string oldHome = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", home);
+            try
+            {
+                var library = new ConfigurationLibrary();
+                library.Save("Tests", "Scan", new ScanSettings { Name = "grid", Fields = 12 });
+
+                var loaded = (ScanSettings)library.Load("Tests", "Scan", typeof(ScanSettings));
+                Assert.Equal("grid", loaded.Name);
+                Assert.Equal(12, loaded.Fields);
+                Assert.Equal(new object[] { "Scan" }, library.GetConfigurationNames("Tests", false).ToArray());
+                Assert.Null(library.Load("Tests", "Other", typeof(ScanSettings)));
+                Assert.Throws<InvalidCastException>(() => library.Load("Tests", "Scan", typeof(string)));
+                Assert.Throws<ArgumentException>(() => library.Save("  ", new ScanSettings()));
+
+                library.Delete("Tests", "Scan", false);
+                Assert.Empty(library.GetConfigurationNames("Tests", false));
+                Assert.Throws<ConfigurationErrorsException>(() => library.Delete("Tests", "Scan", false));
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", oldHome);
+                if (Directory.Exists(home)) Directory.Delete(home, true);
+            }
+        }
+
+        [Fact]
+        public void RectangularPatternGrowsByWholeStepsTowardsAnAddedPoint()
+        {
+            var pattern = new RectangularPattern(new SizeF(20, 10));
+            pattern.AddPoint(100, 50);
+            Assert.Equal(new RectangleF(90, 45, 20, 10), pattern.PatternBoundary);
+            Assert.Equal(1, pattern.FieldsCollection.Count);
+
+            // 45 microns left of the boundary at step 20 needs three more columns.
+            pattern.AddPoint(45, 50);
+            Assert.Equal(new RectangleF(30, 45, 80, 10), pattern.PatternBoundary);
+            Assert.Equal(new Size(4, 1), pattern.Fields);
+            Assert.Equal(new RectangleF(30, 45, 20, 10), pattern.FieldsCollection[0]);
+            Assert.Equal(new RectangleF(90, 45, 20, 10), pattern.FieldsCollection[3]);
+        }
+
+        [Fact]
+        public void RandomPatternRemovesTheFirstFieldContainingThePoint()
+        {
+            var pattern = new RandomPattern(new SizeF(20, 10));
+            Assert.Equal(0, pattern.AddField(100, 50));
+            Assert.Equal(1, pattern.AddField(105, 52));
+            Assert.Equal(-1, pattern.RemovePoint(0, 0));
+            Assert.Equal(0, pattern.RemovePoint(104, 51));
+            Assert.Equal(1, pattern.FieldsCollection.Count);
+            Assert.Equal(new RectangleF(95, 47, 20, 10), pattern.FieldsCollection[0]);
+        }
+
+        [Fact]
+        public void GreyHistogramCountsGreyPixelsByLevel()
+        {
+            using (var bitmap = new Bitmap(4, 2, PixelFormat.Format24bppRgb))
+            {
+                for (int x = 0; x < 4; x++)
+                {
+                    bitmap.SetPixel(x, 0, Color.FromArgb(10, 10, 10));
+                    bitmap.SetPixel(x, 1, Color.FromArgb(200, 200, 200));
+                }
+                Assert.True(ImageUtilities.IsGrayScale(bitmap));
+                bitmap.SetPixel(3, 1, Color.FromArgb(200, 10, 30));
+                Assert.False(ImageUtilities.IsGrayScale(bitmap));
+
+                int[] histogram = new int[256];
+                ImageUtilities.GreyHistogram(bitmap, histogram);
+                Assert.Equal(4, histogram[10]);
+                Assert.Equal(3, histogram[200]);
+                Assert.Equal(7, histogram.Sum());
+            }
+        }
+
+        [Fact]
+        public void StopWatchMeasuresElapsedTime()
+        {
+            var watch = new StopWatch();
+            watch.Start("test");
+            Assert.Equal(0, watch.Seconds);
+            Thread.Sleep(50);
+            watch.Stop();
+            Assert.InRange(watch.Seconds, 0.04, 5.0);
+        }
+
+        [Fact]
+        public void DiskReportsFreeSpaceAndUsableDirectories()
+        {
+            float free = Disk.GetFreeMegabytes("/");
+            float expected = new DriveInfo("/").TotalFreeSpace / 1048576f;
+            Assert.InRange(free, expected * 0.9f - 1, expected * 1.1f + 1);
+
+            string dir = Path.GetTempPath();
+            Assert.True(Disk.CanUseDirectory(dir));
+            Assert.False(Disk.CanUseDirectory(Path.Combine(dir, Guid.NewGuid().ToString("N"))));
+            Assert.False(Disk.CanUseDirectory(Path.DirectorySeparatorChar.ToString()));
+        }
+
+        [Fact]
+        public void DriveWhoseBusCannotBeQueriedCountsAsRemovable()
+        {
+            Assert.True(DeviceInformation.IsRemovable("/"));
+            Assert.False(DeviceInformation.IsUsbDevice("/"));
+        }
+    }
+}
