@@ -37,19 +37,14 @@ namespace ZSTACKLib
     /// Managed delegate types for the events; they are hidden from COM and only used by the event
     /// provider and sink.
     /// </summary>
-    [TypeLibType(TypeLibTypeFlags.FHidden)]
     [ComVisible(false)]
     public delegate void _DZStackEvents_MouseDownEventHandler();
-    [TypeLibType(TypeLibTypeFlags.FHidden)]
     [ComVisible(false)]
     public delegate void _DZStackEvents_MouseUpEventHandler();
-    [TypeLibType(TypeLibTypeFlags.FHidden)]
     [ComVisible(false)]
     public delegate void _DZStackEvents_SliceSelected2EventHandler(short nSlice, float fPosition);
     [ComVisible(false)]
-    [TypeLibType(TypeLibTypeFlags.FHidden)]
     public delegate void _DZStackEvents_SliceSelectedEventHandler(short nSlice, short nPosition);
-    [TypeLibType(TypeLibTypeFlags.FHidden)]
     [ComVisible(false)]
     public delegate void _DZStackEvents_ZPosChangedEventHandler();
 }

@@ -198,7 +198,7 @@ namespace LEADImgListLib
     /// use slot position.
     /// </summary>
     [ComImport, TypeLibType((short) 0x1040), Guid("00140102-B1BA-11CE-ABC6-F5B2E79D9E3F"), DefaultMember("Item")]
-    public interface ILeadImgList : System.Collections.IEnumerable
+    public partial interface ILeadImgList : System.Collections.IEnumerable
     {
         /// <summary>
         /// DispId 0 marks the default member, which matches DefaultMember("Item") on the interface.
@@ -303,7 +303,7 @@ namespace LEADImgListLib
     /// front of the listed interfaces.
     /// </summary>
     [ComImport, TypeLibType((short)2), Guid("00140100-B1BA-11CE-ABC6-F5B2E79D9E3F"), DefaultMember("Item"), ClassInterface((short)0), ComSourceInterfaces("LEADImgListLib._LEADImgListEvents\0\0")]
-    public class LEADImgListClass : ILeadImgList, LEADImgList, _LEADImgListEvents_Event, IEnumerable
+    public partial class LEADImgListClass : ILeadImgList, LEADImgList, _LEADImgListEvents_Event, IEnumerable
     {
         /// <summary>
         /// Every DispId in this class must equal the one on the matching ILeadImgList member. The
