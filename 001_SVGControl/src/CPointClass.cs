@@ -34,5 +34,10 @@ namespace SVGControl
 			[MethodImpl(MethodImplOptions.InternalCall)]
 			get;
 		}
+		// The interface declares the ByRef properties above as get_/set_ methods: implemented explicitly.
+		extern double _CPoint.get_X();
+		extern void _CPoint.set_X(ref double p0);
+		extern double _CPoint.get_Y();
+		extern void _CPoint.set_Y(ref double p0);
 	}
 }

@@ -58,5 +58,10 @@ namespace SVGControl
 		[MethodImpl(MethodImplOptions.InternalCall)]
 		[DispId(1610809355)]
 		public virtual extern void ReadFileElements([In] [Out] [MarshalAs(UnmanagedType.BStr)] ref string sSVGDoc, [In] [Out] [Optional] ref int lElementPos, [In] [Out] [Optional] [MarshalAs(UnmanagedType.Interface)] ref CSVG_ElementGroup aGroup);
+		// The interface declares the ByRef properties above as get_/set_ methods: implemented explicitly.
+		extern POINTAPI _CSVGBody.get_ReticuleCentre();
+		extern void _CSVGBody.set_ReticuleCentre(ref POINTAPI p0);
+		extern int _CSVGBody.get_ReticuleHitRgn();
+		extern void _CSVGBody.set_ReticuleHitRgn(ref int p0);
 	}
 }

@@ -56,5 +56,10 @@ namespace SVGControl
 		[MethodImpl(MethodImplOptions.InternalCall)]
 		[DispId(1610809351)]
 		public virtual extern void MouseDown([In] [Out] ref short Button, [In] [Out] ref short Shift, [In] [Out] ref float xPos, [In] [Out] ref float yPos);
+		// The interface declares the ByRef properties above as get_/set_ methods: implemented explicitly.
+		extern CSVGHeader _CSVGFile.get_svgHeader();
+		extern void _CSVGFile.set_svgHeader(ref CSVGHeader p0);
+		extern CSVGBody _CSVGFile.get_svgBody();
+		extern void _CSVGFile.set_svgBody(ref CSVGBody p0);
 	}
 }

@@ -55,5 +55,10 @@ namespace SVGControl
 		[MethodImpl(MethodImplOptions.InternalCall)]
 		[DispId(1610809351)]
 		public virtual extern bool ReadDOCType([In] [Out] [MarshalAs(UnmanagedType.BStr)] ref string sFileHeader);
+		// The interface declares the ByRef properties above as get_/set_ methods: implemented explicitly.
+		extern SVG_CANVAS _CSVGHeader.get_SVGCanvas();
+		extern void _CSVGHeader.set_SVGCanvas(ref SVG_CANVAS p0);
+		extern SVG_VIEWBOX _CSVGHeader.get_ViewBox();
+		extern void _CSVGHeader.set_ViewBox(ref SVG_VIEWBOX p0);
 	}
 }

@@ -15,5 +15,7 @@ namespace SVGControl
 		[MethodImpl(MethodImplOptions.InternalCall)]
 		[DispId(1610809346)]
 		public virtual extern void CalculateRectPoints();
+		// The interface's vtable gap, implemented explicitly.
+		extern void _CSVGRect._VtblGap16();
 	}
 }

@@ -38,5 +38,11 @@ namespace SVGControl
 		[MethodImpl(MethodImplOptions.InternalCall)]
 		[DispId(1610809348)]
 		public virtual extern void CalculateTextPoints([In] [Out] ref int hdc, [In] [Out] ref SVGSCALE aScale);
+		// The interface's vtable gap and its get_/set_ methods of the ByRef properties above: implemented explicitly.
+		extern void _CSVGText._VtblGap16();
+		extern double _CSVGText.get_Angle();
+		extern void _CSVGText.set_Angle(ref double p0);
+		extern RECT _CSVGText.get_BoundingRect();
+		extern void _CSVGText.set_BoundingRect(ref RECT p0);
 	}
 }

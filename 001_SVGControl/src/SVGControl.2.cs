@@ -286,7 +286,7 @@ namespace SVGControl
     }
 
     [GuidAttribute("34DB0135-BE76-11D6-A880-0090275BD48A"), TypeLibType(4304), ComImport()]
-    public interface _SVGParserCtrl
+    public partial interface _SVGParserCtrl
     {
         /// <summary>
         /// This gap covers the many inherited control slots before Refresh. Changing it or the

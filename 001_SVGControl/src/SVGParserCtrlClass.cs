@@ -12,7 +12,7 @@ namespace SVGControl
   [TypeLibType(TypeLibTypeFlags.FControl)]
   [ComSourceInterfaces("SVGControl.__SVGParserCtrl\0\0")]
   [ClassInterface(ClassInterfaceType.None)]
-  public class SVGParserCtrlClass : _SVGParserCtrl, SVGParserCtrl, __SVGParserCtrl_Event
+  public partial class SVGParserCtrlClass : _SVGParserCtrl, SVGParserCtrl, __SVGParserCtrl_Event
   {
     [MethodImpl(MethodImplOptions.InternalCall)]
     [DispId(1610809357)]
@@ -41,5 +41,7 @@ namespace SVGControl
     [MethodImpl(MethodImplOptions.InternalCall)]
     [DispId(1610809379)]
     public virtual extern bool ReadSVGFile([In, MarshalAs(UnmanagedType.BStr)] string sSVGFileName, [In, Out, MarshalAs(UnmanagedType.Interface)] ref CSVGFile svgFile);
+    // The interface's vtable gap, implemented explicitly.
+    extern void _SVGParserCtrl._VtblGap7_482();
   }
 }

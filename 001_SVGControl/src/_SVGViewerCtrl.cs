@@ -11,7 +11,7 @@ namespace SVGControl {
     [InterfaceType(ComInterfaceType.InterfaceIsDual)]
     [ComImport()]
     [TypeLibType(TypeLibTypeFlags.FHidden | TypeLibTypeFlags.FDual | TypeLibTypeFlags.FNonExtensible | TypeLibTypeFlags.FDispatchable)]
-    public interface _SVGViewerCtrl {
+    public partial interface _SVGViewerCtrl {
         
         /// <summary>
         /// MouseMode and LiveMode declare the setter before the getter, unlike ReticuleSelected and

@@ -1002,7 +1002,7 @@ namespace SVGControl
         /// </summary>
         public void Dispose()       
         {               
-            Finalize();             
+            typeof(object).GetMethod("Finalize", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(this, null);             
             GC.SuppressFinalize(this);      
         }     
     } 

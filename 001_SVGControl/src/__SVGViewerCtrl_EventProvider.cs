@@ -32,7 +32,7 @@ namespace SVGControl
 		{
 			// Runs the same cleanup the finalizer would, then suppresses finalization so it does
 			// not run twice.
-			Finalize();
+			typeof(object).GetMethod("Finalize", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(this, null);
 			GC.SuppressFinalize(this);
 		}
 	}
