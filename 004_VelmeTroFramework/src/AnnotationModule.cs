@@ -12,7 +12,7 @@ using VelmeTro.GUI;
 using VelmeTro.Framework.ExtensionMethods.Leadtools;
 using VelmeTro.Framework.Components;
 using VelmeTro.Framework.LiveAnnotation;
-using VelmeTro.Framework.Leadtools;
+using VelmeTro.Framework.LeadtoolsAnnotation;
 using VelmeTro.Framework.Utilities;
 
 namespace VelmeTro.Framework

@@ -1,6 +1,6 @@
 using System;
 
-namespace VelmeTro.Framework.Leadtools
+namespace VelmeTro.Framework.LeadtoolsAnnotation
 {
   /// <summary>
   /// Carries the integer annotation handle passed when the event is raised.

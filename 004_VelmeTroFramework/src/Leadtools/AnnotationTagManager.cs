@@ -1,4 +1,4 @@
-namespace VelmeTro.Framework.Leadtools
+namespace VelmeTro.Framework.LeadtoolsAnnotation
 {
     /// <summary>
     /// Generates unique identifiers, or tags, for identifying annotations.

@@ -13,7 +13,7 @@ using VelmeTro.Framework.DisplayEngine;
 using VelmeTro.Framework.DisplayEngine.Drawing;
 using VelmeTro.Framework.ExtensionMethods.Leadtools;
 
-namespace VelmeTro.Framework.Leadtools
+namespace VelmeTro.Framework.LeadtoolsAnnotation
 {
     /// <summary>
     /// Draws onto an image by adding LEADTOOLS annotation objects to a container bound to a hidden

@@ -7,7 +7,7 @@ using VelmeTro.Framework.Framework;
 using Leadtools;
 using IO = System.IO;
 
-namespace VelmeTro.Framework.Leadtools
+namespace VelmeTro.Framework.LeadtoolsAnnotation
 {
 	internal partial class LeadAnnotationManager : ILeadAnnotationManager
 	{

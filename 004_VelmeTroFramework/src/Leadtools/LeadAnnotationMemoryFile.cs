@@ -2,7 +2,7 @@ using System;
 using System.Runtime.InteropServices;
 using LTANNLib;
 
-namespace VelmeTro.Framework.Leadtools
+namespace VelmeTro.Framework.LeadtoolsAnnotation
 {
     /// <summary>
     /// Holds annotation data saved in the native format in a global memory block. The block is

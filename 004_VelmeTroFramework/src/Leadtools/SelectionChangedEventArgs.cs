@@ -1,6 +1,6 @@
 using System;
 
-namespace VelmeTro.Framework.Leadtools
+namespace VelmeTro.Framework.LeadtoolsAnnotation
 {
     /// <summary>
     /// Carries the selected item indices. The array is never null, but it may be empty.

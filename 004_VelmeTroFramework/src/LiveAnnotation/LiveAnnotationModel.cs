@@ -5,7 +5,7 @@ using System.Drawing;
 using VelmeTro.Framework.DisplayEngine;
 using VelmeTro.Framework.DisplayEngine.Drawing;
 using VelmeTro.Framework.Geometry;
-using VelmeTro.Framework.Leadtools;
+using VelmeTro.Framework.LeadtoolsAnnotation;
 using Leadtools;
 
 namespace VelmeTro.Framework.LiveAnnotation

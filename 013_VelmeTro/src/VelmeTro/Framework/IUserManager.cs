@@ -14,7 +14,11 @@ namespace VelmeTro.Framework
         /// <summary>AccessLevel Administrator</summary>
         Administrator = 3,
         /// <summary>AccessLevel Developer</summary>
-        Developer = 4
+        Developer = 4,
+        /// <summary>AccessLevel Supervisor (an administrator of the application)</summary>
+        Supervisor = 5,
+        /// <summary>AccessLevel Operator (any other user)</summary>
+        Operator = 6
     }
 
     /// <summary>

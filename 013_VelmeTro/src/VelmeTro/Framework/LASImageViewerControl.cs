@@ -2486,9 +2486,4 @@ namespace VelmeTro.Framework
         #endregion
     }
 
-    public delegate void ImageViewerStateChangedEventHandler(object sender, ImageViewerStateChangedEventArgs e);
-    public delegate void ImageGrabbedEventHandler(object sender, ImageGrabbedEventArgs e);
-    public delegate void GrabbedImageSavedEventHandler(object sender, GrabbedImageSavedEventArgs e);
-    public delegate void SavingImageEventHandler(object sender, SavingImageEventArgs e);
-    public delegate void ImageSavedEventHandler(object sender, ImageSavedEventArgs e);
 }

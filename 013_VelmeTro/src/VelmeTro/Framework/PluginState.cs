@@ -13,6 +13,7 @@ namespace VelmeTro.Framework
         Unauthorised = 2,
         DemoLimitRuns = 3,
         DemoLimitTime = 4,
-        NotLicenced = 5
+        NotLicenced = 5,
+        Expired = 6
     }
 }

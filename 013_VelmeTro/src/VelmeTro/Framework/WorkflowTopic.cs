@@ -11,6 +11,15 @@ namespace VelmeTro.Framework
         Setup = 0,
         Acquire = 1,
         Browse = 2,
-        Process = 3
+        Process = 3,
+        /// <summary>No workflow step.</summary>
+        None = -1,
+        // Other names callers use for the steps above.
+        Capture = Acquire,
+        Acquisition = Acquire,
+        ACQUISITION = Acquire,
+        LiveMode = Acquire,
+        ImageViewerMode = Browse,
+        Application = Process
     }
 }
