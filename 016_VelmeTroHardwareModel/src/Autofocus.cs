@@ -3,7 +3,7 @@ using VelmeTro.HardwareModel.InteropServices;
 
 namespace VelmeTro.HardwareModel
 {
-	public class Autofocus
+	public partial class Autofocus
 	{
 		public unsafe Autofocus(ahm.Autofocus * pnogcAutofocus)
 		{			
@@ -16,7 +16,7 @@ namespace VelmeTro.HardwareModel
 		private unsafe ahm.Autofocus * m_pnogcAutofocus;
 	}
 
-	public class DCAutofocusInit
+	public partial class DCAutofocusInit
 	{
 		/// <summary>
 		/// nVersion records which layout version of the native init structure is wrapped.
@@ -36,7 +36,7 @@ namespace VelmeTro.HardwareModel
 		private int m_nVersion;
 	}
 
-	public class Properties
+	public partial class Properties
 	{
 		public unsafe Properties(ahm.Properties * pnogcProperties)
 		{			
@@ -49,7 +49,7 @@ namespace VelmeTro.HardwareModel
 		private unsafe ahm.Properties * m_pnogcProperties;
 	}
 
-	public class Property
+	public partial class Property
 	{
 		public enum EAccessRights
 		{
@@ -143,7 +143,7 @@ namespace VelmeTro.HardwareModel
 		private protected IWrappedPropertyValue m_pPropertyValue;
 	}
 
-	public class PropertyValueString : PropertyValue
+	public partial class PropertyValueString : PropertyValue
 	{
 		/// <summary>
 		/// The typed pointer is cast to the base native pointer, so the base class stores one
@@ -157,7 +157,7 @@ namespace VelmeTro.HardwareModel
 		}
 	}
 
-	public class PropertyValueInt : PropertyValue
+	public partial class PropertyValueInt : PropertyValue
 	{
 		public unsafe PropertyValueInt(ahm.PropertyValueInt * pnogcPropertyValueInt, bool flagClone) : base((ahm.PropertyValue *)pnogcPropertyValueInt, flagClone)
 		{
@@ -167,7 +167,7 @@ namespace VelmeTro.HardwareModel
 		}
 	}
 
-	public class PropertyValueFloat : PropertyValue
+	public partial class PropertyValueFloat : PropertyValue
 	{
 		public unsafe PropertyValueFloat(ahm.PropertyValueFloat * pnogcPropertyValueFloat, bool flagClone) : base((ahm.PropertyValue *)pnogcPropertyValueFloat, flagClone)
 		{
@@ -177,7 +177,7 @@ namespace VelmeTro.HardwareModel
 		}
 	}
 
-	public class PropertyValueBool : PropertyValue
+	public partial class PropertyValueBool : PropertyValue
 	{
 		public unsafe PropertyValueBool(ahm.PropertyValueBool * pnogcPropertyValueBool, bool flagClone) : base((ahm.PropertyValue *)pnogcPropertyValueBool, flagClone)
 		{

@@ -7,7 +7,7 @@ namespace VelmeTro.HardwareModel
 	using global::System.Runtime.InteropServices;
 	using ahmcore;
 
-	public class BootLoader
+	public partial class BootLoader
 	{
 		/// <summary>
 		/// Holds the native boot loader pointer; the parameterless form sets it to null.

@@ -6,7 +6,7 @@ namespace VelmeTro.HardwareModel
 	using global::System.Runtime.InteropServices;
 	using ahmcore;
 
-	public class BootLoaderInfo
+	public partial class BootLoaderInfo
 	{
 		/// <summary>
 		/// Holds the native info pointer as given.

@@ -9,7 +9,7 @@ namespace VelmeTro.HardwareModel
 	/// <summary>
 	/// Microscope ExactZFocus component
 	/// </summary>
-	public class DirectExactZFocus
+	public partial class DirectExactZFocus
 	{
 		public unsafe DirectExactZFocus(ahm.DirectExactZFocus* pnogcDirectExactZFocus, int nVersion)
 		{

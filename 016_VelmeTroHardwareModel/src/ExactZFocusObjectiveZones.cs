@@ -9,7 +9,7 @@ namespace VelmeTro.HardwareModel
 	/// <summary>
 	/// Microscope component for exact Z focus.
 	/// </summary>
-	public class ExactZFocusObjectiveZones
+	public partial class ExactZFocusObjectiveZones
 	{
 		/// <summary>
 		/// Holds the native zones pointer unchanged; the parameterless form leaves it null.

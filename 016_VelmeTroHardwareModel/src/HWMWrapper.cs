@@ -169,7 +169,7 @@ namespace VelmeTro.HardwareModel
 		private unsafe ahm.Unit * m_pnogcUnit;
 	}
 
-	public class Units
+	public partial class Units
 	{
 		public unsafe Units(ahm.Units * pnogcUnits)
 		{			
@@ -182,7 +182,7 @@ namespace VelmeTro.HardwareModel
 		private unsafe ahm.Units * m_pnogcUnits;
 	}
 
-	public class UnitType
+	public partial class UnitType
 	{
 		public unsafe UnitType(ahm.UnitType * pnogcUnitType)
 		{			
@@ -195,7 +195,7 @@ namespace VelmeTro.HardwareModel
 		private unsafe ahm.UnitType * m_pnogcUnitType;
 	}
 
-	public class Interface
+	public partial class Interface
 	{
 		public unsafe Interface(ahm.Interface * pnogcInterface)
 		{			
@@ -208,7 +208,7 @@ namespace VelmeTro.HardwareModel
 		private unsafe ahm.Interface * m_pnogcInterface;
 	}
 
-	public class Interfaces
+	public partial class Interfaces
 	{
 		public unsafe Interfaces(ahm.Interfaces * pnogcInterfaces)
 		{			
@@ -294,7 +294,7 @@ namespace VelmeTro.HardwareModel
 
 	}
 
-	public class DriverInfo
+	public partial class DriverInfo
 	{
 		/// <summary>
 		/// nVersion is stored alongside the pointer and records which layout version of the native
@@ -319,7 +319,7 @@ namespace VelmeTro.HardwareModel
 	/// This shadows System.Exception inside this namespace. Inside it, the bare name Exception
 	/// refers to this type.
 	/// </summary>
-	public class Exception : System.Exception 
+	public partial class Exception : System.Exception 
 	{
 		/// <summary>
 		/// The class and code are kept separately from System.Exception.Message. Read them through
@@ -355,7 +355,7 @@ namespace VelmeTro.HardwareModel
 		private string m_pStrErrorText;
 	}
 
-	public class SnapshotsException : Exception
+	public partial class SnapshotsException : Exception
 	{
 		public SnapshotsException()
 		{
@@ -375,7 +375,7 @@ namespace VelmeTro.HardwareModel
 		private int m_nControlValue;
 	}
 
-	public class BasicControlValue
+	public partial class BasicControlValue
 	{
 		public unsafe BasicControlValue(ahm.BasicControlValue * pnogcBasicControlValue)
 		{			
@@ -388,7 +388,7 @@ namespace VelmeTro.HardwareModel
 		private unsafe ahm.BasicControlValue * m_pnogcBasicControlValue;
 	}
 
-	public class TestHardwareFailure
+	public partial class TestHardwareFailure
 	{
 		public unsafe TestHardwareFailure(ahm.TestHardwareFailure * pnogcTestHardwareFailure)
 		{			
@@ -401,7 +401,7 @@ namespace VelmeTro.HardwareModel
 		private unsafe ahm.TestHardwareFailure * m_pnogcTestHardwareFailure;
 	}
 
-	public class BasicConfiguration
+	public partial class BasicConfiguration
 	{
 		public unsafe BasicConfiguration(ahm.BasicConfiguration * pnogcBasicConfiguration)
 		{			
@@ -414,7 +414,7 @@ namespace VelmeTro.HardwareModel
 		private unsafe ahm.BasicConfiguration * m_pnogcBasicConfiguration;
 	}
 
-	public class MetricsConverter
+	public partial class MetricsConverter
 	{
 		public unsafe MetricsConverter(ahm.MetricsConverter * pnogcMetricsConverter)
 		{			
@@ -427,7 +427,7 @@ namespace VelmeTro.HardwareModel
 		private unsafe ahm.MetricsConverter * m_pnogcMetricsConverter;
 	}
 
-	public class MetricsConverters
+	public partial class MetricsConverters
 	{
 		public unsafe MetricsConverters(ahm.MetricsConverters * pnogcMetricsConverters)
 		{			
@@ -440,7 +440,7 @@ namespace VelmeTro.HardwareModel
 		private unsafe ahm.MetricsConverters * m_pnogcMetricsConverters;
 	}
 
-	public class DeltaControlValue
+	public partial class DeltaControlValue
 	{
 		public unsafe DeltaControlValue(ahm.DeltaControlValue * pnogcDeltaControlValue)
 		{			
@@ -453,7 +453,7 @@ namespace VelmeTro.HardwareModel
 		private unsafe ahm.DeltaControlValue * m_pnogcDeltaControlValue;
 	}
 
-	public class LimitControlValue
+	public partial class LimitControlValue
 	{
 		public unsafe LimitControlValue(ahm.LimitControlValue * pnogcLimitControlValue, int nVersion)
 		{			
@@ -471,7 +471,7 @@ namespace VelmeTro.HardwareModel
 		private int m_nVersion;
 	}
 
-	public class BasicControlState
+	public partial class BasicControlState
 	{
 		public unsafe BasicControlState(ahm.BasicControlState * pnogcBasicControlState)
 		{			
@@ -484,7 +484,7 @@ namespace VelmeTro.HardwareModel
 		private unsafe ahm.BasicControlState * m_pnogcBasicControlState;
 	}
 
-	public class HaltControlValue
+	public partial class HaltControlValue
 	{
 		public unsafe HaltControlValue(ahm.HaltControlValue * pnogcHaltControlValue)
 		{			
@@ -497,7 +497,7 @@ namespace VelmeTro.HardwareModel
 		private unsafe ahm.HaltControlValue * m_pnogcHaltControlValue;
 	}
 
-	public class DirectedControlValueAsync
+	public partial class DirectedControlValueAsync
 	{
 		public unsafe DirectedControlValueAsync(ahm.DirectedControlValueAsync * pnogcDirectedControlValueAsync)
 		{			
@@ -530,7 +530,7 @@ namespace VelmeTro.HardwareModel
 		private unsafe ahm.AsyncResult * m_pnogcAsyncResult;
 	}
 
-	public class BasicControlValueAsync
+	public partial class BasicControlValueAsync
 	{
 		public unsafe BasicControlValueAsync(ahm.BasicControlValueAsync * pnogcBasicControlValueAsync)
 		{			
@@ -543,7 +543,7 @@ namespace VelmeTro.HardwareModel
 		private unsafe ahm.BasicControlValueAsync * m_pnogcBasicControlValueAsync;
 	}
 
-	public class FactorySettings
+	public partial class FactorySettings
 	{
 		public unsafe FactorySettings(ahm.FactorySettings * pnogcFactorySettings)
 		{			
@@ -556,7 +556,7 @@ namespace VelmeTro.HardwareModel
 		private unsafe ahm.FactorySettings * m_pnogcFactorySettings;
 	}
 
-	public class AutoCalibration
+	public partial class AutoCalibration
 	{
 		public unsafe AutoCalibration(ahm.AutoCalibration * pnogcAutoCalibration)
 		{			
@@ -575,7 +575,7 @@ namespace VelmeTro.HardwareModel
 		private unsafe ahm.AutoCalibration * m_pnogcAutoCalibration;
 	}
 
-	public class IdNames
+	public partial class IdNames
 	{
 		public unsafe IdNames(ahm.IdNames * pnogcIdNames)
 		{			
@@ -588,7 +588,7 @@ namespace VelmeTro.HardwareModel
 		private unsafe ahm.IdNames * m_pnogcIdNames;
 	}
 
-	public class IdList
+	public partial class IdList
 	{
 		public unsafe IdList(ahm.IdList * pnogcIdList)
 		{			
@@ -618,7 +618,7 @@ namespace VelmeTro.HardwareModel
 		private unsafe ahm.DefinedControlValues * m_pnogcDefinedControlValues;
 	}
 
-	public class DefinedControlValue
+	public partial class DefinedControlValue
 	{
 		public unsafe DefinedControlValue(ahm.DefinedControlValue * pnogcDefinedControlValue)
 		{			
@@ -631,7 +631,7 @@ namespace VelmeTro.HardwareModel
 		private unsafe ahm.DefinedControlValue * m_pnogcDefinedControlValue;
 	}
 
-	public class DirectedControlValueAsyncVelocity
+	public partial class DirectedControlValueAsyncVelocity
 	{
 		public unsafe DirectedControlValueAsyncVelocity(ahm.DirectedControlValueAsyncVelocity * pnogcDirectedControlValueAsyncVelocity)
 		{			
@@ -644,7 +644,7 @@ namespace VelmeTro.HardwareModel
 		private unsafe ahm.DirectedControlValueAsyncVelocity * m_pnogcDirectedControlValueAsyncVelocity;
 	}
 
-	public class AlternatingControlUnits
+	public partial class AlternatingControlUnits
 	{
 		public unsafe AlternatingControlUnits(ahm.AlternatingControlUnits * pnogcAlternatingControlUnits)
 		{			
@@ -657,7 +657,7 @@ namespace VelmeTro.HardwareModel
 		private unsafe ahm.AlternatingControlUnits * m_pnogcAlternatingControlUnits;
 	}
 
-	public class TirfCalibration : AutoCalibration
+	public partial class TirfCalibration : AutoCalibration
 	{
 		/// <summary>
 		/// The TIRF pointer is cast to the AutoCalibration base pointer. Both wrappers therefore
@@ -671,7 +671,7 @@ namespace VelmeTro.HardwareModel
 		}
 	}
 
-	public class AllSessions
+	public partial class AllSessions
 	{
 		public unsafe AllSessions(ahm.AllSessions * pnogcAllSessions)
 		{			
@@ -684,7 +684,7 @@ namespace VelmeTro.HardwareModel
 		private unsafe ahm.AllSessions * m_pnogcAllSessions;
 	}
 
-	public class Session
+	public partial class Session
 	{
 		public unsafe Session(ahm.Session * pnogcSession)
 		{			
@@ -697,7 +697,7 @@ namespace VelmeTro.HardwareModel
 		private unsafe ahm.Session * m_pnogcSession;
 	}
 
-	public class LimitSwitch
+	public partial class LimitSwitch
 	{
 		public unsafe LimitSwitch(ahm.LimitSwitch * pnogcLimitSwitch)
 		{			
@@ -710,7 +710,7 @@ namespace VelmeTro.HardwareModel
 		private unsafe ahm.LimitSwitch * m_pnogcLimitSwitch;
 	}
 
-	public class LimitSwitches
+	public partial class LimitSwitches
 	{
 		public unsafe LimitSwitches(ahm.LimitSwitches * pnogcLimitSwitches)
 		{			
@@ -723,7 +723,7 @@ namespace VelmeTro.HardwareModel
 		private unsafe ahm.LimitSwitches * m_pnogcLimitSwitches;
 	}
 
-	public class Logging
+	public partial class Logging
 	{
 		public unsafe Logging(ahm.Logging * pnogcLogging)
 		{			
@@ -736,7 +736,7 @@ namespace VelmeTro.HardwareModel
 		private unsafe ahm.Logging * m_pnogcLogging;
 	}
 
-	public class DeltaControlValueAsync
+	public partial class DeltaControlValueAsync
 	{
 		public unsafe DeltaControlValueAsync(ahm.DeltaControlValueAsync * pnogcDeltaControlValueAsync)
 		{			
@@ -749,7 +749,7 @@ namespace VelmeTro.HardwareModel
 		private unsafe ahm.DeltaControlValueAsync * m_pnogcDeltaControlValueAsync;
 	}
 
-	public class InitState
+	public partial class InitState
 	{
 		public unsafe InitState(ahm.InitState * pnogcInitState)
 		{			
@@ -762,7 +762,7 @@ namespace VelmeTro.HardwareModel
 		private unsafe ahm.InitState * m_pnogcInitState;
 	}
 
-	public class UnitList
+	public partial class UnitList
 	{
 		public unsafe UnitList(ahm.UnitList * pnogcUnitList)
 		{			
@@ -929,7 +929,7 @@ namespace VelmeTro.HardwareModel
 		private unsafe ahm.Snapshot * m_pnogcSnapshot;
 	}
 
-	public class Snapshots
+	public partial class Snapshots
 	{
 		public unsafe Snapshots(ahm.Snapshots * pnogcSnapshots)
 		{			
@@ -1001,7 +1001,7 @@ namespace VelmeTro.HardwareModel
 				return retval;
 			}
 		}
-		public class TypeConversion
+		public partial class TypeConversion
 		{
 			// toolbox function of C++: assume a stringResult contains a null terminated string for user display
 			public static unsafe string GetSystemString(ahm.UnicodeStringResult * pnogcResult)

@@ -9,7 +9,7 @@ namespace VelmeTro.HardwareModel
 	/// <summary>
 	/// HardwareTree proxy.
 	/// </summary>
-	public class HardwareTreeSurrogate
+	public partial class HardwareTreeSurrogate
 	{
 		/// <summary>
 		/// Holds the native surrogate pointer unchanged; the parameterless form leaves it null.

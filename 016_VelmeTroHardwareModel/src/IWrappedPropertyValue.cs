@@ -8,6 +8,6 @@ namespace VelmeTro.HardwareModel
         /// Returns a raw native pointer, so callers need an unsafe context and must not use it past
         /// the wrapper's lifetime.
         /// </summary>
-        unsafe PropertyValue* __wrapped();
+        unsafe ahm.PropertyValue* __wrapped();
     }
 }

@@ -9,7 +9,7 @@ namespace VelmeTro.HardwareModel
 	/// <summary>
 	/// Microscope contrasting methods component.
 	/// </summary>
-	public class MicroscopeContrastingMethods
+	public partial class MicroscopeContrastingMethods
 	{
 		/// <summary>
 		/// Holds the native contrasting-methods pointer as given; nothing here checks it for null

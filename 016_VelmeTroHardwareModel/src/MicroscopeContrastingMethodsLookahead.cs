@@ -6,7 +6,7 @@ namespace VelmeTro.HardwareModel
 	using global::System.Runtime.InteropServices;
 	using ahm;
 
-	public class MicroscopeContrastingMethodsLookahead
+	public partial class MicroscopeContrastingMethodsLookahead
 	{
 		/// <summary>
 		/// Holds the native lookahead pointer as given, without checking it.

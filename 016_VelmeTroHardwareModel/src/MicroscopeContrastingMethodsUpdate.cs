@@ -6,7 +6,7 @@ namespace VelmeTro.HardwareModel
 	using global::System.Runtime.InteropServices;
 	using ahm;
 
-	public class MicroscopeContrastingMethodsUpdate
+	public partial class MicroscopeContrastingMethodsUpdate
 	{
 		/// <summary>
 		/// Holds the native update pointer as given; the parameterless form sets it to null.

@@ -9,7 +9,7 @@ namespace VelmeTro.HardwareModel
 	/// <summary>
 	/// Microscopes DVM autofocus component.
 	/// </summary>
-	public class MicroscopeDVMAutofocus
+	public partial class MicroscopeDVMAutofocus
 	{
 		/// <summary>
 		/// Holds the native autofocus pointer unchanged; the parameterless form leaves it null.

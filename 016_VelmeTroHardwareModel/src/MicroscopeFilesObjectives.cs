@@ -9,7 +9,7 @@ namespace VelmeTro.HardwareModel
 	/// <summary>
 	/// Microscope files objectives component.
 	/// </summary>
-	public class MicroscopeFilesObjectives
+	public partial class MicroscopeFilesObjectives
 	{
 		/// <summary>
 		/// Holds the native objectives pointer unchanged; the parameterless form leaves it null.

@@ -6,7 +6,7 @@ namespace VelmeTro.HardwareModel
 	using global::System.Runtime.InteropServices;
 	using ahm;
 
-	public class MicroscopeIlFastFilterWheelCalibration : AutoCalibration
+	public partial class MicroscopeIlFastFilterWheelCalibration : AutoCalibration
 	{
 		/// <summary>
 		/// The native pointer is passed to the AutoCalibration base as a plain calibration pointer.

@@ -6,7 +6,7 @@ namespace VelmeTro.HardwareModel
 	using global::System.Runtime.InteropServices;
 	using ahm;
 
-	public class MicroscopeIlTurretRFIDSetup : AutoCalibration
+	public partial class MicroscopeIlTurretRFIDSetup : AutoCalibration
 	{
 		/// <summary>
 		/// The native pointer is passed to the AutoCalibration base like the other calibration

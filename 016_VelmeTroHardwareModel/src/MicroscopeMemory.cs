@@ -8,7 +8,7 @@ namespace VelmeTro.HardwareModel
 	/// <summary>
 	/// Microscope Memory component.
 	/// </summary>
-	public class MicroscopeMemory
+	public partial class MicroscopeMemory
 	{
 		/// <summary>
 		/// Holds the native memory pointer unchanged; the parameterless form sets it to null.

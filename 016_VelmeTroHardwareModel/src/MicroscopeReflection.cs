@@ -9,7 +9,7 @@ namespace VelmeTro.HardwareModel
 	/// <summary>
 	/// Microscope reflection component.
 	/// </summary>
-	public class MicroscopeReflection
+	public partial class MicroscopeReflection
 	{
 		/// <summary>
 		/// Holds the native reflection pointer unchanged; the parameterless form leaves it null.

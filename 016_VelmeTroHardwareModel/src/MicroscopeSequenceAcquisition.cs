@@ -6,7 +6,7 @@ namespace VelmeTro.HardwareModel
 	using global::System.Runtime.InteropServices;
 	using ahm;
 
-	public class MicroscopeSceneSequence
+	public partial class MicroscopeSceneSequence
 	{
 		/// <summary>
 		/// Holds the native scene sequence pointer as given; the parameterless form sets it to
@@ -22,7 +22,7 @@ namespace VelmeTro.HardwareModel
 	}
 
 
-	public class MicroscopeSequencerTimestamps
+	public partial class MicroscopeSequencerTimestamps
 	{
 		/// <summary>
 		/// Holds the native timestamps pointer as given; the parameterless form sets it to null.

@@ -6,7 +6,7 @@ namespace VelmeTro.HardwareModel
 	using global::System.Runtime.InteropServices;
 	using ahm;
 
-	public class MicroscopeSequencerControl
+	public partial class MicroscopeSequencerControl
 	{
 		public unsafe MicroscopeSequencerControl(ahm.MicroscopeSequencerControl* pnogcMicroscopeSequencerControl)
 		{ m_pnogcMicroscopeSequencerControl = pnogcMicroscopeSequencerControl; }

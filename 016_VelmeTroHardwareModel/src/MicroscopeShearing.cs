@@ -5,7 +5,7 @@ namespace VelmeTro.HardwareModel
 	using global::System.Runtime.InteropServices;
 	using ahm;
 
-	public class ShearingEntry
+	public partial class ShearingEntry
 	{
 		/// <summary>
 		/// Holds the native entry pointer as given; the parameterless form sets it to null.
@@ -38,7 +38,7 @@ namespace VelmeTro.HardwareModel
 	}
 
 
-	public class MicroscopeShearing
+	public partial class MicroscopeShearing
 	{
 		/// <summary>
 		/// Holds the native shearing pointer unchanged; the parameterless form sets it to null.

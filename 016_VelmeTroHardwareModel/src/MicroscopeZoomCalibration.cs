@@ -9,7 +9,7 @@ namespace VelmeTro.HardwareModel
 	/// <summary>
 	/// Microscope zoom calibration component.
 	/// </summary>
-	public class MicroscopeZoomCalibration
+	public partial class MicroscopeZoomCalibration
 	{
 		/// <summary>
 		/// Holds the native zoom calibration pointer unchanged; the parameterless form leaves it

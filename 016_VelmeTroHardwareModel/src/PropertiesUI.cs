@@ -5,7 +5,7 @@ namespace VelmeTro.HardwareModel
 	using global::System.Runtime.InteropServices;
 	using ahm;
 
-	public class PropertiesUI
+	public partial class PropertiesUI
 	{
 		/// <summary>
 		/// Keeps the native UI pointer unchanged for use by the rest of the class.

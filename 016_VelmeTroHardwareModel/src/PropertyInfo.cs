@@ -5,7 +5,7 @@ namespace VelmeTro.HardwareModel
 	using global::System.Runtime.InteropServices;
 	using ahm;
 
-	public class PropertyInfo
+	public partial class PropertyInfo
 	{
 		protected unsafe ahm.PropertyInfo* m_pnogcPropertyInfo;
 
@@ -40,7 +40,7 @@ namespace VelmeTro.HardwareModel
 	}
 
 
-	public class PropertyInfoRange : PropertyInfo
+	public partial class PropertyInfoRange : PropertyInfo
 	{
 		public unsafe PropertyInfoRange(ahm.PropertyInfoRange* pnogcPropertyInfoRange) : base((ahm.PropertyInfo*)pnogcPropertyInfoRange)
 		{ }
@@ -49,7 +49,7 @@ namespace VelmeTro.HardwareModel
 	}
 
 
-	public class PropertyInfoEnum : PropertyInfo
+	public partial class PropertyInfoEnum : PropertyInfo
 	{
 		public unsafe PropertyInfoEnum(ahm.PropertyInfoEnum* pnogcPropertyInfoEnum) : base((ahm.PropertyInfo*)pnogcPropertyInfoEnum)
 		{ }
@@ -58,7 +58,7 @@ namespace VelmeTro.HardwareModel
 	}
 
 
-	public class PropertyInfoRect : PropertyInfo
+	public partial class PropertyInfoRect : PropertyInfo
 	{
 		public unsafe PropertyInfoRect(ahm.PropertyInfoRect* pnogcPropertyInfoRect) : base((ahm.PropertyInfo*)pnogcPropertyInfoRect)
 		{ }
@@ -71,7 +71,7 @@ namespace VelmeTro.HardwareModel
 	/// Stand-alone enum info with no native pointer: it reports zero options, returns null for any
 	/// option and -1 as the current option, and ignores SetCurrentOption.
 	/// </summary>
-	public class PropertyInfoEnumWorkaround : PropertyInfo
+	public partial class PropertyInfoEnumWorkaround : PropertyInfo
 	{
 		public PropertyInfoEnumWorkaround()
 		{ }

@@ -8,7 +8,7 @@ namespace VelmeTro.HardwareModel
 	/// Wraps a native index property value; the native pointer is passed to the base as a plain
 	/// property value, and flagClone is forwarded unchanged.
 	/// </summary>
-	public class PropertyValueIndex : PropertyValue
+	public partial class PropertyValueIndex : PropertyValue
 	{
 		public unsafe PropertyValueIndex(ahm.PropertyValueIndex* pnogcPropertyValueIndex, bool flagClone) : base((ahm.PropertyValue*)pnogcPropertyValueIndex, flagClone)
 		{ }
@@ -21,7 +21,7 @@ namespace VelmeTro.HardwareModel
 	/// Wraps a native array property value; construction follows the same base-forwarding rule as
 	/// the index wrapper.
 	/// </summary>
-	public class PropertyValueArray : PropertyValue
+	public partial class PropertyValueArray : PropertyValue
 	{
 		public unsafe PropertyValueArray(ahm.PropertyValueArray* pnogcPropertyValueArray, bool flagClone) : base((ahm.PropertyValue*)pnogcPropertyValueArray, flagClone)
 		{ }
@@ -30,7 +30,7 @@ namespace VelmeTro.HardwareModel
 	}
 
 
-	public class PropertyValueProperties : PropertyValue
+	public partial class PropertyValueProperties : PropertyValue
 	{
 		public unsafe PropertyValueProperties(ahm.PropertyValueProperties* pnogcPropertyValueProperties, bool flagClone) : base((ahm.PropertyValue*)pnogcPropertyValueProperties, flagClone)
 		{ }
@@ -39,7 +39,7 @@ namespace VelmeTro.HardwareModel
 	}
 
 
-	public class PropertyValueRect : PropertyValue
+	public partial class PropertyValueRect : PropertyValue
 	{
 		public unsafe PropertyValueRect(ahm.PropertyValueRect* pnogcPropertyValueRect, bool flagClone) : base((ahm.PropertyValue*)pnogcPropertyValueRect, flagClone)
 		{ }
@@ -52,14 +52,14 @@ namespace VelmeTro.HardwareModel
 	/// Only code inside this assembly can create this wrapper, because its only constructor is
 	/// internal.
 	/// </summary>
-	public class PropertyValueFloatRect : PropertyValue
+	public partial class PropertyValueFloatRect : PropertyValue
 	{
 		internal unsafe PropertyValueFloatRect(ahm.PropertyValueFloatRect* pnogcPropertyValueFloatRect, bool flagClone) : base((ahm.PropertyValue*)pnogcPropertyValueFloatRect, flagClone)
 		{ }
 	}
 
 
-	public class PropertyValueIntRect : PropertyValue
+	public partial class PropertyValueIntRect : PropertyValue
 	{
 		internal unsafe PropertyValueIntRect(ahm.PropertyValueIntRect* pnogcPropertyValueIntRect, bool flagClone) : base((ahm.PropertyValue*)pnogcPropertyValueIntRect, flagClone)
 		{ }
@@ -84,7 +84,7 @@ namespace VelmeTro.HardwareModel
 		protected global::System.Collections.ArrayList m_pArray;
 
 
-		public class ArrayItem : PathPropertyValue.Item
+		public partial class ArrayItem : PathPropertyValue.Item
 		{
 			internal unsafe ArrayItem(ahm.PathItemPropertyValue* pnogcItem) : base(pnogcItem)
 			{ }
@@ -100,7 +100,7 @@ namespace VelmeTro.HardwareModel
 		}
 
 
-		public class PropertyItem : PathPropertyValue.Item
+		public partial class PropertyItem : PathPropertyValue.Item
 		{
 			internal unsafe PropertyItem(ahm.PathItemPropertyValue* pnogcItem) : base(pnogcItem)
 			{ }

@@ -34,7 +34,7 @@ namespace VelmeTro.HardwareModel
 	/// implementation but also manually derived e.g. by PropertyValueIndex,
 	/// PropertyValueArray, ...
 	/// </summary>
-	internal class WrappedPropertyValue : IWrappedPropertyValue
+	internal partial class WrappedPropertyValue : IWrappedPropertyValue
 	{
 		/// <summary>
 		/// Holds the native pointer as given, without cloning it; __wrapped hands back that same

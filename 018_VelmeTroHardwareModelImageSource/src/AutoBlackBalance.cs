@@ -5,7 +5,7 @@ namespace VelmeTro.HardwareModel.ImageSource
 	/// <summary>
 	/// Summary description for AutoBlackBalance.
 	/// </summary>
-	public class AutoBlackBalance
+	public partial class AutoBlackBalance
 	{
 		/// <summary>
 		/// Native black balance pointer, not owned by this wrapper.

@@ -5,7 +5,7 @@ namespace VelmeTro.HardwareModel.ImageSource
 	/// <summary>
 	/// Summary description for AutoColourCalibration.
 	/// </summary>
-	public class AutoColourCalibration
+	public partial class AutoColourCalibration
 	{
 		/// <summary>
 		/// Native auto colour calibration pointer, not owned by this wrapper.

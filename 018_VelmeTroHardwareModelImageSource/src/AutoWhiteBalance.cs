@@ -5,7 +5,7 @@ namespace VelmeTro.HardwareModel.ImageSource
 	/// <summary>
 	/// Summary description for AutoWhiteBalance.
 	/// </summary>
-	public class AutoWhiteBalance
+	public partial class AutoWhiteBalance
 	{
 		/// <summary>
 		/// Native white balance pointer, not owned by this wrapper.

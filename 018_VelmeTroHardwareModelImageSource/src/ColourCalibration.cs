@@ -5,7 +5,7 @@ namespace VelmeTro.HardwareModel.ImageSource
 	/// <summary>
 	/// Summary description for ColourCalibration.
 	/// </summary>
-	public class ColourCalibration
+	public partial class ColourCalibration
 	{
 	    /// <summary>
 	    /// Native colour calibration pointer, not owned by this wrapper.

@@ -6,7 +6,7 @@ namespace VelmeTro.HardwareModel.ImageSource
 	/// Represents an active DirectShowImageStream from an ImageSource. Each image provided on this stream 
 	/// will have identical IImageInfo.
 	/// </summary>
-	public class DirectShowImageStream : ImageStream
+	public partial class DirectShowImageStream : ImageStream
 	{
 		/// <summary>
 		/// The same native object as the base pointer, kept with its DirectShow type.
@@ -26,7 +26,7 @@ namespace VelmeTro.HardwareModel.ImageSource
 	/// Represents an active LiveImageDirectShow from an ImageSource.
 	/// </summary>
 	/// <seealso cref="VelmeTro.HardwareModel.ImageSource.LiveImageStream"/>
-	public class LiveImageDirectShow : DirectShowImageStream
+	public partial class LiveImageDirectShow : DirectShowImageStream
 	{
 		/// <summary>
 		/// The same native object again, with its most derived type.

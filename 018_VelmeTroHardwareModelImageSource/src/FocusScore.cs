@@ -5,7 +5,7 @@ namespace VelmeTro.HardwareModel.ImageSource
 	/// <summary>
 	/// Summary description for FocusScore.
 	/// </summary>
-	public class FocusScore
+	public partial class FocusScore
 	{
 		/// <summary>
 		/// Native focus score pointer, not owned by this wrapper.

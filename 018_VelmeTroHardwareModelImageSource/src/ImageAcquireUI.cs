@@ -5,7 +5,7 @@ namespace VelmeTro.HardwareModel.ImageSource
 	/// <summary>
 	/// Provides access to an image acquisition control dialog.
 	/// </summary>
-	public class ImageAcquireUI : PropertiesUI
+	public partial class ImageAcquireUI : PropertiesUI
 	{
 		/// <summary>
 		/// The native dialog is passed to the base as its PropertiesUI type; no derived pointer is

@@ -7,7 +7,7 @@ namespace VelmeTro.HardwareModel.ImageSource
 	/// <summary>
 	/// Implementation of IImageChannelInfo interface. 
 	/// </summary>
-	internal class ImageChannelInfo : VelmeTro.Imaging.IImageChannelInfo
+	internal partial class ImageChannelInfo : VelmeTro.Imaging.IImageChannelInfo
 	{
 		/// <summary>
 		/// Raw pointer to the native channel info; it is never owned here, so this wrapper must not

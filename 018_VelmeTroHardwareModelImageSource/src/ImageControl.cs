@@ -5,7 +5,7 @@ namespace VelmeTro.HardwareModel.ImageSource
 	/// <summary>
 	/// Implementation of IImageControl interface. Controls the C++ ImageControl object.
 	/// </summary>
-	internal class ImageControl : VelmeTro.Imaging.IImageControl
+	internal partial class ImageControl : VelmeTro.Imaging.IImageControl
 	{
 		/// <summary>
 		/// Native control pointer, not owned; it must stay valid for the lifetime of this wrapper.

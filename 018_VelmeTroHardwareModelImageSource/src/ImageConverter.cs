@@ -5,7 +5,7 @@ namespace VelmeTro.HardwareModel.ImageSource
 	/// <summary>
 	/// Provides functions for conversion of an IImage to .Net Bitmap.
 	/// </summary>
-	public class ImageConverter
+	public partial class ImageConverter
 	{
 		#region Construction/Destruction
 		#endregion

@@ -3,7 +3,7 @@ namespace VelmeTro.HardwareModel.ImageSource
 	/// <summary>
 	/// Summary description for ImageFileSourceManager.
 	/// </summary>
-	public class ImageFileSourceManager
+	public partial class ImageFileSourceManager
 	{
 	    /// <summary>
 	    /// Native file source manager pointer, not owned by this wrapper.

@@ -5,7 +5,7 @@ namespace VelmeTro.HardwareModel.ImageSource
 	/// <summary>
 	/// Implementation of IImageFormatControl interface. Extends ImageControl with image format control.
 	/// </summary>
-	internal class ImageFormatControl : ImageControl, VelmeTro.Imaging.IImageFormatControl
+	internal partial class ImageFormatControl : ImageControl, VelmeTro.Imaging.IImageFormatControl
 	{
 		/// <summary>
 		/// Same native object as the base pointer, kept with its derived type to reach the format

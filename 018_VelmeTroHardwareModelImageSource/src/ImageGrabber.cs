@@ -9,7 +9,7 @@ namespace VelmeTro.HardwareModel.ImageSource
 	/// <summary>
 	/// Provides functions for grabbing images.
 	/// </summary>
-	public class ImageGrabber
+	public partial class ImageGrabber
 	{
 		/// <summary>
 		/// Native grabbers that report an interface version below 3 are not accepted; a newer

@@ -8,7 +8,7 @@ namespace VelmeTro.HardwareModel.ImageSource
 	/// <summary>
 	/// Implementation of IImageInfo interface. Provides access to the image header information.
 	/// </summary>
-	internal class ImageInfo : VelmeTro.Imaging.IImageInfo
+	internal partial class ImageInfo : VelmeTro.Imaging.IImageInfo
 	{
 		/// <summary>
 		/// Native header pointer; null means disposed, which CheckDisposed turns into

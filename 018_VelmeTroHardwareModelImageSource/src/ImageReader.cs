@@ -6,7 +6,7 @@ namespace VelmeTro.HardwareModel.ImageSource
 	/// Implementation of IImageReader interface.
 	/// Provides row-image buffer access from an ImageWrapper.
 	/// </summary>
-	internal class ImageReader : IImageReader 
+	internal partial class ImageReader : IImageReader 
 	{
 		/// <summary>
 		/// Native row reader pointer, not owned by this wrapper.

@@ -9,7 +9,7 @@ namespace VelmeTro.HardwareModel.ImageSource
 	/// Represents an active ImageStream from an ImageSource. Each image provided on this stream 
 	/// will have identical IImageInfo.
 	/// </summary>
-	public class ImageStream : VelmeTro.Imaging.IImageStream, IAhmImageStream
+	public partial class ImageStream : VelmeTro.Imaging.IImageStream, IAhmImageStream
 	{
 		/// <summary>
 		/// Base native stream pointer; derived streams also keep the same object under their own
@@ -48,7 +48,7 @@ namespace VelmeTro.HardwareModel.ImageSource
 	/// will have identical IImageInfo.
 	/// </summary>
 	/// <seealso cref="VelmeTro.Imaging.IImageInfo"/>
-	public class BasicImageStream : ImageStream
+	public partial class BasicImageStream : ImageStream
 	{
 		/// <summary>
 		/// The same native object as the base pointer, kept with its derived type.

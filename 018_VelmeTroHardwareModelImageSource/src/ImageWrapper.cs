@@ -9,7 +9,7 @@ namespace VelmeTro.HardwareModel.ImageSource
 	/// <summary>
 	/// Implementation of the IImage interface. Controls the C++ Image object.
 	/// </summary>
-	class ImageWrapper : IImage
+	partial class ImageWrapper : IImage
 	{
 		#region Construction/destruction
 
@@ -35,7 +35,7 @@ namespace VelmeTro.HardwareModel.ImageSource
 	/// <summary>
 	/// Extension of ImageWrapper, which implements IDisposable by calling RemoveRef on the AHM::Image interface.
 	/// </summary>
-	class DisposableImageWrapper : ImageWrapper, IDisposable
+	partial class DisposableImageWrapper : ImageWrapper, IDisposable
 	{
         #region Construction/Destruction
         /// <summary>

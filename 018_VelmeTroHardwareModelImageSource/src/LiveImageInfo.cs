@@ -5,7 +5,7 @@ namespace VelmeTro.HardwareModel.ImageSource
 	/// <summary>
 	/// Provides ImageSource specific information that can be fetched from a LiveImageStream.
 	/// </summary>
-	public class LiveImageInfo
+	public partial class LiveImageInfo
 	{
 		/// <summary>
 		/// Native live-info pointer, not owned by this wrapper.

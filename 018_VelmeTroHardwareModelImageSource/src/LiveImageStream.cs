@@ -10,7 +10,7 @@ namespace VelmeTro.HardwareModel.ImageSource
 	/// Represents an active LiveImageStream from an ImageGrabber C++ object.
 	/// </summary> 
 	/// <seealso cref="VelmeTro.HardwareModel.ImageSource.BasicImageStream"/>
-	public class LiveImageStream: BasicImageStream
+	public partial class LiveImageStream: BasicImageStream
 	{
 		/// <summary>
 		/// Native live streams below interface version 2 are rejected; higher versions are allowed.

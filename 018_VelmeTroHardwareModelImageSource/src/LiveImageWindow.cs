@@ -7,7 +7,7 @@ namespace VelmeTro.HardwareModel.ImageSource
 	/// Provides access to the window in image coords which is used for the 
 	/// histogram calculation for autobrightness and autocontrast.
 	/// </summary>
-	public class LiveImageWindow
+	public partial class LiveImageWindow
 	{
 		/// <summary>
 		/// Native window pointer, not owned by this wrapper.

@@ -6,7 +6,7 @@ namespace VelmeTro.HardwareModel.ImageSource
 	/// A PerformanceInfo object instance is used to retrieve detailed log
 	/// frame information.
 	/// </summary>
-	public class PerformanceInfo
+	public partial class PerformanceInfo
 	{
 		/// <summary>
 		/// Times are whole milliseconds counted from the start of logging; an int overflows after
@@ -50,7 +50,7 @@ namespace VelmeTro.HardwareModel.ImageSource
 	/// <summary>
 	/// Provides access to internal logging state and results.
 	/// </summary>
-	public class PerformanceLogging
+	public partial class PerformanceLogging
 	{
 		/// <summary>
 		/// Native logging object, shared with callers through GetInnerObject.

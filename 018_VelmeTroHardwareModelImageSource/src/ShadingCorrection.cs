@@ -5,7 +5,7 @@ namespace VelmeTro.HardwareModel.ImageSource
 	/// <summary>
 	/// Summary description for ShadingCorrection.
 	/// </summary>
-	public class ShadingCorrection
+	public partial class ShadingCorrection
 	{
 		/// <summary>
 		/// Native shading correction pointer; its lifetime is managed on the native side.

@@ -8,7 +8,7 @@ namespace VelmeTro.HardwareModel.ImageSource
 	/// <summary>
 	/// Summary description for SourceManager.
 	/// </summary>
-	public class SourceManager
+	public partial class SourceManager
 	{
 	    /// <summary>
 	    /// Native source manager pointer, stored as given without a null check.

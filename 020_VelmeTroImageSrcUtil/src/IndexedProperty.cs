@@ -29,9 +29,8 @@ namespace VelmeTro.ImageSrcUtil
         // When the setting has no info, the call returns without changing anything or throwing.
         if (info != null)
         {
-          // Accepts positions 1 through NumOptions inclusive, so 0 is rejected here; with 4
-          // options, 1 to 4 pass.
-          if (newIndex > 0 && newIndex <= info.NumOptions ())
+          // Accepts positions 0 through NumOptions minus one; with 4 options, 0 to 3 pass.
+          if (newIndex >= 0 && newIndex < info.NumOptions ())
           {
             info.SetCurrentOption (newIndex);
           }

@@ -6,7 +6,7 @@ namespace VelmeTro.HardwareModel.ImageSource.InteropServices
 	/// <summary>
 	/// Provides helper functions for wrapping native AHM objects.
 	/// </summary>
-	public class InteropHelper
+	public partial class InteropHelper
 	{
 		/// <summary>
 		/// Wraps a native AHM image into an IImage.

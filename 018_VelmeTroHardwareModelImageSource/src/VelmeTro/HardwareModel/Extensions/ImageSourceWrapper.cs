@@ -11,7 +11,7 @@ namespace VelmeTro.HardwareModel.Extensions
 	/// <summary>
 	/// Wrapper extension for the image source interfaces.
 	/// </summary> 
-	public class ImageSourceWrapper : IWrapperExtension
+	public partial class ImageSourceWrapper : IWrapperExtension
 	{
 		/// <summary>
 		/// Lowest IId supported by this extension.
@@ -19,7 +19,7 @@ namespace VelmeTro.HardwareModel.Extensions
 		public virtual int MinIId
 		{
 			// The lower bound is the first image source id, 8192.
-			get { return (int)IID.IID_IMAGE_GRABBER; }
+			get { return (int)ImageSource.IID.IID_IMAGE_GRABBER; }
 	    }
 		/// <summary>
 		/// Highest IId supported by this extension.
@@ -27,7 +27,7 @@ namespace VelmeTro.HardwareModel.Extensions
 		public virtual int MaxIId
 		{
 			// The upper bound is 8206; adding an id above it means this bound has to be moved.
-			get { return (int)IID.IID_IMAGE_FILE_SOURCE_MANAGER; }
+			get { return (int)ImageSource.IID.IID_IMAGE_FILE_SOURCE_MANAGER; }
 	    }
 		/// <summary>
 		/// Used to browse only for interfaces supported by this extension.

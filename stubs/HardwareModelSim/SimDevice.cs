@@ -1,0 +1,338 @@
+// Stand-in for the microscope hardware behind the native hardware model (ahm): a simulated stand
+// "detect-a-discovery" with stage X/Y, Z focus (limits, halt, async moves), nosepiece with objectives,
+// filter turret, shutters and lamp; the autofocus unit "dcaf"; the settings store "ahmpersist".
+// The camera "simcam" is in SimCamera.cs. The wrappers of 016/018 reach these objects through ahm.Native.
+using System;
+using System.Collections.Generic;
+using System.Threading;
+using System.Xml;
+
+namespace HardwareSim
+{
+	public delegate void SimValueChanged(SimUnit unit, int iid, int value);
+
+	public class SimUnit
+	{
+		public string Name;
+		public int Type;
+		public int[] Types;
+		public SimUnit Parent;
+		public List<SimUnit> Children = new List<SimUnit>();
+		/// <summary>Interface id -> the simulated object behind it.</summary>
+		public SortedDictionary<int, SimInterface> Ifs = new SortedDictionary<int, SimInterface>();
+		public event SimValueChanged Changed;
+
+		public SimUnit(string name, int type, params int[] isa)
+		{
+			Name = name; Type = type; Types = isa;
+		}
+		public SimUnit Add(SimUnit child) { child.Parent = this; Children.Add(child); return child; }
+		public void AddIf(int iid, object target) { Ifs[iid] = new SimInterface { Unit = this, Iid = iid, Target = target }; }
+		public bool IsA(int type) { return type == Type || Array.IndexOf(Types, type) >= 0; }
+		public void Raise(int iid, int value) { Changed?.Invoke(this, iid, value); }
+		public SimAxis Axis { get { SimInterface i; return Ifs.TryGetValue(0x100, out i) ? i.Target as SimAxis : null; } }
+		public IEnumerable<SimUnit> All()
+		{
+			yield return this;
+			foreach (SimUnit c in Children) foreach (SimUnit u in c.All()) yield return u;
+		}
+	}
+
+	public class SimInterface
+	{
+		public SimUnit Unit;
+		public int Iid;
+		public object Target;
+	}
+
+	/// <summary>State of an asynchronous move, numbered like AsyncResult.EState.</summary>
+	public class SimAsync { public volatile int State; }
+
+	/// <summary>A motorized or coded control value: position in steps, range, soft limits, moves.</summary>
+	public class SimAxis
+	{
+		public SimUnit Unit;
+		public int Value, Min, Max, LowLimit, HighLimit, Speed;
+		/// <summary>Metrics: value * Scale + Offset in the unit of MetricsId (1 = microns).</summary>
+		public double Scale = 1, Offset;
+		public int MetricsId = 1;
+		public Dictionary<int, string> Names = new Dictionary<int, string>();
+		SimAsync pending;
+		int target;
+		Timer timer;
+
+		public SimAxis(SimUnit unit, int min, int max, int value, int speed)
+		{
+			Unit = unit; Min = LowLimit = min; Max = HighLimit = max; Value = value; Speed = speed;
+			foreach (int iid in new[] { 0x100, 0x107, 0x109, 0x10A, 0x10B, 0x10C, 0x10D }) unit.AddIf(iid, this);
+			unit.AddIf(0x106, unit);
+		}
+		public bool Moving { get { return pending != null; } }
+		public int Clamp(int v) { return Math.Max(Math.Max(Min, LowLimit), Math.Min(Math.Min(Max, HighLimit), v)); }
+
+		public void Set(int v)
+		{
+			Halt();
+			Value = Clamp(v);
+			Unit.Raise(0x100, Value);
+		}
+		public SimAsync MoveAsync(int v)
+		{
+			lock (this)
+			{
+				if (pending != null) pending.State = 3;
+				pending = new SimAsync();
+				target = Clamp(v);
+				if (timer == null) timer = new Timer(Step, null, 10, 10);
+				return pending;
+			}
+		}
+		void Step(object o)
+		{
+			int v;
+			lock (this)
+			{
+				if (pending == null) return;
+				Value += Math.Max(-Speed, Math.Min(Speed, target - Value));
+				v = Value;
+				if (Value == target) { pending.State = 1; End(); }
+			}
+			Unit.Raise(0x100, v);
+		}
+		void End()
+		{
+			pending = null;
+			if (timer != null) { timer.Dispose(); timer = null; }
+		}
+		public void Halt()
+		{
+			lock (this) { if (pending != null) { pending.State = 2; End(); } }
+		}
+		public double ToMetrics(int v) { return v * Scale + Offset; }
+		public int FromMetrics(double m) { return (int)Math.Round((m - Offset) / Scale); }
+	}
+
+	public enum SimKind { Int, Float, Bool, String, Index, Array, Properties, Rect }
+
+	public class SimValue
+	{
+		public SimKind Kind;
+		public object V;
+		public SimProperty Owner;
+		public SimValue(SimKind kind, object v) { Kind = kind; V = v; }
+		public void Set(object v)
+		{
+			V = v;
+			if (Owner != null && Owner.Value == this && Owner.Changed != null) Owner.Changed();
+		}
+	}
+
+	public class SimProperty
+	{
+		public int Id;
+		public SimValue Value;
+		/// <summary>1 read, 2 write, 3 read-write (Property.EAccessRights).</summary>
+		public int Access = 3;
+		/// <summary>Info kind: 0 none, 1 range, 2 enumeration, 3 rectangle.</summary>
+		public int InfoKind;
+		public List<SimValue> Options;
+		public SimValue Min, Max, Default;
+		public Action Changed;
+
+		public SimProperty(int id, SimKind kind, object v)
+		{
+			Id = id; Value = new SimValue(kind, v) { Owner = this }; Default = new SimValue(kind, v);
+		}
+		public SimProperty Range(object min, object max)
+		{
+			InfoKind = 1; Min = new SimValue(Value.Kind, min); Max = new SimValue(Value.Kind, max); return this;
+		}
+		public SimProperty Enum(params object[] options)
+		{
+			InfoKind = 2; Options = new List<SimValue>();
+			foreach (object o in options) Options.Add(new SimValue(Value.Kind == SimKind.Index ? SimKind.String : Value.Kind, o));
+			return this;
+		}
+		public int CurrentOption()
+		{
+			for (int i = 0; Options != null && i < Options.Count; i++) if (Equals(Options[i].V, Value.V)) return i;
+			return -1;
+		}
+	}
+
+	public class SimProperties
+	{
+		public List<SimProperty> List = new List<SimProperty>();
+		public SimProperty Add(SimProperty p) { List.Add(p); return p; }
+		public SimProperty Find(int id) { return List.Find(p => p.Id == id); }
+	}
+
+	/// <summary>Settings of a set of units (control values by unit name), as the native snapshots hold them.</summary>
+	public class SimSnapshot
+	{
+		public Dictionary<string, int> Values = new Dictionary<string, int>();
+
+		public void Read(List<SimUnit> units)
+		{
+			Values.Clear();
+			foreach (SimUnit u in units) foreach (SimUnit d in u.All()) if (d.Axis != null) Values[d.Name] = d.Axis.Value;
+		}
+		public void Write(List<SimUnit> units)
+		{
+			foreach (SimUnit u in units)
+				foreach (SimUnit d in u.All())
+				{
+					int v;
+					if (d.Axis != null && Values.TryGetValue(d.Name, out v)) d.Axis.Set(v);
+				}
+		}
+		public string Xml()
+		{
+			XmlDocument doc = new XmlDocument();
+			XmlElement root = doc.CreateElement("snapshot");
+			doc.AppendChild(root);
+			foreach (KeyValuePair<string, int> kv in Values)
+			{
+				XmlElement e = doc.CreateElement("unit");
+				e.SetAttribute("name", kv.Key);
+				e.SetAttribute("value", kv.Value.ToString());
+				root.AppendChild(e);
+			}
+			return doc.OuterXml;
+		}
+		public void FromXml(XmlNode root)
+		{
+			Values.Clear();
+			foreach (XmlNode n in root.SelectNodes("descendant-or-self::unit"))
+				Values[n.Attributes["name"].Value] = int.Parse(n.Attributes["value"].Value);
+		}
+		public void WriteFile(string file, string path)
+		{
+			XmlDocument doc = new XmlDocument();
+			if (System.IO.File.Exists(file)) doc.Load(file);
+			XmlNode at = doc;
+			foreach (string part in (path ?? "").Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries))
+			{
+				XmlNode next = at.SelectSingleNode(part) ?? at.AppendChild(doc.CreateElement(part));
+				at = next;
+			}
+			XmlNode old = at.SelectSingleNode("snapshot");
+			if (old != null) at.RemoveChild(old);
+			XmlDocument mine = new XmlDocument();
+			mine.LoadXml(Xml());
+			at.AppendChild(doc.ImportNode(mine.DocumentElement, true));
+			doc.Save(file);
+		}
+		public void ReadFile(string file, string path)
+		{
+			XmlDocument doc = new XmlDocument();
+			doc.Load(file);
+			string xp = (path ?? "").Trim('/');
+			XmlNode at = xp.Length == 0 ? doc : doc.SelectSingleNode(xp);
+			FromXml(at.SelectSingleNode("descendant-or-self::snapshot"));
+		}
+	}
+
+	/// <summary>The autofocus unit: scans Z over its range and stops at the sharpest plane the camera sees.</summary>
+	public class SimAutofocus
+	{
+		public SimUnit Microscope;
+		public SimCamera Camera;
+		public string ParametersFile;
+
+		public void Run(int mode)
+		{
+			SimAxis z = SimWorld.Z;
+			SimCamera cam = Camera ?? SimWorld.Camera;
+			// mode bit 1 (start global) scans the whole range, otherwise +-200 um around the current plane
+			int lo = (mode & 1) != 0 ? z.Clamp(z.Min) : z.Clamp(z.Value - 2000);
+			int hi = (mode & 1) != 0 ? z.Clamp(z.Max) : z.Clamp(z.Value + 2000);
+			int step = Math.Max(1, (hi - lo) / 20);
+			int best = z.Value;
+			while (true)
+			{
+				double bestScore = -1;
+				for (int p = lo; p <= hi; p += step)
+				{
+					double s = cam.Sharpness(p);
+					if (s > bestScore) { bestScore = s; best = p; }
+				}
+				if (step == 1) break;
+				lo = z.Clamp(best - step); hi = z.Clamp(best + step);
+				step = Math.Max(1, step / 4);
+			}
+			z.Set(best);
+		}
+	}
+
+	/// <summary>The simulated hardware tree, built once.</summary>
+	public static class SimWorld
+	{
+		public static readonly List<SimUnit> Roots = new List<SimUnit>();
+		public static SimAxis X, Y, Z, Nosepiece, Turret;
+		public static SimCamera Camera;
+		/// <summary>Magnification of the objectives at nosepiece positions 1..5.</summary>
+		public static readonly double[] Magnifications = { 2.5, 5, 10, 20, 40 };
+		public static readonly string[] Cubes = { "BF", "A", "GFP", "TX2" };
+		/// <summary>Z position (0.1 um steps) at which the specimen is in focus.</summary>
+		public const int FocusPlane = 25000;
+
+		static SimWorld()
+		{
+			SimUnit mic = new SimUnit("detect-a-discovery", 4096, 4097, 4098, 4099);
+			Roots.Add(mic);
+			mic.AddIf(0x104, Props(new SimProperty(271, SimKind.String, "sim 1.0")));
+			SimUnit stage = mic.Add(new SimUnit("stage", 4112));
+			X = new SimAxis(stage.Add(new SimUnit("stage-x", 4122)), 0, 100000, 50000, 500) { Scale = 1 };
+			Y = new SimAxis(stage.Add(new SimUnit("stage-y", 4123)), 0, 100000, 50000, 500) { Scale = 1 };
+			Z = new SimAxis(mic.Add(new SimUnit("zdrive", 4101)), 0, 50000, 20000, 200) { Scale = 0.1 };
+			SimUnit nose = mic.Add(new SimUnit("nosepiece", 4100));
+			Nosepiece = new SimAxis(nose, 1, 5, 3, 1) { MetricsId = 3 };
+			SimProperties objectives = new SimProperties();
+			List<SimValue> objs = new List<SimValue>();
+			for (int i = 0; i < Magnifications.Length; i++)
+			{
+				SimProperties o = new SimProperties();
+				o.Add(new SimProperty(4099, SimKind.Float, Magnifications[i]));
+				o.Add(new SimProperty(6156, SimKind.Float, Math.Min(0.95, 0.02 * Magnifications[i] + 0.05))); // NA
+				o.Add(new SimProperty(4098, SimKind.String, Magnifications[i] + "x"));
+				objs.Add(new SimValue(SimKind.Properties, o));
+				Nosepiece.Names[i + 1] = Magnifications[i] + "x";
+				nose.AddIf(0x110, Nosepiece);
+			}
+			objectives.Add(new SimProperty(4097, SimKind.Array, objs));
+			nose.AddIf(0x104, objectives);
+			SimUnit turret = mic.Add(new SimUnit("il-turret", 4104));
+			Turret = new SimAxis(turret, 1, Cubes.Length, 1, 1) { MetricsId = 3 };
+			for (int i = 0; i < Cubes.Length; i++) Turret.Names[i + 1] = Cubes[i];
+			turret.AddIf(0x110, Turret);
+			new SimAxis(mic.Add(new SimUnit("il-shutter", 4134)), 0, 1, 1, 1) { MetricsId = 3 };
+			new SimAxis(mic.Add(new SimUnit("tl-shutter", 4133)), 0, 1, 1, 1) { MetricsId = 3 };
+			new SimAxis(mic.Add(new SimUnit("tl-lamp", 4216)), 0, 255, 128, 255) { MetricsId = 2, Scale = 12.0 / 255 };
+
+			SimUnit dcaf = new SimUnit("dcaf", 12544);
+			SimAutofocus af = new SimAutofocus();
+			dcaf.AddIf(0x3100, af);
+			dcaf.AddIf(0x3101, af);
+			Roots.Add(dcaf);
+			SimUnit persist = new SimUnit("ahmpersist", 16);
+			persist.AddIf(0x105, new SimSnapshot());
+			Roots.Add(persist);
+			Camera = new SimCamera();
+			Roots.Add(Camera.Unit);
+		}
+
+		static SimProperties Props(params SimProperty[] list)
+		{
+			SimProperties p = new SimProperties();
+			p.List.AddRange(list);
+			return p;
+		}
+
+		public static SimUnit Find(string name)
+		{
+			foreach (SimUnit r in Roots) foreach (SimUnit u in r.All()) if (string.Equals(u.Name, name, StringComparison.OrdinalIgnoreCase)) return u;
+			return null;
+		}
+	}
+}
