@@ -56,7 +56,17 @@ namespace VelmeTro.HardwareModel
 			UNDEF = 0,
 			READ = 1,
 			WRITE = 2,
-			READWRITE = 3
+			READWRITE = 3,
+			// the names the framework (part 015) uses
+			EAR_READ = READ,
+			EAR_WRITE = WRITE,
+			EAR_READ_WRITE = READWRITE,
+			ReadOnly = READ,
+			WriteOnly = WRITE,
+			ReadWrite = READWRITE,
+			PROP_ACCESS_RIGHT_READ = READ,
+			PROP_ACCESS_RIGHT_WRITE = WRITE,
+			PROP_ACCESS_RIGHT_READ_WRITE = READWRITE
 		};
 		public unsafe Property(ahm.Property * pnogcProperty)
 		{

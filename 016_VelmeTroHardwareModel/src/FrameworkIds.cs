@@ -1,0 +1,34 @@
+namespace VelmeTro.HardwareModel
+{
+	/// <summary>
+	/// Interface ids under the names the framework's microscope model (part 015) uses; the values are those of IID.
+	/// </summary>
+	public static class IntType
+	{
+		public const int CONTROL = (int)IID.IID_BASIC_CONTROL_VALUE;
+		public const int PROPERTY = (int)IID.IID_PROPERTIES;
+		public const int EVENT = (int)IID.IID_EVENT_SOURCE;
+		public const int CONTRAST = (int)IID.IID_MICROSCOPE_CONTRASTING_METHODS;
+		public const int SHEAR = (int)IID.IID_MICROSCOPE_SHEARING;
+		public const int ILSHEAR = (int)IID.IID_MICROSCOPE_IL_SHEARING;
+	}
+
+	/// <summary>
+	/// States of an asynchronous move under the framework's names; the values are those of AsyncResult.EState.
+	/// </summary>
+	public enum TIdxxState
+	{
+		TIdST_Laufend = AsyncResult.EState.INPROGRESS
+	}
+
+	namespace ControlModel
+	{
+		/// <summary>Control interface ids under the framework's names; the values are those of IID.</summary>
+		public enum InterfaceID : uint
+		{
+			I_BCS = IID.IID_BASIC_CONTROL_STATE,
+			I_HCV = IID.IID_HALT_CONTROL_VALUE,
+			I_DCVA = IID.IID_DIRECTED_CONTROL_VALUE_ASYNC
+		}
+	}
+}
