@@ -107,7 +107,7 @@ namespace VelmeTro.Framework.DisplayEngine
 		/// </summary>
 		public StretchImageMode StretchMode
 		{
-			get					   { return (Settings != null) ? Settings.StretchMode : StretchImageMode.NearestNeighbour; }
+			get					   { return (Settings != null) ? Settings.StretchMode : StretchImageMode.Fit; }
 			set { if (Settings != null) Settings.StretchMode = value; }
 		}
 

@@ -2,7 +2,6 @@ namespace VelmeTro.Framework.DisplayEngine
 {
   using System;
   using System.Drawing;
-  using System.Drawing.Drawing2D;
   using System.Resources;
   using Microsoft.DirectX;
   using Microsoft.DirectX.Direct3D;
@@ -1296,7 +1295,7 @@ namespace VelmeTro.Framework.DisplayEngine
         rectWidth, rectHeight);
 
       bool noStretching = false;
-      if (this.stretchMode == StretchImageMode.DownOnly)
+      if (this.stretchMode == StretchImageMode.CompressOnly)
       {
         // DownOnly leaves the image at its native size only when it is smaller than the target on
         // both axes. If it is larger on either axis, it is scaled to fit.

@@ -3,9 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.Windows.Forms;
-using VelmeTro.Framework.Caching;
 using VelmeTro.Framework.LinqEmulation;
-using VelmeTro.Framework.Mathematics;
 
 namespace VelmeTro.Framework.DisplayEngine
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using VelmeTro.Framework.Geometry;
-using VelmeTro.Framework.GraphicsMathExtensionMethods;
 
 namespace VelmeTro.Framework.DisplayEngine.Drawing
 {
@@ -236,7 +235,7 @@ namespace VelmeTro.Framework.DisplayEngine.Drawing
 					// The centre is the midpoint of the first two vertices only. With fewer than
 					// two vertices it is the origin.
 					center = (_vertices.Count > 1
-							 ? (PointF)((new Point2(_vertices[0]) + new Point2(_vertices[1])) / 2)
+							 ? (PointF)((new DxPoint(_vertices[0]) + new DxPoint(_vertices[1])) * 0.5f)
 							 : default(PointF));
 				}
 				return center;

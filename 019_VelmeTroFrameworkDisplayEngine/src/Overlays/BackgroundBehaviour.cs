@@ -1,6 +1,5 @@
 using System.Windows.Forms;
 using System.Drawing.Drawing2D;
-using VelmeTro.Framework.DisplayEngine.Graphics;
 using VelmeTro.Framework.DisplayEngine.Drawing;
 
 namespace VelmeTro.Framework.DisplayEngine.Overlays

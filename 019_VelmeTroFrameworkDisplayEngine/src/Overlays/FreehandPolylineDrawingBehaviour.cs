@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using VelmeTro.Framework.Geometry;
-using VelmeTro.Framework.DisplayEngine.Graphics;
 using VelmeTro.Framework.DisplayEngine.Drawing;
 
 namespace VelmeTro.Framework.DisplayEngine.Overlays

@@ -373,9 +373,9 @@ namespace VelmeTro.Framework.DisplayEngine.Overlays
             // units, and the result is rounded; for example, 3,4 apart gives 5.
             if (points.Length > 1)
             {
-                Point2 p1 = new Point2(this.LocalToMouse(points[0]));
-                Point2 p2 = new Point2(this.LocalToMouse(points[1]));
-                double refDist = (p1 - p2).Length;
+                DxPoint p1 = new DxPoint(this.LocalToMouse(points[0]));
+                DxPoint p2 = new DxPoint(this.LocalToMouse(points[1]));
+                double refDist = (p1 - p2).Magnitude;
                 return (Math.Round(refDist));
             }
             return 0.0;

@@ -6,7 +6,6 @@ using VelmeTro.Imaging;
 using VelmeTro.Framework.DisplayEngine;
 using VelmeTro.HardwareModel;
 using VelmeTro.HardwareModel.ImageSource;
-using VelmeTro.Services;
 
 namespace VelmeTro.Framework.LiveImageViewer
 {
@@ -42,8 +41,8 @@ namespace VelmeTro.Framework.LiveImageViewer
             theDSRenderer.BackgroundColour = this.BackColor;
             // Configure the renderers to render
             // images with correct aspect ratio
-            theStreamRenderer.StretchMode = StretchImageMode.DestinationSourceAspectRatio;
-            theDSRenderer.StretchMode = StretchImageMode.DestinationSourceAspectRatio;
+            theStreamRenderer.StretchMode = StretchImageMode.Fit;
+            theDSRenderer.StretchMode = StretchImageMode.Fit;
             ActiveLiveRenderer = theDSRenderer;
         }
 
@@ -305,7 +304,7 @@ namespace VelmeTro.Framework.LiveImageViewer
             base.Dispose(disposing);
         }
 
-        protected override void OnError(string methodName, Exception error)
+        protected override void OnError(string methodName, System.Exception error)
         {
             ReportError("VelmeTro.ImageViewer.LiveImageViewer", methodName, error);
         }
