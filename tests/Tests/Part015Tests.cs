@@ -1,0 +1,93 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using Triangulation.Mathematics;
+using VelmeTro.Framework;
+using Xunit;
+
+namespace VelmeTro.Tests
+{
+    public class Part015Tests
+    {
+        [Fact]
+        public void PredictiveFocusInterpolatesInsideTheMeasuredMesh()
+        {
+            // z = 1 + x + 3y on the corners and the middle of a square, with the middle raised by 2.
+            var focus = new PredictiveFocus();
+            focus.SetPoints(new[]
+            {
+                new Point3D(0, 0, 1), new Point3D(10, 0, 11), new Point3D(0, 10, 31),
+                new Point3D(10, 10, 41), new Point3D(5, 5, 23)
+            });
+            double z = 0;
+            Assert.True(focus.GetZ(5, 5, ref z));
+            Assert.Equal(23, z, 6);
+            // On the edge (0,0)-(10,0), halfway: only the corners count there.
+            Assert.True(focus.GetZ(5, 0, ref z));
+            Assert.Equal(6, z, 6);
+        }
+
+        [Fact]
+        public void PredictiveFocusNeedsThreeDistinctPoints()
+        {
+            var focus = new PredictiveFocus();
+            var ex = Assert.Throws<ArgumentException>(() => focus.SetPoints(new[]
+            {
+                new Point3D(0, 0, 1), new Point3D(0, 0, 1), new Point3D(1, 1, 1)
+            }));
+            Assert.StartsWith("Not enough points", ex.Message);
+            Assert.EndsWith("3", ex.Message);
+        }
+
+        [Fact]
+        public void TriangulationOfRandomPointsIsDelaunay()
+        {
+            var rnd = new Random(7);
+            var pts = new List<Vector>();
+            for (int i = 0; i < 60; i++)
+            {
+                pts.Add(new Vector(Math.Round(rnd.NextDouble() * 100, 2), Math.Round(rnd.NextDouble() * 100, 2)));
+            }
+            Triangle[] tris = new TriangulationCmd(pts.ToArray()).Run();
+            // Euler: a triangulation of n points with h on the hull has 2n - 2 - h triangles.
+            Assert.Equal(2 * pts.Count - 2 - HullSize(pts), tris.Length);
+            foreach (Triangle t in tris)
+            {
+                foreach (Vector p in pts)
+                {
+                    Assert.False(InCircle(t, p[0], p[1]), "point inside a circumcircle");
+                }
+            }
+        }
+
+        private static bool InCircle(Triangle t, double x, double y)
+        {
+            double ax = t.Point1.X, ay = t.Point1.Y, bx = t.Point2.X, by = t.Point2.Y, cx = t.Point3.X, cy = t.Point3.Y;
+            double d = 2 * (ax * (by - cy) + bx * (cy - ay) + cx * (ay - by));
+            double ux = ((ax * ax + ay * ay) * (by - cy) + (bx * bx + by * by) * (cy - ay) + (cx * cx + cy * cy) * (ay - by)) / d;
+            double uy = ((ax * ax + ay * ay) * (cx - bx) + (bx * bx + by * by) * (ax - cx) + (cx * cx + cy * cy) * (bx - ax)) / d;
+            double r = Math.Sqrt((ax - ux) * (ax - ux) + (ay - uy) * (ay - uy));
+            return Math.Sqrt((x - ux) * (x - ux) + (y - uy) * (y - uy)) < r * (1 - 1e-5);
+        }
+
+        private static int HullSize(List<Vector> pts)
+        {
+            int h = 0;
+            for (int i = 0; i < pts.Count; i++)
+            {
+                for (int j = 0; j < pts.Count; j++)
+                {
+                    if (i == j) continue;
+                    bool allLeft = true;
+                    foreach (Vector p in pts)
+                    {
+                        double c = (pts[j][0] - pts[i][0]) * (p[1] - pts[i][1]) - (pts[j][1] - pts[i][1]) * (p[0] - pts[i][0]);
+                        if (c < 0) { allLeft = false; break; }
+                    }
+                    if (allLeft) { h++; break; }
+                }
+            }
+            return h;
+        }
+    }
+}
