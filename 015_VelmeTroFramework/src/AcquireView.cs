@@ -5,7 +5,6 @@ using System.Data;
 using System.Windows.Forms;
 using System.IO;
 using System.Drawing.Imaging;
-using FrameworkComponents;
 using System.Reflection;
 using System.Diagnostics;
 using System.Resources;
@@ -25,15 +24,15 @@ namespace VelmeTro.Framework
     // An optional handler which overrides the standard image capture code.
     private System.EventHandler _actionEventHandler;
     
-    private FrameworkComponents.CalibrationControl _calibrationControl = null;
-    private FrameworkComponents.CalibrationModel _calibrationModel;
+    private CalibrationControl _calibrationControl = null;
+    private CalibrationModel _calibrationModel;
     private CameraHWModel _camera;
     private AdjustCameraSettings _exposureAdjustCtrl = null;
-    private FrameworkComponents.Interfaces.ILiveHistogramCtrl _histoCtrl;
+    private ILiveHistogramCtrl _histoCtrl;
     private ImagePreferences _imagePrefs;
-    private FrameworkComponents.CameraProcessing _processingCtrl = null;
-    private FrameworkComponents.Interfaces.ICameraRegions _roiCtrl;
-    private FrameworkComponents.Interfaces.ICameraSetupCtrl _setup;
+    private CameraProcessing _processingCtrl = null;
+    private ICameraRegions _roiCtrl;
+    private ICameraSetupCtrl _setup;
     private Action _restrictCalibrationCallback;
     private bool _isAlrinorActionButtonClickSubscribed = false;
 
@@ -217,7 +216,7 @@ namespace VelmeTro.Framework
           new EventHandler(exposureAdjustCtrl_ResetButtonClicked);
       }
 
-      _processingCtrl = new FrameworkComponents.CameraProcessing();
+      _processingCtrl = new CameraProcessing();
       _processingCtrl.SetCamera(_camera);
 
       _setup = CreateCameraControlsFactory.CreateCameraSetupControl(
@@ -229,9 +228,9 @@ namespace VelmeTro.Framework
       // Initialize controls based on limited regions of interest and educational switch.
       if (!theFramework.IsRunningLASEducational)
       {
-        _roiCtrl = new FrameworkComponents.CameraRegions();
+        _roiCtrl = new CameraRegions();
         
-        _histoCtrl = new FrameworkComponents.LiveHistogramCtrl();
+        _histoCtrl = new LiveHistogramCtrl();
                 
         _calibrationControl = new CalibrationControl(theFramework, _calibrationModel, _camera,
           _resourceManager);

@@ -32,7 +32,8 @@ namespace VelmeTro.Framework
 	public class CameraHWModel : 
         BaseHardwareModel,
         ILiveCamera,
-        ICameraHwModel
+        ICameraHwModel,
+        ImagingInterfaces.IDisplaySource
 	{
         /// <summary>
         /// The camera dc camera.

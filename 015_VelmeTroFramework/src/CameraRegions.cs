@@ -178,7 +178,7 @@ namespace VelmeTro.Framework
             resources.ApplyResources(this.focusIndicator, "focusIndicator");
             this.focusIndicator.CurrentFocusScore = 200F;
             this.focusIndicator.Name = "focusIndicator";
-            this.focusIndicator.OrientationLayout = VelmeTro.Framework.Orientation.Horizontal;
+            this.focusIndicator.OrientationLayout = System.Windows.Forms.Orientation.Horizontal;
             // 
             // spotExposureCheckBox
             // 

@@ -10,28 +10,6 @@ using VelmeTro.Framework.MicControl.Discovery;
 namespace VelmeTro.Framework.MicControl
 {
     /// <summary>
-    /// The current mode of the all of the IL's internal filter wheels
-    /// </summary>
-    public enum IFWMode
-    {
-        /// <summary>
-        /// No known FW is active
-        /// </summary>
-        None,   
-        /// <summary>
-        /// The ifw mode is in Fluo mode
-        /// </summary>
-        FLUO,   
-        /// <summary>
-        /// The ifw mode is in DIC transmitted light mode
-        /// </summary>
-        DIC,    
-        /// <summary>
-        /// The ifw mode is in DIA transmitted light mode
-        /// </summary>
-        DIA     
-    }
-    /// <summary>
     /// This class represents an abstraction of the ILAxis and all its components including the
     /// Filter wheel, the IFW, the FIM, the ExMan and the FilterTurret.
     /// </summary>

@@ -22,7 +22,7 @@ namespace VelmeTro.Framework.MicControl.Discovery
         private bool empty = false;               	// is the filter cube empty
 
         // The Discovery SDK filter cube object, which bases off Discovery API.
-        private DiscoveryApi.MicFCubeClass filterCube;
+        private MicFCubeClass filterCube;
 
         // The container of the compatible contrast methods names.
         // The reason of making it an instance memeber but not a static one is to avoid
@@ -35,7 +35,7 @@ namespace VelmeTro.Framework.MicControl.Discovery
         /// </summary>
         /// <param name="filterCube">DiscoverSDK filter cube</param>
         /// <exception cref="NullReferenceException">filter paramter must not be null</exception>
-        public DiscoveryFilter(DiscoveryApi.MicFCubeClass filterCube)
+        public DiscoveryFilter(MicFCubeClass filterCube)
         {
             this.filterCube = filterCube;
             // A null cube is rejected here, so every other member can use filterCube without

@@ -120,7 +120,7 @@ namespace VelmeTro.Framework.MicControl.Discovery
                             // reads items 0..5.
                             for (int index = this.minPosition - 1; index < this.maxPosition; ++index)
                             {
-                                DiscoveryApi.MicFCubeClass filterCube = (DiscoveryApi.MicFCubeClass)turretComponent.theItems[index];
+                                MicFCubeClass filterCube = (MicFCubeClass)turretComponent.theItems[index];
                                 // This constructor throws if the SDK returns a null cube, which
                                 // aborts Initialise.
                                 DiscoveryFilter discoveryFilter = new DiscoveryFilter(filterCube);
