@@ -27,6 +27,9 @@ namespace VelmeTro.GUI
         private   bool isVisible;
 		#endregion
 
+		/// <summary>No context menu (026 WavelengthColourPickerCtrl sets it on its labels).</summary>
+		public static readonly RALVONOContextMenu NONE = null;
+
 		#region Constructor
 
 		public RALVONOContextMenu()
