@@ -5,7 +5,12 @@ using System.Drawing.Imaging;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
+using System.Windows.Forms;
+using System.Xml;
+using Alrinor.HCM;
+using VelmeTro.GUI;
 using VelmeTro.Framework;
 using VelmeTro.Framework.ConfigurationData;
 using VelmeTro.Framework.Diagnostics;
@@ -181,6 +186,57 @@ namespace VelmeTro.Tests
         {
             Assert.True(DeviceInformation.IsRemovable("/"));
             Assert.False(DeviceInformation.IsUsbDevice("/"));
+        }
+
+        [Fact]
+        public void ConfigReaderCollectsRepeatedPropertiesAndInnerText()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "h026hw" + Guid.NewGuid().ToString("N") + ".xml");
+            File.WriteAllText(file, "<Device><Stage><Axis name=\"X\" max=\"100\"/><Axis name=\"Y\" max=\"50\"/></Stage>" +
+                "<Camera><!-- c --><Model>DFC</Model></Camera></Device>");
+            try
+            {
+                var reader = new ClassXMLConfigReader();
+                var axes = reader.GetDeviceCoreProperty(file, "Stage", "Axis");
+                Assert.Equal(2, axes.Count);
+                Assert.Equal(new object[] { "X", "100" }, ((System.Collections.ArrayList)axes[0]).ToArray());
+                Assert.Equal(new object[] { "Axis", "name", "Y", "max", "50" },
+                    ((System.Collections.ArrayList)reader.GetDeviceCoreProperty(file, "Stage", "**")[1]).ToArray());
+                Assert.Equal(new object[] { "DFC" }, reader.GetDeviceCoreProperty(file, "Camera", "Model").ToArray());
+                Assert.Equal("Model", reader.GetDeviceCoreNode(file, "Camera", "Model").Name);
+                Assert.Empty(reader.GetDeviceCoreProperty(file + ".missing", "Stage", "Axis"));
+                Assert.Null(reader.GetDeviceCoreNode(file, "Lamp", "Power"));
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
+        [Fact]
+        public void HistogramFillsTheAreaUnderTheCurveUpToItsTallestBin()
+        {
+            using (var control = new ImageHistogramCtrl())
+            {
+                var histogram = new int[256];
+                histogram[200] = 10000;
+                control.Histogram = histogram;
+                var box = (PictureBox)control.Controls[0];
+                MethodInfo paint = typeof(ImageHistogramCtrl).GetMethod("pictureBox1_Paint", BindingFlags.NonPublic | BindingFlags.Instance);
+                using (var bitmap = new Bitmap(box.Width, box.Height))
+                {
+                    using (var g = Graphics.FromImage(bitmap))
+                        paint.Invoke(control, new object[] { box, new PaintEventArgs(g, new Rectangle(Point.Empty, box.Size)) });
+                    // Bin 200 sits at 5 + 200 * (298 - 10) / 255 = 231 and reaches the top.
+                    Assert.Equal(Color.Gray.ToArgb(), bitmap.GetPixel(231, 2).ToArgb());
+                    Assert.Equal(Color.White.ToArgb(), bitmap.GetPixel(60, 2).ToArgb());
+
+                    control.ApplyFalseColour(true, Color.Red, false);
+                    using (var g = Graphics.FromImage(bitmap))
+                        paint.Invoke(control, new object[] { box, new PaintEventArgs(g, new Rectangle(Point.Empty, box.Size)) });
+                    Assert.Equal(Color.Red.ToArgb(), bitmap.GetPixel(231, 2).ToArgb());
+                }
+            }
         }
     }
 }
