@@ -158,6 +158,24 @@ namespace VelmeTro.Tests
         }
 
         [Fact]
+        public void OneBitConversionsKeepTheirThresholds()
+        {
+            using (var bitmap = new Bitmap(3, 1, PixelFormat.Format24bppRgb))
+            {
+                bitmap.SetPixel(0, 0, Color.Black);
+                bitmap.SetPixel(1, 0, Color.FromArgb(1, 0, 0));
+                bitmap.SetPixel(2, 0, Color.FromArgb(77, 77, 77));
+                using (Bitmap anyLight = ImageUtilities.SimpleBitmapTo1Bpp(bitmap))
+                using (Bitmap bright = ImageUtilities.BitmapTo1Bpp(bitmap))
+                {
+                    Assert.Equal(PixelFormat.Format1bppIndexed, anyLight.PixelFormat);
+                    Assert.Equal(new[] { 0, 255, 255 }, new[] { anyLight.GetPixel(0, 0).R, anyLight.GetPixel(1, 0).R, anyLight.GetPixel(2, 0).R }.Select(b => (int)b));
+                    Assert.Equal(new[] { 0, 0, 255 }, new[] { bright.GetPixel(0, 0).R, bright.GetPixel(1, 0).R, bright.GetPixel(2, 0).R }.Select(b => (int)b));
+                }
+            }
+        }
+
+        [Fact]
         public void StopWatchMeasuresElapsedTime()
         {
             var watch = new StopWatch();
