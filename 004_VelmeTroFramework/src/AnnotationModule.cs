@@ -641,7 +641,7 @@ namespace VelmeTro.Framework
 
             if (!string.IsNullOrEmpty(CurrentImageFilename))
             {
-                ImageInfoFile.ReadImageInfo(CurrentImageFilename, ref _currentImageTime, ref _currentImageDate, ref Description, ref timeOriginal);
+                ImageInfoFile.ReadImageInfo(CurrentImageFilename, out _currentImageTime, out _currentImageDate, out Description, out timeOriginal);
 
                 ProcessView.ImageDescription = (Description != null) ? Description : string.Empty;
 

@@ -9,9 +9,7 @@ using System.Reflection;
 using System.Resources;
 using System.Text;
 using System.Windows.Forms;
-using VelmeTro.CommonUI;
 using VelmeTro.GUI;
-using VelmeTro.Utilities;
 using VelmeTro.Framework.Diagnostics;
 
 #endregion

@@ -12,7 +12,6 @@ using System.Globalization;
 
 using VelmeTro.Drawing;
 using VelmeTro.GUI;
-using VelmeTro.Utilities;
 using VelmeTro.Framework.Diagnostics;
 
 using ScreenResolution;

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 
 using Leadtools;
 
-using VelmeTro.AHMCommunication;
 using VelmeTro.Framework;
 using VelmeTro.Utils;
 

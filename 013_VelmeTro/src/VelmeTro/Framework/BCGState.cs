@@ -1,9 +1,5 @@
-using Utilities;
-using ImagingInterfaces;
 using Leadtools;
 using Leadtools.ImageProcessing.Color;
-using ImagingLibrary;
-using GUILibrary;
 using VelmeTro.GUI;
 
 namespace VelmeTro.Framework {

@@ -3,7 +3,6 @@ using System.Reflection;
 using System.Windows.Forms;
 using System.Diagnostics;
 using System.Drawing;
-using ImagingLibrary;
 using System.Resources;
 using VelmeTro.Framework.Diagnostics;
 

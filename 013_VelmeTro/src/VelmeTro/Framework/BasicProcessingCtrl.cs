@@ -2,10 +2,7 @@ using System;
 using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
-using ImageDisplay;
 using VelmeTro.GUI;
-using VelmeTro.ImagingLibrary;
-using Utilities;
 
 namespace VelmeTro.Framework
 {

@@ -11,8 +11,6 @@ namespace VelmeTro.Framework {
     using System.Reflection;
 
 	using VelmeTro.GUI;
-	using VelmeTro.GUIComponents;
-	using VelmeTro.Utilities;
     using VelmeTro.Framework.Diagnostics;
 
 	using Leadtools;

@@ -6,7 +6,6 @@ using System.Reflection;
 using Microsoft.Win32;
 using VelmeTro.SubControls;
 using VelmeTro.GUI;
-using VelmeTro.Utilities;
 using VelmeTro.Framework.Diagnostics;
 using VelmeTro.Framework.Resources;
 using VelmeTro.Framework.Utilities;

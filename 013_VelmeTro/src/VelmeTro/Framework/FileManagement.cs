@@ -11,7 +11,7 @@ using System.Text;
 using System.Windows.Forms;
 using VelmeTro.GUI;
 using ShellDll;
-using Utilities;
+using VelmeTro.Framework.Utilities;
 
 namespace VelmeTro.Framework
 {

@@ -9,7 +9,6 @@ using System.Collections.ObjectModel;
 using System.Collections.Specialized;
 using VelmeTro.GUI;
 using VelmeTro.SubControls;
-using VelmeTro.UserManagement;
 
 namespace VelmeTro.Framework
 {

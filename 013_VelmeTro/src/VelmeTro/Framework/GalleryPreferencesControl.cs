@@ -4,9 +4,7 @@ using System.Resources;
 using System.ComponentModel;
 using System.Windows.Forms;
 using System.Data;
-using VelmeTro.Framework.Properties ;
 using VelmeTro.Framework.Resources ;
-using VelmeTro.UtilityLibrary;
 using VelmeTro.GUI;
 
 namespace VelmeTro.Framework

@@ -6,8 +6,6 @@ using System.Security;
 using System.Diagnostics;
 using System.Diagnostics.CodeAnalysis;
 using System.Windows.Forms;
-using Alrinor.ImageProcessing.ImageDisplay;
-using Alrinor.ImageProcessing.ImageThumbnail;
 using VelmeTro.Framework.Diagnostics;
 using Microsoft.Win32;
 

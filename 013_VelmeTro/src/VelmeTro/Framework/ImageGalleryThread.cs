@@ -5,9 +5,7 @@ using System.Threading;
 using System.Diagnostics;
 using System.Drawing;
 using System.Windows.Forms;
-using VelmeTro.Legacy.GUI.Gallery;
 using VelmeTro.Framework.NTFS;
-using VelmeTro.Framework.VideoControl;
 using VelmeTro.General;
 using VelmeTro.Framework.Diagnostics;
 

@@ -4,9 +4,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.IO;
 using VelmeTro.GUI;
-using Utilities;
 using FrameworkComponents;
-using ImageDisplay;
 namespace VelmeTro.Framework
 {
     /// <summary>

@@ -3,7 +3,6 @@
 using System;
 using System.Drawing.Printing;
 using VelmeTro.GUI;
-using VelmeTro.UtilityLibrary.UtlString;
 
 #endregion
 

@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using VelmeTro.Framework.Data;
 
 namespace VelmeTro.Framework
 {

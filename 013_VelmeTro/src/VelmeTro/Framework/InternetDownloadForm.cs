@@ -5,7 +5,6 @@ using System.Resources;
 
 using VelmeTro.GUI;
 
-using Utils.WebDownload;
 
 
 namespace VelmeTro.Framework

@@ -6,7 +6,6 @@ using System.ComponentModel;
 
 using VelmeTro.GUI;
 using VelmeTro.SubControls;
-using VelmeTro.ExceptionHandling;
  
 namespace VelmeTro.Framework
 {

@@ -1,4 +1,3 @@
-using VelmeTro.Framework.Data;
 
 namespace VelmeTro.Framework
 {

@@ -1,5 +1,4 @@
 using System;
-using VelmeTro.UtilityLibrary;
 
 namespace VelmeTro.Framework
 {

@@ -5,21 +5,9 @@ using System.Drawing;
 using System.Resources;
 using System.Windows.Forms;
 using System.Drawing.Drawing2D;
-using Alrinor.Imaging.Mosaic;
-using VelmeTro.ApplicationHelpers.CollapsibleSplitter;
-using VelmeTro.ApplicationHelpers.Dynamic;
 using VelmeTro.General;
 using VelmeTro.GUI;
-using VelmeTro.GUILibrary.Localisation;
-using VelmeTro.ImagingLibrary.Persistence;
-using VelmeTro.ImagingLibrary.SequenceMode;
-using VelmeTro.ImagingLibrary.SequenceMode.SequenceManager;
-using VelmeTro.LasApplicationHelper.DataModel;
-using VelmeTro.MosaicTool;
-using VelmeTro.ProductInformation;
-using VelmeTro.RoboHelpDynWrapProj;
 using VelmeTro.SubControls;
-using VelmeTro.UtilityLibrary.Requirements;
 
 namespace VelmeTro.Framework
 {
