@@ -112,7 +112,7 @@ namespace VelmeTro.Framework
             if (!_framework.UseSimpleMainMenuBar)
             {
                 IUserManager userManager = _framework.UserManager;
-                string[] userAccessRights = userManager.AccessRights;
+                var userAccessRights = userManager.AccessRights;
             }
             theSplash.UpdateSubProgress();
             SetupHelpMenu();
