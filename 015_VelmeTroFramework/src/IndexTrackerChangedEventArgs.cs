@@ -2,8 +2,6 @@ using System;
 
 namespace VelmeTro.Framework
 {
-    public delegate void IndexTrackerChangedEventHandler(object sender, IndexTrackerChangedEventArgs e);
-
     /// <summary>
     /// Carries the new index of an IIndexTracker.
     /// </summary>
