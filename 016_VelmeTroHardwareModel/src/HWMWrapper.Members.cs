@@ -107,6 +107,9 @@ namespace VelmeTro.HardwareModel
 				case IID.IID_DEFINED_CONTROL_VALUES: return new DefinedControlValues(Native.Ptr<ahm.DefinedControlValues>(t));
 				case IID.IID_AUTOFOCUS: return new Autofocus(Native.Ptr<ahm.Autofocus>(t));
 				case IID.IID_DCAUTOFOCUS_INIT: return new DCAutofocusInit(Native.Ptr<ahm.DCAutofocusInit>(t), 1);
+				case IID.IID_MICROSCOPE_MEMORY: return new MicroscopeMemory(Native.Ptr<ahm.MicroscopeMemory>(t));
+				case IID.IID_MICROSCOPE_CONTRASTING_METHODS: return new MicroscopeContrastingMethods(Native.Ptr<ahm.MicroscopeContrastingMethods>(t));
+				case IID.IID_MICROSCOPE_CONTRASTING_METHODS_LOOKAHEAD: return new MicroscopeContrastingMethodsLookahead(Native.Ptr<ahm.MicroscopeContrastingMethodsLookahead>(t));
 			}
 			return ExtensionsCache.TheExtensionsCache().Wrap(i.Iid, Native.Ptr<ahm.Interface>(i));
 		}
@@ -228,19 +231,19 @@ namespace VelmeTro.HardwareModel
 	public partial class DefinedControlValues
 	{
 		SimAxis Sim { get { unsafe { return Native.Obj<SimAxis>(m_pnogcDefinedControlValues); } } }
-		public int NumDefinedControlValues() { return Sim.Names.Count; }
-		public unsafe DefinedControlValue GetDefinedControlValue(int index)
+		public int NumDefinedControlValues() { return Sim.Defined.Count; }
+		public DefinedControlValue GetDefinedControlValue(int index)
 		{
-			int n = 0;
-			foreach (int id in Sim.Names.Keys)
+			foreach (int id in Sim.Defined.Keys)
 			{
-				if (n++ == index) return new DefinedControlValue(Native.Ptr<ahm.DefinedControlValue>(new SimInterface { Iid = id, Target = Sim }));
+				if (index-- == 0) return FindDefinedControlValue(id);
 			}
 			return null;
 		}
+		/// <summary>Null when there is no defined value of that id.</summary>
 		public unsafe DefinedControlValue FindDefinedControlValue(int id)
 		{
-			return Sim.Names.ContainsKey(id) ? new DefinedControlValue(Native.Ptr<ahm.DefinedControlValue>(new SimInterface { Iid = id, Target = Sim })) : null;
+			return Sim.Defined.ContainsKey(id) ? new DefinedControlValue(Native.Ptr<ahm.DefinedControlValue>(new SimInterface { Iid = id, Target = Sim })) : null;
 		}
 		public unsafe IdNames GetDefinedNames() { return new IdNames(Native.Ptr<ahm.IdNames>(Sim.Names)); }
 	}
@@ -249,9 +252,8 @@ namespace VelmeTro.HardwareModel
 	{
 		SimInterface Sim { get { unsafe { return Native.Obj<SimInterface>(m_pnogcDefinedControlValue); } } }
 		public int GetId() { return Sim.Iid; }
-		/// <summary>The defined values of a turret are its positions.</summary>
-		public int GetControlValue() { return Sim.Iid; }
-		public string GetName() { return ((SimAxis)Sim.Target).Names[Sim.Iid]; }
+		public int GetDefinedValue() { return ((SimAxis)Sim.Target).Defined[Sim.Iid]; }
+		public void SetDefinedValue(int nValue) { ((SimAxis)Sim.Target).Defined[Sim.Iid] = nValue; }
 	}
 
 	public partial class IdNames

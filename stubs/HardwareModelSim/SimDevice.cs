@@ -56,6 +56,8 @@ namespace HardwareSim
 		/// <summary>Metrics: value * Scale + Offset in the unit of MetricsId (1 = microns).</summary>
 		public double Scale = 1, Offset;
 		public int MetricsId = 1;
+		/// <summary>Defined control values (id -> value) and their names.</summary>
+		public Dictionary<int, int> Defined = new Dictionary<int, int>();
 		public Dictionary<int, string> Names = new Dictionary<int, string>();
 		SimAsync pending;
 		int target;
@@ -233,6 +235,41 @@ namespace HardwareSim
 		}
 	}
 
+	/// <summary>The stand's position memories: each slot holds the settings of all its units.</summary>
+	public class SimMemory
+	{
+		public SimUnit Microscope;
+		public int Min = 1, Max = 5;
+		public Dictionary<int, SimSnapshot> Slots = new Dictionary<int, SimSnapshot>();
+
+		public void Save(int slot)
+		{
+			SimSnapshot s = new SimSnapshot();
+			s.Read(new List<SimUnit> { Microscope });
+			Slots[slot] = s;
+		}
+		public void Recall(int slot)
+		{
+			SimSnapshot s;
+			if (Slots.TryGetValue(slot, out s)) s.Write(new List<SimUnit> { Microscope });
+		}
+	}
+
+	/// <summary>Contrasting methods of the stand; a method selects its filter cube (look-ahead: method -> turret position).</summary>
+	public class SimMethods
+	{
+		public Dictionary<int, string> Names = new Dictionary<int, string>();
+		public Dictionary<int, int> Lookahead = new Dictionary<int, int>();
+		public int Current = 1;
+
+		public void Set(int id)
+		{
+			if (!Names.ContainsKey(id)) throw new ArgumentException("contrasting method " + id);
+			Current = id;
+			SimWorld.Turret.Set(Lookahead[id]);
+		}
+	}
+
 	/// <summary>The autofocus unit: scans Z over its range and stops at the sharpest plane the camera sees.</summary>
 	public class SimAutofocus
 	{
@@ -285,7 +322,12 @@ namespace HardwareSim
 			SimUnit stage = mic.Add(new SimUnit("stage", 4112));
 			X = new SimAxis(stage.Add(new SimUnit("stage-x", 4122)), 0, 100000, 50000, 500) { Scale = 1 };
 			Y = new SimAxis(stage.Add(new SimUnit("stage-y", 4123)), 0, 100000, 50000, 500) { Scale = 1 };
-			Z = new SimAxis(mic.Add(new SimUnit("zdrive", 4101)), 0, 50000, 20000, 200) { Scale = 0.1 };
+			SimUnit zdrive = mic.Add(new SimUnit("zdrive", 4101));
+			Z = new SimAxis(zdrive, 0, 50000, 20000, 200) { Scale = 0.1 };
+			Z.Defined[4097] = FocusPlane; Z.Names[4097] = "focus";
+			Z.Defined[4098] = 0; Z.Names[4098] = "lower threshold";
+			Z.Defined[4099] = 50000; Z.Names[4099] = "upper threshold";
+			zdrive.AddIf(0x110, Z);
 			SimUnit nose = mic.Add(new SimUnit("nosepiece", 4100));
 			Nosepiece = new SimAxis(nose, 1, 5, 3, 1) { MetricsId = 3 };
 			SimProperties objectives = new SimProperties();
@@ -297,15 +339,20 @@ namespace HardwareSim
 				o.Add(new SimProperty(6156, SimKind.Float, Math.Min(0.95, 0.02 * Magnifications[i] + 0.05))); // NA
 				o.Add(new SimProperty(4098, SimKind.String, Magnifications[i] + "x"));
 				objs.Add(new SimValue(SimKind.Properties, o));
-				Nosepiece.Names[i + 1] = Magnifications[i] + "x";
-				nose.AddIf(0x110, Nosepiece);
 			}
 			objectives.Add(new SimProperty(4097, SimKind.Array, objs));
 			nose.AddIf(0x104, objectives);
 			SimUnit turret = mic.Add(new SimUnit("il-turret", 4104));
 			Turret = new SimAxis(turret, 1, Cubes.Length, 1, 1) { MetricsId = 3 };
-			for (int i = 0; i < Cubes.Length; i++) Turret.Names[i + 1] = Cubes[i];
-			turret.AddIf(0x110, Turret);
+			SimMethods methods = new SimMethods();
+			for (int i = 0; i < Cubes.Length; i++)
+			{
+				methods.Names[i + 1] = i == 0 ? "BF" : "FLUO " + Cubes[i];
+				methods.Lookahead[i + 1] = i + 1;
+			}
+			mic.AddIf(0x1000, methods);
+			mic.AddIf(0x1004, methods);
+			mic.AddIf(0x1003, new SimMemory { Microscope = mic });
 			new SimAxis(mic.Add(new SimUnit("il-shutter", 4134)), 0, 1, 1, 1) { MetricsId = 3 };
 			new SimAxis(mic.Add(new SimUnit("tl-shutter", 4133)), 0, 1, 1, 1) { MetricsId = 3 };
 			new SimAxis(mic.Add(new SimUnit("tl-lamp", 4216)), 0, 255, 128, 255) { MetricsId = 2, Scale = 12.0 / 255 };

@@ -113,7 +113,6 @@ namespace VelmeTro.Tests
             position.SetControlValue(5);
             Properties objective = ((PropertyValueProperties)objectives.GetValue(position.GetControlValue() - 1)).GetProperties();
             Assert.Equal(40.0, ((PropertyValueFloat)objective.FindProperty((int)MICPROPID.PROP_MAGNIFICATION).GetValue()).GetValue());
-            Assert.Equal("40x", Get<DefinedControlValues>(nose, (int)HwIID.IID_DEFINED_CONTROL_VALUES).GetDefinedNames().FindName(5));
             // the pattern is magnified: fewer edges per image than at 2.5x
             Assert.True(Sharpness(grabber.GrabImage()) < low);
             position.SetControlValue(3);
