@@ -21,6 +21,12 @@ namespace VelmeTro.HardwareModel
 		TIdST_Laufend = AsyncResult.EState.INPROGRESS
 	}
 
+	/// <summary>The state of a running move under the framework's name; the value is that of AsyncResult.EState.</summary>
+	public enum AsyncResultConstants
+	{
+		eActive = AsyncResult.EState.INPROGRESS
+	}
+
 	namespace ControlModel
 	{
 		/// <summary>Control interface ids under the framework's names; the values are those of IID.</summary>

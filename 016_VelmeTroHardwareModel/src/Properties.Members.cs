@@ -64,7 +64,7 @@ namespace VelmeTro.HardwareModel
 				case SimKind.Index: return new PropertyValueIndex((ahm.PropertyValueIndex*)pnogcPropertyValue, flagClone);
 				case SimKind.Array: return new PropertyValueArray((ahm.PropertyValueArray*)pnogcPropertyValue, flagClone);
 				case SimKind.Properties: return new PropertyValueProperties((ahm.PropertyValueProperties*)pnogcPropertyValue, flagClone);
-				default: return new PropertyValueRect((ahm.PropertyValueRect*)pnogcPropertyValue, flagClone);
+				default: return new PropertyValueFloatRect((ahm.PropertyValueFloatRect*)pnogcPropertyValue, flagClone);
 			}
 		}
 		public override string ToString() { return Convert.ToString(Sim.V); }
@@ -95,10 +95,10 @@ namespace VelmeTro.HardwareModel
 		public int GetIndex() { return (int)Sim.V; }
 		public void SetIndex(int index) { Sim.Set(index); }
 	}
-	public partial class PropertyValueRect
+	public partial class PropertyValueFloatRect
 	{
-		public Rectangle GetValue() { return (Rectangle)Sim.V; }
-		public void SetValue(Rectangle value) { Sim.Set(value); }
+		public RectangleF GetValue() { return (RectangleF)Sim.V; }
+		public void SetValue(RectangleF value) { Sim.Set(value); }
 	}
 	public partial class PropertyValueArray
 	{
@@ -172,7 +172,7 @@ namespace VelmeTro.HardwareModel
 
 	public partial class PropertyInfoRect
 	{
-		public Rectangle GetMaxRect() { return (Rectangle)Sim.Default.V; }
+		public RectangleF GetMaxRect() { return (RectangleF)Sim.Default.V; }
 	}
 
 	public partial class EventSource

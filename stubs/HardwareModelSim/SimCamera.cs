@@ -82,7 +82,7 @@ namespace HardwareSim
 			Props.Add(new SimProperty(8212, SimKind.Bool, false));                        // mirror
 			Props.Add(new SimProperty(8213, SimKind.Bool, false));                        // flip
 			Props.Add(new SimProperty(8209, SimKind.Bool, false));                        // ROI enabled
-			Props.Add(new SimProperty(8208, SimKind.Rect, new Rectangle(0, 0, 640, 480))).InfoKind = 3; // ROI
+			Props.Add(new SimProperty(8208, SimKind.FloatRect, new RectangleF(0, 0, 1, 1))).InfoKind = 3; // ROI, fractions
 			Props.Add(new SimProperty(8228, SimKind.Int, 0).Enum(0, 1, 2));               // trigger mode
 			Props.Add(new SimProperty(8192, SimKind.Int, 640) { Access = 1 });            // chip width
 			Props.Add(new SimProperty(8193, SimKind.Int, 480) { Access = 1 });            // chip height
@@ -112,7 +112,8 @@ namespace HardwareSim
 			SimFrame f = Render(s.Width, s.Height, SimWorld.Z.Value);
 			if (B(8209))
 			{
-				Rectangle r = Rectangle.Intersect((Rectangle)Props.Find(8208).Value.V, new Rectangle(0, 0, f.W, f.H));
+				RectangleF roi = (RectangleF)Props.Find(8208).Value.V;
+				Rectangle r = Rectangle.Intersect(Rectangle.Round(new RectangleF(roi.X * f.W, roi.Y * f.H, roi.Width * f.W, roi.Height * f.H)), new Rectangle(0, 0, f.W, f.H));
 				SimFrame c = new SimFrame { W = r.Width, H = r.Height, Channels = f.Channels, Data = new byte[r.Width * r.Height * f.Channels] };
 				for (int y = 0; y < r.Height; y++)
 					Buffer.BlockCopy(f.Data, ((y + r.Y) * f.W + r.X) * f.Channels, c.Data, y * r.Width * f.Channels, r.Width * f.Channels);

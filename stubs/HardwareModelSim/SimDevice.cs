@@ -114,7 +114,7 @@ namespace HardwareSim
 		public int FromMetrics(double m) { return (int)Math.Round((m - Offset) / Scale); }
 	}
 
-	public enum SimKind { Int, Float, Bool, String, Index, Array, Properties, Rect }
+	public enum SimKind { Int, Float, Bool, String, Index, Array, Properties, FloatRect }
 
 	public class SimValue
 	{
