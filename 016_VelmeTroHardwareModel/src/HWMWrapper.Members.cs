@@ -39,7 +39,6 @@ namespace VelmeTro.HardwareModel
 		public unsafe Interfaces GetInterfaces() { return new Interfaces(Native.Ptr<ahm.Interfaces>(Sim)); }
 		public unsafe UnitType GetUnitType() { return new UnitType(Native.Ptr<ahm.UnitType>(Sim)); }
 		public unsafe Units GetUnits() { return new Units(Native.Ptr<ahm.Units>(Sim)); }
-		public Unit GetParent() { return Wrap(Sim.Parent); }
 		public void Dispose() { }
 	}
 
@@ -62,7 +61,6 @@ namespace VelmeTro.HardwareModel
 		SimUnit Sim { get { unsafe { return Native.Obj<SimUnit>(m_pnogcInterfaces); } } }
 		public int NumInterfaces() { return Sim.Ifs.Count; }
 		public bool HasInterface(int iid) { return Sim.Ifs.ContainsKey(iid); }
-		public bool HasInterface(uint iid) { return HasInterface((int)iid); }
 		public unsafe Interface GetInterface(int index)
 		{
 			foreach (SimInterface i in Sim.Ifs.Values)
@@ -139,7 +137,6 @@ namespace VelmeTro.HardwareModel
 			}
 		}
 		public void SetConfigFileName(string pStrConfigFileName) { m_strConfigFileName = pStrConfigFileName; }
-		public string GetConfigFileName() { return m_strConfigFileName; }
 		/// <summary>Throws when the hardware has no unit of that name.</summary>
 		public Unit GetUnit(string pStrUnitName)
 		{
@@ -166,16 +163,16 @@ namespace VelmeTro.HardwareModel
 	public partial class MetricsConverters
 	{
 		SimAxis Sim { get { unsafe { return Native.Obj<SimAxis>(m_pnogcMetricsConverters); } } }
-		public int NumMetricsConverters() { return 1; }
-		public unsafe MetricsConverter GetMetricsConverter(int index) { return new MetricsConverter(Native.Ptr<ahm.MetricsConverter>(Sim)); }
 		/// <summary>Null when the control value has no converter to that metrics id.</summary>
-		public MetricsConverter FindMetricsConverter(int metricsId) { return metricsId == Sim.MetricsId ? GetMetricsConverter(0) : null; }
+		public unsafe MetricsConverter FindMetricsConverter(int metricsId)
+		{
+			return metricsId == Sim.MetricsId ? new MetricsConverter(Native.Ptr<ahm.MetricsConverter>(Sim)) : null;
+		}
 	}
 
 	public partial class MetricsConverter
 	{
 		SimAxis Sim { get { unsafe { return Native.Obj<SimAxis>(m_pnogcMetricsConverter); } } }
-		public int GetMetricsId() { return Sim.MetricsId; }
 		public double GetMetricsValue(int nControlValue) { return Sim.ToMetrics(nControlValue); }
 		public int GetControlValue(double dMetricsValue) { return Sim.FromMetrics(dMetricsValue); }
 	}
@@ -189,8 +186,6 @@ namespace VelmeTro.HardwareModel
 	public partial class LimitControlValue
 	{
 		SimAxis Sim { get { unsafe { return Native.Obj<SimAxis>(m_pnogcLimitControlValue); } } }
-		public int GetMinControlValue() { return Sim.LowLimit; }
-		public int GetMaxControlValue() { return Sim.HighLimit; }
 		public void SetMinControlValue(int nValue) { Sim.LowLimit = Math.Max(Sim.Min, nValue); }
 		public void SetMaxControlValue(int nValue) { Sim.HighLimit = Math.Min(Sim.Max, nValue); }
 		public unsafe MetricsConverters GetMetricsConverters() { return new MetricsConverters(Native.Ptr<ahm.MetricsConverters>(Sim)); }

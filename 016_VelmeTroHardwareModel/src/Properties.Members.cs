@@ -67,7 +67,6 @@ namespace VelmeTro.HardwareModel
 				default: return new PropertyValueFloatRect((ahm.PropertyValueFloatRect*)pnogcPropertyValue, flagClone);
 			}
 		}
-		public override string ToString() { return Convert.ToString(Sim.V); }
 	}
 
 	public partial class PropertyValueString
@@ -168,11 +167,6 @@ namespace VelmeTro.HardwareModel
 		{
 			Sim.Value.Set(Sim.Value.Kind == SimKind.Index ? (object)index : Sim.Options[index].V);
 		}
-	}
-
-	public partial class PropertyInfoRect
-	{
-		public RectangleF GetMaxRect() { return (RectangleF)Sim.Default.V; }
 	}
 
 	public partial class EventSource

@@ -84,10 +84,6 @@ namespace VelmeTro.HardwareModel.ImageSource
 				m_pnogcReceiver = null;
 			}
 		}
-		~BasicStreamSite()
-		{
-			Destroy();
-		}
 	}
 
 	internal partial class ImageControl
