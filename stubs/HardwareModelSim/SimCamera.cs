@@ -173,7 +173,9 @@ namespace HardwareSim
 		{
 			if (B(8202)) { w /= 2; h /= 2; }
 			float[] img = Intensity(w, h, z, w);
-			double lamp = SimWorld.Find("tl-lamp").Axis.Value / 128.0 * SimWorld.Find("tl-shutter").Axis.Value;
+			// bright field is lit by the transmitted-light lamp, the fluorescence cubes through the incident-light shutter
+			double lamp = SimWorld.Turret.Value == 1 ? SimWorld.Find("tl-lamp").Axis.Value / 128.0 * SimWorld.Find("tl-shutter").Axis.Value
+				: SimWorld.Find("il-shutter").Axis.Value;
 			double level = F(8194) / 50.0 * F(8195) * lamp, gamma = F(8221), sat = F(8240);
 			bool grey = B(8207) || (int)Props.Find(8206).Value.V == 1;
 			double[][] tints = { new double[] { 1, 1, 1 }, new double[] { 1, 0.35, 0.2 }, new double[] { 0.2, 1, 0.25 }, new double[] { 0.15, 0.25, 1 } };
