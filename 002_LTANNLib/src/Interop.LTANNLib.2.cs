@@ -1003,6 +1003,15 @@ namespace LTANNLib {
             m_ConnectionPointContainer = (System.Runtime.InteropServices.ComTypes.IConnectionPointContainer) container;
         }
         /// <summary>
+        /// Unadvises every sink still connected and lets go of the connection point.
+        /// </summary>
+        private void Finalize() {
+            if (m_ConnectionPoint == null) return;
+            foreach (_LEADRasterAnnotationEvents_SinkHelper helper in m_aEventSinkHelpers) m_ConnectionPoint.Unadvise(helper.m_dwCookie);
+            m_ConnectionPoint = null;
+            m_aEventSinkHelpers = null;
+        }
+        /// <summary>
         /// Calls Finalize directly, then suppresses finalization so the garbage collector does not
         /// run the finalizer a second time for this object.
         /// </summary>

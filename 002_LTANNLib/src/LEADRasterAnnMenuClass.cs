@@ -10,6 +10,7 @@ namespace LTANNLib
     [ComImport, TypeLibType((short) 2), ClassInterface((short) 0), Guid("0014072A-B1BA-11CE-ABC6-F5B2E79D9E3F")]
     public class LEADRasterAnnMenuClass : ILEADRasterAnnMenu, LEADRasterAnnMenu
     {
+        public virtual extern short Count { [MethodImpl(MethodImplOptions.InternalCall)] get; }
         /// <summary>
         /// Getter and setter share DispId 3 and together form one indexed property, keyed by a
         /// 16-bit item index.

@@ -85,6 +85,7 @@ namespace LTANNLib
 	[ComImport, Guid("00140729-B1BA-11CE-ABC6-F5B2E79D9E3F"), TypeLibType(TypeLibTypeFlags.FDual | TypeLibTypeFlags.FDispatchable)]
 	public interface ILEADRasterAnnMenu
 	{
+		short Count { get; }
 		/// <summary>
 		/// Each getter and setter pair shares one DispId because together they form a single
 		/// indexed property on the dispatch side.

@@ -1,0 +1,114 @@
+using System;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Reflection;
+using Leadtools;
+using Leadtools.ImageProcessing;
+using Leadtools.ImageProcessing.Color;
+using Xunit;
+
+namespace VelmeTro.Tests
+{
+    public class Part004Tests
+    {
+        static readonly Color A = Color.FromArgb(10, 20, 30), B = Color.FromArgb(200, 100, 50);
+
+        /// <summary>A 2x1 image: A on the left, B on the right.</summary>
+        static RasterImage TwoPixels()
+        {
+            using (var bmp = new Bitmap(2, 1, PixelFormat.Format24bppRgb))
+            {
+                bmp.SetPixel(0, 0, A);
+                bmp.SetPixel(1, 0, B);
+                return new RasterImage(bmp);
+            }
+        }
+
+        static Color Pixel(IRasterImage image, int x, int y)
+        {
+            using (var bmp = (Bitmap)image.ConvertToGdiPlusImage()) return bmp.GetPixel(x, y);
+        }
+
+        static void AssertPixel(int r, int g, int b, Color c)
+        {
+            Assert.Equal(new[] { r, g, b }, new[] { (int)c.R, (int)c.G, (int)c.B });
+        }
+
+        [Fact]
+        public void ProcessingCommandsChangeTheKnownPixels()
+        {
+            IRasterImage image = TwoPixels();
+            new InvertCommand().Run(image);
+            AssertPixel(245, 235, 225, Pixel(image, 0, 0));
+
+            image = TwoPixels();
+            new FlipCommand(true).Run(image);
+            AssertPixel(B.R, B.G, B.B, Pixel(image, 0, 0));
+
+            image = TwoPixels();
+            new RotateCommand { Angle = 9000, Flags = RotateCommandFlags.Resize }.Run(image);
+            Assert.Equal(new[] { 1, 2 }, new[] { image.Width, image.Height });
+            AssertPixel(A.R, A.G, A.B, Pixel(image, 0, 0));
+            AssertPixel(B.R, B.G, B.B, Pixel(image, 0, 1));
+
+            image = TwoPixels();
+            new CropCommand(new Rectangle(1, 0, 1, 1)).Run(image);
+            Assert.Equal(1, image.Width);
+            AssertPixel(B.R, B.G, B.B, Pixel(image, 0, 0));
+
+            image = TwoPixels();
+            new ChangeContrastCommand { Contrast = 1000 }.Run(image);
+            AssertPixel(0, 0, 0, Pixel(image, 0, 0));
+            AssertPixel(255, 72, 0, Pixel(image, 1, 0));
+
+            image = TwoPixels();
+            new ContrastBrightnessIntensityCommand { Brightness = 100 }.Run(image);
+            AssertPixel(36, 46, 56, Pixel(image, 0, 0));
+
+            image = TwoPixels();
+            new ConvertToColoredGrayCommand().Run(image);
+            AssertPixel(18, 18, 18, Pixel(image, 0, 0));
+        }
+
+        [Fact]
+        public void AnnotationsSavedBesideTheImageComeBackWhenLoaded()
+        {
+            var container = new LTANNLib.LEADRasterAnnotationClass();
+            container.AnnCreate((short)LTANNLib.AnnObjectType.annRULER, true, true);
+            int ruler = container.AnnObject;
+            var xs = new LTRASTERVARIANTLib.LEADRasterVariant { ItemCount = 2 };
+            var ys = new LTRASTERVARIANTLib.LEADRasterVariant { ItemCount = 2 };
+            xs.set_FloatItemValue(0, 10); xs.set_FloatItemValue(1, 40.5f);
+            ys.set_FloatItemValue(0, 20); ys.set_FloatItemValue(1, 60);
+            container.AnnSetPoints(ruler, xs, ys, 2);
+            container.AnnSetTag(ruler, 7);
+            container.AnnCreate((short)LTANNLib.AnnObjectType.annTEXT, true, true);
+            container.AnnSetText(container.AnnObject, "label < & >", false);
+            container.AnnSetTag(container.AnnObject, 8);
+
+            string image = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".tif");
+            Type dataFile = typeof(VelmeTro.Framework.LineDrawMode).Assembly.GetType("VelmeTro.Framework.AnnotationDataFile");
+            string file = (string)dataFile.GetMethod("GetAnnotationFileName").Invoke(null, new object[] { image });
+            dataFile.GetMethod("SaveAnnotations").Invoke(null, new object[] { container, file });
+            try
+            {
+                var loaded = new LTANNLib.LEADRasterAnnotationClass();
+                Assert.Equal(0, loaded.AnnLoad(file, 0));
+                Assert.Equal(0, loaded.AnnGetObjectFromTag(loaded.AnnContainer, 7, false));
+                int h = loaded.AnnTagObject;
+                loaded.AnnGetType(h);
+                Assert.Equal(LTANNLib.AnnObjectType.annRULER, loaded.AnnType);
+                var px = new LTRASTERVARIANTLib.LEADRasterVariant();
+                loaded.AnnGetPointX(h, px);
+                Assert.Equal(new[] { 10f, 40.5f }, new[] { px.get_FloatItemValue(0), px.get_FloatItemValue(1) });
+                loaded.AnnGetObjectFromTag(loaded.AnnContainer, 8, false);
+                Assert.Equal("label < & >", loaded.AnnGetText(loaded.AnnTagObject));
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+    }
+}
