@@ -6,7 +6,6 @@ using System.IO;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using System.Xml;
-using VelmeTro.Framework.Interface.GlobalVariables;
 using VelmeTro.Framework.Utilities;
 
 namespace VelmeTro.Framework

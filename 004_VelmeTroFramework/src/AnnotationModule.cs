@@ -773,7 +773,7 @@ namespace VelmeTro.Framework
         private void SetLineDisplayState(bool bDisplayLines)
         {
             UpdateMouseEventInterception();
-            _annotationManager.DoAnnEnumerateAction(bDisplayLines ? LeadAnnotationManager.AnnEnumerateActions.actShowUserLines : LeadAnnotationManager.AnnEnumerateActions.actHideUserLines);
+            _annotationManager.DoAnnEnumerateAction(bDisplayLines ? LeadAnnotationManager.AnnEnumerateActions.actShowAllLineObjects : LeadAnnotationManager.AnnEnumerateActions.actHideAllLineObjects);
             ProcessView.EnableLineControls(bDisplayLines);
 
             ApplyLineDrawMode(bDisplayLines ? ProcessView.LineDrawMode : LineDrawMode.Edit);

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Drawing;
 using System.Runtime.CompilerServices;
-using VelmeTro.Framework.Framework;
 using Leadtools;
 using IO = System.IO;
 
