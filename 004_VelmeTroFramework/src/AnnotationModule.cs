@@ -10,7 +10,6 @@ using AxLTRASTERVIEWLib;
 using LTANNLib;
 using VelmeTro.GUI;
 using VelmeTro.Framework.ExtensionMethods.Leadtools;
-using VelmeTro.Framework.Components;
 using VelmeTro.Framework.LiveAnnotation;
 using VelmeTro.Framework.LeadtoolsAnnotation;
 using VelmeTro.Framework.Utilities;

@@ -6,7 +6,6 @@ using System.Reflection;
 using System.Drawing;
 using System.Globalization;
 using System.IO;
-using VelmeTro.ImagingLibrary;
 using VelmeTro.Framework.Diagnostics;
 using VelmeTro.Framework;
 using VelmeTro.Framework.ExtensionMethods;

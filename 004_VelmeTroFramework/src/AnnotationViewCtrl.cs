@@ -4,15 +4,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Globalization;
 using Leadtools;
-using Leadtools.Annotations;
-using VelmeTroLTAnnotation;
 using VelmeTro.GUI;
-using VelmeTro.MiCa.Resources;
-using VelmeTro.MiCa.Resources.MicaResources;
-using VelmeTro.GUILibrary;
-using VelmeTro.ImagingLibrary;
-using VelmeTro.ImageDisplayFramework;
-using VelmeTro.HardwareFramework;
 
 namespace VelmeTro.Framework
 {

@@ -8,12 +8,10 @@ using System.Windows.Forms;
 using VelmeTro.Framework;
 using VelmeTro.Framework.DisplayEngine;
 using VelmeTro.Framework.DisplayEngine.Overlays;
-using VelmeTro.Framework.Imaging;
 using VelmeTro.Framework.LinqEmulation;
 using VelmeTro.Framework.Diagnostics;
 using VelmeTro.Framework.Resources;
 using VelmeTro.GUI;
-using Alrinor.VelmeTro.CustomComponents;
 using VelmeTro.Framework.LiveAnnotation;
 
 #endregion Using directives
