@@ -93,6 +93,17 @@ namespace Leadtools
             if (old != null && old != bitmap) old.Dispose();
         }
 
+        public RasterColor GetPixelColor(int row, int column)
+        {
+            Color c = Bitmap.GetPixel(column, row);
+            return new RasterColor(c.R, c.G, c.B);
+        }
+
+        public void SetPixelColor(int row, int column, RasterColor color)
+        {
+            Bitmap.SetPixel(column, row, Color.FromArgb(color.R, color.G, color.B));
+        }
+
         public RasterImage Clone() { return new RasterImage(To24(Bitmap), _bitsPerPixel, _order); }
         IRasterImage IRasterImage.Clone() { return Clone(); }
 
