@@ -1032,7 +1032,7 @@ namespace VelmeTro.Framework
             // are read back from disk when stored mode is entered again.
             SaveAnnotationData(true);
 
-            ProcessView.CalibrationMode = CalibrationModeOption.Measured;
+            ProcessView.CalibrationMode = CalibrationModeOption.Manual;
 
             ClearAllAnnotations();
             StartManualCalibrationMode();
@@ -1203,7 +1203,7 @@ namespace VelmeTro.Framework
         private void UpdateUserInteractionMode()
         {
             var mode = AnnUserModeConstants.ANN_USERMODE_NONE;
-            if (ProcessView.CalibrationMode == CalibrationModeOption.Measured)
+            if (ProcessView.CalibrationMode == CalibrationModeOption.Manual)
             {
                 mode = AnnUserModeConstants.ANN_USERMODE_DESIGN;
             }
@@ -1550,7 +1550,7 @@ namespace VelmeTro.Framework
             {
                 // In Measured mode the container holds only the calibration ruler, so saving here
                 // would overwrite the image's real annotation file.
-                if (ProcessView.CalibrationMode != CalibrationModeOption.Measured)
+                if (ProcessView.CalibrationMode != CalibrationModeOption.Manual)
                 {
                     SaveAnnotationData(true);
                 }
@@ -1559,7 +1559,7 @@ namespace VelmeTro.Framework
             _annotationManager.UnSelectAll();
             // Leaving the tab always returns to stored calibration and reloads the file, so the
             // measuring ruler never stays on screen outside the tab.
-            if (ProcessView.CalibrationMode == CalibrationModeOption.Measured)
+            if (ProcessView.CalibrationMode == CalibrationModeOption.Manual)
             {
                 EnterStoredCalibrationMode(true);
             }
@@ -1942,7 +1942,7 @@ namespace VelmeTro.Framework
             }
 
             // Update the image with the calibrated ruler
-            if (calibrationMode == CalibrationModeOption.Measured)
+            if (calibrationMode == CalibrationModeOption.Manual)
             {
                 EnterManualCalibrationMode();
                 _calibrationController.ApplyManualCalibration(false);
@@ -2304,7 +2304,7 @@ namespace VelmeTro.Framework
                 // The calibration mode is reset to Stored, so the Measured check just below only
                 // skips the load if SetCalibrationMode leaves it as Measured.
                 ProcessView.SetCalibrationMode(CalibrationModeOption.Stored);
-                if (ProcessView.CalibrationMode != CalibrationModeOption.Measured)
+                if (ProcessView.CalibrationMode != CalibrationModeOption.Manual)
                 {
                     LoadAnnotationFile();
                 }
@@ -2345,7 +2345,7 @@ namespace VelmeTro.Framework
             // A rename moves the image, so the annotation file and the name label are rewritten
             // under the new name.
             CurrentImageFilename = e.Thumbnail.ImageFilename;
-            if (ProcessView.CalibrationMode != CalibrationModeOption.Measured)
+            if (ProcessView.CalibrationMode != CalibrationModeOption.Manual)
             {
                 // Update file saving for new name (and/or new path)
                 UpdateImageNameAnnotation();

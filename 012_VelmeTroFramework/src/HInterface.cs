@@ -15,7 +15,11 @@ namespace VelmeTro.Framework
 		/// Stored uses the calibration read from the image's info file.
 		/// </summary>
 		Stored = 0,
-		Manual = 1
+		Manual = 1,
+		/// <summary>
+		/// Calibration is turned off.
+		/// </summary>
+		None = 2
 	}
 
 	/// <summary>
