@@ -12,6 +12,10 @@ namespace VelmeTro.Imaging
         
         ///<summary>
         /// Source images from a movie file.</summary>
-        VideoFile = 1
+        VideoFile = 1,
+
+        ///<summary>
+        /// Source images from a frame grabber while they are recorded to a movie file.</summary>
+        Record = 2
     }
 }

@@ -82,6 +82,12 @@ namespace VelmeTro.Imaging
 				this.CheckDisposed();
 				return m_pDisplayWnd;
 			}
+			set
+			{
+				this.CheckDisposed();
+				m_pDisplayWnd = value;
+				this.Manager.Window = value;
+			}
 		}
 
 		[return: MarshalAs( UnmanagedType.U1 )]

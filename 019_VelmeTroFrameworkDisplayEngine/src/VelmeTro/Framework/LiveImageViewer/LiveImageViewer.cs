@@ -100,7 +100,7 @@ namespace VelmeTro.Framework.LiveImageViewer
 
             // In video mode the live source is only stored; it is wired up when InputSource
             // switches back to Live.
-            if (InputSource == InputSelector.Live)
+            if (InputSource == InputSelector.Stream)
             {
                 SetupRendering();
             }
@@ -353,7 +353,7 @@ namespace VelmeTro.Framework.LiveImageViewer
         {
             if (BackgroundImage != null
                 && liveSource == null
-                && InputSource == InputSelector.Live
+                && InputSource == InputSelector.Stream
                 && !OverlaysDisabled)
             {
                 // This is needed in case the DisplayEngine is created after the DirectShow
@@ -473,7 +473,7 @@ namespace VelmeTro.Framework.LiveImageViewer
 
             switch (InputSource)
             {
-                case InputSelector.Live:
+                case InputSelector.Stream:
                     if (liveSource != null && liveSource.IsStreamRunning())
                     {
                         liveSource.StopStream();
@@ -481,7 +481,7 @@ namespace VelmeTro.Framework.LiveImageViewer
                     }
                     break;
 
-                case InputSelector.Video:
+                case InputSelector.VideoFile:
                     theDSRenderer.StopPlayback();
                     break;
             }
@@ -501,7 +501,7 @@ namespace VelmeTro.Framework.LiveImageViewer
 
             switch (InputSource)
             {
-                case InputSelector.Live:
+                case InputSelector.Stream:
                     if (liveSource != null)
                     {
                         liveSource.StartStream();
@@ -518,14 +518,14 @@ namespace VelmeTro.Framework.LiveImageViewer
 
                 switch (InputSource)
                 {
-                    case InputSelector.Live:
+                    case InputSelector.Stream:
                         if (liveSource != null)
                         {
                             isRunning = liveSource.IsStreamRunning();
                         }
                         break;
 
-                    case InputSelector.Video:
+                    case InputSelector.VideoFile:
                         break;
                 }
 
@@ -537,11 +537,11 @@ namespace VelmeTro.Framework.LiveImageViewer
         {
             switch (inputSource)
             {
-                case InputSelector.Live:
+                case InputSelector.Stream:
                     SetupLiveDisplay();
                     break;
 
-                case InputSelector.Video:
+                case InputSelector.VideoFile:
                     SetupVideoPlayback();
                     break;
             }
@@ -555,7 +555,7 @@ namespace VelmeTro.Framework.LiveImageViewer
         /// </summary>
         private void SetupLiveDisplay()
         {
-            theDSRenderer.InputSource = InputSelector.Live;
+            theDSRenderer.InputSource = InputSelector.Stream;
             RendererOption whichOne;
 
             if (liveSource == null)
@@ -596,7 +596,7 @@ namespace VelmeTro.Framework.LiveImageViewer
                     theStreamRenderer.SetInputStream(null);
                     theStreamRenderer.ClearLastImage();
                     theDSRenderer.ImageReceiver = null;
-                    theDSRenderer.DisplayMode = ImageStreamDisplayMode.Direct;
+                    theDSRenderer.DisplayMode = ImageStreamDisplayMode.Windowless;
                     theDSRenderer.DisplayWindow = this;
                     // The renderer is made active before the stream is attached, so the DirectShow
                     // renderer already has its display mode and window when frames start arriving.
@@ -610,7 +610,7 @@ namespace VelmeTro.Framework.LiveImageViewer
                     // In the combined mode DirectShow hands its frames to the stream renderer
                     // through ImageReceiver and draws to no window, so the display engine paints
                     // the image together with overlays.
-                    theDSRenderer.DisplayMode = ImageStreamDisplayMode.DisplayAndSpoofXDirectX;
+                    theDSRenderer.DisplayMode = ImageStreamDisplayMode.Renderless;
                     theDSRenderer.ImageReceiver = theStreamRenderer;
                     theDSRenderer.DisplayWindow = null;
                     ActiveLiveRenderer = theStreamRenderer;
@@ -621,7 +621,7 @@ namespace VelmeTro.Framework.LiveImageViewer
 
         private void SetupVideoPlayback()
         {
-            theDSRenderer.InputSource = InputSelector.Video;
+            theDSRenderer.InputSource = InputSelector.VideoFile;
             theDSRenderer.SetInputStream(null);
 
             RendererOption whichOne = OverlaysDisabled
@@ -633,7 +633,7 @@ namespace VelmeTro.Framework.LiveImageViewer
                     theStreamRenderer.SetInputStream(null);
                     theStreamRenderer.ClearLastImage();
                     theDSRenderer.ImageReceiver = null;
-                    theDSRenderer.DisplayMode = ImageStreamDisplayMode.Direct;
+                    theDSRenderer.DisplayMode = ImageStreamDisplayMode.Windowless;
                     theDSRenderer.DisplayWindow = this;
                     ActiveLiveRenderer = theDSRenderer;
                     break;
@@ -641,7 +641,7 @@ namespace VelmeTro.Framework.LiveImageViewer
                 default:
                     theStreamRenderer.SetInputStream(null);
                     theStreamRenderer.ClearLastImage();
-                    theDSRenderer.DisplayMode = ImageStreamDisplayMode.DisplayAndSpoofXDirectX;
+                    theDSRenderer.DisplayMode = ImageStreamDisplayMode.Renderless;
                     theDSRenderer.ImageReceiver = theStreamRenderer;
                     theDSRenderer.DisplayWindow = null;
                     ActiveLiveRenderer = theStreamRenderer;
