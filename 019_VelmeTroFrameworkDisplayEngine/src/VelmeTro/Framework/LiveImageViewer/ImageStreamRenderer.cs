@@ -15,7 +15,7 @@ namespace VelmeTro.Framework.LiveImageViewer
 	/// <summary>
 	/// This is an implementation of a display item that can render images from an image stream.
 	/// </summary>
-	public class ImageStreamRenderer : ImageRendererBase, IImageReceiver, IImageStreamRenderer, IDisposable
+	public partial class ImageStreamRenderer : ImageRendererBase, IImageReceiver, IImageStreamRenderer, IDisposable
 	{
 		#region Member
 		/// <summary>
