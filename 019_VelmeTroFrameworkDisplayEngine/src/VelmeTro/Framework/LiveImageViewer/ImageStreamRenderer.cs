@@ -406,7 +406,7 @@ namespace VelmeTro.Framework.LiveImageViewer
 					ProcessLiveImage();
 				}
 			}
-			catch (Exception ex)
+			catch (System.Exception ex)
 			{
 				// Errors are reported rather than thrown, so a failing frame does not propagate
 				// into the stream's delivery thread.
@@ -459,7 +459,7 @@ namespace VelmeTro.Framework.LiveImageViewer
 						lastStreamImageSize.Width = imageInfo.GetWidth();
 						lastStreamImageSize.Height = Math.Abs(imageInfo.GetHeight());
 					}
-					catch (Exception ex)
+					catch (System.Exception ex)
 					{
 						ReportError(ex, "ProcessLiveImage - setting new image");
 					}

@@ -664,9 +664,9 @@ namespace VelmeTro.Framework.LiveImageViewer
                 return;
             }
 
-            Property prop = properties.FindProperty((int)PropertyIds.StreamDisplayOptimisationEnabled);
+            Property prop = properties.FindProperty((int)SPID.PID_RESOLUTION_LIMITS_ENABLED);
 
-            if (prop == null || prop.GetInfo().GetAccessRights() < (int)PropertyInfo.AccessRights.ReadWrite)
+            if (prop == null || prop.GetInfo().GetAccessRights() < (int)Property.EAccessRights.ReadWrite)
             {
                 return;
             }
@@ -683,9 +683,9 @@ namespace VelmeTro.Framework.LiveImageViewer
                 return;
             }
 
-            prop = properties.FindProperty((int)PropertyIds.StreamDisplayWidth);
+            prop = properties.FindProperty((int)SPID.PID_MAX_XRESOLUTION);
 
-            if (prop != null && prop.GetInfo().GetAccessRights() >= (int)PropertyInfo.AccessRights.ReadWrite)
+            if (prop != null && prop.GetInfo().GetAccessRights() >= (int)Property.EAccessRights.ReadWrite)
             {
                 PropertyValueInt intProp = prop.GetValue() as PropertyValueInt;
                 // The writable property is assumed to hold a PropertyValueInt; a different value
@@ -693,9 +693,9 @@ namespace VelmeTro.Framework.LiveImageViewer
                 intProp.SetValue(Size.Width);
             }
 
-            prop = properties.FindProperty((int)PropertyIds.StreamDisplayHeight);
+            prop = properties.FindProperty((int)SPID.PID_MAX_YRESOLUTION);
 
-            if (prop == null || prop.GetInfo().GetAccessRights() < (int)PropertyInfo.AccessRights.ReadWrite)
+            if (prop == null || prop.GetInfo().GetAccessRights() < (int)Property.EAccessRights.ReadWrite)
             {
                 return;
             }
