@@ -1,0 +1,82 @@
+using System.Drawing;
+using System.Windows.Forms;
+using VelmeTro.Framework.DisplayEngine;
+using VelmeTro.Framework.DisplayEngine.Overlays;
+using Xunit;
+
+namespace Tests
+{
+    public class Part019Tests
+    {
+        /// <summary>A 640x480 viewer showing a 320x240 image (zoom 2) of 0.5 units per pixel, with its display engine.</summary>
+        static ImageOverlayViewer Viewer()
+        {
+            var viewer = new ImageOverlayViewer { Size = new Size(640, 480) };
+            viewer.CreateControl();
+            viewer.BackgroundImage = new Bitmap(320, 240);
+            viewer.BackgroundImageSettings.SetPixelSize(0.5, 0.5);
+            Assert.NotNull(viewer.DisplayEngine);
+            return viewer;
+        }
+
+        static MouseEventArgs At(float x, float y)
+        {
+            return new MouseEventArgs(MouseButtons.None, 0, (int)x, (int)y, 0);
+        }
+
+        [Fact]
+        public void DisplayPointsMapToImagePixelsAndCalibratedUnitsAroundTheImageCentre()
+        {
+            using (var viewer = Viewer())
+            {
+                PointF model = OverlayUtils.TransformPoint(new PointF(320, 240), viewer.DisplayEngine, CoordinateSystems.Display, CoordinateSystems.Model);
+                PointF world = OverlayUtils.TransformPoint(new PointF(640, 0), viewer.DisplayEngine, CoordinateSystems.Display, CoordinateSystems.World);
+                PointF back = OverlayUtils.TransformPoint(world, viewer.DisplayEngine, CoordinateSystems.World, CoordinateSystems.Display);
+
+                Assert.Equal(160f, model.X, 3);
+                Assert.Equal(120f, model.Y, 3);
+                Assert.Equal(80f, world.X, 3);
+                Assert.Equal(-60f, world.Y, 3);
+                Assert.Equal(640f, back.X, 3);
+                Assert.Equal(0f, back.Y, 3);
+            }
+        }
+
+        [Fact]
+        public void PolylineOverlayIsHitOnItsSegmentsOnly()
+        {
+            using (var viewer = Viewer())
+            {
+                var overlay = new PolylineOverlay();
+                overlay.Graphic.SetVertices(new[] { new PointF(100, 100), new PointF(300, 100), new PointF(300, 300) });
+                overlay.Graphic.LineThickness = 2;
+                overlay.InteractionController = new PolylineSelectionController(viewer);
+                viewer.Overlays.Add(overlay);
+                IMouseEventConsumer target = overlay;
+
+                Assert.True(target.HitTest(At(200, 101)));
+                Assert.True(target.HitTest(At(299, 250)));
+                Assert.False(target.HitTest(At(200, 200)));
+            }
+        }
+
+        [Fact]
+        public void SelectedDistanceLineInCalibratedUnitsMeasuresItsDisplayLength()
+        {
+            using (var viewer = Viewer())
+            {
+                var overlay = new DistanceLineOverlay();
+                overlay.CoordinateSystem = CoordinateSystems.World;
+                overlay.Graphic.SetVertices(new[] { new PointF(-40, 0), new PointF(40, 0) });
+                var controller = new DistanceLineSelectionController(viewer);
+                overlay.InteractionController = controller;
+                viewer.Overlays.Add(overlay);
+
+                controller.SetSelected(overlay, true);
+
+                // 80 units at 0.5 units per pixel are 160 image pixels, 320 display pixels at zoom 2; the line adds 2
+                Assert.Equal(322.0, overlay.Graphic.Length);
+            }
+        }
+    }
+}
