@@ -7,28 +7,30 @@ namespace VelmeTro.Framework.DisplayEngine
   public partial class ImageRendererBase
   {
     /// <summary>
-    /// Copies a changed bitmap into the back texture, sub-sampled to the texture's size, with the fixed colour and the
-    /// colour thresholds applied when they are enabled, and makes that texture the front one.
+    /// Copies the displayed region (the source rectangle) of a changed bitmap, or of one whose display settings changed,
+    /// into the back texture, sub-sampled to the texture's size, with the fixed colour and the colour thresholds applied
+    /// when they are enabled, and makes that texture the front one.
     /// </summary>
     protected virtual void CopyImageToTexture(Bitmap image)
     {
-      if (!this.ImageHasChanged && this.FrontTexture != null)
+      if (!this.ImageHasChanged && !this.SettingsHaveChanged && this.FrontTexture != null)
       {
         return;
       }
-      this.CheckImageBuffers(image.Size);
+      Rectangle region = this.GetImageDisplayRegion();
+      this.CheckImageBuffers(region.Size);
       Texture texture = this.BackTexture;
       if (texture == null)
       {
         return;
       }
       Bitmap source = (this.UseFixedColour || this.ApplyColourThresholds) ? this.Recolour(image) : image;
-      Rectangle target = new Rectangle(0, 0, (int)(image.Width / this.ImageSubSamplingX), (int)(image.Height / this.ImageSubSamplingY));
+      Rectangle target = new Rectangle(0, 0, (int)(region.Width / this.ImageSubSamplingX), (int)(region.Height / this.ImageSubSamplingY));
       using (Surface surface = texture.GetSurfaceLevel(0))
       using (Graphics g = surface.GetGraphics())
       {
         g.CompositingMode = System.Drawing.Drawing2D.CompositingMode.SourceCopy;
-        g.DrawImage(source, target, 0, 0, image.Width, image.Height, GraphicsUnit.Pixel);
+        g.DrawImage(source, target, region.X, region.Y, region.Width, region.Height, GraphicsUnit.Pixel);
         surface.ReleaseGraphics();
       }
       if (source != image)
@@ -37,6 +39,7 @@ namespace VelmeTro.Framework.DisplayEngine
       }
       this.SwapTextureBuffers();
       this.ImageHasChanged = false;
+      this.SettingsHaveChanged = false;
     }
 
     /// <summary>

@@ -11,7 +11,7 @@ namespace VelmeTro.Framework.LiveImageViewer
 		/// </summary>
 		protected void CopyImageToTexture(IImage image)
 		{
-			if (!ImageHasChanged && FrontTexture != null)
+			if (!ImageHasChanged && !SettingsHaveChanged && FrontTexture != null)
 			{
 				return;
 			}
