@@ -181,8 +181,6 @@ namespace Microsoft.DirectX.Direct3D
 		}
 
 		public static bool IsUsingEventHandlers { get; set; }
-		public event EventHandler DeviceLost, DeviceReset;
-		public event System.ComponentModel.CancelEventHandler DeviceResizing;
 
 		public PresentParameters PresentationParameters { get; private set; }
 		public Caps DeviceCaps { get { return new Caps(); } }
