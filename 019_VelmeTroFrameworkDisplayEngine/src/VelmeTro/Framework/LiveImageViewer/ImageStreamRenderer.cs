@@ -15,7 +15,7 @@ namespace VelmeTro.Framework.LiveImageViewer
 	/// <summary>
 	/// This is an implementation of a display item that can render images from an image stream.
 	/// </summary>
-	public class ImageStreamRenderer : ImageRendererBase, IImageReceiver, IImageStreamRenderer, IDisposable
+	public partial class ImageStreamRenderer : ImageRendererBase, IImageReceiver, IImageStreamRenderer, IDisposable
 	{
 		#region Member
 		/// <summary>
@@ -406,7 +406,7 @@ namespace VelmeTro.Framework.LiveImageViewer
 					ProcessLiveImage();
 				}
 			}
-			catch (Exception ex)
+			catch (System.Exception ex)
 			{
 				// Errors are reported rather than thrown, so a failing frame does not propagate
 				// into the stream's delivery thread.
@@ -459,7 +459,7 @@ namespace VelmeTro.Framework.LiveImageViewer
 						lastStreamImageSize.Width = imageInfo.GetWidth();
 						lastStreamImageSize.Height = Math.Abs(imageInfo.GetHeight());
 					}
-					catch (Exception ex)
+					catch (System.Exception ex)
 					{
 						ReportError(ex, "ProcessLiveImage - setting new image");
 					}
