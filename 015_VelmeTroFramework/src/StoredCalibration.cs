@@ -10,7 +10,7 @@ namespace VelmeTro.Framework
     public class StoredCalibration
     {
         public StoredCalibration() { }
-        public VelmeTro.ImagingInterfaces.UnitStrings Units 
+        public UnitStrings Units 
         {
             get { return units; }
             set { units = value; }
@@ -88,7 +88,7 @@ namespace VelmeTro.Framework
         /// <summary>
         /// Defaults of 1.0 make a fresh calibration a no-op multiplier until real values are set.
         /// </summary>
-        private VelmeTro.ImagingInterfaces.UnitStrings units = VelmeTro.ImagingInterfaces.UnitStrings.um;
+        private UnitStrings units = UnitStrings.Microns;
         private double calibrationValue = 1.0;
         private double correctionFactor = 1.0;
         private string configurationName;

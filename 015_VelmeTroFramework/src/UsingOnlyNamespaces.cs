@@ -17,3 +17,4 @@ namespace VelmeTro.CoreServices { }
 namespace VelmeTro.HardwareModel.LightEmittingDevices { }
 namespace Alrinor.SP8.MicroscopeHardware.Model { }
 namespace Lmd { }
+namespace Alrinor.GUI { }
