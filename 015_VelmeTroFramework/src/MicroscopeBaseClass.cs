@@ -11,7 +11,7 @@ using VelmeTro.Framework.Diagnostics;
 
 #endregion
 
-using HWModelWrp;
+using static VelmeTro.Framework.HWModelWrp;
 
 namespace VelmeTro.Framework
 {

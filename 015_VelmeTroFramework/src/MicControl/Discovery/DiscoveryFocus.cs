@@ -7,14 +7,13 @@ using Microsoft.Win32;
 using ControlModel = VelmeTro.HardwareModel.ControlModel;
 
 using Lmd;
-using HardwareModel.Unit;
 
 namespace VelmeTro.Framework.MicControl.Discovery
 {
 	/// <summary>
 	/// Implementation of the 'Focus' interface for Discovery.
 	/// </summary>
-	public class DiscoveryFocus : Focus, ALRINOR.IDrive, IAsyncFocus, IDisposable
+	public class DiscoveryFocus : Focus, IDrive, IAsyncFocus, IDisposable
 	{
 		#region Constants of Discovery Focus
 
@@ -762,8 +761,8 @@ namespace VelmeTro.Framework.MicControl.Discovery
 			// here can be stopped by DriveStop.
 			if (this.dcva != null && this.hcv != null)
 			{
-				// Any direction other than Upper drives towards the minimum.
-				if (driveDirection == DriveDirection.Upper)
+				// Any direction other than Up drives towards the minimum.
+				if (driveDirection == DriveDirection.Up)
 				{
 					this.dcva.StartTowardsMax();
 				}

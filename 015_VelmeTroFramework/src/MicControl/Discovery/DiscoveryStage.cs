@@ -886,7 +886,7 @@ namespace VelmeTro.Framework.MicControl.Discovery
             // always be stopped.
             if (this.dcvaX != null && this.hcvX != null)
             {
-                if (driveDirection == DriveDirection.Positive)
+                if (driveDirection == DriveDirection.Up)
                 {
                     this.dcvaX.StartTowardsMax();
                 }
@@ -916,7 +916,7 @@ namespace VelmeTro.Framework.MicControl.Discovery
         {
             if (this.dcvaY != null && this.hcvY != null)
             {
-                if (driveDirection == DriveDirection.Positive)
+                if (driveDirection == DriveDirection.Up)
                 {
                     this.dcvaY.StartTowardsMax();
                 }

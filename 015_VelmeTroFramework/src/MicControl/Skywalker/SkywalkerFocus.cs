@@ -574,13 +574,13 @@ namespace VelmeTro.Framework.MicControl.Skywalker
         /// <summary>
         /// Drives the focus in a given direction.
         /// </summary>
-        /// <param name="driveDirection">Specifies the direction: Near or Far.</param>
+        /// <param name="driveDirection">Specifies the direction: Up or Down.</param>
         public void DriveStart (MicControl.DriveDirection driveDirection)
         {
             if ((this.dcva != null) && (this.hcv != null))
             {
-                // Near drives towards the maximum control value and Far towards the minimum.
-                if (driveDirection == DriveDirection.Near)
+                // Up drives towards the maximum control value and Down towards the minimum.
+                if (driveDirection == DriveDirection.Up)
                 {
                     this.dcva.StartTowardsMax();
                 }
