@@ -39,7 +39,7 @@ namespace VelmeTro.Framework
 
         private const double DefaultLengthValue = 1;
 
-        private const UnitStrings DefaultUnits = UnitStrings.Micron;
+        private const UnitStrings DefaultUnits = UnitStrings.Microns;
 
         private const int NameColumIndex = 0;
 

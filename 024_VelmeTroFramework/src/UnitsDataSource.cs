@@ -36,7 +36,7 @@ namespace VelmeTro.Framework
             {
                 UnitStrings unitString = ParseEnum<UnitStrings>(name);
                 // These two members are not length units and are left out of the selectable list.
-                if (unitString == UnitStrings.none || unitString == UnitStrings.normal)
+                if (unitString == UnitStrings.None || unitString == UnitStrings.Pixels)
                     continue;
                 // Each remaining enum name must also be a name known to LengthUnit.FromName.
                 String localName = LengthUnit.FromName(name).LocalisedName;

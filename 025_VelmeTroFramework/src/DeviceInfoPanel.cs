@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using VelmeTro.GUI;
 using VelmeTro.General;
 using VelmeTro.Framework;
-using ButtonState = VelmeTro.GUI.ButtonState;
 
 namespace VelmeTro.Framework
 {

@@ -9,7 +9,6 @@ using System.Diagnostics;
 using System.Text;
 using System.IO;
 
-using VelmeTro.UtilityLibrary;
 using VelmeTro.GUI;
 using VelmeTro.Framework.Diagnostics;
 using VelmeTro.HardwareModel;
