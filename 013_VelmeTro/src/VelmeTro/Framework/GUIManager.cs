@@ -9,7 +9,6 @@ using System.Collections.ObjectModel;
 using System.Collections.Specialized;
 using VelmeTro.GUI;
 using VelmeTro.SubControls;
-using VelmeTro.UserManagement;
 
 namespace VelmeTro.Framework
 {
@@ -113,7 +112,7 @@ namespace VelmeTro.Framework
             if (!_framework.UseSimpleMainMenuBar)
             {
                 IUserManager userManager = _framework.UserManager;
-                string[] userAccessRights = userManager.AccessRights;
+                var userAccessRights = userManager.AccessRights;
             }
             theSplash.UpdateSubProgress();
             SetupHelpMenu();
