@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using System.Resources;
 
 using VelmeTro.GUI;
+using Utils.WebDownload;
 
 
 
