@@ -327,7 +327,7 @@ namespace VelmeTro.Framework
                 string magnificationString = null;
                 // If no calibration is found, calibration stays at its default value and
                 // magnificationString stays null.
-                CalibrationIO.TryLoadCalibration(currentImageFile, ref calibration, ref magnificationString);
+                CalibrationIO.TryLoadCalibration(currentImageFile, out calibration, out magnificationString);
                 calibrationTextBox.Text = calibration.ToString();
 
                 // Calculate and assign magnification

@@ -260,7 +260,7 @@ namespace VelmeTro.Framework
          //
          resources.ApplyResources(this._leftTextDefinition, "_leftTextDefinition");
          this._leftTextDefinition.BackColor = System.Drawing.Color.White;
-         this._leftTextDefinition.BorderStyle = BorderStyle.FixedSingle;
+         this._leftTextDefinition.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
          this._leftTextDefinition.ForeColor = System.Drawing.Color.Black;
          this._leftTextDefinition.Name = "_leftTextDefinition";
          //
@@ -288,7 +288,7 @@ namespace VelmeTro.Framework
          //
          resources.ApplyResources(this._fontDescription, "_fontDescription");
          this._fontDescription.BackColor = System.Drawing.Color.FromArgb(212, 211, 204);
-         this._fontDescription.BorderStyle = BorderStyle.FixedSingle;
+         this._fontDescription.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
          this._fontDescription.ForeColor = System.Drawing.Color.Black;
          this._fontDescription.Name = "_fontDescription";
          this._fontDescription.ReadOnly = true;
@@ -338,7 +338,7 @@ namespace VelmeTro.Framework
          //
          resources.ApplyResources(this._centreTextDefinition, "_centreTextDefinition");
          this._centreTextDefinition.BackColor = System.Drawing.Color.White;
-         this._centreTextDefinition.BorderStyle = BorderStyle.FixedSingle;
+         this._centreTextDefinition.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
          this._centreTextDefinition.ForeColor = System.Drawing.Color.Black;
          this._centreTextDefinition.Name = "_centreTextDefinition";
          //
@@ -351,7 +351,7 @@ namespace VelmeTro.Framework
          //
          resources.ApplyResources(this._rightTextDefinition, "_rightTextDefinition");
          this._rightTextDefinition.BackColor = System.Drawing.Color.White;
-         this._rightTextDefinition.BorderStyle = BorderStyle.FixedSingle;
+         this._rightTextDefinition.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
          this._rightTextDefinition.ForeColor = System.Drawing.Color.Black;
          this._rightTextDefinition.Name = "_rightTextDefinition";
          //

@@ -32,7 +32,7 @@ namespace VelmeTro.Framework
         /// <param name="prefName">key</param>
         /// <param name="prefValue">value</param>
         /// <param name="pluginName">plugin serializer name</param>
-        bool SaveUserPreference(string prefName, object prefValue, string pluginName);
+        bool SaveUserPreference(string prefName, object prefValue, string pluginName = null);
 
         /// <summary>
         /// Gets the user preference.
@@ -40,7 +40,7 @@ namespace VelmeTro.Framework
         /// <param name="prefName">key</param>
         /// <param name="prefValue">value</param>
         /// <param name="pluginName">plugin serializer name</param>
-        object GetUserPreference(string prefName, object prefValue, string pluginName);
+        object GetUserPreference(string prefName, object prefValue, string pluginName = null);
 
         /// <summary>
         /// Get access rights level for specified user.

@@ -114,6 +114,11 @@ namespace VelmeTro.Framework
         public event EventHandler<ImageRenamedEventArgs> ImageRenamed;
 
         /// <summary>
+        /// Fired when the image inside a thumbnail is changed (IImageGallery).
+        /// </summary>
+        public event EventHandler ThumbnailImageChanged;
+
+        /// <summary>
         /// Gets or sets the height of the gallery.
         /// This will be added to the m_info.GalleryHeight which is saved to the XML file.
         /// </summary>
@@ -728,7 +733,7 @@ namespace VelmeTro.Framework
                                     // The calibration is converted to micrometres before it is
                                     // passed on. The same value is passed for both axes of
                                     // SetCalibration.
-                                    calibration = calibration.ConvertTo(UnitStrings.MICROMETER);
+                                    calibration = calibration.ConvertTo(UnitStrings.Microns);
                                     this.formView.SetCalibration(calibration.CalibrationValue, calibration.CalibrationValue);
 
                                     //Set the current ID in IM (imageIdx)

@@ -83,6 +83,22 @@ namespace VelmeTro.Framework
             }
         }
 
+        public IRasterImage Load(Stream source)
+        {
+            using (RasterCodecs codecs = new RasterCodecs())
+            {
+                return codecs.Load(source);
+            }
+        }
+
+        public void Save(IRasterImage image, Stream destination, SupportedImageFormat format, int bitsPerPixel)
+        {
+            using (RasterCodecs codecs = new RasterCodecs())
+            {
+                codecs.Save(image, destination, ToRasterFormat(format), bitsPerPixel);
+            }
+        }
+
         public bool Save(IRasterImage image, string fileName, SupportedImageFormat format, int bitsPerPixel)
         {
             ErrorMessage = null;

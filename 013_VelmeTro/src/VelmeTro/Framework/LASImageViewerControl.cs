@@ -1179,16 +1179,16 @@ namespace VelmeTro.Framework
                     value = calib.CalibrationValue;
                     switch (units)
                     {
-                        case UnitStrings.cm:
+                        case UnitStrings.Centimeters:
                             value *= 10d;
                             break;
-                        case UnitStrings.m:
+                        case UnitStrings.Meters:
                             value *= 1000d;
                             break;
-                        case UnitStrings.um:
+                        case UnitStrings.Microns:
                             value *= 0.001;
                             break;
-                        case UnitStrings.nm:
+                        case UnitStrings.Nanometers:
                             value *= 1e-06;
                             break;
                     }

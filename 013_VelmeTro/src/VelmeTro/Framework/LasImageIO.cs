@@ -20,12 +20,12 @@ namespace VelmeTro.Framework
                 throw new InvalidOperationException("unknown implementaiton of ILasImage");
             }                        
             // The image is always written as a 16-bit TIFF, whatever format it was loaded from.
-            m_lead.Save(image.LeadtoolsImage, destination, LasLeadToolsImage.SupportedImageFormat.TIF , 16);
+            m_lead.Save(image.LeadtoolsImage, destination, ImageIO.SupportedImageFormat.TIF , 16);
             // The shared stream is opened without truncation, so trimming it here drops stale
             // bytes left over from a longer earlier file.
             destination.SetLength(destination.Position);
         }
 
-        private LasLeadToolsImage m_lead = new LasLeadToolsImage();
+        private ImageIO m_lead = new ImageIO();
     }
 }

@@ -53,6 +53,11 @@ namespace VelmeTro.Framework
         /// <param name="topic"></param>
         /// <param name="panel"></param>
         void RemovePanel(WorkflowTopic topic, RALVONOControlPanel panel);
+
+        /// <summary>
+        /// The currently selected sequence provider.
+        /// </summary>
+        ISequenceProvider CurrentProvider { get; }
     }
 
 }

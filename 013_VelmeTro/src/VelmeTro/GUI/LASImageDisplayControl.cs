@@ -4,7 +4,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 
 using VelmeTro.Framework.Diagnostics;
-using StringHelpers = VelmeTro.General.ImageDisplayControl.StringHelpers;
+using StringHelpers = VelmeTro.General.StringHelpers;
 using VelmeTro.General;
 
 namespace VelmeTro.GUI
