@@ -1757,7 +1757,7 @@ namespace VelmeTro.Framework
                     _dxViewer.Visible = false;
                 }
 
-                _dxViewer.InputSource = videoMode ? InputSelector.Movie : InputSelector.Live;
+                _dxViewer.InputSource = videoMode ? InputSelector.VideoFile : InputSelector.Stream;
 
                 ShowToolBarIfSuitable();
 
@@ -1909,7 +1909,7 @@ namespace VelmeTro.Framework
                 {
                     // A clip that is idle on a frame is stopped and rewound before a new file is
                     // assigned.
-                    if (_dxViewer.MoviePlayer.PlayerState == MoviePlayerState.FrameIdle)
+                    if (_dxViewer.MoviePlayer.PlayerState == MoviePlayerState.Paused)
                     {
                         _dxViewer.MoviePlayer.StopPlayback();
                         _dxViewer.MoviePlayer.PlaybackPosition = 0;
