@@ -27,6 +27,33 @@ namespace VelmeTro.HardwareModel
 		eActive = AsyncResult.EState.INPROGRESS
 	}
 
+	/// <summary>The state of a move as AsyncResult.GetState reports it, under the framework's name.</summary>
+	public static class HardwareObjectState
+	{
+		public const int BUSY = (int)AsyncResult.EState.INPROGRESS;
+	}
+
+	/// <summary>Metrics converter ids under the framework's names; the values are those of EMetricsId.</summary>
+	public static class MetricUnits
+	{
+		public const int MetricsConverter_um = (int)EMetricsId.METRICS_MICRONS;
+	}
+
+	/// <summary>Unit types of a stereo microscope under the framework's names; the values are those of TID.</summary>
+	public enum KindOfActors
+	{
+		ZStage = TID.MICROSCOPE_ZDRIVE,
+		ZFineStage = TID.MICROSCOPE_ZDRIVE_FINE,
+		Zoom = TID.MICROSCOPE_MOTORZOOM,
+		Magnification = TID.MICROSCOPE_MAGNIFICATION_CHANGER,
+		Aperture = TID.MICROSCOPE_IRIS_DIAPHRAGM
+	}
+
+	public enum KindOfUnits
+	{
+		PortExt = TID.MICROSCOPE_PORT_MAGNIFICATION_CHANGER
+	}
+
 	namespace ControlModel
 	{
 		/// <summary>Control interface ids under the framework's names; the values are those of IID.</summary>
