@@ -446,6 +446,15 @@ namespace VelmeTro.HardwareModel.ImageSource
 			}
 			return bmp;
 		}
+
+		/// <summary>A LEADTOOLS raster image of the image.</summary>
+		public static Leadtools.IRasterImage ToLeadBitmap(IImage image)
+		{
+			using (System.Drawing.Image bmp = ToImage(image))
+			{
+				return new Leadtools.RasterImage(bmp);
+			}
+		}
 	}
 
 	public partial class PerformanceLog
