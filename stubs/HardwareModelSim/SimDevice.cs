@@ -318,7 +318,6 @@ namespace HardwareSim
 		{
 			SimUnit mic = new SimUnit("detect-a-discovery", 4096, 4097, 4098, 4099);
 			Roots.Add(mic);
-			mic.AddIf(0x104, Props(new SimProperty(271, SimKind.String, "sim 1.0")));
 			SimUnit stage = mic.Add(new SimUnit("stage", 4112));
 			X = new SimAxis(stage.Add(new SimUnit("stage-x", 4122)), 0, 100000, 50000, 500) { Scale = 1 };
 			Y = new SimAxis(stage.Add(new SimUnit("stage-y", 4123)), 0, 100000, 50000, 500) { Scale = 1 };
@@ -328,22 +327,28 @@ namespace HardwareSim
 			Z.Defined[4098] = 0; Z.Names[4098] = "lower threshold";
 			Z.Defined[4099] = 50000; Z.Names[4099] = "upper threshold";
 			zdrive.AddIf(0x110, Z);
+			// objectives and cubes as the stand describes them: an array (PROP_OBJECTIVES, PROP_ILTURRET_CUBES) of
+			// entries holding one set of properties (PROP_OBJECTIVE, PROP_ILTURRET_CUBE)
 			SimUnit nose = mic.Add(new SimUnit("nosepiece", 4100));
-			Nosepiece = new SimAxis(nose, 1, 5, 3, 1) { MetricsId = 3 };
-			SimProperties objectives = new SimProperties();
+			Nosepiece = new SimAxis(nose, 1, Magnifications.Length, 3, 1) { MetricsId = 3 };
 			List<SimValue> objs = new List<SimValue>();
-			for (int i = 0; i < Magnifications.Length; i++)
+			foreach (double mag in Magnifications)
 			{
-				SimProperties o = new SimProperties();
-				o.Add(new SimProperty(4099, SimKind.Float, Magnifications[i]));
-				o.Add(new SimProperty(6156, SimKind.Float, Math.Min(0.95, 0.02 * Magnifications[i] + 0.05))); // NA
-				o.Add(new SimProperty(4098, SimKind.String, Magnifications[i] + "x"));
-				objs.Add(new SimValue(SimKind.Properties, o));
+				objs.Add(Entry(4098, new SimProperty(4099, SimKind.Float, mag),
+					new SimProperty(4101, SimKind.Float, Math.Min(0.95, 0.02 * mag + 0.05)),
+					new SimProperty(4100, SimKind.String, "SIM " + mag + "x")));
 			}
-			objectives.Add(new SimProperty(4097, SimKind.Array, objs));
-			nose.AddIf(0x104, objectives);
-			SimUnit turret = mic.Add(new SimUnit("il-turret", 4104));
+			nose.AddIf(0x104, Props(new SimProperty(4097, SimKind.Array, objs)));
+			SimUnit tl = mic.Add(new SimUnit("tl-axis", 4102));
+			new SimAxis(tl.Add(new SimUnit("tl-shutter", 4133)), 0, 1, 1, 1) { MetricsId = 3 };
+			new SimAxis(tl.Add(new SimUnit("tl-lamp", 4216)), 0, 255, 128, 255) { MetricsId = 2, Scale = 12.0 / 255 };
+			SimUnit il = mic.Add(new SimUnit("il-axis", 4103));
+			SimUnit turret = il.Add(new SimUnit("il-turret", 4104));
 			Turret = new SimAxis(turret, 1, Cubes.Length, 1, 1) { MetricsId = 3 };
+			List<SimValue> cubes = new List<SimValue>();
+			foreach (string cube in Cubes) cubes.Add(Entry(4354, new SimProperty(4355, SimKind.String, cube)));
+			turret.AddIf(0x104, Props(new SimProperty(4353, SimKind.Array, cubes)));
+			new SimAxis(il.Add(new SimUnit("il-shutter", 4134)), 0, 1, 1, 1) { MetricsId = 3 };
 			SimMethods methods = new SimMethods();
 			for (int i = 0; i < Cubes.Length; i++)
 			{
@@ -353,9 +358,6 @@ namespace HardwareSim
 			mic.AddIf(0x1000, methods);
 			mic.AddIf(0x1004, methods);
 			mic.AddIf(0x1003, new SimMemory { Microscope = mic });
-			new SimAxis(mic.Add(new SimUnit("il-shutter", 4134)), 0, 1, 1, 1) { MetricsId = 3 };
-			new SimAxis(mic.Add(new SimUnit("tl-shutter", 4133)), 0, 1, 1, 1) { MetricsId = 3 };
-			new SimAxis(mic.Add(new SimUnit("tl-lamp", 4216)), 0, 255, 128, 255) { MetricsId = 2, Scale = 12.0 / 255 };
 
 			SimUnit dcaf = new SimUnit("dcaf", 12544);
 			SimAutofocus af = new SimAutofocus();
@@ -374,6 +376,12 @@ namespace HardwareSim
 			SimProperties p = new SimProperties();
 			p.List.AddRange(list);
 			return p;
+		}
+
+		/// <summary>An array entry: properties holding the property id of one item's properties.</summary>
+		static SimValue Entry(int id, params SimProperty[] item)
+		{
+			return new SimValue(SimKind.Properties, Props(new SimProperty(id, SimKind.Properties, Props(item))));
 		}
 
 		public static SimUnit Find(string name)

@@ -111,7 +111,8 @@ namespace VelmeTro.Tests
             position.SetControlValue(1);
             double low = Sharpness(grabber.GrabImage());
             position.SetControlValue(5);
-            Properties objective = ((PropertyValueProperties)objectives.GetValue(position.GetControlValue() - 1)).GetProperties();
+            Properties entry = ((PropertyValueProperties)objectives.GetValue(position.GetControlValue() - 1)).GetProperties();
+            Properties objective = ((PropertyValueProperties)entry.FindProperty((int)MICPROPID.PROP_OBJECTIVE).GetValue()).GetProperties();
             Assert.Equal(40.0, ((PropertyValueFloat)objective.FindProperty((int)MICPROPID.PROP_MAGNIFICATION).GetValue()).GetValue());
             // the pattern is magnified: fewer edges per image than at 2.5x
             Assert.True(Sharpness(grabber.GrabImage()) < low);
