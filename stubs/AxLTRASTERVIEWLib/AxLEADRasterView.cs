@@ -20,6 +20,7 @@ namespace AxLTRASTERVIEWLib
         bool MouseDown(MouseButtons button, PointF p, float tolerance);
         void MouseMove(PointF p);
         void MouseUp(PointF p);
+        void KeyDown(Keys key);
     }
 
     public class AxLEADRasterView : Control, ISupportInitialize
@@ -297,6 +298,7 @@ namespace AxLTRASTERVIEWLib
         protected override void OnKeyDown(KeyEventArgs e)
         {
             base.OnKeyDown(e);
+            if (Overlay != null) Overlay.KeyDown(e.KeyCode);
             _sink.KeyDown((short)e.KeyCode, Shift(e.Modifiers));
         }
 
