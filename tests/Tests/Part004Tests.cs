@@ -110,5 +110,59 @@ namespace VelmeTro.Tests
                 File.Delete(file);
             }
         }
+    
+        [Fact]
+        public void LiveAnnotationsAreBurnedIntoTheCapturedImage()
+        {
+            // Live annotation vertices are normalised to the image (0..1).
+            var model = new VelmeTro.Framework.LiveAnnotation.LiveAnnotationModel(5);
+            model.AddAnnotation(new VelmeTro.Framework.LiveAnnotation.PolylineAnnotation(Color.Red, 3, new[] { new PointF(0.05f, 0.5f), new PointF(0.75f, 0.5f) }));
+            using (var bmp = new Bitmap(40, 20, PixelFormat.Format24bppRgb))
+            {
+                IRasterImage image = new RasterImage(bmp);
+                model.BurnAnnotationsIntoImage(image);
+                Color c = Pixel(image, 16, 10);
+                Assert.True(c.R > 200 && c.G < 60 && c.B < 60, c.ToString());
+                AssertPixel(0, 0, 0, Pixel(image, 16, 3));
+            }
+        }
+
+        [Fact]
+        public void LiveAnnotationsSavedWithTheCapturedImageLoadAsFreehandLines()
+        {
+            var model = new VelmeTro.Framework.LiveAnnotation.LiveAnnotationModel(5);
+            var vertices = new[] { new PointF(0.05f, 0.5f), new PointF(0.375f, 0.2f), new PointF(0.75f, 0.6f) };
+            model.AddAnnotation(new VelmeTro.Framework.LiveAnnotation.PolylineAnnotation(Color.Red, 3, vertices));
+            string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+            Directory.CreateDirectory(dir);
+            string imageFile = Path.Combine(dir, "capture.tif");
+            try
+            {
+                using (var bmp = new Bitmap(40, 20, PixelFormat.Format24bppRgb))
+                {
+                    bmp.Save(imageFile, ImageFormat.Tiff);
+                    model.SaveAnnotationsWithImage(new RasterImage(bmp), imageFile, true);
+                }
+                var loaded = new LTANNLib.LEADRasterAnnotationClass();
+                Assert.Equal(0, loaded.AnnLoad(imageFile + ".LAN", 0));
+                var handles = new System.Collections.Generic.List<int>();
+                loaded.OnAnnEnumerate += handles.Add;
+                loaded.AnnEnumerate(loaded.AnnContainer, 0, null);
+                int h = Assert.Single(handles);
+                loaded.AnnGetType(h);
+                Assert.Equal(LTANNLib.AnnObjectType.annFREEHAND, loaded.AnnType);
+                var xs = new LTRASTERVARIANTLib.LEADRasterVariant();
+                var ys = new LTRASTERVARIANTLib.LEADRasterVariant();
+                loaded.AnnGetPointX(h, xs);
+                loaded.AnnGetPointY(h, ys);
+                Assert.Equal(3, xs.ItemCount);
+                Assert.Equal(15f, xs.get_FloatItemValue(1), 3);
+                Assert.Equal(4f, ys.get_FloatItemValue(1), 3);
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
+        }
     }
 }
