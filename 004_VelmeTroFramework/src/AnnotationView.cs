@@ -165,8 +165,8 @@ namespace VelmeTro.Framework
                     InitializeUnitsComboBoxItems();
                     // The default units are set before the SelectedIndexChanged handler is
                     // attached, so no units event is raised during start-up.
-                    _annotationControl.CalUnitsComboBox.SelectedIndex = ComboBoxIndexFromUnitsOption(UnitOption.Microns);
-                    _annotationControl.ScaleBarUnitsLabel.Text = AbbreviatedStringFromUnitOption(UnitOption.Microns);
+                    _annotationControl.CalUnitsComboBox.SelectedIndex = ComboBoxIndexFromUnitsOption(UnitOption.Micron);
+                    _annotationControl.ScaleBarUnitsLabel.Text = AbbreviatedStringFromUnitOption(UnitOption.Micron);
                     _annotationControl.CalUnitsComboBox.SelectedIndexChanged += CalUnitsComboBox_SelectedIndexChanged;
 
                     _annotationControl.CalLengthTextBox.GotFocus += CalLengthTextBox_GotFocus;
@@ -287,13 +287,13 @@ namespace VelmeTro.Framework
         private void InitializeUnitsComboBoxItems()
         {
             _annotationControl.CalUnitsComboBox.Items.Clear();
-            InsertUnitsIntoComboBox(_annotationControl.CalUnitsComboBox, UnitOption.Nanometers);
-            InsertUnitsIntoComboBox(_annotationControl.CalUnitsComboBox, UnitOption.Microns);
-            InsertUnitsIntoComboBox(_annotationControl.CalUnitsComboBox, UnitOption.Millimeters);
-            InsertUnitsIntoComboBox(_annotationControl.CalUnitsComboBox, UnitOption.Centimeters);
-            InsertUnitsIntoComboBox(_annotationControl.CalUnitsComboBox, UnitOption.Meters);
-            InsertUnitsIntoComboBox(_annotationControl.CalUnitsComboBox, UnitOption.Inches);
-            InsertUnitsIntoComboBox(_annotationControl.CalUnitsComboBox, UnitOption.Mils);
+            InsertUnitsIntoComboBox(_annotationControl.CalUnitsComboBox, UnitOption.Nanometer);
+            InsertUnitsIntoComboBox(_annotationControl.CalUnitsComboBox, UnitOption.Micron);
+            InsertUnitsIntoComboBox(_annotationControl.CalUnitsComboBox, UnitOption.Millimeter);
+            InsertUnitsIntoComboBox(_annotationControl.CalUnitsComboBox, UnitOption.Centimeter);
+            InsertUnitsIntoComboBox(_annotationControl.CalUnitsComboBox, UnitOption.Meter);
+            InsertUnitsIntoComboBox(_annotationControl.CalUnitsComboBox, UnitOption.Inch);
+            InsertUnitsIntoComboBox(_annotationControl.CalUnitsComboBox, UnitOption.Mil);
         }
 
 		public override void SelfTest()
@@ -1256,25 +1256,25 @@ namespace VelmeTro.Framework
             int index = 1;
             switch (unitsOpt)
             {
-                case UnitOption.Nanometers:
+                case UnitOption.Nanometer:
                     index = 0;
                     break;
-                case UnitOption.Millimeters:
+                case UnitOption.Millimeter:
                     index = 2;
                     break;
-                case UnitOption.Centimeters:
+                case UnitOption.Centimeter:
                     index = 3;
                     break;
-                case UnitOption.Meters:
+                case UnitOption.Meter:
                     index = 4;
                     break;
-                case UnitOption.Inches:
+                case UnitOption.Inch:
                     index = 5;
                     break;
-                case UnitOption.Mils:
+                case UnitOption.Mil:
                     index = 6;
                     break;
-                case UnitOption.Microns:
+                case UnitOption.Micron:
                 default:
                     break;
             }
@@ -1288,26 +1288,26 @@ namespace VelmeTro.Framework
         private static UnitOption UnitsOptionFromComboBoxIndex(int nIndex)
         {
             // default to Microns if something goes wrong (should never happen)
-            UnitOption unitOpt = UnitOption.Microns;
+            UnitOption unitOpt = UnitOption.Micron;
             switch (nIndex)
             {
                 case 0:
-                    unitOpt = UnitOption.Nanometers;
+                    unitOpt = UnitOption.Nanometer;
                     break;
                 case 2:
-                    unitOpt = UnitOption.Millimeters;
+                    unitOpt = UnitOption.Millimeter;
                     break;
                 case 3:
-                    unitOpt = UnitOption.Centimeters;
+                    unitOpt = UnitOption.Centimeter;
                     break;
                 case 4:
-                    unitOpt = UnitOption.Meters;
+                    unitOpt = UnitOption.Meter;
                     break;
                 case 5:
-                    unitOpt = UnitOption.Inches;
+                    unitOpt = UnitOption.Inch;
                     break;
                 case 6:
-                    unitOpt = UnitOption.Mils;
+                    unitOpt = UnitOption.Mil;
                     break;
                 case 1:
                 default:
@@ -1529,19 +1529,19 @@ namespace VelmeTro.Framework
         {
             switch (unitsOpt)
             {
-                case UnitOption.Nanometers:
+                case UnitOption.Nanometer:
                     return LengthUnit.Nanometers;
-                case UnitOption.Microns:
+                case UnitOption.Micron:
                     return LengthUnit.Microns;
-                case UnitOption.Millimeters:
+                case UnitOption.Millimeter:
                     return LengthUnit.Millimeters;
-                case UnitOption.Centimeters:
+                case UnitOption.Centimeter:
                     return LengthUnit.Centimeters;
-                case UnitOption.Meters:
+                case UnitOption.Meter:
                     return LengthUnit.Meters;
-                case UnitOption.Inches:
+                case UnitOption.Inch:
                     return LengthUnit.Inches;
-                case UnitOption.Mils:
+                case UnitOption.Mil:
                     return LengthUnit.Mils;
                 default:
                     throw new ArgumentException("Unrecognised UnitOption value.", "unitsOpt");
@@ -1556,19 +1556,19 @@ namespace VelmeTro.Framework
             switch(lu.Unit)
             {
                 case UnitStrings.Nanometers:
-                    return UnitOption.Nanometers;
+                    return UnitOption.Nanometer;
                 case UnitStrings.Millimeters:
-                    return UnitOption.Millimeters;
+                    return UnitOption.Millimeter;
                 case UnitStrings.Centimeters:
-                    return UnitOption.Centimeters;
+                    return UnitOption.Centimeter;
                 case UnitStrings.Meters:
-                    return UnitOption.Meters;
+                    return UnitOption.Meter;
                 case UnitStrings.Inches:
-                    return UnitOption.Inches;
+                    return UnitOption.Inch;
                 case UnitStrings.Mils:
-                    return UnitOption.Mils;
+                    return UnitOption.Mil;
                 default:
-                    return UnitOption.Microns;                    
+                    return UnitOption.Micron;                    
             }
         }
 
@@ -1577,7 +1577,7 @@ namespace VelmeTro.Framework
         /// </summary>
         public UnitOption UnitOptionFromString(string units)
         {
-            UnitOption unitOpt = UnitOption.Microns;
+            UnitOption unitOpt = UnitOption.Micron;
             if (LengthUnit.IsValidLengthUnitName(units))
             {
                 unitOpt = UnitOptionFromLengthUnit(LengthUnit.FromName(units));
@@ -1595,7 +1595,7 @@ namespace VelmeTro.Framework
         /// </summary>
         public UnitOption UnitOptionFromAbbreviatedString(string units)
         {
-            UnitOption unitOpt = UnitOption.Microns;
+            UnitOption unitOpt = UnitOption.Micron;
             if (LengthUnit.IsValidLengthUnitAbbreviation(units))
             {
                 unitOpt = UnitOptionFromLengthUnit(LengthUnit.FromAbbreviation(units));
