@@ -39,7 +39,6 @@ namespace VelmeTro.HardwareModel
 		public unsafe Interfaces GetInterfaces() { return new Interfaces(Native.Ptr<ahm.Interfaces>(Sim)); }
 		public unsafe UnitType GetUnitType() { return new UnitType(Native.Ptr<ahm.UnitType>(Sim)); }
 		public unsafe Units GetUnits() { return new Units(Native.Ptr<ahm.Units>(Sim)); }
-		public Unit GetParent() { return Wrap(Sim.Parent); }
 		public void Dispose() { }
 	}
 
@@ -62,7 +61,6 @@ namespace VelmeTro.HardwareModel
 		SimUnit Sim { get { unsafe { return Native.Obj<SimUnit>(m_pnogcInterfaces); } } }
 		public int NumInterfaces() { return Sim.Ifs.Count; }
 		public bool HasInterface(int iid) { return Sim.Ifs.ContainsKey(iid); }
-		public bool HasInterface(uint iid) { return HasInterface((int)iid); }
 		public unsafe Interface GetInterface(int index)
 		{
 			foreach (SimInterface i in Sim.Ifs.Values)
@@ -107,6 +105,9 @@ namespace VelmeTro.HardwareModel
 				case IID.IID_DEFINED_CONTROL_VALUES: return new DefinedControlValues(Native.Ptr<ahm.DefinedControlValues>(t));
 				case IID.IID_AUTOFOCUS: return new Autofocus(Native.Ptr<ahm.Autofocus>(t));
 				case IID.IID_DCAUTOFOCUS_INIT: return new DCAutofocusInit(Native.Ptr<ahm.DCAutofocusInit>(t), 1);
+				case IID.IID_MICROSCOPE_MEMORY: return new MicroscopeMemory(Native.Ptr<ahm.MicroscopeMemory>(t));
+				case IID.IID_MICROSCOPE_CONTRASTING_METHODS: return new MicroscopeContrastingMethods(Native.Ptr<ahm.MicroscopeContrastingMethods>(t));
+				case IID.IID_MICROSCOPE_CONTRASTING_METHODS_LOOKAHEAD: return new MicroscopeContrastingMethodsLookahead(Native.Ptr<ahm.MicroscopeContrastingMethodsLookahead>(t));
 			}
 			return ExtensionsCache.TheExtensionsCache().Wrap(i.Iid, Native.Ptr<ahm.Interface>(i));
 		}
@@ -136,7 +137,6 @@ namespace VelmeTro.HardwareModel
 			}
 		}
 		public void SetConfigFileName(string pStrConfigFileName) { m_strConfigFileName = pStrConfigFileName; }
-		public string GetConfigFileName() { return m_strConfigFileName; }
 		/// <summary>Throws when the hardware has no unit of that name.</summary>
 		public Unit GetUnit(string pStrUnitName)
 		{
@@ -163,16 +163,16 @@ namespace VelmeTro.HardwareModel
 	public partial class MetricsConverters
 	{
 		SimAxis Sim { get { unsafe { return Native.Obj<SimAxis>(m_pnogcMetricsConverters); } } }
-		public int NumMetricsConverters() { return 1; }
-		public unsafe MetricsConverter GetMetricsConverter(int index) { return new MetricsConverter(Native.Ptr<ahm.MetricsConverter>(Sim)); }
 		/// <summary>Null when the control value has no converter to that metrics id.</summary>
-		public MetricsConverter FindMetricsConverter(int metricsId) { return metricsId == Sim.MetricsId ? GetMetricsConverter(0) : null; }
+		public unsafe MetricsConverter FindMetricsConverter(int metricsId)
+		{
+			return metricsId == Sim.MetricsId ? new MetricsConverter(Native.Ptr<ahm.MetricsConverter>(Sim)) : null;
+		}
 	}
 
 	public partial class MetricsConverter
 	{
 		SimAxis Sim { get { unsafe { return Native.Obj<SimAxis>(m_pnogcMetricsConverter); } } }
-		public int GetMetricsId() { return Sim.MetricsId; }
 		public double GetMetricsValue(int nControlValue) { return Sim.ToMetrics(nControlValue); }
 		public int GetControlValue(double dMetricsValue) { return Sim.FromMetrics(dMetricsValue); }
 	}
@@ -186,8 +186,6 @@ namespace VelmeTro.HardwareModel
 	public partial class LimitControlValue
 	{
 		SimAxis Sim { get { unsafe { return Native.Obj<SimAxis>(m_pnogcLimitControlValue); } } }
-		public int GetMinControlValue() { return Sim.LowLimit; }
-		public int GetMaxControlValue() { return Sim.HighLimit; }
 		public void SetMinControlValue(int nValue) { Sim.LowLimit = Math.Max(Sim.Min, nValue); }
 		public void SetMaxControlValue(int nValue) { Sim.HighLimit = Math.Min(Sim.Max, nValue); }
 		public unsafe MetricsConverters GetMetricsConverters() { return new MetricsConverters(Native.Ptr<ahm.MetricsConverters>(Sim)); }
@@ -228,19 +226,19 @@ namespace VelmeTro.HardwareModel
 	public partial class DefinedControlValues
 	{
 		SimAxis Sim { get { unsafe { return Native.Obj<SimAxis>(m_pnogcDefinedControlValues); } } }
-		public int NumDefinedControlValues() { return Sim.Names.Count; }
-		public unsafe DefinedControlValue GetDefinedControlValue(int index)
+		public int NumDefinedControlValues() { return Sim.Defined.Count; }
+		public DefinedControlValue GetDefinedControlValue(int index)
 		{
-			int n = 0;
-			foreach (int id in Sim.Names.Keys)
+			foreach (int id in Sim.Defined.Keys)
 			{
-				if (n++ == index) return new DefinedControlValue(Native.Ptr<ahm.DefinedControlValue>(new SimInterface { Iid = id, Target = Sim }));
+				if (index-- == 0) return FindDefinedControlValue(id);
 			}
 			return null;
 		}
+		/// <summary>Null when there is no defined value of that id.</summary>
 		public unsafe DefinedControlValue FindDefinedControlValue(int id)
 		{
-			return Sim.Names.ContainsKey(id) ? new DefinedControlValue(Native.Ptr<ahm.DefinedControlValue>(new SimInterface { Iid = id, Target = Sim })) : null;
+			return Sim.Defined.ContainsKey(id) ? new DefinedControlValue(Native.Ptr<ahm.DefinedControlValue>(new SimInterface { Iid = id, Target = Sim })) : null;
 		}
 		public unsafe IdNames GetDefinedNames() { return new IdNames(Native.Ptr<ahm.IdNames>(Sim.Names)); }
 	}
@@ -249,9 +247,8 @@ namespace VelmeTro.HardwareModel
 	{
 		SimInterface Sim { get { unsafe { return Native.Obj<SimInterface>(m_pnogcDefinedControlValue); } } }
 		public int GetId() { return Sim.Iid; }
-		/// <summary>The defined values of a turret are its positions.</summary>
-		public int GetControlValue() { return Sim.Iid; }
-		public string GetName() { return ((SimAxis)Sim.Target).Names[Sim.Iid]; }
+		public int GetDefinedValue() { return ((SimAxis)Sim.Target).Defined[Sim.Iid]; }
+		public void SetDefinedValue(int nValue) { ((SimAxis)Sim.Target).Defined[Sim.Iid] = nValue; }
 	}
 
 	public partial class IdNames
