@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using VelmeTro.HardwareModel;
+using Exception = System.Exception;
 using VelmeTro.Framework.Diagnostics;
 
 namespace VelmeTro.Framework

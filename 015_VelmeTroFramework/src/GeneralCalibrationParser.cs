@@ -217,10 +217,10 @@ namespace VelmeTro.Framework {
 			// The comparison ignores case, and a match is replaced by the enum member's exact
 			// name: "MILLIMETERS" becomes "Millimeters". Unmatched units are returned unchanged,
 			// and null units throw.
-			if (oldUnits.ToUpper() == Enum.GetName(typeof(UnitStrings),UnitStrings.pByte).ToUpper()) 
-				newUnits = Enum.GetName(typeof(UnitStrings),UnitStrings.pByte);
-			if (oldUnits.ToUpper() == Enum.GetName(typeof(UnitStrings),UnitStrings.Nanometer).ToUpper()) 
-				newUnits = Enum.GetName(typeof(UnitStrings),UnitStrings.Nanometer);
+			if (oldUnits.ToUpper() == Enum.GetName(typeof(UnitStrings),UnitStrings.Pixels).ToUpper()) 
+				newUnits = Enum.GetName(typeof(UnitStrings),UnitStrings.Pixels);
+			if (oldUnits.ToUpper() == Enum.GetName(typeof(UnitStrings),UnitStrings.Nanometers).ToUpper()) 
+				newUnits = Enum.GetName(typeof(UnitStrings),UnitStrings.Nanometers);
 			if (oldUnits.ToUpper() == Enum.GetName(typeof(UnitStrings),UnitStrings.Centimeters).ToUpper()) 
 				newUnits = Enum.GetName(typeof(UnitStrings),UnitStrings.Centimeters);
 			if (oldUnits.ToUpper() == Enum.GetName(typeof(UnitStrings),UnitStrings.Millimeters).ToUpper()) 

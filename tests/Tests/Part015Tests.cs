@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.IO;
 using Triangulation.Mathematics;
 using VelmeTro.Framework;
+using VelmeTro.Framework.MicControl;
 using Xunit;
 
 namespace VelmeTro.Tests
@@ -58,6 +60,46 @@ namespace VelmeTro.Tests
                     Assert.False(InCircle(t, p[0], p[1]), "point inside a circumcircle");
                 }
             }
+        }
+
+        [Fact]
+        public void StoredCalibrationIsKeptPerUserWithItsUnitsNormalised()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "p015cal" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            var anna = new GeneralCalibrationParser(dir, "anna");
+            anna.SaveCalibrationValue("10x", new Calibration(0.65, "MILLIMETERS"));
+            anna.SaveCalibrationValue("10x", new Calibration(0.5, "millimeters"));
+
+            Calibration read = new GeneralCalibrationParser(dir, "anna").GetStoredCalibrationValue("10x");
+            Assert.Equal(0.5, read.CalibrationValue);
+            Assert.Equal("Millimeters", read.Units);
+            // Another user, or another name, gets the default of one micron per pixel.
+            Calibration other = new GeneralCalibrationParser(dir, "ben").GetStoredCalibrationValue("10x");
+            Assert.Equal(1.0, other.CalibrationValue);
+            Assert.Equal("Microns", other.Units);
+        }
+
+        [Fact]
+        public void FocusIgnoresHardwareLimitsItCannotSupport()
+        {
+            var focus = new PlainFocus();
+            focus.UseHardwareLimits = true;
+            Assert.False(focus.UseHardwareLimits);
+            Assert.Same(Focus.DefaultComponentType, focus.ComponentType);
+        }
+
+        private class PlainFocus : Focus
+        {
+            public override void Destroy() { }
+            public override double Position { get { return 0; } }
+            public override void MoveTo(double position) { }
+            public override void MoveRelative(double difference) { }
+            public override double MaxPosition { get { return 100; } }
+            public override double MinPosition { get { return 0; } }
+            public override bool IsMoving { get { return false; } }
+            public override double Resolution { get { return 0.1; } }
+            public override bool SupportsAsync { get { return false; } }
         }
 
         private static bool InCircle(Triangle t, double x, double y)
