@@ -219,11 +219,11 @@ namespace VelmeTro.Framework
             }
         }
 
-        private LiveImageViewer LiveViewer
+        private LiveImageViewer.LiveImageViewer LiveViewer
         {
             get
             {
-                return ImageViewer as LiveImageViewer;
+                return ImageViewer as LiveImageViewer.LiveImageViewer;
             }
         }
 
@@ -340,12 +340,12 @@ namespace VelmeTro.Framework
                         float top = currentRoi.BoundingBox.X;
                         float left = currentRoi.BoundingBox.Y;
 
-                        OverlayUtils.TransformPoint(ImageViewer.DisplayEngine, ref top, ref left, currentRoi.CoordinateSystem, CoordinateSystems.Image);
+                        OverlayUtils.TransformPoint(ImageViewer.DisplayEngine, ref top, ref left, currentRoi.CoordinateSystem, CoordinateSystems.ModelMapped);
 
                         float right = currentRoi.BoundingBox.Right;
                         float bottom = currentRoi.BoundingBox.Bottom;
 
-                        OverlayUtils.TransformPoint(ImageViewer.DisplayEngine, ref right, ref bottom, currentRoi.CoordinateSystem, CoordinateSystems.Image);
+                        OverlayUtils.TransformPoint(ImageViewer.DisplayEngine, ref right, ref bottom, currentRoi.CoordinateSystem, CoordinateSystems.ModelMapped);
 
                         // Check for creating a rectangle with no area to take all floating point rounding to less than what GDI+ can handle.
                         if ((right - top <= 0.001) || (bottom - left <= 0.001))
@@ -355,7 +355,7 @@ namespace VelmeTro.Framework
                         }
 
                         currentRoi.BoundingBox = new RectangleF(top, left, right - top, bottom - left);
-                        currentRoi.CoordinateSystem = CoordinateSystems.Image;
+                        currentRoi.CoordinateSystem = CoordinateSystems.ModelMapped;
                         ImageViewer.Overlays.Add(currentRoi);
 
                         // The menu handlers read currentRoi, so it must already be set and shown
@@ -453,7 +453,7 @@ namespace VelmeTro.Framework
             // Default focus region is the centred half of the image, from 0.25 to 0.75 on both
             // axes.
             focusRoi = new GDIRectangularRoi(new RectangleF(0.25f, 0.25f, 0.5f, 0.5f));
-            focusRoi.CoordinateSystem = CoordinateSystems.Image;
+            focusRoi.CoordinateSystem = CoordinateSystems.ModelMapped;
             // While the region is being moved or resized, changes are pushed to the camera through
             // this handler. The SetFocus_* methods detach it around their own changes.
             focusRoi.BoundingBoxChanged += new EventHandler(focusRoi_BoundingBoxChanged);
@@ -491,7 +491,7 @@ namespace VelmeTro.Framework
                     camera.ROIFocusRegion = focusRoi.CameraBoundingBox;
                     RectangleF destination = focusRoi.NormalisedBoundingBox;
                     OverlayUtils.TransformRect(LiveViewer.DisplayEngine, ref destination,
-                                               focusRoi.CoordinateSystem, CoordinateSystems.ViewportNormalised);
+                                               focusRoi.CoordinateSystem, CoordinateSystems.DisplayMapped);
                     LiveViewer.LiveImageSettings.DestinationRect = destination;
                     break;
             }
@@ -516,7 +516,7 @@ namespace VelmeTro.Framework
                     focusRoi.BoundingBox = roiRect;
 
                     focusRoi.OutlineColour = focusRoiColour;
-                    focusRoi.CoordinateSystem = CoordinateSystems.Image;
+                    focusRoi.CoordinateSystem = CoordinateSystems.ModelMapped;
                 }
             }
         }
@@ -534,7 +534,7 @@ namespace VelmeTro.Framework
                 roi.ChangeBounds(currentRoi.BoundingBox);
 
                 roi.OutlineColour = focusRoiColour;
-                roi.CoordinateSystem = CoordinateSystems.Image;
+                roi.CoordinateSystem = CoordinateSystems.ModelMapped;
 
                 RemoveOverlay(currentRoi);
                 currentRoi = null;
@@ -622,7 +622,7 @@ namespace VelmeTro.Framework
         {
             // scale the rectangle up by the zoom factor.
             OverlayUtils.TransformRect(LiveViewer.DisplayEngine, ref srcRect, focusRoi.CoordinateSystem,
-                                       CoordinateSystems.ViewportNormalised);
+                                       CoordinateSystems.DisplayMapped);
             // The unit rectangle is the full normalised viewport. The transform is repeated until
             // the rect fits inside it.
             RectangleF normalisedRect = new RectangleF(0.0f, 0.0f, 1.0f, 1.0f);
@@ -631,7 +631,7 @@ namespace VelmeTro.Framework
             /// Scale until it is less than the viewer bounds. This represents the zoom factor required.
             while (!normalisedRect.Contains(srcRect))
                 OverlayUtils.TransformRect(LiveViewer.DisplayEngine, ref srcRect, focusRoi.CoordinateSystem,
-                                           CoordinateSystems.ViewportNormalised);
+                                           CoordinateSystems.DisplayMapped);
         }
 
         /// <summary>
@@ -793,7 +793,7 @@ namespace VelmeTro.Framework
                     {
                         captureRoi.BoundingBox = GetCameraCaptureROI();
                         captureRoi.OutlineColour = captureRoiColour;
-                        captureRoi.CoordinateSystem = CoordinateSystems.Image;
+                        captureRoi.CoordinateSystem = CoordinateSystems.ModelMapped;
                     }
                     else
                     {
@@ -931,7 +931,7 @@ namespace VelmeTro.Framework
                         RectangleF roiRect = new RectangleF(l, t, r - l, b - t);
                         spotExposureRoi.BoundingBox = roiRect;
                         spotExposureRoi.OutlineColour = spotExposureRoiColour;
-                        spotExposureRoi.CoordinateSystem = CoordinateSystems.Image;
+                        spotExposureRoi.CoordinateSystem = CoordinateSystems.ModelMapped;
                     }
                     else
                     {
@@ -1376,7 +1376,7 @@ namespace VelmeTro.Framework
                 if (gdiRoiCreator != null)
                 {
                     gdiRoiCreator.RoiCreated += new GDIRoiCreator.RoiCreatedEventHandler(GdiRoiCreated);
-                    gdiRoiCreator.RoiCoordinateSystem = CoordinateSystems.Image;
+                    gdiRoiCreator.RoiCoordinateSystem = CoordinateSystems.ModelMapped;
                     gdiRoiCreator.RoiColour = genericRoiColour;
                     if (framework.GUIManager != null)
                     {

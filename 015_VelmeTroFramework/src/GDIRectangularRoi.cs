@@ -622,7 +622,7 @@ namespace VelmeTro.Framework
     {
       // The default is screen coordinates. GDIRoiCreator overrides this right after it constructs
       // an ROI.
-      CoordinateSystem = CoordinateSystems.Screen;
+      CoordinateSystem = CoordinateSystems.Display;
       bounds = rect;
     }
 

@@ -78,7 +78,7 @@ namespace VelmeTro.Framework
     private Boolean editMode;
     private Boolean enabled = true;
     private Color roiColour = Color.Yellow;
-    private CoordinateSystems roiCoordSystem = CoordinateSystems.ImageNormalized;
+    private CoordinateSystems roiCoordSystem = CoordinateSystems.ModelMapped;
 
     private Boolean OverlaysEnabled
     {
@@ -167,7 +167,7 @@ namespace VelmeTro.Framework
         float y = e.Y;
         // The start point is converted into the ROI's own coordinate system, so later widths and
         // heights are in those units.
-        OverlayUtils.TransformPoint(theViewer.DisplayEngine, ref x, ref y, CoordinateSystems.Screen, roiCoordSystem);
+        OverlayUtils.TransformPoint(theViewer.DisplayEngine, ref x, ref y, CoordinateSystems.Display, roiCoordSystem);
 
         mouseStart = new PointF(x, y);
 
@@ -200,7 +200,7 @@ namespace VelmeTro.Framework
         // Convert the screen into the viewer coordinates
         float x = e.X;
         float y = e.Y;
-        OverlayUtils.TransformPoint(theViewer.DisplayEngine, ref x, ref y, CoordinateSystems.Screen, roiCoordSystem);
+        OverlayUtils.TransformPoint(theViewer.DisplayEngine, ref x, ref y, CoordinateSystems.Display, roiCoordSystem);
 
         // Adjust the new Roi size to be between theRoi.X, theRoi.Y and the mouse.X, mouse.Y
         RectangleF rect = theRoi.BoundingBox;
