@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.IO;
 using VelmeTro.GUI;
-using FrameworkComponents;
 namespace VelmeTro.Framework
 {
     /// <summary>
@@ -655,7 +654,7 @@ namespace VelmeTro.Framework
             set
             {
                 this.playMovieExePath = value;
-                this.playMovieExeTextBox.Text = FrameworkComponents.TrimFolder.TrimFolderText(this.playMovieExePath, playMovieExeTextBox);
+                this.playMovieExeTextBox.Text = TrimFolder.TrimFolderText(this.playMovieExePath, playMovieExeTextBox);
             }
         }
         #endregion
@@ -694,7 +693,7 @@ namespace VelmeTro.Framework
             // The box shows a trimmed form of the stored path, so text equal to that trimmed form
             // means the user made no edit and the full path is kept. Any other text is taken as
             // the new path as typed.
-            if(playMovieExeTextBox.Text != FrameworkComponents.TrimFolder.TrimFolderText(this.playMovieExePath, playMovieExeTextBox))
+            if(playMovieExeTextBox.Text != TrimFolder.TrimFolderText(this.playMovieExePath, playMovieExeTextBox))
             {
                 this.playMovieExePath = this.playMovieExeTextBox.Text;
             }
