@@ -3,11 +3,10 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Drawing;
 using System.Runtime.CompilerServices;
-using VelmeTro.Framework.Framework;
 using Leadtools;
 using IO = System.IO;
 
-namespace VelmeTro.Framework.Leadtools
+namespace VelmeTro.Framework.LeadtoolsAnnotation
 {
 	internal partial class LeadAnnotationManager : ILeadAnnotationManager
 	{

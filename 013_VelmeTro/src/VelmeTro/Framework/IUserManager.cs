@@ -14,7 +14,11 @@ namespace VelmeTro.Framework
         /// <summary>AccessLevel Administrator</summary>
         Administrator = 3,
         /// <summary>AccessLevel Developer</summary>
-        Developer = 4
+        Developer = 4,
+        /// <summary>AccessLevel Supervisor (an administrator of the application)</summary>
+        Supervisor = 5,
+        /// <summary>AccessLevel Operator (any other user)</summary>
+        Operator = 6
     }
 
     /// <summary>
@@ -28,7 +32,7 @@ namespace VelmeTro.Framework
         /// <param name="prefName">key</param>
         /// <param name="prefValue">value</param>
         /// <param name="pluginName">plugin serializer name</param>
-        bool SaveUserPreference(string prefName, object prefValue, string pluginName);
+        bool SaveUserPreference(string prefName, object prefValue, string pluginName = null);
 
         /// <summary>
         /// Gets the user preference.
@@ -36,7 +40,7 @@ namespace VelmeTro.Framework
         /// <param name="prefName">key</param>
         /// <param name="prefValue">value</param>
         /// <param name="pluginName">plugin serializer name</param>
-        object GetUserPreference(string prefName, object prefValue, string pluginName);
+        object GetUserPreference(string prefName, object prefValue, string pluginName = null);
 
         /// <summary>
         /// Get access rights level for specified user.

@@ -4,8 +4,8 @@ using System.Windows.Forms;
 using System.Resources;
 
 using VelmeTro.GUI;
-
 using Utils.WebDownload;
+
 
 
 namespace VelmeTro.Framework

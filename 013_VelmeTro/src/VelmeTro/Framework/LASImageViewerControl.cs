@@ -12,10 +12,8 @@ using VelmeTro.Framework.Diagnostics;
 using VelmeTro.Framework.DisplayEngine;
 using VelmeTro.Framework.ExtensionMethods.Leadtools;
 using VelmeTro.Framework.ImageViewer;
-using VelmeTro.Framework.Imaging;
 using VelmeTro.Framework.LiveImageViewer;
 using VelmeTro.Framework.Resources;
-using VelmeTro.Framework.SortWrap;
 using VelmeTro.General;
 using VelmeTro.GUI;
 using VelmeTro.Imaging;
@@ -1181,16 +1179,16 @@ namespace VelmeTro.Framework
                     value = calib.CalibrationValue;
                     switch (units)
                     {
-                        case UnitStrings.cm:
+                        case UnitStrings.Centimeters:
                             value *= 10d;
                             break;
-                        case UnitStrings.m:
+                        case UnitStrings.Meters:
                             value *= 1000d;
                             break;
-                        case UnitStrings.um:
+                        case UnitStrings.Microns:
                             value *= 0.001;
                             break;
-                        case UnitStrings.nm:
+                        case UnitStrings.Nanometers:
                             value *= 1e-06;
                             break;
                     }
@@ -1759,7 +1757,7 @@ namespace VelmeTro.Framework
                     _dxViewer.Visible = false;
                 }
 
-                _dxViewer.InputSource = videoMode ? InputSelector.Movie : InputSelector.Live;
+                _dxViewer.InputSource = videoMode ? InputSelector.VideoFile : InputSelector.Stream;
 
                 ShowToolBarIfSuitable();
 
@@ -1911,7 +1909,7 @@ namespace VelmeTro.Framework
                 {
                     // A clip that is idle on a frame is stopped and rewound before a new file is
                     // assigned.
-                    if (_dxViewer.MoviePlayer.PlayerState == MoviePlayerState.FrameIdle)
+                    if (_dxViewer.MoviePlayer.PlayerState == MoviePlayerState.Paused)
                     {
                         _dxViewer.MoviePlayer.StopPlayback();
                         _dxViewer.MoviePlayer.PlaybackPosition = 0;
@@ -2486,9 +2484,4 @@ namespace VelmeTro.Framework
         #endregion
     }
 
-    public delegate void ImageViewerStateChangedEventHandler(object sender, ImageViewerStateChangedEventArgs e);
-    public delegate void ImageGrabbedEventHandler(object sender, ImageGrabbedEventArgs e);
-    public delegate void GrabbedImageSavedEventHandler(object sender, GrabbedImageSavedEventArgs e);
-    public delegate void SavingImageEventHandler(object sender, SavingImageEventArgs e);
-    public delegate void ImageSavedEventHandler(object sender, ImageSavedEventArgs e);
 }
