@@ -94,7 +94,7 @@ namespace VelmeTro.GUI
 						Gallery.m_bControlKeyDown = true;
 						// Ctrl with an arrow extends the selection only in MultiSimple mode and
 						// not past the last thumb.
-						if (Gallery.SelectionMode == SelectionMode.MultiSimple && Gallery.m_Counter < Gallery.m_Thumbs.Count-1)
+						if (Gallery.SelectionMode == EnumGallerySelectionMode.MultiSelect && Gallery.m_Counter < Gallery.m_Thumbs.Count-1)
 						{
 							if (Gallery.m_bMultiSelectWithMouse)
 							{
@@ -143,7 +143,7 @@ namespace VelmeTro.GUI
 						c == Keys.Left && (Control.ModifierKeys & Keys.Control) == Keys.Control)
 					{
 						Gallery.m_bControlKeyDown = true;
-						if (Gallery.SelectionMode == SelectionMode.MultiSimple && Gallery.m_Counter > 0)
+						if (Gallery.SelectionMode == EnumGallerySelectionMode.MultiSelect && Gallery.m_Counter > 0)
 						{
 							if (Gallery.m_bMultiSelectWithMouse)
 							{
