@@ -329,7 +329,7 @@ namespace VelmeTro.GUI
 
         /// <summary>
         /// Draws the text inside rectCell. Without word wrap, text wider than the cell minus
-        /// padding is cut short by GLStringHelpers.TruncateString before it is drawn.
+        /// padding is cut short by StringHelpers.TruncateString before it is drawn.
         /// </summary>
         public virtual void DrawCellText(
 				Graphics graphicsCell, Rectangle rectCell, string strCellText, 
@@ -367,7 +367,7 @@ namespace VelmeTro.GUI
 					
 					if (sf.Width > cellWidth)
 					{
-						strCellText = GLStringHelpers.TruncateString(strCellText, cellWidth, graphicsCell, font);
+						strCellText = StringHelpers.TruncateString(strCellText, cellWidth, graphicsCell, font);
 					}
 				}
 
