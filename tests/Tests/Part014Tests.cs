@@ -1,0 +1,301 @@
+using System;
+using System.Collections;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using VelmeTro.BaseControls;
+using VelmeTro.General;
+using VelmeTro.GUI;
+using VelmeTro.SubControls;
+using VelmeTro.Win32;
+using Xunit;
+
+namespace VelmeTro.Tests
+{
+    /// <summary>The control library (part 014), run under Xvfb like the program.</summary>
+    public class Part014Tests
+    {
+        private const int WM_LBUTTONDOWN = 0x0201, WM_LBUTTONUP = 0x0202;
+
+        /// <summary>A left click at (x, y) of the control, through its window procedure.</summary>
+        private static void Click(Control control, int x, int y)
+        {
+            WindowsAPI.SendMessage(control.Handle, WM_LBUTTONDOWN, 1, Tools.MAKEWPARAM(x, y));
+            WindowsAPI.SendMessage(control.Handle, WM_LBUTTONUP, 0, Tools.MAKEWPARAM(x, y));
+        }
+
+        /// <summary>Runs action once, after delay, inside whatever message loop is then running.</summary>
+        private static void Later(int delay, Action action)
+        {
+            var timer = new Timer { Interval = delay };
+            timer.Tick += (s, e) => { timer.Stop(); timer.Dispose(); action(); };
+            timer.Start();
+        }
+
+        private static RALVONOMessageBox OpenMessageBox()
+        {
+            return Application.OpenForms.OfType<RALVONOMessageBox>().FirstOrDefault();
+        }
+
+        [Fact]
+        public void FormShowsItsCaptionButtonsAndTheCloseButtonClosesIt()
+        {
+            using (var form = new RALVONOForm())
+            {
+                form.Text = "Caption";
+                form.Size = new Size(300, 200);
+                form.MaximizeButton = false;
+                form.Show();
+                Application.DoEvents();
+                var boxes = form.Controls.OfType<PictureBox>().ToDictionary(p => p.Name);
+                Assert.True(boxes["CloseBtnBox"].Visible);
+                Assert.True(boxes["MinimizeBtnBox"].Visible);
+                Assert.False(boxes["MaximizeBtnBox"].Visible);
+                // the buttons stay at the right edge when the form grows
+                form.Width = 400;
+                Assert.Equal(400 - 5 - 16, boxes["CloseBtnBox"].Left);
+
+                Click(boxes["CloseBtnBox"], 5, 5);
+                Application.DoEvents();
+                Assert.False(form.Visible);
+            }
+        }
+
+        [Fact]
+        public void MessageBoxAnswersWithTheButtonClickedAndTakesItsTextsFromTheResources()
+        {
+            string[] texts = null;
+            string caption = null;
+            Later(300, () =>
+            {
+                var box = OpenMessageBox();
+                var buttons = box.Controls.OfType<RALVONOButton>().ToArray();
+                texts = buttons.Select(b => b.Text).ToArray();
+                caption = box.Text;
+                buttons[1].PerformClick();
+            });
+            DialogResult answer = RALVONOMessageBox.Show("Save the changes?", null, MessageBoxButtons.YesNo, MessageBoxIcon.Question);
+
+            Assert.Equal(DialogResult.No, answer);
+            Assert.Equal(new[] { "Yes", "No" }, texts);
+            Assert.Equal(ResourceObjects.Instance.S_MessageBox_Caption, caption);
+        }
+
+        [Fact]
+        public void MessageBoxClosedWithoutAnAnswerGivesCancelOrItsOnlyButton()
+        {
+            Later(300, () => OpenMessageBox().Close());
+            Assert.Equal(DialogResult.Cancel, RALVONOMessageBox.Show("Retry?", "Error", MessageBoxButtons.RetryCancel, MessageBoxIcon.Error));
+
+            Later(300, () => OpenMessageBox().Close());
+            Assert.Equal(DialogResult.OK, RALVONOMessageBox.Show("Done."));
+        }
+
+        [Fact]
+        public void ContextMenuPopsUpAndRunsTheClickedCommandOnly()
+        {
+            using (var form = new RALVONOForm())
+            {
+                form.Show();
+                Application.DoEvents();
+                var menu = new RALVONOContextMenu();
+                var run = new MenuCommand("Run");
+                var other = new MenuCommand("Other");
+                int runs = 0, others = 0, popups = 0;
+                run.Click += (s, e) => runs++;
+                other.Click += (s, e) => others++;
+                menu.Popup += (s, e) => popups++;
+                menu.MenuCommands.AddRange(new[] { run, new MenuCommand("-"), other });
+
+                bool visibleWhileOpen = false;
+                ToolStripItem[] shown = null;
+                Later(300, () =>
+                {
+                    visibleWhileOpen = menu.Visible;
+                    object popup = typeof(RALVONOContextMenu).GetField("m_PopupMenu", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(menu);
+                    var dropDown = (ToolStripDropDown)typeof(PopupMenu).GetField("m_DropDown", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(popup);
+                    shown = dropDown.Items.Cast<ToolStripItem>().ToArray();
+                    shown[0].PerformClick();
+                });
+                menu.Show(form, new Point(40, 40));
+
+                Assert.True(visibleWhileOpen);
+                Assert.False(menu.Visible);
+                Assert.Equal(3, shown.Length);
+                Assert.IsType<ToolStripSeparator>(shown[1]);
+                Assert.Equal(1, runs);
+                Assert.Equal(0, others);
+                Assert.Equal(1, popups);
+
+                // dismissed, the menu runs nothing
+                Later(300, () => menu.Hide());
+                menu.Show(form, new Point(40, 40));
+                Assert.Equal(1, runs);
+                Assert.Equal(0, others);
+            }
+        }
+
+        [Fact]
+        public void CallersSizeAndCornerNamesStandForTheLibrarysOwn()
+        {
+            var button = new RALVONOButton();
+            button.FixButtonSize = ButtonSize.Normal;
+            int normal = button.Height;
+            button.FixButtonSize = ButtonSize.LARGE;
+            int large = button.Height;
+            button.FixButtonSize = ButtonSize.V_Small;
+            int mini = button.Height;
+            Assert.Equal(new[] { 25, 35, 21 }, new[] { normal, large, mini });
+            Assert.Equal(ControlPanelState.Expanded, ControlPanelState.Extended);
+            Assert.Equal(ControlPanelStyle.NonCollapsible, ControlPanelStyle.GroupBox);
+            Assert.Equal(RoundedCorner.Round, RoundedCorner.All);
+        }
+
+        [Fact]
+        public void CollapsibleSplitterHidesAndShowsItsControlFromTheGripUnlessDisabled()
+        {
+            using (var form = new Form { Size = new Size(400, 300) })
+            {
+                var gallery = new Panel { Dock = DockStyle.Bottom, Height = 80 };
+                var splitter = new RALVONOCollapsibleSplitter { Dock = DockStyle.Bottom, ControlToHide = gallery, Height = 8 };
+                form.Controls.Add(splitter);
+                form.Controls.Add(gallery);
+                form.Show();
+                Application.DoEvents();
+                int middle = splitter.Width / 2;
+
+                Click(splitter, middle, 3);
+                Assert.True(splitter.IsCollapsed);
+                Assert.False(gallery.Visible);
+
+                Click(splitter, middle, 3);
+                Assert.False(splitter.IsCollapsed);
+                Assert.True(gallery.Visible);
+                Assert.Equal(80, gallery.Height);
+
+                splitter.State = SplitterState.Disabled;
+                Click(splitter, middle, 3);
+                Assert.True(gallery.Visible);
+            }
+        }
+
+        [Fact]
+        public void PopupHelperCancelsOnEscapeUnlessAHandlerKeepsThePopupOpen()
+        {
+            using (var owner = new Form())
+            using (var popup = new Form { FormBorderStyle = FormBorderStyle.None, Size = new Size(100, 80) })
+            {
+                owner.Show();
+                var helper = new PopupWindowHelper();
+                bool keepOpen = true;
+                int cancels = 0, closes = 0;
+                helper.PopupCancel += (s, e) => { cancels++; e.Cancel = keepOpen; };
+                helper.PopupClosed += (s, e) => closes++;
+                helper.ShowPopup(owner, popup, new Point(50, 50));
+                Application.DoEvents();
+
+                PopupWindowHelper.keybd_event(0x1B, 0, 0, 0);
+                Assert.True(popup.Visible);
+                keepOpen = false;
+                PopupWindowHelper.keybd_event(0x1B, 0, 0x2, 0);
+                Assert.True(popup.Visible);
+                PopupWindowHelper.keybd_event(0x1B, 0, 0, 0);
+                Application.DoEvents();
+
+                Assert.Equal(2, cancels);
+                Assert.Equal(1, closes);
+                Assert.False(popup.Visible);
+            }
+        }
+
+        [Fact]
+        public void GalleryNumbersItsThumbnailsAndSelectsTheNeighbourOfARemovedOne()
+        {
+            using (var form = new Form { Size = new Size(600, 300) })
+            {
+                // docked at the bottom as the viewer places it; the gallery sets its own height
+                var gallery = new RALVONOGallery { Dock = DockStyle.Bottom };
+                form.Controls.Add(gallery);
+                form.Show();
+                var thumbs = Enumerable.Range(0, 3).Select(i => new RALVONOThumbnail { ImageName = "image" + i }).ToArray();
+                foreach (var t in thumbs)
+                    gallery.Thumbnails.Add(t);
+                Application.DoEvents();
+                Assert.Equal(new[] { 0, 1, 2 }, thumbs.Select(t => t.Index).ToArray());
+                Assert.Same(thumbs[2], gallery.SelectedItems[0]);
+
+                gallery.Thumbnails.Remove(thumbs[2]);
+                Assert.Same(thumbs[1], gallery.SelectedItems[0]);
+                gallery.Thumbnails.Remove(thumbs[0]);
+                Assert.Equal(0, thumbs[1].Index);
+                Assert.Equal(1, thumbs[1].OldIndex);
+            }
+        }
+
+        [Fact]
+        public void ModeSelectorStartsWithTheFirstModeAndReportsThePreviousOneWhenCleared()
+        {
+            var selector = new ModeSelector();
+            var changes = new ArrayList();
+            selector.ModeChanged += (s, e) => changes.Add(e);
+            var live = new AppDropDownCommand("Live");
+            var timeLapse = new AppDropDownCommand("Time lapse");
+            selector.AddMode(live);
+            selector.AddMode(timeLapse);
+            Assert.Equal(2, selector.Count);
+            Assert.Single(changes);
+            Assert.Same(live, ((ModeChangedEventArgs)changes[0]).NewMode);
+
+            selector.RemoveAllModes();
+            var cleared = (ModeChangedEventArgs)changes[1];
+            Assert.Same(live, cleared.PreviousMode);
+            Assert.Null(cleared.NewMode);
+            Assert.Equal(0, selector.Count);
+        }
+
+        [Fact]
+        public void FileExplorerListsFoldersAndOnlyTheFilesOfTheChosenTypes()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "part014-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(dir, "sub"));
+            File.WriteAllText(Path.Combine(dir, "b.jpg"), "");
+            File.WriteAllText(Path.Combine(dir, "a.JPG"), "");
+            File.WriteAllText(Path.Combine(dir, "c.txt"), "");
+            try
+            {
+                var folder = new Shell32.ShellDispatch().NameSpace(dir).Self;
+                var jpegs = new FileExplorer(folder, true, new ArrayList { ".jpg" });
+                jpegs.FileList.Sort();
+                Assert.Equal(new[] { "a.JPG", "b.jpg" }, jpegs.FileList.Cast<FileData>().Select(f => f.Name).ToArray());
+                Assert.Equal(new[] { "sub" }, jpegs.DirList.Cast<FileData>().Select(f => f.Name).ToArray());
+                Assert.Equal(3, new FileExplorer(folder, true, new ArrayList { "*.*" }).FileList.Count);
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
+        }
+
+        [Fact]
+        public void TextIsCutToTheWidthWithAnEllipsis()
+        {
+            using (var bitmap = new Bitmap(1, 1))
+            using (var g = Graphics.FromImage(bitmap))
+            using (var font = FontHelper.GetUnivers57Font(9, FontStyle.Regular))
+            {
+                string text = "A rather long image name.tif";
+                int width = (int)g.MeasureString(text, font).Width;
+                Assert.Equal(text, StringHelpers.TruncateString(text, width + 1, g, font));
+                string cut = StringHelpers.TruncateString(text, width / 2, g, font);
+                Assert.EndsWith("...", cut);
+                Assert.StartsWith(cut.Substring(0, cut.Length - 3), text);
+                Assert.True(g.MeasureString(cut, font).Width <= width / 2);
+                Assert.Equal("", StringHelpers.TruncateString(text, 1, g, font));
+                Assert.Equal(StringAlignment.Far, StringHelpers.ConvertContentAlignmentToHorizontalStringAlignment(ContentAlignment.BottomRight));
+                Assert.Equal(StringAlignment.Center, StringHelpers.ConvertContentAlignmentToVerticalStringAlignment(ContentAlignment.MiddleLeft));
+            }
+        }
+    }
+}
