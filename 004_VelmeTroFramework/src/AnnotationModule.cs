@@ -537,7 +537,7 @@ namespace VelmeTro.Framework
         private void DisplayMicronMarker()
         {
             //if this annotation object has not already been created, create it.
-            if (!_annotationManager.AnnotationObjectWithTagExists(ImageViewerAnnotationTags.MicronMarker))
+            if (!_annotationManager.AnnotationObjectWithTagExists(AnnotationTagManager.MicronMarkerTag))
             {
                 _annotationManager.CreateMicronMarker();
             }
@@ -546,8 +546,8 @@ namespace VelmeTro.Framework
         private void RemoveMicronMarker()
         {
             //if the annotation object has been created, then remove it
-            _annotationManager.DestroyAnnObjectWithTag(ImageViewerAnnotationTags.MicronMarker);
-            _annotationManager.DestroyAnnObjectWithTag(ImageViewerAnnotationTags.MicronMarkerLabel);
+            _annotationManager.DestroyAnnObjectWithTag(AnnotationTagManager.MicronMarkerTag);
+            _annotationManager.DestroyAnnObjectWithTag(AnnotationTagManager.MicronMarkerLabelTag);
         }
 
         private void SetControlValues(AnnotationSettings settings, bool bHideChanged, bool bLineColorChanged, bool bLineDisplayChanged)
@@ -667,13 +667,13 @@ namespace VelmeTro.Framework
             if (ProcessView.ImageNameSelected)
             {
                 _annotationManager.UpdateImageInformationObject(
-                    ImageViewerAnnotationTags.ImageName,
+                    AnnotationTagManager.ImageNameTag,
                     ProcessView.ImageName,
                     LeadAnnotationManager.AnnTextObjectPos.BottomLeft);
             }
             else
             {
-                _annotationManager.DestroyAnnObjectWithTag(ImageViewerAnnotationTags.ImageName);
+                _annotationManager.DestroyAnnObjectWithTag(AnnotationTagManager.ImageNameTag);
             }
         }
 
@@ -682,13 +682,13 @@ namespace VelmeTro.Framework
             if (ProcessView.ImageDescriptionSelected)
             {
                 _annotationManager.UpdateImageInformationObject(
-                    ImageViewerAnnotationTags.ImageDescription,
+                    AnnotationTagManager.ImageDescriptionTag,
                     ProcessView.ImageDescription,
                     LeadAnnotationManager.AnnTextObjectPos.BottomRight);
             }
             else
             {
-                _annotationManager.DestroyAnnObjectWithTag(ImageViewerAnnotationTags.ImageDescription);
+                _annotationManager.DestroyAnnObjectWithTag(AnnotationTagManager.ImageDescriptionTag);
             }
         }
 
@@ -712,13 +712,13 @@ namespace VelmeTro.Framework
                 }
 
                 _annotationManager.UpdateImageInformationObject(
-                    ImageViewerAnnotationTags.ImageDateTime,
+                    AnnotationTagManager.ImageDateTimeTag,
                     sTxt,
                     LeadAnnotationManager.AnnTextObjectPos.TopRight);
             }
             else
             {
-                _annotationManager.DestroyAnnObjectWithTag(ImageViewerAnnotationTags.ImageDateTime);
+                _annotationManager.DestroyAnnObjectWithTag(AnnotationTagManager.ImageDateTimeTag);
             }
         }
 
@@ -810,13 +810,13 @@ namespace VelmeTro.Framework
             // Date and time are told apart by which separators the combined label contains. Date
             // uses the common separators plus the current culture's own.
             var sDateSeparatorsToLookFor = string.Format("/.-{0}", DateTimeFormatInfo.CurrentInfo.DateSeparator);
-            return AnnObjectTextContains(ImageViewerAnnotationTags.ImageDateTime, sDateSeparatorsToLookFor);
+            return AnnObjectTextContains(AnnotationTagManager.ImageDateTimeTag, sDateSeparatorsToLookFor);
         }
 
         private bool AnnotationContainsImageTime()
         {
             var sTimeSeparatorsToLookFor = string.Format(":{0}", DateTimeFormatInfo.CurrentInfo.TimeSeparator);
-            return AnnObjectTextContains(ImageViewerAnnotationTags.ImageDateTime, sTimeSeparatorsToLookFor);
+            return AnnObjectTextContains(AnnotationTagManager.ImageDateTimeTag, sTimeSeparatorsToLookFor);
         }
 
         private bool UpdateTextColoursFromAnnObjectWithTag(int nAnnObjectTagValue, bool alreadyUpdated)
@@ -836,7 +836,7 @@ namespace VelmeTro.Framework
 
         private void UpdateScaleBarStyleFromMicronMarker()
         {
-            var micronMarkerHandle = _annotationManager.GetAnnotationFromTag(ImageViewerAnnotationTags.MicronMarker);
+            var micronMarkerHandle = _annotationManager.GetAnnotationFromTag(AnnotationTagManager.MicronMarkerTag);
             if (micronMarkerHandle != 0)
             {
                 float fGaugeLength = _annotationManager.DoGetGaugeLength(micronMarkerHandle);
@@ -888,12 +888,12 @@ namespace VelmeTro.Framework
                 var bFontTransparentStateUpdated = false;
 
                 // Micron Marker.
-                if (_annotationManager.AnnotationObjectWithTagExists(ImageViewerAnnotationTags.MicronMarker))
+                if (_annotationManager.AnnotationObjectWithTagExists(AnnotationTagManager.MicronMarkerTag))
                 {
                     ProcessView.ScaleBarSelected = true;
-                    bTextColoursUpdated = UpdateTextColoursFromAnnObjectWithTag(ImageViewerAnnotationTags.MicronMarkerLabel, bTextColoursUpdated);
-                    bFontInfoUpdated = UpdateFontInfoFromAnnObjectWithTag(ImageViewerAnnotationTags.MicronMarkerLabel, bFontInfoUpdated);
-                    bFontTransparentStateUpdated = UpdateFontTransparentStateFromAnnObjectWithTag(ImageViewerAnnotationTags.MicronMarkerLabel, bFontTransparentStateUpdated);
+                    bTextColoursUpdated = UpdateTextColoursFromAnnObjectWithTag(AnnotationTagManager.MicronMarkerLabelTag, bTextColoursUpdated);
+                    bFontInfoUpdated = UpdateFontInfoFromAnnObjectWithTag(AnnotationTagManager.MicronMarkerLabelTag, bFontInfoUpdated);
+                    bFontTransparentStateUpdated = UpdateFontTransparentStateFromAnnObjectWithTag(AnnotationTagManager.MicronMarkerLabelTag, bFontTransparentStateUpdated);
                     UpdateScaleBarStyleFromMicronMarker();
                 }
                 else
@@ -902,12 +902,12 @@ namespace VelmeTro.Framework
                 }
 
                 // Image Name.
-                if (_annotationManager.AnnotationObjectWithTagExists(ImageViewerAnnotationTags.ImageName))
+                if (_annotationManager.AnnotationObjectWithTagExists(AnnotationTagManager.ImageNameTag))
                 {
                     ProcessView.ImageNameSelected = true;
-                    bTextColoursUpdated = UpdateTextColoursFromAnnObjectWithTag(ImageViewerAnnotationTags.ImageName, bTextColoursUpdated);
-                    bFontInfoUpdated = UpdateFontInfoFromAnnObjectWithTag(ImageViewerAnnotationTags.ImageName, bFontInfoUpdated);
-                    bFontTransparentStateUpdated = UpdateFontTransparentStateFromAnnObjectWithTag(ImageViewerAnnotationTags.ImageName, bFontTransparentStateUpdated);
+                    bTextColoursUpdated = UpdateTextColoursFromAnnObjectWithTag(AnnotationTagManager.ImageNameTag, bTextColoursUpdated);
+                    bFontInfoUpdated = UpdateFontInfoFromAnnObjectWithTag(AnnotationTagManager.ImageNameTag, bFontInfoUpdated);
+                    bFontTransparentStateUpdated = UpdateFontTransparentStateFromAnnObjectWithTag(AnnotationTagManager.ImageNameTag, bFontTransparentStateUpdated);
                 }
                 else
                 {
@@ -915,12 +915,12 @@ namespace VelmeTro.Framework
                 }
 
                 // Image Description.
-                if (_annotationManager.AnnotationObjectWithTagExists(ImageViewerAnnotationTags.ImageDescription))
+                if (_annotationManager.AnnotationObjectWithTagExists(AnnotationTagManager.ImageDescriptionTag))
                 {
                     ProcessView.ImageDescriptionSelected = true;
-                    bTextColoursUpdated = UpdateTextColoursFromAnnObjectWithTag(ImageViewerAnnotationTags.ImageDescription, bTextColoursUpdated);
-                    bFontInfoUpdated = UpdateFontInfoFromAnnObjectWithTag(ImageViewerAnnotationTags.ImageDescription, bFontInfoUpdated);
-                    bFontTransparentStateUpdated = UpdateFontTransparentStateFromAnnObjectWithTag(ImageViewerAnnotationTags.ImageDescription, bFontTransparentStateUpdated);
+                    bTextColoursUpdated = UpdateTextColoursFromAnnObjectWithTag(AnnotationTagManager.ImageDescriptionTag, bTextColoursUpdated);
+                    bFontInfoUpdated = UpdateFontInfoFromAnnObjectWithTag(AnnotationTagManager.ImageDescriptionTag, bFontInfoUpdated);
+                    bFontTransparentStateUpdated = UpdateFontTransparentStateFromAnnObjectWithTag(AnnotationTagManager.ImageDescriptionTag, bFontTransparentStateUpdated);
                 }
                 else
                 {
@@ -928,13 +928,13 @@ namespace VelmeTro.Framework
                 }
 
                 // Image Date and Time.
-                if (_annotationManager.AnnotationObjectWithTagExists(ImageViewerAnnotationTags.ImageDateTime))
+                if (_annotationManager.AnnotationObjectWithTagExists(AnnotationTagManager.ImageDateTimeTag))
                 {
                     ProcessView.ImageDateSelected = AnnotationContainsImageDate();
                     ProcessView.ImageTimeSelected = AnnotationContainsImageTime();
-                    bTextColoursUpdated = UpdateTextColoursFromAnnObjectWithTag(ImageViewerAnnotationTags.ImageDateTime, bTextColoursUpdated);
-                    bFontInfoUpdated = UpdateFontInfoFromAnnObjectWithTag(ImageViewerAnnotationTags.ImageDateTime, bFontInfoUpdated);
-                    bFontTransparentStateUpdated = UpdateFontTransparentStateFromAnnObjectWithTag(ImageViewerAnnotationTags.ImageDateTime, bFontTransparentStateUpdated);
+                    bTextColoursUpdated = UpdateTextColoursFromAnnObjectWithTag(AnnotationTagManager.ImageDateTimeTag, bTextColoursUpdated);
+                    bFontInfoUpdated = UpdateFontInfoFromAnnObjectWithTag(AnnotationTagManager.ImageDateTimeTag, bFontInfoUpdated);
+                    bFontTransparentStateUpdated = UpdateFontTransparentStateFromAnnObjectWithTag(AnnotationTagManager.ImageDateTimeTag, bFontTransparentStateUpdated);
                 }
                 else
                 {
@@ -980,7 +980,7 @@ namespace VelmeTro.Framework
         private void CreateCalibrationRulerLabel(int hCalibrationRuler)
         {
 
-            var hCalibrationRulerLabel = _annotationManager.CreateLabelWithTag(ImageViewerAnnotationTags.CalibrationRulerLabel);
+            var hCalibrationRulerLabel = _annotationManager.CreateLabelWithTag(AnnotationTagManager.CalibrationRulerLabelTag);
             if (hCalibrationRulerLabel != 0)
             {
                 _annotationManager.DoAnnLock(hCalibrationRulerLabel, @"DoNotTouch", false);
@@ -995,12 +995,12 @@ namespace VelmeTro.Framework
 
         private void DisplayCalibrationRuler()
         {
-            var hRuler = _annotationManager.GetAnnotationFromTag(ImageViewerAnnotationTags.CalibrationRuler);
+            var hRuler = _annotationManager.GetAnnotationFromTag(AnnotationTagManager.CalibrationRulerTag);
             
             if (hRuler == 0)
                 hRuler = _annotationManager.CreateCalibrationRuler();
 
-            if (hRuler != 0 && !_annotationManager.AnnotationObjectWithTagExists(ImageViewerAnnotationTags.CalibrationRulerLabel))
+            if (hRuler != 0 && !_annotationManager.AnnotationObjectWithTagExists(AnnotationTagManager.CalibrationRulerLabelTag))
                 CreateCalibrationRulerLabel(hRuler);
         }
 
@@ -1041,8 +1041,8 @@ namespace VelmeTro.Framework
         public void UpdateCalibrationRulerLabelText()
         {
             //get the ruler and label 
-            var hRuler = _annotationManager.GetAnnotationFromTag(ImageViewerAnnotationTags.CalibrationRuler);
-            var hRulerLabel = _annotationManager.GetAnnotationFromTag(ImageViewerAnnotationTags.CalibrationRulerLabel);
+            var hRuler = _annotationManager.GetAnnotationFromTag(AnnotationTagManager.CalibrationRulerTag);
+            var hRulerLabel = _annotationManager.GetAnnotationFromTag(AnnotationTagManager.CalibrationRulerLabelTag);
             if ((hRuler != 0) && (hRulerLabel != 0))
             {
                 _annotationManager.DoAnnSetText(hRulerLabel, _annotationManager.CalibrationRulerLabelText(), false);
@@ -1179,13 +1179,13 @@ namespace VelmeTro.Framework
         private void ApplySelectedScaleBarStyle(ScaleBarEndStyleOption sbeOpt)
         {
             // get the handle to the MicronMarker
-            var hAnnObject = _annotationManager.GetAnnotationFromTag(ImageViewerAnnotationTags.MicronMarker);
+            var hAnnObject = _annotationManager.GetAnnotationFromTag(AnnotationTagManager.MicronMarkerTag);
             if (hAnnObject != 0)
             {
                 SetRulerObjectGaugeLength(hAnnObject, RulerGaugeLengthFromScaleBarEndStyleOption(sbeOpt));
                 _annotationManager.PositionRulerLabelObject(
                     hAnnObject,
-                    _annotationManager.GetAnnotationFromTag(ImageViewerAnnotationTags.MicronMarkerLabel));
+                    _annotationManager.GetAnnotationFromTag(AnnotationTagManager.MicronMarkerLabelTag));
             }
         }
 
@@ -1313,10 +1313,10 @@ namespace VelmeTro.Framework
             }
 
             int tag = _annotationManager.SafeAnnGetTag(e.Annotation);
-            if (tag == ImageViewerAnnotationTags.MicronMarker)
+            if (tag == AnnotationTagManager.MicronMarkerTag)
             {
                 ProcessView.ScaleBarSelected = false;
-                _annotationManager.DestroyAnnObjectWithTag(ImageViewerAnnotationTags.MicronMarkerLabel);
+                _annotationManager.DestroyAnnObjectWithTag(AnnotationTagManager.MicronMarkerLabelTag);
             }
         }
 
@@ -1337,7 +1337,7 @@ namespace VelmeTro.Framework
             {
                 int selectedTagValue = _annotationManager.SafeAnnGetTag(e.SelectedItems[0]);
 
-                if (_annotationManager.IsLine(e.SelectedItems[0]) && (selectedTagValue != ImageViewerAnnotationTags.MicronMarker) && (selectedTagValue != ImageViewerAnnotationTags.CalibrationRuler))
+                if (_annotationManager.IsLine(e.SelectedItems[0]) && (selectedTagValue != AnnotationTagManager.MicronMarkerTag) && (selectedTagValue != AnnotationTagManager.CalibrationRulerTag))
                 {
                     //set the line color property
                     ProcessView.LineColor = _annotationManager.GetForeColor(e.SelectedItems[0]);
@@ -2020,7 +2020,7 @@ namespace VelmeTro.Framework
             if (IsAnnotationViewActive)
             {
                 //if changing to use user defined, make sure it fits on the image..
-                if ((_annotationManager.GetAnnotationFromTag(ImageViewerAnnotationTags.MicronMarker) != 0) && (e.NewScaleBarLengthModeOption == AnnotationView.ScaleBarLengthModeOption.UserDefined))
+                if ((_annotationManager.GetAnnotationFromTag(AnnotationTagManager.MicronMarkerTag) != 0) && (e.NewScaleBarLengthModeOption == AnnotationView.ScaleBarLengthModeOption.UserDefined))
                 {
                     //get the current value
                     var length = ProcessView.ScaleBarUserDefLength;

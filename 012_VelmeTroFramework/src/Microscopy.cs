@@ -34,6 +34,10 @@ namespace VelmeTro.Framework
 		Inches,
 		Mils,
 		Pixels,
-		None
+		None,
+		/// <summary>
+		/// Not a unit: asks for the unit the current settings use.
+		/// </summary>
+		UseSystemUnits
 	}
 }

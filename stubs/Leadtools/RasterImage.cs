@@ -32,6 +32,7 @@ namespace Leadtools
     {
         int Width { get; }
         int Height { get; }
+        Size ImageSize { get; }
         int BitsPerPixel { get; }
         RasterByteOrder Order { get; }
         RasterViewPerspective ViewPerspective { get; }
@@ -74,6 +75,7 @@ namespace Leadtools
 
         public int Width { get { return Bitmap.Width; } }
         public int Height { get { return Bitmap.Height; } }
+        public Size ImageSize { get { return Bitmap.Size; } }
         public int BitsPerPixel { get { return _bitsPerPixel; } }
         public RasterByteOrder Order { get { return _order; } }
         public RasterViewPerspective ViewPerspective { get { return RasterViewPerspective.TopLeft; } }

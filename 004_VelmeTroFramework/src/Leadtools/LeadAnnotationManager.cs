@@ -322,7 +322,7 @@ namespace VelmeTro.Framework.LeadtoolsAnnotation
 					{
 						// We haven't yet set the tag. If it's a line, set it to something, and set the appearance.
 						// Set the linewidth the same as the current rastermain settings.
-						AnnotationContainer.AnnSetLineWidth(hAnnObject, View.LineWidth, false);
+						AnnotationContainer.AnnSetLineWidth(hAnnObject, (float)View.LineWidth, false);
 						this.SetForeColor(hAnnObject, View.LineColor, false);
 
 						var objectType = DoAnnGetType(hAnnObject);
@@ -550,7 +550,7 @@ namespace VelmeTro.Framework.LeadtoolsAnnotation
 								this.GetAnnotationFromTag(LeadAnnotationManager.MICRONMARKERLABEL_OBJECT_TAG));
 						}
 
-						AnnotationContainer.AnnSetLineWidth(hObject, View.LineWidth, true);
+						AnnotationContainer.AnnSetLineWidth(hObject, (float)View.LineWidth, true);
 					}
 					break;
 
@@ -1579,7 +1579,7 @@ namespace VelmeTro.Framework.LeadtoolsAnnotation
 				this.DoAnnSetDefaults(hCalibrationRuler, 0);
 				SetForeColor(hCalibrationRuler, View.LineColor, false);
 				SetBackColor(hCalibrationRuler, View.TextBackColor, false);
-				DoAnnSetLineWidth(hCalibrationRuler, View.LineWidth, false);
+				DoAnnSetLineWidth(hCalibrationRuler, (float)View.LineWidth, false);
 				DoAnnSetFillMode(hCalibrationRuler, GetCurrentAnnFillMode(), false);
 				this.SetAnnObjectFontInfo(hCalibrationRuler);
 				this.SetCalibrationRulerToDefaultPosition(hCalibrationRuler);
@@ -1613,7 +1613,7 @@ namespace VelmeTro.Framework.LeadtoolsAnnotation
 				CreateMicronMarker1(hMicronMarker,
 					View.TextColor,
 					View.TextBackColor,
-					View.LineWidth,
+					(float)View.LineWidth,
 					GetCurrentAnnFillMode());
 
 				int hMicronMarkerLabelObject = this.CreateLabelWithTag(LeadAnnotationManager.MICRONMARKERLABEL_OBJECT_TAG);

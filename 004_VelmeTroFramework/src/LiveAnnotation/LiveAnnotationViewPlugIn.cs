@@ -380,11 +380,11 @@ namespace VelmeTro.Framework.LiveAnnotation
 				var magnification = MagnificationView.Magnifications[_currentMagnificationIndex];
 				// A unit passed in explicitly wins over the row's stored unit. If the row has no
 				// unit, micrometres are assumed, and the row's own unit setting is left unchanged.
-				UnitStrings measurementUnit = unit != UnitStrings.UseSystemUnits ? unit : magnification.Unit ?? UnitStrings.Micrometer; // not change the unit setting of the Calibration
+				UnitStrings measurementUnit = unit != UnitStrings.UseSystemUnits ? unit : magnification.Unit ?? UnitStrings.Microns; // not change the unit setting of the Calibration
 				// The typed length is converted to metres so that all rows store their calibration
 				// in the same unit.
 				var calibration = new Calibration(_currentLength, measurementUnit.ToString());
-				var unitCalibration = calibration.ConvertTo(UnitStrings.Meter);
+				var unitCalibration = calibration.ConvertTo(UnitStrings.Meters);
 				// Stores metres per pixel. For example, 50 micrometres (5e-5 m) over 200 pixels
 				// gives 2.5e-7 m per pixel.
 				double value = unitCalibration.CalibrationValue / lengthInPixel; // calibration value in meter per pixel
