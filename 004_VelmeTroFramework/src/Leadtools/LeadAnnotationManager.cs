@@ -2080,7 +2080,7 @@ namespace VelmeTro.Framework.LeadtoolsAnnotation
 			catch (UnauthorizedAccessException)
 			{
 				this.Module.ShowUnauthorizedAnnotationFileAccessMessageBox(
-					IO.Path.GetFileNameWithoutExtension(annotationFilename));
+					System.IO.Path.GetFileNameWithoutExtension(annotationFilename));
 			}
 			finally
 			{

@@ -14,7 +14,8 @@ namespace VelmeTro.Framework.LiveAnnotation
             this.csName = this.GetType().Name;
             Log.TraceInfo(this.csName + " created.");
 
-            this.AnnotationSettings = new LiveAnnotationModel(CoordinateSystems.ImagePixels);
+            // The model takes the most annotations allowed on the live image; the still image allows 5 lines.
+            this.AnnotationSettings = new LiveAnnotationModel(5);
         }
 
         #region IBaseModel implementation
