@@ -806,7 +806,7 @@ namespace VelmeTro.Framework
 		    IxleNor.Enter(theTraceSwitcher.TraceVerbose, "HWModelWrp::InitDataMember()");
 
             theResouceManager       = new ResourceManager("VelmeTro.Framework.Resources.HWModelWrpStrings", Assembly.GetExecutingAssembly());
-            allowedInstances        = createMode.MultiInstance;
+            allowedInstances        = createMode.Multiple;
 
             IxleNor.Leave(theTraceSwitcher.TraceVerbose, "HWModelWrp::InitDataMember()");
         }

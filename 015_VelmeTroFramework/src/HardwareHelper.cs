@@ -1732,7 +1732,7 @@ namespace VelmeTro.Framework
 		{			
 			IxleNor.Enter(theTraceSwitcher.TraceVerbose, "HardwareHelper::InitDataMember()");
 			// Tells the plugin framework that only one instance of this helper may exist.
-			allowedInstances = createMode.ONLY_ONE;
+			allowedInstances = createMode.Single;
 			try
 			{
 				mapAllUnits = true;

@@ -849,7 +849,7 @@ namespace VelmeTro.Framework.MicControl.Discovery
 			{
 				// Any state other than Changing counts as finished. The completion is raised once,
 				// and then polling stops.
-				if (micAsyncResult.CurrentState != ControlState.Changing)
+				if (micAsyncResult.CurrentState != MicroscopeAsyncResult.State.InProgress)
 				{
 					micAsyncResult.OnMovementFinished();
 					this.timerAsync.Stop();

@@ -177,11 +177,11 @@ namespace VelmeTro.Framework.MicControl.Discovery
             stand = root;
             // Returns false only when the stand has no XY component; missing axis subcomponents
             // still return true, with the stage not controllable.
-            stageComponent = root.theMainComponents.GetByTID((long)TID.TID_XYD);
+            stageComponent = root.theMainComponents.GetByTID((int)TID.TID_XYD);
             if (stageComponent != null)
             {
-                stageXComponent = stageComponent.theSubComponents.GetByTID((long)TID.TID_XYD_X);
-                stageYComponent = stageComponent.theSubComponents.GetByTID((long)TID.TID_XYD_Y);
+                stageXComponent = stageComponent.theSubComponents.GetByTID((int)TID.TID_XYD_X);
+                stageYComponent = stageComponent.theSubComponents.GetByTID((int)TID.TID_XYD_Y);
                 if (stageXComponent != null && stageYComponent != null)
                 {
                     // Moves are accepted only when both axes are motorized and controllable; in
@@ -593,7 +593,7 @@ namespace VelmeTro.Framework.MicControl.Discovery
         {
             if (micAsyncResultX != null)
             {
-                if (micAsyncResultX.CurrentState != MicroscopeAsyncState.Running)
+                if (micAsyncResultX.CurrentState != MicroscopeAsyncResult.State.InProgress)
                 {
                     micAsyncResultX.OnMovementFinished();
                     timerAsyncX.Stop();
@@ -615,7 +615,7 @@ namespace VelmeTro.Framework.MicControl.Discovery
         {
             if (micAsyncResultY != null)
             {
-                if (micAsyncResultY.CurrentState != MicroscopeAsyncState.Running)
+                if (micAsyncResultY.CurrentState != MicroscopeAsyncResult.State.InProgress)
                 {
                     micAsyncResultY.OnMovementFinished();
                     timerAsyncY.Stop();
