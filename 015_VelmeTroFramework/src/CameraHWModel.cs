@@ -4950,7 +4950,7 @@ namespace VelmeTro.Framework
 
                     if (_liveImage != null)
                     {
-                        if (_liveImage.GetImageControl().GetControlMode() == (int)VelmeTro.Imaging.ImageMode.FORMAT_CONTROL)
+                        if (_liveImage.GetImageControl().GetControlMode() == (int)VelmeTro.Imaging.ImageControlMode.IMAGE_CONTROL_FORMAT_ID)
                         {
                             _liveimageFormatControl = _liveImage.GetImageControl() as VelmeTro.Imaging.IImageFormatControl;
                         }
@@ -5016,7 +5016,7 @@ namespace VelmeTro.Framework
                     this.GetLiveImageInterface();
                     if (_liveImage != null)
                     {
-                        if (_liveImage.GetImageControl().GetControlMode() == (int)VelmeTro.Imaging.ImageMode.FORMAT_CONTROL)
+                        if (_liveImage.GetImageControl().GetControlMode() == (int)VelmeTro.Imaging.ImageControlMode.IMAGE_CONTROL_FORMAT_ID)
                         {
                             _liveimageFormatControl = _liveImage.GetImageControl() as VelmeTro.Imaging.IImageFormatControl;
                         }
@@ -5227,7 +5227,7 @@ namespace VelmeTro.Framework
 
                     if (_imageGrabber != null)
                     {
-                        if (_imageGrabber.GetImageControl().GetControlMode() == (int)VelmeTro.Imaging.ImageMode.FORMAT_CONTROL)
+                        if (_imageGrabber.GetImageControl().GetControlMode() == (int)VelmeTro.Imaging.ImageControlMode.IMAGE_CONTROL_FORMAT_ID)
                         {
                             _capturedimageFormatControl = _imageGrabber.GetImageControl() as VelmeTro.Imaging.IImageFormatControl;
                         }
@@ -5249,7 +5249,7 @@ namespace VelmeTro.Framework
 
                     if (_imageGrabber != null)
                     {
-                        if (_imageGrabber.GetImageControl().GetControlMode() == (int)VelmeTro.Imaging.ImageMode.FORMAT_CONTROL)
+                        if (_imageGrabber.GetImageControl().GetControlMode() == (int)VelmeTro.Imaging.ImageControlMode.IMAGE_CONTROL_FORMAT_ID)
                         {
                             _capturedimageFormatControl = _imageGrabber.GetImageControl() as VelmeTro.Imaging.IImageFormatControl;
                         }
