@@ -11,6 +11,7 @@ using System.Windows.Forms;
 using System.Xml;
 using Alrinor.HCM;
 using VelmeTro.GUI;
+using VelmeTro.SubControls;
 using VelmeTro.Framework;
 using VelmeTro.Framework.ConfigurationData;
 using VelmeTro.Framework.Diagnostics;
@@ -254,6 +255,80 @@ namespace VelmeTro.Tests
                         paint.Invoke(control, new object[] { box, new PaintEventArgs(g, new Rectangle(Point.Empty, box.Size)) });
                     Assert.Equal(Color.Red.ToArgb(), bitmap.GetPixel(231, 2).ToArgb());
                 }
+            }
+        }
+        [Fact]
+        public void NewFolderNameRejectsCharactersInvalidInFileNames()
+        {
+            Type formType = typeof(FolderViewControl).Assembly.GetType("VelmeTro.Framework.NewFolderNameForm");
+            using (var form = (Form)Activator.CreateInstance(formType, true))
+            {
+                MethodInfo keyPress = formType.GetMethod("FolderNameTextBox_KeyPress", BindingFlags.NonPublic | BindingFlags.Instance);
+                Func<char, bool> rejected = c =>
+                {
+                    var e = new KeyPressEventArgs(c);
+                    keyPress.Invoke(form, new object[] { form, e });
+                    return e.Handled;
+                };
+                Assert.True(rejected(Path.GetInvalidFileNameChars()[0]));
+                Assert.True(rejected('/'));
+                Assert.False(rejected('a'));
+                Assert.False(rejected('\b'));
+            }
+        }
+
+        [Fact]
+        public void FolderTreeListsAFolderMadeForTheRun()
+        {
+            string desktop = Path.Combine(Path.GetTempPath(), "h026desk" + Guid.NewGuid().ToString("N"));
+            string made = Path.Combine(desktop, "Made for the run");
+            Directory.CreateDirectory(made);
+            string oldDesktop = Environment.GetEnvironmentVariable("XDG_DESKTOP_DIR");
+            Environment.SetEnvironmentVariable("XDG_DESKTOP_DIR", desktop);
+            try
+            {
+                using (var form = new Form())
+                {
+                    var folders = new FolderViewControl { Dock = DockStyle.Fill };
+                    form.Controls.Add(folders);
+                    form.Show();
+                    folders.InitialiseFolderTree();
+                    var tree = (RALVONOTreeView)folders.Controls[0];
+                    DateTime end = DateTime.Now.AddSeconds(20);
+                    while (!tree.Enabled && DateTime.Now < end)
+                    {
+                        Application.DoEvents();
+                        Thread.Sleep(20);
+                    }
+                    TreeNode desktopNode = tree.Nodes[0];
+                    Assert.Equal("Desktop", desktopNode.Text);
+                    TreeNode madeNode = desktopNode.Nodes.Cast<TreeNode>().FirstOrDefault(n => n.Text == "Made for the run");
+                    Assert.NotNull(madeNode);
+                    Assert.Equal(made + Path.DirectorySeparatorChar, madeNode.Tag);
+                }
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("XDG_DESKTOP_DIR", oldDesktop);
+                Directory.Delete(desktop, true);
+            }
+        }
+
+        [Fact]
+        public void InsertedTabPageTakesItsPlaceAmongTheTabs()
+        {
+            using (var tabs = new RALVONOTabControlImaging())
+            {
+                var a = new RALVONOTabPageImaging("A");
+                var b = new RALVONOTabPageImaging("B");
+                var c = new RALVONOTabPageImaging("C");
+                tabs.TabPages.Add(a);
+                tabs.TabPages.Add(c);
+                tabs.TabPages.Insert(1, b);
+                Assert.Equal(new[] { "A", "B", "C" }, tabs.Controls.Cast<Control>().Select(p => p.Text));
+                tabs.TabPages.Remove(c);
+                Assert.Equal(new[] { "A", "B" }, tabs.Controls.Cast<Control>().Select(p => p.Text));
+                Assert.Equal(1, tabs.TabPages.IndexOf(b));
             }
         }
     }
