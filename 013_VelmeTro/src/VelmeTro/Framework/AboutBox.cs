@@ -254,15 +254,15 @@ namespace VelmeTro.Framework
 				"",
 				theFramework.PluginManager.HasPlugin("MontageMultiFocusView") ? "Montage - Copyright© " + DateTime.Now.Year.ToString() + " Altevan Ltd." : null,
 				theFramework.PluginManager.HasPlugin("MontageMultiFocusView") ? "All rights reserved." : null,
-				null
+				"" // Mono's TextBoxBase.Lines takes neither a null array nor a null last line
 			};
 
 			// If no username has been set before load, this line reads "Current User: " with
 			// nothing after it.
-			string[] theUsernameInfo = new string[] { "Current User: " + currentUsername, null };
+			string[] theUsernameInfo = new string[] { "Current User: " + currentUsername, "" };
 
 			// Stays null when no application is active, so the application block is left empty.
-			string[] theAppInfo = null;
+			string[] theAppInfo = new string[0];
 			if (theFramework.PluginManager.ActiveApplication != null)
 			{
 				theAppInfo = new string[] { "Licensed Applications:", "", 

@@ -597,6 +597,8 @@ namespace VelmeTro.Framework
                 theForm.ActiveWorkflowItemChanging -= OnActiveWorkflowItemChanging;
                 theForm.ActiveTabPageChanged -= OnActiveTabPageChanged;
                 theForm.workFlowItemsChanged -= theForm_workFlowItemsChanged;
+                // Mono raises Closing again from Application.Exit, which would ask a second time.
+                theForm.Closing -= OnExitFramework;
                 theForm.SuppressEventForApplicationExit = true;
 
                 // Destroys the active application again and again until none is left, so every

@@ -302,9 +302,10 @@ namespace VelmeTro.Framework
         /// <param name="e">the eventing object</param>
         protected override void OnOwnerChanged(EventArgs e)
         {
-            // Takes the owner's height so the combo box fills the bar vertically; this needs an
-            // owner and would throw if the item were removed from one.
-            Size = new Size(Width, Owner.Height);
+            // Takes the owner's height so the combo box fills the bar vertically; an item removed
+            // from its owner (as the menu strip is disposed at exit) keeps its size.
+            if (Owner != null)
+                Size = new Size(Width, Owner.Height);
 
             // Sizing happens before base.OnOwnerChanged so the item already has its size when the
             // owner-changed event is raised.
