@@ -35,9 +35,9 @@ namespace VelmeTro.GUI
 			label.BackColor = Color.Transparent;
 			label.Font = FontHelper.F02_Medium;
 			label.Text = text;
+			Size textSize = label.GetPreferredSize(new Size(400, 0));
 			label.Location = new Point(left, m_CaptionHeight + Gap);
 			Controls.Add(label);
-			Size textSize = label.GetPreferredSize(new Size(400, 0));
 
 			DialogResult[] results = ResultsOf(buttons);
 			int top = m_CaptionHeight + Gap + Math.Max(textSize.Height, IconImage != null ? 32 : 0) + Gap;
