@@ -164,5 +164,43 @@ namespace VelmeTro.Tests
                 Directory.Delete(dir, true);
             }
         }
+    
+        [Fact]
+        public void ManualCalibrationIsTheRulerLengthOverItsPixelsSavedToTheSelectedImages()
+        {
+            var view = new Moq.Mock<VelmeTro.Framework.IAnnotationView>();
+            view.SetupGet(v => v.CalibrationRulerPixelCount).Returns(200);
+            view.SetupGet(v => v.CalibrationRulerLength).Returns(50.0);
+            view.SetupGet(v => v.CalibrationUnitsName).Returns("Microns");
+            var thumbs = new System.Collections.ArrayList();
+            foreach (string name in new[] { "a.tif", "b.tif" })
+            {
+                var thumb = new Moq.Mock<VelmeTro.Framework.IImageThumbnail>();
+                thumb.SetupGet(t => t.ImageFilename).Returns(name);
+                thumbs.Add(thumb.Object);
+            }
+            var gallery = new Moq.Mock<VelmeTro.Framework.IImageGallery>();
+            gallery.SetupGet(g => g.SelectedThumbnails).Returns(thumbs);
+            var saved = new System.Collections.Generic.Dictionary<string, VelmeTro.Framework.Calibration>();
+            var io = new Moq.Mock<VelmeTro.Framework.ICalibrationIO>();
+            io.Setup(c => c.SaveCalibration(Moq.It.IsAny<string>(), Moq.It.IsAny<VelmeTro.Framework.Calibration>()))
+              .Callback<string, VelmeTro.Framework.Calibration>((f, c) => saved[f] = c);
+            var manager = new Moq.Mock<VelmeTro.Framework.ILeadAnnotationManager>();
+            manager.SetupProperty(m => m.Calibration);
+
+            var controller = new VelmeTro.Framework.UpdateCalibrationController(
+                new Moq.Mock<VelmeTro.Framework.IAnnotationModule>().Object, view.Object, gallery.Object, io.Object, manager.Object);
+            Assert.True(controller.ApplyManualCalibration());
+            Assert.Equal(new[] { "a.tif", "b.tif" }, saved.Keys);
+            Assert.Equal(0.25, saved["b.tif"].CalibrationValue, 9);
+            Assert.Equal("Microns", manager.Object.Calibration.Units);
+            Assert.Equal(0.25, manager.Object.Calibration.CalibrationValue, 9);
+
+            // A ruler of no pixels calibrates nothing.
+            view.SetupGet(v => v.CalibrationRulerPixelCount).Returns(0);
+            saved.Clear();
+            Assert.False(controller.ApplyManualCalibration());
+            Assert.Empty(saved);
+        }
     }
 }
