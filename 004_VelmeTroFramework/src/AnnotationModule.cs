@@ -1760,16 +1760,16 @@ namespace VelmeTro.Framework
                 switch (e.KeyCode)
                 {
                     case Keys.Up:
-                        viewer.ScrollUp(ref nDeltaY);
+                        viewer.ScrollUp(out nDeltaY);
                         break;
                     case Keys.Down:
-                        viewer.ScrollDown(ref nDeltaY);
+                        viewer.ScrollDown(out nDeltaY);
                         break;
                     case Keys.Left:
-                        viewer.ScrollLeft(ref nDeltaX);
+                        viewer.ScrollLeft(out nDeltaX);
                         break;
                     case Keys.Right:
-                        viewer.ScrollRight(ref nDeltaX);
+                        viewer.ScrollRight(out nDeltaX);
                         break;
                 }
 
