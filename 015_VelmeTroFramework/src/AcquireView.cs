@@ -789,7 +789,7 @@ namespace VelmeTro.Framework
 
     private void theAcquireTabPage_RALVONOHelpRequested(object sender, HelpEventArgs hlpevent)
     {
-      VelmeTro.RoboHelpWrp.RoboHelpWrp.ShowHelp(this.theFramework.GUIManager.GetMainForm(), 31);
+      VelmeTro.Framework.RoboHelpWrp.ShowHelp(this.theFramework.GUIManager.GetMainForm(), 31);
 
       hlpevent.Handled = true;
     }

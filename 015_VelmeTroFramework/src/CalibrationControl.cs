@@ -242,7 +242,7 @@ namespace VelmeTro.Framework
 
 		void InitializeComponent()
 		{
-			System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(CalibrationControl));
+			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(CalibrationControl));
 			this.calibrationOptionsPanel = new VelmeTro.GUI.RALVONOControlPanel();
 			this.saveConfiguration = new VelmeTro.GUI.RALVONOButton();
 			this.ralvonoLabel12 = new VelmeTro.GUI.RALVONOLabel();

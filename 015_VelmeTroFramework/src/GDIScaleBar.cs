@@ -47,7 +47,7 @@ namespace VelmeTro.Framework
         {   
             // set default parameters based on current size
             //
-            CoordinateSystem = DisplayEngine.CoordinateSystems.Display;
+            CoordinateSystem = CoordinateSystems.Display;
             // Bounds are kept in local coordinates, and GetDisplayRect maps them to the screen
             // with LocalToDisplay on every paint and hit test.
             UseMappedCoordinates = false;

@@ -56,7 +56,7 @@ namespace VelmeTro.Framework.MicControl.Discovery
                 if (calibModel != null)
                 {
                     calibModel.CalibrationChanged +=
-                        new VelmeTro.Framework.MicControl.CalibrationChangedEventHandler(calibModel_CalibrationChanged);
+                        new VelmeTro.Framework.CalibrationChangedEventHandler(calibModel_CalibrationChanged);
                 }
 
                 if (stand.HasContrastControl)
@@ -95,7 +95,7 @@ namespace VelmeTro.Framework.MicControl.Discovery
             if (calibModel != null)
             {
                 calibModel.CalibrationChanged -= 
-                    new VelmeTro.Framework.MicControl.CalibrationChangedEventHandler(calibModel_CalibrationChanged);
+                    new VelmeTro.Framework.CalibrationChangedEventHandler(calibModel_CalibrationChanged);
             }
 
             // This repeats the constructor's condition, so contrastMethodCtrl is non-null whenever
@@ -185,7 +185,7 @@ namespace VelmeTro.Framework.MicControl.Discovery
                 // calc current calibration
                 Calibration cal = MicControlModel.CalibrationModel.CalculateCurrentCalibration();
                 // convert calibration to microns per pixel
-                Calibration calMicPerPx = cal.ConvertTo(UnitStrings.UM);
+                Calibration calMicPerPx = cal.ConvertTo(UnitStrings.Microns);
                 double unitPerPixel = calMicPerPx.CalibrationValue;
 
                 if (unitPerPixel > 0)

@@ -103,7 +103,7 @@ namespace VelmeTro.Framework.MicControl.Skywalker
 			if (MicControlModel.CalibrationModel != null && MicControlModel.CalibrationModel.IsSupportedMicroscope)
 			{
 				Calibration result = MicControlModel.CalibrationModel.CalculateCurrentCalibration();
-				Calibration micrometerPerPixel = result.ConvertTo(UnitStrings.MicrometerPerPixelString);
+				Calibration micrometerPerPixel = result.ConvertTo(UnitStrings.Microns);
 
 				double unitLength = micrometerPerPixel.CalibrationValue;
 
