@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Globalization;
+using VelmeTro.HardwareModel;
 
 namespace VelmeTro.Framework.MicControl.Skywalker
 {
