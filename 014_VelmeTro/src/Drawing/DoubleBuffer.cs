@@ -49,7 +49,8 @@ namespace VelmeTro.Drawing
 
         public Graphics GetBufferGraphicsDevice(Color Background, Size bufferSize, bool bClearBuffer)
         {
-            return GetBufferGraphicsDevice(Background, bufferSize, bClearBuffer, PixelFormat.Format24bppRgb);
+            // 32 bpp: Mono's libgdiplus draws a 24 bpp bitmap onto a window as nothing.
+            return GetBufferGraphicsDevice(Background, bufferSize, bClearBuffer, PixelFormat.Format32bppArgb);
         }
 
         public Graphics GetBufferGraphicsDevice(Color Background, Size bufferSize, bool bClearBuffer, PixelFormat pixelFormat)

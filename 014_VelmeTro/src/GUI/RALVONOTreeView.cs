@@ -136,10 +136,6 @@ namespace VelmeTro.GUI
 			// Create TreeView
 			m_TreeView = new BaseTreeView();
 
-			m_borderColor = RALVONOColor.BlackBlue;
-			Font = FontHelper.GetUnivers57Font(8.0f, FontStyle.Regular);
-
-			m_TreeView.Font = Font;
 			m_TreeView.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
 			m_TreeView.Location = new Point(1,1);
 			Controls.Add(m_TreeView);
@@ -153,6 +149,13 @@ namespace VelmeTro.GUI
 			m_hScroll.Visible = false;
 			m_hScroll.Scroll += new ScrollEventHandler(hScroll_Scroll);
 			Controls.Add(m_hScroll);
+
+			// The font is set once the scroll bars exist: its change handler measures through the
+			// window handle, and creating the handle may already resize the control.
+			m_borderColor = RALVONOColor.BlackBlue;
+			Font = FontHelper.GetUnivers57Font(8.0f, FontStyle.Regular);
+
+			m_TreeView.Font = Font;
 
 			// The em width is needed before the first horizontal scroll range is worked out.
 			InitSizeOfEm();
