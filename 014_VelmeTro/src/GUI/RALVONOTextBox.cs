@@ -151,6 +151,7 @@ namespace VelmeTro.GUI
 			Controls.Add(m_PictureBox);
 			m_PictureBox.BackColor = Color.Transparent;
 			m_PictureBox.Dock = DockStyle.Fill;
+			m_PictureBox.Visible = false;
 			InitializeComponent();
 			Font=FontHelper.F02_Medium;
 			ForeColor=Color.Black;
