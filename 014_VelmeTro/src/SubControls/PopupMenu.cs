@@ -128,7 +128,7 @@ namespace VelmeTro.SubControls
 			bool selectFirst, Control parentControl, bool animateIn, ref int returnDir, Orientation orientation)
 		{
 			ToolStripDropDown dropDown = new ToolStripDropDown();
-			dropDown.LayoutStyle = orientation == Orientation.Horizontal ? ToolStripLayoutStyle.HorizontalStackWithOverflow : ToolStripLayoutStyle.VerticalStackWithOverflow;
+			dropDown.LayoutStyle = orientation == Orientation.Horizontal ? ToolStripLayoutStyle.Flow : ToolStripLayoutStyle.VerticalStackWithOverflow;
 			if (!string.IsNullOrEmpty(m_HorizontalCaption))
 				dropDown.Items.Add(new ToolStripLabel(m_HorizontalCaption));
 			foreach (AppDropDownCommand mode in modes)
