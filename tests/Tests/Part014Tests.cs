@@ -182,6 +182,40 @@ namespace VelmeTro.Tests
         }
 
         [Fact]
+        public void ControlPanelsCollapseTheirContainerAndFloatInTheirOwnWindowUntilClosed()
+        {
+            using (var form = new RALVONOForm { Size = new Size(500, 400) })
+            {
+                var container = new RALVONOControlPanelContainer { Location = new Point(10, 30), Size = new Size(230, 350) };
+                var first = new RALVONOControlPanel { Text = "First", Size = new Size(210, 120), Location = new Point(5, 5) };
+                var second = new RALVONOControlPanel { Text = "Second", Size = new Size(210, 100), Location = new Point(5, 130) };
+                var floating = new RALVONOControlPanel { Text = "Floating", Size = new Size(200, 100), Location = new Point(260, 40) };
+                container.Controls.Add(first);
+                container.Controls.Add(second);
+                form.Controls.Add(container);
+                form.Controls.Add(floating);
+                form.Show();
+                Application.DoEvents();
+
+                first.PanelState = ControlPanelState.Collapsed;
+                Assert.True(first.Height < 120);
+                Assert.Equal(130 - (120 - first.Height), second.Top);
+                first.PanelState = ControlPanelState.Extended;
+                Assert.Equal(120, first.Height);
+                Assert.Equal(130, second.Top);
+
+                floating.FloatPanel(form, false, new Point(300, 250));
+                Application.DoEvents();
+                var window = Assert.IsType<FloatingPanelForm>(floating.Parent);
+                Assert.True(floating.FloatingState);
+                window.Close();
+                Application.DoEvents();
+                Assert.Same(form, floating.Parent);
+                Assert.False(floating.FloatingState);
+            }
+        }
+
+        [Fact]
         public void PopupHelperCancelsOnEscapeUnlessAHandlerKeepsThePopupOpen()
         {
             using (var owner = new Form())
