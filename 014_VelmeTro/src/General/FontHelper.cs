@@ -13,7 +13,8 @@ namespace VelmeTro.General {
     public class FontHelper {
         private static PrivateFontCollection m_PFC = null;
         // Mono's libgdiplus cannot measure text in a font of a private collection (garbage
-        // heights, FontFamilyNotFound), so there the same faces are taken by their family name.
+        // heights, FontFamilyNotFound), so there the same faces are taken by their family name
+        // (and, for the bold face of LTe50148, by its bold style).
         private static readonly bool m_ByName = Type.GetType( "Mono.Runtime" ) != null;
         private static TextRenderingHint RenderingHint = TextRenderingHint.ClearTypeGridFit;
 
@@ -32,7 +33,7 @@ namespace VelmeTro.General {
             if ( m_PFC == null ) {
                 GetFont();
             }
-            Font f = m_ByName ? new Font( m_PFC.Families[1].Name, size, style ) : new Font( m_PFC.Families[1], size, style );
+            Font f = m_ByName ? new Font( m_PFC.Families[1].Name, size, style | FontStyle.Bold ) : new Font( m_PFC.Families[1], size, style );
 
             return f;
         }
