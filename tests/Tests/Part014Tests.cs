@@ -269,6 +269,42 @@ namespace VelmeTro.Tests
         }
 
         [Fact]
+        public void WorkflowBarActivatesTheClickedItemButNotADisabledOne()
+        {
+            using (var form = new Form { Size = new Size(900, 200) })
+            {
+                var bar = new RALVONOWorkflowBar { Location = new Point(10, 10), Size = new Size(860, 90) };
+                var items = new[] { "Setup", "Acquire", "Browse", "Process" }.Select(t => new WorkflowItem { Text = t }).ToArray();
+                foreach (var item in items)
+                    bar.WorkflowItems.Add(item);
+                items[3].Disabled = true;
+                form.Controls.Add(bar);
+                form.Show();
+                Application.DoEvents();
+                int changes = 0;
+                bar.WorkflowChanged += (s, e) => changes++;
+                Func<WorkflowItem, Point> centre = item =>
+                {
+                    using (var g = bar.CreateGraphics())
+                    {
+                        RectangleF r = item.m_RegionClick.GetBounds(g);
+                        return new Point((int)(r.X + r.Width / 2), (int)(r.Y + r.Height / 2));
+                    }
+                };
+
+                Point browse = centre(items[2]);
+                Click(bar, browse.X, browse.Y);
+                Assert.Equal(2, bar.ActiveItem);
+                Assert.Equal(1, changes);
+
+                Point process = centre(items[3]);
+                Click(bar, process.X, process.Y);
+                Assert.Equal(2, bar.ActiveItem);
+                Assert.Equal(1, changes);
+            }
+        }
+
+        [Fact]
         public void ModeSelectorStartsWithTheFirstModeAndReportsThePreviousOneWhenCleared()
         {
             var selector = new ModeSelector();
