@@ -1,0 +1,156 @@
+using System;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using VelmeTro.Framework;
+using Xunit;
+
+namespace VelmeTro.Tests
+{
+    /// <summary>A plugin shared by all its users (the default create mode).</summary>
+    public class SharedTestModel : BaseModel
+    {
+        public static int Destroyed;
+        public SharedTestModel() { csName = "SharedTestModel"; }
+        public override void Destroy() { Destroyed++; base.Destroy(); }
+    }
+
+    /// <summary>A plugin of which every user gets an instance of its own.</summary>
+    public class MultipleTestModel : BaseModel
+    {
+        public MultipleTestModel() { csName = "MultipleTestModel"; allowedInstances = createMode.Multiple; }
+    }
+
+    /// <summary>The framework services a manager needs: its data folders and the managers.</summary>
+    internal class TestServices : IFrameworkServices
+    {
+        public string Folder = Path.Combine(Path.GetTempPath(), "part013-" + Guid.NewGuid().ToString("N"));
+        public IPluginManager PluginManager { get; set; }
+        public IGUIManager GUIManager { get { return null; } }
+        public IUserManager UserManager { get; set; }
+        public IDataManager DataManager { get { return null; } }
+        public IHardwareConfigManager HardwareConfigManager { get { return null; } }
+        public string CommonAppDataPath { get { return Directory.CreateDirectory(Folder).FullName; } }
+        public string UserAppDataPath { get { return Directory.CreateDirectory(Folder).FullName; } }
+        public bool UseSimpleMainMenuBar { get { return false; } }
+        public bool IsRunningLASEducational { get { return false; } }
+        public event EventHandler PluginsChanged { add { } remove { } }
+        public event EventHandler ActiveApplicationChanged { add { } remove { } }
+        public void AppMenuItemClicked(object sender, EventArgs e) { }
+        public void ShowPluginListClicked(object sender, EventArgs e) { }
+        public void ShowHardwareConfigManager(object sender, EventArgs e) { }
+        public void ShowFirmwareUpdate(object sender, EventArgs e) { }
+        public void OnActiveApplicationChanged(EventArgs e) { }
+        public void OnPluginsChanged(EventArgs e) { }
+    }
+
+    public class Part013Tests
+    {
+        /// <summary>A plugin manager that knows the plugins of the library and of this test assembly.</summary>
+        private static PluginManager CreatePluginManager()
+        {
+            PluginManager manager = new PluginManager();
+            TestServices services = new TestServices { PluginManager = manager };
+            typeof(PluginManager).GetField("framework", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(manager, services);
+            MethodInfo addNewPlugin = typeof(PluginManager).GetMethod("AddNewPlugin", BindingFlags.NonPublic | BindingFlags.Instance);
+            addNewPlugin.Invoke(manager, new object[] { typeof(BasePlugin).Assembly.Location });
+            addNewPlugin.Invoke(manager, new object[] { typeof(Part013Tests).Assembly.Location });
+            return manager;
+        }
+
+        [Fact]
+        public void DiscoveryListsThePluginsByKind()
+        {
+            PluginManager manager = CreatePluginManager();
+
+            Assert.True(manager.HasPlugin("BrowseView"));
+            Assert.True(manager.HasPlugin("SharedTestModel"));
+            Assert.False(manager.HasPlugin("PluginManager"));
+            Assert.Contains(manager.GetModulesList(), info => info.Name == "BasicProcessing");
+            Assert.DoesNotContain(manager.GetModulesList(), info => info.Name == "BrowseView");
+        }
+
+        [Fact]
+        public void ASharedPluginIsCountedAndDestroyedWithItsLastUser()
+        {
+            PluginManager manager = CreatePluginManager();
+            int destroyed = SharedTestModel.Destroyed;
+
+            IBasePlugin first = manager.CreatePlugin("SharedTestModel", null);
+            IBasePlugin second = manager.CreatePlugin("SharedTestModel", null);
+            Assert.Same(first, second);
+
+            manager.DestroyPlugin(first);
+            Assert.True(manager.IsRunning("SharedTestModel"));
+            Assert.Equal(destroyed, SharedTestModel.Destroyed);
+
+            manager.DestroyPlugin(second);
+            Assert.False(manager.IsRunning("SharedTestModel"));
+            Assert.Equal(destroyed + 1, SharedTestModel.Destroyed);
+        }
+
+        [Fact]
+        public void AMultipleInstancePluginGivesEachUserItsOwn()
+        {
+            PluginManager manager = CreatePluginManager();
+
+            IBasePlugin first = manager.CreatePlugin("MultipleTestModel", null);
+            IBasePlugin second = manager.CreatePlugin("MultipleTestModel", null);
+
+            Assert.NotSame(first, second);
+            Assert.Null(manager.CreatePlugin("NoSuchPlugin", null));
+        }
+
+        [Fact]
+        public void UserPreferencesSurviveANewUserManager()
+        {
+            TestServices services = new TestServices();
+            using (SplashScreen splash = new SplashScreen())
+            {
+                UserManager writer = new UserManager();
+                writer.Initialise(splash, services);
+                writer.SaveUserPreference("zoom", 250, "Viewer");
+                writer.SaveUserPreference("zoom", 300, "Viewer");
+
+                UserManager reader = new UserManager();
+                reader.Initialise(splash, services);
+                Assert.Equal(300, reader.GetUserPreference("zoom", 100, "Viewer"));
+                Assert.Equal(100, reader.GetUserPreference("zoom", 100, "Gallery"));
+            }
+        }
+    }
+}
+
+namespace VelmeTro.Tests
+{
+    public class Part013StartTests
+    {
+        private static object CallFramework(string name, params object[] args)
+        {
+            MethodInfo method = typeof(VelmeTro.Framework.Framework).GetMethod(name, BindingFlags.NonPublic | BindingFlags.Static);
+            return method.Invoke(null, args);
+        }
+
+        [Fact]
+        public void TheScreenCheckTakesTheDisplaysBitsPerPixel()
+        {
+            // Xvfb runs the tests at depth 24, which X stores in 32 bits per pixel, as Windows reports it.
+            Assert.Equal(32, ScreenResolution.ScreenRes.GetScreenBitdepth());
+            Assert.True((bool)typeof(VelmeTro.Framework.Framework).GetProperty("IsScreenBitDepthValid", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null));
+        }
+
+        [Fact]
+        public void TheFirstArgumentNamesTheApplicationToStart()
+        {
+            Assert.Equal("LASEZ", CallFramework("GetStartAppName", new object[] { new[] { "LASEZ" } }));
+            Assert.Null(CallFramework("GetStartAppName", new object[] { new string[0] }));
+        }
+
+        [Fact]
+        public void OnlyTheEZPluginNameStartsTheEducationalProgram()
+        {
+            Assert.True((bool)CallFramework("IsLasEducational", "LASEZ"));
+            Assert.False((bool)CallFramework("IsLasEducational", "LAS EZ"));
+        }
+    }
+}
