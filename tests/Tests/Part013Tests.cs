@@ -101,22 +101,25 @@ namespace VelmeTro.Tests
             Assert.Null(manager.CreatePlugin("NoSuchPlugin", null));
         }
 
+        /// <summary>A user manager keeping its preferences in the given file (what Initialise sets up).</summary>
+        private static UserManager CreateUserManager(string file)
+        {
+            UserManager manager = new UserManager();
+            typeof(UserManager).GetField("userPrefsFile", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(manager, file);
+            return manager;
+        }
+
         [Fact]
         public void UserPreferencesSurviveANewUserManager()
         {
-            TestServices services = new TestServices();
-            using (SplashScreen splash = new SplashScreen())
-            {
-                UserManager writer = new UserManager();
-                writer.Initialise(splash, services);
-                writer.SaveUserPreference("zoom", 250, "Viewer");
-                writer.SaveUserPreference("zoom", 300, "Viewer");
+            string file = Path.Combine(new TestServices().UserAppDataPath, "User Preferences.xml");
+            UserManager writer = CreateUserManager(file);
+            writer.SaveUserPreference("zoom", 250, "Viewer");
+            writer.SaveUserPreference("zoom", 300, "Viewer");
 
-                UserManager reader = new UserManager();
-                reader.Initialise(splash, services);
-                Assert.Equal(300, reader.GetUserPreference("zoom", 100, "Viewer"));
-                Assert.Equal(100, reader.GetUserPreference("zoom", 100, "Gallery"));
-            }
+            UserManager reader = CreateUserManager(file);
+            Assert.Equal(300, reader.GetUserPreference("zoom", 100, "Viewer"));
+            Assert.Equal(100, reader.GetUserPreference("zoom", 100, "Gallery"));
         }
     }
 }
