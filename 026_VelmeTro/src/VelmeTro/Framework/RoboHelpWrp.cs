@@ -21,6 +21,19 @@ namespace VelmeTro.Framework
             return ShowHelp(null, 1);
         }
 
+        /// <summary>
+        /// Help topics of the processing assistant (the map id of the processing topic, as BasicProcessingView opens it).
+        /// </summary>
+        public enum AssistantContext
+        {
+            Processing = 38
+        }
+
+        public static bool ShowHelp(Control parent, AssistantContext context)
+        {
+            return ShowHelp(parent, (int)context);
+        }
+
         public static bool ShowHelp(Control parent, int mapID)
         {
             try
