@@ -3,14 +3,26 @@ namespace VelmeTro.HardwareModel
 	/// <summary>
 	/// Interface ids under the names the framework's microscope model (part 015) uses; the values are those of IID.
 	/// </summary>
-	public static class IntType
+	public enum IntType
 	{
-		public const int CONTROL = (int)IID.IID_BASIC_CONTROL_VALUE;
-		public const int PROPERTY = (int)IID.IID_PROPERTIES;
-		public const int EVENT = (int)IID.IID_EVENT_SOURCE;
-		public const int CONTRAST = (int)IID.IID_MICROSCOPE_CONTRASTING_METHODS;
-		public const int SHEAR = (int)IID.IID_MICROSCOPE_SHEARING;
-		public const int ILSHEAR = (int)IID.IID_MICROSCOPE_IL_SHEARING;
+		CONTROL = IID.IID_BASIC_CONTROL_VALUE,
+		PROPERTY = IID.IID_PROPERTIES,
+		EVENT = IID.IID_EVENT_SOURCE,
+		CONTRAST = IID.IID_MICROSCOPE_CONTRASTING_METHODS,
+		SHEAR = IID.IID_MICROSCOPE_SHEARING,
+		ILSHEAR = IID.IID_MICROSCOPE_IL_SHEARING
+	}
+
+	/// <summary>
+	/// Stand property ids under the names the framework's microscope model (part 015) uses; the values are those
+	/// of MICPROPID: the firmware list, the stand's name, and for the tube the port state and its info.
+	/// </summary>
+	public enum PID
+	{
+		PROP_STAND_FIRMWAREVERSION = MICPROPID.PROP_FIRMWARE,
+		PROP_STAND_VERSIONTYPE = MICPROPID.PROP_STAND_NAME,
+		PROP_TUBE_CUR_ZOOMINFO = MICPROPID.PROP_PORTS_STATE_INFO,
+		PROP_TUBE_CUR_NATIVE = MICPROPID.PROP_PORTS_STATE
 	}
 
 	/// <summary>
@@ -39,19 +51,13 @@ namespace VelmeTro.HardwareModel
 		public const int MetricsConverter_um = (int)EMetricsId.METRICS_MICRONS;
 	}
 
-	/// <summary>Unit types of a stereo microscope under the framework's names; the values are those of TID.</summary>
-	public enum KindOfActors
+	/// <summary>Metrics converter ids of the zoom/tube controls under the framework's names ("MY": µ, so microns).</summary>
+	public static class ControlBase
 	{
-		ZStage = TID.MICROSCOPE_ZDRIVE,
-		ZFineStage = TID.MICROSCOPE_ZDRIVE_FINE,
-		Zoom = TID.MICROSCOPE_MOTORZOOM,
-		Magnification = TID.MICROSCOPE_MAGNIFICATION_CHANGER,
-		Aperture = TID.MICROSCOPE_IRIS_DIAPHRAGM
-	}
-
-	public enum KindOfUnits
-	{
-		PortExt = TID.MICROSCOPE_PORT_MAGNIFICATION_CHANGER
+		public enum METRICCONVERTERTID
+		{
+			CONVERTERZOOM_MY = EMetricsId.METRICS_MICRONS
+		}
 	}
 
 	namespace ControlModel

@@ -35,6 +35,22 @@ namespace VelmeTro.HardwareModel
 		internal SimUnit Sim { get { unsafe { return Native.Obj<SimUnit>(m_pnogcUnit); } } }
 		internal static unsafe Unit Wrap(SimUnit u) { return u == null ? null : new Unit(Native.Ptr<ahm.Unit>(u)); }
 
+		/// <summary>Identifies the native unit: two wrappers of one unit have the same id.</summary>
+		public unsafe Int32 UniqueId { get { return (Int32)(long)m_pnogcUnit; } }
+
+		// Unit type ids under the names the framework's microscope model (part 015) uses; the values are those of TID.
+		public const int NOSEPIECE = (int)TID.MICROSCOPE_NOSEPIECE;
+		public const int OBJECTIVE = (int)TID.MICROSCOPE_LENS;
+		public const int MAGCHANGER = (int)TID.MICROSCOPE_MAGNIFICATION_CHANGER;
+		public const int ZOOM = (int)TID.MICROSCOPE_MOTORZOOM;
+		public const int VIS = (int)TID.MICROSCOPE_VISUAL_ZOOM;
+		public const int VID = (int)TID.MICROSCOPE_VIDEO_ZOOM;
+		/// <summary>The tube: its ports (eyepiece, camera).</summary>
+		public const int AP1 = (int)TID.MICROSCOPE_PORTS;
+		/// <summary>The diaphragm unit, which the framework notes is "named DIA_MAG", and its aperture.</summary>
+		public const int MAG = (int)TID.MICROSCOPE_DIAPHRAGM;
+		public const int PAT = (int)TID.MICROSCOPE_APERTURE_DIAPHRAGM;
+
 		public string GetName() { return Sim.Name; }
 		public unsafe Interfaces GetInterfaces() { return new Interfaces(Native.Ptr<ahm.Interfaces>(Sim)); }
 		public unsafe UnitType GetUnitType() { return new UnitType(Native.Ptr<ahm.UnitType>(Sim)); }
@@ -76,6 +92,8 @@ namespace VelmeTro.HardwareModel
 			return Sim.Ifs.TryGetValue(iid, out i) ? new Interface(Native.Ptr<ahm.Interface>(i)) : null;
 		}
 		public Interface FindInterface(uint iid) { return FindInterface((int)iid); }
+		public Interface FindInterface(IntType iid) { return FindInterface((int)iid); }
+		public bool HasInterface(IntType iid) { return HasInterface((int)iid); }
 	}
 
 	public partial class Interface
@@ -186,6 +204,8 @@ namespace VelmeTro.HardwareModel
 	public partial class LimitControlValue
 	{
 		SimAxis Sim { get { unsafe { return Native.Obj<SimAxis>(m_pnogcLimitControlValue); } } }
+		public int MinControlValue() { return Sim.LowLimit; }
+		public int MaxControlValue() { return Sim.HighLimit; }
 		public void SetMinControlValue(int nValue) { Sim.LowLimit = Math.Max(Sim.Min, nValue); }
 		public void SetMaxControlValue(int nValue) { Sim.HighLimit = Math.Min(Sim.Max, nValue); }
 		public unsafe MetricsConverters GetMetricsConverters() { return new MetricsConverters(Native.Ptr<ahm.MetricsConverters>(Sim)); }

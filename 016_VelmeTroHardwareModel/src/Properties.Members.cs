@@ -19,6 +19,7 @@ namespace VelmeTro.HardwareModel
 			SimProperty p = Sim.Find(id);
 			return p == null ? null : new Property(Native.Ptr<ahm.Property>(p));
 		}
+		public Property FindProperty(PID id) { return FindProperty((int)id); }
 	}
 
 	public partial class Property
