@@ -1,7 +1,7 @@
 // Stand-in for the native DirectShow manager of part 010 (dsm.CDirectShowManager with its filter graph, video
 // renderer and event marshaller, built by 010's C++ half). A plain managed graph: it takes the frames of a basic
 // image stream and hands them to its client while events are connected, else shows the latest one in its window
-// as the windowless video renderer would. It records and plays no movie files (no codecs here).
+// as the windowless video renderer would. It records no movie files and fails to play one (no codecs here).
 using System;
 using System.Drawing;
 using System.Runtime.InteropServices;
@@ -116,6 +116,12 @@ namespace VelmeTro.Imaging
 			}
 			IDisposable disposable = image as IDisposable;
 			if (disposable != null) disposable.Dispose();
+		}
+
+		/// <summary>No filter graph can be built for a movie file here: playing one fails as for an unsupported file.</summary>
+		internal void Play(string file)
+		{
+			throw new NotSupportedException("No DirectShow filters to play " + file);
 		}
 
 		/// <summary>A copy of the latest frame the renderer showed, or null.</summary>

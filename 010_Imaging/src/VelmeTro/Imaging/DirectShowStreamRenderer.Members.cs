@@ -175,7 +175,7 @@ namespace VelmeTro.Imaging
 
 		public void StartPlayback()
 		{
-			this.Manager.PlaybackState = FILTER_STATE.State_Running;
+			this.Manager.Play(this.MovieClipFilename);
 		}
 
 		public void PausePlayback()
