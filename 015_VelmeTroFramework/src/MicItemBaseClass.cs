@@ -16,6 +16,40 @@ namespace VelmeTro.Framework
         protected TraceSwitch				theTraceSwitcher = null;
 
         protected ComponentPropertyIndexer _CPI = null;
+
+        /// <summary>
+        /// The ids of the item properties under the names the item classes read them by; the values are
+        /// those of MICPROPID (objectives, filter cubes, memory slots, DIC prisms).
+        /// </summary>
+        protected enum Properties
+        {
+            ILObjectiveMagnification = (int)VelmeTro.HardwareModel.MICPROPID.PROP_MAGNIFICATION,
+            ILObjectiveArticleNumber = (int)VelmeTro.HardwareModel.MICPROPID.PROP_ARTICLE_NO,
+            ILObjectiveParfocality = (int)VelmeTro.HardwareModel.MICPROPID.PROP_PARFOCALITY,
+            ILObjectiveMagazineDepth = (int)VelmeTro.HardwareModel.MICPROPID.PROP_STEPWIDTH,
+            ILObjectiveBrand = (int)VelmeTro.HardwareModel.MICPROPID.PROP_OBJECTIVE_TYPE,
+            ILObjectiveCombi = (int)VelmeTro.HardwareModel.MICPROPID.PROP_OBJECTIVE_TYPE_COMBI_FLAG,
+            ILObjectiveSupportedImagingMethodNo = (int)VelmeTro.HardwareModel.MICPROPID.PROP_METHODS,
+            ILObjectiveDICPrismList = (int)VelmeTro.HardwareModel.MICPROPID.PROP_DIC_TURRET_POSITION,
+            ILObjectiveCondenserPrismList = (int)VelmeTro.HardwareModel.MICPROPID.PROP_CONDENSER_TURRET_POSITION,
+            ILObjectiveAdditionalData = (int)VelmeTro.HardwareModel.MICPROPID.PROP_OBJECTIVE_SPECIALTIES,
+            ILObjectiveLowerZ = (int)VelmeTro.HardwareModel.MICPROPID.PROP_OBJECTIVE_FORCE_AUTO_LOWERZ,
+            ILFluoName = (int)VelmeTro.HardwareModel.MICPROPID.PROP_ILTURRET_CUBE_NAME,
+            ILFluoSupportedImagingMethodName = (int)VelmeTro.HardwareModel.MICPROPID.PROP_ILTURRET_CUBE_METHODS,
+            ILDazzleProtect = (int)VelmeTro.HardwareModel.MICPROPID.PROP_ILTURRET_CUBE_DAZZLEPROTECTION,
+            ILFluoExciterWavelengthMin = (int)VelmeTro.HardwareModel.MICPROPID.PROP_ILTURRET_CUBE_EXCITER_WAVELENGTH_MIN,
+            ILFluoExciterWavelengthMax = (int)VelmeTro.HardwareModel.MICPROPID.PROP_ILTURRET_CUBE_EXCITER_WAVELENGTH_MAX,
+            ILFluoEmitterWavelengthMin = (int)VelmeTro.HardwareModel.MICPROPID.PROP_ILTURRET_CUBE_EMITTER_WAVELENGTH_MIN,
+            ILFluoEmitterWavelengthMax = (int)VelmeTro.HardwareModel.MICPROPID.PROP_ILTURRET_CUBE_EMITTER_WAVELENGTH_MAX,
+            ILFluoBeamsplitterWavelength = (int)VelmeTro.HardwareModel.MICPROPID.PROP_ILTURRET_CUBE_BEAMSPLITTER_WAVELENGTH,
+            ILFluoEmitterBands = (int)VelmeTro.HardwareModel.MICPROPID.PROP_ILTURRET_CUBE_EMITTER_BANDS,
+            ILFluoAdditionalData = (int)VelmeTro.HardwareModel.MICPROPID.PROP_ILTURRET_CUBE_SPECIALTIES,
+            ILFluoBaseName = (int)VelmeTro.HardwareModel.MICPROPID.PROP_ILTURRET_CUBE_FILTERSET,
+            ILMemorySlotImagingMethodNo = (int)VelmeTro.HardwareModel.MICPROPID.PROP_MEM_METHOD,
+            ILMemorySlotObjectiveSlot = (int)VelmeTro.HardwareModel.MICPROPID.PROP_MEM_OBJECTIVE_NO,
+            ILMemorySlotIlTurretSlot = (int)VelmeTro.HardwareModel.MICPROPID.PROP_MEM_CUBE_NO,
+            ILDefinedFloatFeature1Value = (int)VelmeTro.HardwareModel.MICPROPID.PROP_DICTURRET_PRISM_NAME
+        }
         protected Int32 _iPosition = -1;
         /// <summary>
         /// Base for positioned items read through a ComponentPropertyIndexer; subclasses set
