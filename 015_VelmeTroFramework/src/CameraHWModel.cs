@@ -3647,7 +3647,7 @@ namespace VelmeTro.Framework
         {
             get
             {
-                return this.IsConfigurationMethodSupported(ESourceConfigMethods.EXEC_METH_LOADDEFAULT);
+                return this.IsConfigurationMethodSupported(ESourceConfigMethods.CONFIG_METHOD_RESTORE_DEFAULTS);
             }
         }
 		#endregion
@@ -3845,20 +3845,20 @@ namespace VelmeTro.Framework
 		/// </summary>
 		public void Configure()
 		{
-            // NOT_AVALIBLE is still executed when neither method is supported; its effect depends
+            // CONFIG_METHOD_NONE is still executed when neither method is supported; its effect depends
             // on the source manager.
-            ESourceConfigMethods configMethod = ESourceConfigMethods.NOT_AVALIBLE;
+            ESourceConfigMethods configMethod = ESourceConfigMethods.CONFIG_METHOD_NONE;
 
             try
             {
                 // Try PLUG_N_PLAY_DLG first
-                if (IsConfigurationMethodSupported(ESourceConfigMethods.EXEC_METH_PLUGANDPLAY))
+                if (IsConfigurationMethodSupported(ESourceConfigMethods.CONFIG_METHOD_AUTO_DETECT))
                 {
-                    configMethod = ESourceConfigMethods.EXEC_METH_PLUGANDPLAY;
+                    configMethod = ESourceConfigMethods.CONFIG_METHOD_AUTO_DETECT;
                 }
-                else if (IsConfigurationMethodSupported(ESourceConfigMethods.EXEC_METH_SELECT))
+                else if (IsConfigurationMethodSupported(ESourceConfigMethods.CONFIG_METHOD_UI))
                 {
-                    configMethod = ESourceConfigMethods.EXEC_METH_SELECT;
+                    configMethod = ESourceConfigMethods.CONFIG_METHOD_UI;
                 }
 
                 ExecuteConfigurationMethod(configMethod);
@@ -3914,7 +3914,7 @@ namespace VelmeTro.Framework
                 bool wasLive = this.IsLive;
                 StopLive();
 
-                ExecuteConfigurationMethod(ESourceConfigMethods.EXEC_METH_LOADDEFAULT);
+                ExecuteConfigurationMethod(ESourceConfigMethods.CONFIG_METHOD_RESTORE_DEFAULTS);
 
                 // The "last used" filename is made current again, so a later save does not go to a
                 // named configuration that no longer matches the defaults.

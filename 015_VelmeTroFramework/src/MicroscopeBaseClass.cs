@@ -653,7 +653,7 @@ namespace VelmeTro.Framework
 				MicPropertyBaseClass	prop		= theProperties[0];
 				if (prop != null)
 				{
-					MicPropertyBaseClass retFirmW	= prop.theProperties.GetByPID((PID)PID.PROP_STAND_FIRMWAREVERSION);
+					MicPropertyBaseClass retFirmW	= prop.theProperties.GetByPID((int)PID.PROP_STAND_FIRMWAREVERSION);
 					if (retFirmW != null)
 					{
 						if (retFirmW.Type == PROPTYPEID.PROP_TYPE_ARRAY)
@@ -718,7 +718,7 @@ namespace VelmeTro.Framework
 				MicPropertyBaseClass	prop			= theProperties[0];
 				if (prop != null)
 				{
-					MicPropertyBaseClass	retType		= prop.theProperties.GetByPID((PID)PID.PROP_STAND_VERSIONTYPE);
+					MicPropertyBaseClass	retType		= prop.theProperties.GetByPID((int)PID.PROP_STAND_VERSIONTYPE);
 					if (retType != null)
 					{
 						string	sDummy					= retType.ValueString;
@@ -1533,9 +1533,9 @@ namespace VelmeTro.Framework
 					// Every lookup in this chain is cast with as and used without a null check, so
 					// a missing property surfaces as a NullReferenceException, which the
 					// hardware-model catch below does not handle.
-					Properties		tubeUnitProps	= tubeUnit.GetInterfaces().FindInterface((IntType)IntType.PROPERTY).GetObject() as Properties;		//dynamic
-					PropertyValueProperties	namedPair		= tubeUnitProps.FindProperty((PID)PID.PROP_TUBE_CUR_ZOOMINFO).GetValue() as PropertyValueProperties;
-					PropertyValueString		zoomNativePos	= namedPair.GetProperties().FindProperty((PID)PID.PROP_TUBE_CUR_NATIVE).GetValue() as PropertyValueString;
+					Properties		tubeUnitProps	= tubeUnit.GetInterfaces().FindInterface(IntType.PROPERTY).GetObject() as Properties;		//dynamic
+					PropertyValueProperties	namedPair		= tubeUnitProps.FindProperty((int)PID.PROP_TUBE_CUR_ZOOMINFO).GetValue() as PropertyValueProperties;
+					PropertyValueString		zoomNativePos	= namedPair.GetProperties().FindProperty((int)PID.PROP_TUBE_CUR_NATIVE).GetValue() as PropertyValueString;
 
 
 					// Ports are walked from the control's MinValue to MaxValue, and the loop

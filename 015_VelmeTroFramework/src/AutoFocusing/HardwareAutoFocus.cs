@@ -153,9 +153,9 @@ namespace VelmeTro.Framework.AutoFocusing
 
 		protected override bool OnStep()
 		{
-			EAutofocusMode mode = EAutofocusMode.AM_ONLY_LOCAL;
+			EAutofocusMode mode = EAutofocusMode.AFMODE_FLAG_SEEK_LOCAL;
 			if(Setup.GlobalFocus)
-				mode = EAutofocusMode.AM_ONLY_GLOBAL;
+				mode = EAutofocusMode.AFMODE_FLAG_START_GLOBAL;
 
 			// If Initialise did not find the autofocus interface, m_autoFocus is null here and
 			// this call throws.
