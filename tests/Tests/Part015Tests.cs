@@ -5,6 +5,7 @@ using System.IO;
 using Triangulation.Mathematics;
 using VelmeTro.Framework;
 using VelmeTro.Framework.MicControl;
+using VelmeTro.GUI;
 using Xunit;
 
 namespace VelmeTro.Tests
@@ -87,6 +88,44 @@ namespace VelmeTro.Tests
             focus.UseHardwareLimits = true;
             Assert.False(focus.UseHardwareLimits);
             Assert.Same(Focus.DefaultComponentType, focus.ComponentType);
+        }
+
+        [Fact]
+        public void SliderShowsTheFormattedValueOfItsTargetOrTheRawIndex()
+        {
+            var target = new TestTarget(new VelmeTro.Framework.Range(0, 1000), 250);
+            var gamma = new CameraGammaTracker();
+            gamma.Target = target;
+            Assert.Equal(new GammaScaleConvertor().Format(2.5), gamma.FormatValueText(250));
+
+            var plain = new RALVONOIndexTracker();
+            plain.Target = target;
+            Assert.Equal("250", plain.FormatValueText(250));
+        }
+
+        [Fact]
+        public void CalibrationUnitsAbbreviateAnySpellingAndScaleBarDecimalsFollowTheLength()
+        {
+            var model = new CalibrationModel();
+            Assert.Equal("mm", model.GetUnitsAbbreviation("Millimetres"));
+            Assert.Equal("\u00b5m", model.GetUnitsAbbreviation("MICRONS"));
+            Assert.Equal("", model.GetUnitsAbbreviation("Furlongs"));
+
+            Assert.Equal(0u, GDIScaleBar.NumberOfDecimalPlaces(150));
+            Assert.Equal(1u, GDIScaleBar.NumberOfDecimalPlaces(12.3));
+            Assert.Equal(2u, GDIScaleBar.NumberOfDecimalPlaces(5));
+            Assert.Equal(3u, GDIScaleBar.NumberOfDecimalPlaces(0.5));
+        }
+
+        private class TestTarget : IIndexTracker
+        {
+            private readonly VelmeTro.Framework.Range range;
+            public TestTarget(VelmeTro.Framework.Range range, int index) { this.range = range; Index = index; }
+            public VelmeTro.Framework.Range Range { get { return range; } }
+            public int Index { get; set; }
+            public double ValueFromIndex(int index) { return index / 100.0; }
+            public void SetToDefault() { }
+            public event IndexTrackerChangedEventHandler IndexChanged { add { } remove { } }
         }
 
         private class PlainFocus : Focus
