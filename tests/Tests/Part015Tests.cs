@@ -94,13 +94,14 @@ namespace VelmeTro.Tests
         public void SliderShowsTheFormattedValueOfItsTargetOrTheRawIndex()
         {
             var target = new TestTarget(new VelmeTro.Framework.Range(0, 1000), 250);
-            var gamma = new CameraGammaTracker();
-            gamma.Target = target;
-            Assert.Equal(new GammaScaleConvertor().Format(2.5), gamma.FormatValueText(250));
-
-            var plain = new RALVONOIndexTracker();
-            plain.Target = target;
-            Assert.Equal("250", plain.FormatValueText(250));
+            using (var gamma = new CameraGammaTracker())
+            using (var plain = new RALVONOIndexTracker())
+            {
+                gamma.Target = target;
+                Assert.Equal(new GammaScaleConvertor().Format(2.5), gamma.FormatValueText(250));
+                plain.Target = target;
+                Assert.Equal("250", plain.FormatValueText(250));
+            }
         }
 
         [Fact]
