@@ -13,7 +13,6 @@ namespace VelmeTro.Framework
 	using VelmeTro.GUI;
 	using VelmeTro.Framework.Movie;
 	using VelmeTro.Imaging;
-	using VelmeTro.OperationCore.UserManager;
 	using Leadtools;
 
 	/// <summary>

@@ -240,7 +240,7 @@ namespace VelmeTro.Framework
 					this.theFramework.GUIManager.AddCollapsiblePanel(WorkflowTopic.ImageViewerMode, 
 						this.theResourceManager.GetString("Image"), 
 						this.devicePanel.storeRecallPanel,
-						DockStyle.Bottom, new EventHandler(OnTabPageActivated));
+						(int)DockStyle.Bottom, new EventHandler(OnTabPageActivated));
 
 				// ImageViewer is used here without a null check, unlike in Deactivate.
 				this.theFramework.GUIManager.ImageViewer.GrabbedImageSaved	+= new GrabbedImageSavedEventHandler(this.ImageViewer_GrabbedImageSaved);
