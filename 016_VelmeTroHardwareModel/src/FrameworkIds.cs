@@ -70,4 +70,18 @@ namespace VelmeTro.HardwareModel
 			I_DCVA = IID.IID_DIRECTED_CONTROL_VALUE_ASYNC
 		}
 	}
+	/// <summary>Unit types of a stereo microscope under the framework's names; the values are those of TID.</summary>
+	public enum KindOfActors
+	{
+		ZStage = TID.MICROSCOPE_ZDRIVE,
+		ZFineStage = TID.MICROSCOPE_ZDRIVE_FINE,
+		Zoom = TID.MICROSCOPE_MOTORZOOM,
+		Magnification = TID.MICROSCOPE_MAGNIFICATION_CHANGER,
+		Aperture = TID.MICROSCOPE_IRIS_DIAPHRAGM
+	}
+
+	public enum KindOfUnits
+	{
+		PortExt = TID.MICROSCOPE_PORT_MAGNIFICATION_CHANGER
+	}
 }
