@@ -110,6 +110,44 @@ namespace VelmeTro.Tests
         }
 
         [Fact]
+        public void AnImageInfoUpdateKeepsTheValuesNotGivenAndTheOtherSections()
+        {
+            string image = Path.Combine(new TestServices().UserAppDataPath, "a.tif");
+            ImageInfoFile.SaveImageInfo(image, "10:00", "1.1.2020", "first", "notes");
+            string infoFile = ImageInfoFile.Create(image);
+            System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
+            doc.Load(infoFile);
+            doc.DocumentElement.AppendChild(doc.CreateElement("Annotation"));
+            doc.Save(infoFile);
+
+            ImageInfoFile.UpdateImageInfo(image, null, null, "second", null);
+
+            string time, date, description, notes;
+            ImageInfoFile.ReadImageInfo(image, out time, out date, out description, out notes);
+            Assert.Equal(new[] { "10:00", "1.1.2020", "second", "notes" }, new[] { time, date, description, notes });
+            doc.Load(infoFile);
+            Assert.NotNull(doc.DocumentElement["Annotation"]);
+            Assert.Null(ImageInfoFile.ReadImageInfo(image + "x"));
+        }
+
+        [Fact]
+        public void AMoviesDurationIsItsFramesTimesTheFrameTime()
+        {
+            // RIFF AVI with a LIST hdrl holding the main header: 40000 us per frame, 75 frames.
+            MemoryStream avi = new MemoryStream();
+            BinaryWriter w = new BinaryWriter(avi);
+            w.Write("RIFF".ToCharArray()); w.Write(4 + 12 + 8 + 56); w.Write("AVI ".ToCharArray());
+            w.Write("LIST".ToCharArray()); w.Write(4 + 8 + 56); w.Write("hdrl".ToCharArray());
+            w.Write("avih".ToCharArray()); w.Write(56); w.Write(40000); w.Write(0); w.Write(0); w.Write(0); w.Write(75); w.Write(new byte[36]);
+            string movie = Path.Combine(new TestServices().UserAppDataPath, "m.avi");
+            File.WriteAllBytes(movie, avi.ToArray());
+
+            Assert.True(MovieIO.IsPlayableMovieFile(movie));
+            Assert.Equal(TimeSpan.FromSeconds(3), MovieIO.GetDuration(movie));
+            Assert.Null(MovieIO.GetPreviewImage(movie));
+        }
+
+        [Fact]
         public void UserPreferencesSurviveANewUserManager()
         {
             string file = Path.Combine(new TestServices().UserAppDataPath, "User Preferences.xml");
