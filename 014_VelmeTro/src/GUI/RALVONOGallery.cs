@@ -1043,7 +1043,7 @@ namespace VelmeTro.GUI
 			}
 		}
 
-		private void MakeThumbnailSelected(RALVONOThumbnail thumbnail)
+		protected void MakeThumbnailSelected(RALVONOThumbnail thumbnail)
 		{
 			m_SelectedIndex = thumbnail.Index;
 			thumbnail.IsActive = true;
@@ -1053,6 +1053,52 @@ namespace VelmeTro.GUI
 			if(!SelectedItems.Contains(thumbnail))
 				SelectedItems.Add(thumbnail);
 		}
+
+		/// <summary>
+		/// Selects or deselects a thumbnail.
+		/// </summary>
+		protected void MakeThumbnailSelected(RALVONOThumbnail thumbnail, bool selected)
+		{
+			if (selected)
+				MakeThumbnailSelected(thumbnail);
+			else
+			{
+				thumbnail.Selected = false;
+				RemoveFromSelection(thumbnail);
+			}
+		}
+
+		/// <summary>
+		/// Deselects every thumbnail.
+		/// </summary>
+		public void UnselectAll()
+		{
+			foreach (RALVONOThumbnail tn in Thumbnails)
+			{
+				tn.Selected = false;
+				tn.IsActive = false;
+			}
+			SelectedItems.Clear();
+			SelectedIndices.Clear();
+			m_SelectedThumb = null;
+			m_SelectedIndex = -1;
+		}
+
+		/// <summary>
+		/// Raises SelectionChanged, unless events are held back (m_fireEvents).
+		/// </summary>
+		protected void OnSelectionChanged()
+		{
+			if (m_fireEvents && SelectionChangedEventHandler != null)
+				SelectionChangedEventHandler(this, EventArgs.Empty);
+		}
+
+		/// <summary>The gallery settings a derived gallery saves and restores (height, item size...).</summary>
+		protected VelmeTro.Legacy.GUI.ThumbnailInfo m_info = new VelmeTro.Legacy.GUI.ThumbnailInfo();
+		/// <summary>The layout of the thumbnails (their item size).</summary>
+		protected VelmeTro.Legacy.GUI.GalleryLayout m_layout = new VelmeTro.Legacy.GUI.GalleryLayout();
+		/// <summary>False while a derived gallery adds thumbnails in a batch: no selection events meanwhile.</summary>
+		protected bool m_fireEvents = true;
 
 		public void ClearAll()
 		{
