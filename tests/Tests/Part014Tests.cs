@@ -154,6 +154,72 @@ namespace VelmeTro.Tests
         }
 
         [Fact]
+        public void NumericUpDownClampsWhatIsEnteredAndRestoresTextThatIsNoNumber()
+        {
+            var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = System.Globalization.CultureInfo.InvariantCulture;
+            try
+            {
+                using (var form = new Form())
+                {
+                    var number = new RALVONONumericUpDown { Size = new Size(80, 25), Maximum = 50, DecimalPlaces = 1 };
+                    form.Controls.Add(number);
+                    form.Show();
+                    var text = number.Controls.OfType<RALVONOTextBox>().Single();
+                    int submitted = 0;
+                    number.TextSubmitted += (s, e) => submitted++;
+                    Action enter = () => WindowsAPI.SendMessage(text.Handle, 0x0100, WindowsAPI.VK_RETURN, 0);
+
+                    number.Value = 20;
+                    text.Text = "75";
+                    enter();
+                    Assert.Equal(50m, number.Value);
+                    Assert.Equal("50.0", text.Text);
+                    Assert.Equal(1, submitted);
+
+                    text.Text = "abc";
+                    enter();
+                    Assert.Equal(50m, number.Value);
+                    Assert.Equal("50.0", text.Text);
+                    Assert.Equal(1, submitted);
+                }
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+            }
+        }
+
+        [Fact]
+        public void ToolbarPushButtonsLatchToggleButtonsOnlyClickAndCallersButtonStyleActsAsPushButton()
+        {
+            using (var form = new Form { Size = new Size(400, 200) })
+            {
+                var toolbar = new RALVONOToolBar { Location = new Point(10, 10) };
+                var push = new ToolBarBtn { Text = "P", Style = ToolBarBtnStyle.PushButton };
+                var toggle = new ToolBarBtn { Text = "T", Style = ToolBarBtnStyle.ToggleButton };
+                var button = new ToolBarBtn { Text = "B", Style = ToolBarBtnStyle.Button };
+                toolbar.Buttons.AddRange(new[] { push, toggle, button });
+                form.Controls.Add(toolbar);
+                form.Show();
+                Application.DoEvents();
+                int toggleClicks = 0;
+                toggle.Click += (s, e) => toggleClicks++;
+
+                Click(push, 3, 3);
+                Click(toggle, 3, 3);
+                Click(button, 3, 3);
+                Assert.True(push.CheckState);
+                Assert.False(toggle.CheckState);
+                Assert.Equal(1, toggleClicks);
+                Assert.True(button.CheckState);
+
+                Click(push, 3, 3);
+                Assert.False(push.CheckState);
+            }
+        }
+
+        [Fact]
         public void CollapsibleSplitterHidesAndShowsItsControlFromTheGripUnlessDisabled()
         {
             using (var form = new Form { Size = new Size(400, 300) })
