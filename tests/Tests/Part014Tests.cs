@@ -220,6 +220,35 @@ namespace VelmeTro.Tests
         }
 
         [Fact]
+        public void ComboBoxDropsItsListDownAndTakesTheItemClickedInIt()
+        {
+            using (var form = new Form { Size = new Size(400, 300) })
+            {
+                var combo = new RALVONOComboBox { Location = new Point(20, 20), Width = 150 };
+                foreach (var item in new[] { "One", "Two", "Three" })
+                    combo.Items.Add(item);
+                combo.SelectedIndex = 0;
+                form.Controls.Add(combo);
+                form.Show();
+                Application.DoEvents();
+
+                Click(combo, combo.Width - 8, combo.Height / 2);
+                Application.DoEvents();
+                Assert.True(combo.DroppedDown);
+                var popup = Application.OpenForms.OfType<ComboBoxPopUpForm>().Single();
+                var list = popup.Controls.OfType<RALVONOListBox>().Single().Controls.OfType<ListBox>().Single();
+                Rectangle third = list.GetItemRectangle(2);
+                Click(list, third.X + 5, third.Y + third.Height / 2);
+                Application.DoEvents();
+
+                Assert.Equal(2, combo.SelectedIndex);
+                Assert.Equal("Three", combo.Text);
+                Assert.False(combo.DroppedDown);
+                Assert.Empty(Application.OpenForms.OfType<ComboBoxPopUpForm>());
+            }
+        }
+
+        [Fact]
         public void CollapsibleSplitterHidesAndShowsItsControlFromTheGripUnlessDisabled()
         {
             using (var form = new Form { Size = new Size(400, 300) })
