@@ -249,6 +249,32 @@ namespace VelmeTro.Tests
         }
 
         [Fact]
+        public void WizardShowsTheStepAskedForInPlaceOfTheOverview()
+        {
+            using (var form = new Form { Size = new Size(700, 450) })
+            {
+                var wizard = new VelmeTro.ApplicationWizard.RALVONOWizardControl { Location = new Point(10, 10), Size = new Size(600, 350), Title = "Wizard" };
+                var first = new VelmeTro.ApplicationWizard.StepPage { StepTitle = "Step one", StepNumber = 1 };
+                var second = new VelmeTro.ApplicationWizard.StepPage { StepTitle = "Step two", StepNumber = 2 };
+                wizard.AddPage(first);
+                wizard.AddPage(second);
+                form.Controls.Add(wizard);
+                form.Show();
+                Application.DoEvents();
+                int changes = 0;
+                wizard.StepChanged += (s, e) => changes++;
+                Assert.Null(first.Parent);
+
+                wizard.ShowStep("Step one");
+                Assert.Equal(1, changes);
+                Assert.NotNull(first.Parent);
+                Assert.Null(second.Parent);
+                Assert.Same(first, wizard.GetNamedPage("Step one"));
+                Assert.Throws<ArgumentException>(() => wizard.AddPage(new VelmeTro.ApplicationWizard.StepPage { StepTitle = "Step one", StepNumber = 3 }));
+            }
+        }
+
+        [Fact]
         public void CollapsibleSplitterHidesAndShowsItsControlFromTheGripUnlessDisabled()
         {
             using (var form = new Form { Size = new Size(400, 300) })
