@@ -275,6 +275,34 @@ namespace VelmeTro.Tests
         }
 
         [Fact]
+        public void TreeComboDropsItsTreeDownAndTakesTheNodeClicked()
+        {
+            using (var form = new Form { Size = new Size(400, 300) })
+            {
+                var combo = new RALVONOTreeComboBox { Location = new Point(20, 20), Width = 200 };
+                var root = combo.Nodes.Add("Root");
+                root.Nodes.Add("Leaf");
+                root.Expand();
+                form.Controls.Add(combo);
+                form.Show();
+                Application.DoEvents();
+
+                Click(combo, combo.Width - 8, combo.Height / 2);
+                Application.DoEvents();
+                var popup = Application.OpenForms.OfType<TreeComboBoxPopUpForm>().Single();
+                var tree = popup.Controls.OfType<RALVONOTreeView>().Single().Controls.OfType<TreeView>().Single();
+                Rectangle leaf = tree.Nodes[0].Nodes[0].Bounds;
+                WindowsAPI.SendMessage(tree.Handle, WindowsAPI.WM_MOUSEMOVE, 0, Tools.MAKEWPARAM(leaf.X + 2, leaf.Y + 2));
+                // the press alone picks the node and closes the popup
+                WindowsAPI.SendMessage(tree.Handle, WM_LBUTTONDOWN, 1, Tools.MAKEWPARAM(leaf.X + 2, leaf.Y + 2));
+                Application.DoEvents();
+
+                Assert.Equal("Leaf", combo.SelectedNode.Text);
+                Assert.Empty(Application.OpenForms.OfType<TreeComboBoxPopUpForm>());
+            }
+        }
+
+        [Fact]
         public void CollapsibleSplitterHidesAndShowsItsControlFromTheGripUnlessDisabled()
         {
             using (var form = new Form { Size = new Size(400, 300) })
