@@ -303,6 +303,33 @@ namespace VelmeTro.Tests
         }
 
         [Fact]
+        public void GridKeepsATextPerCellAndRefusesCellsOutsideIt()
+        {
+            using (var form = new Form { Size = new Size(500, 400) })
+            {
+                var grid = new RALVONOGridControl { Location = new Point(10, 10), Size = new Size(400, 300) };
+                form.Controls.Add(grid);
+                form.Show();
+                Application.DoEvents();
+                grid.CreateCells(2, 2, "");
+                grid.AddRow("new");
+                Assert.Equal(3, grid.RowNumber);
+
+                Assert.True(grid.SetTextAt(1, 1, "b"));
+                string text = null;
+                Assert.True(grid.GetTextAt(1, 1, ref text));
+                Assert.Equal("b", text);
+                Assert.True(grid.GetTextAt(2, 0, ref text));
+                Assert.Equal("new", text);
+                Assert.False(grid.SetTextAt(5, 0, "x"));
+
+                grid.RemoveLastRow();
+                Assert.Equal(2, grid.RowNumber);
+                Assert.False(grid.GetTextAt(2, 0, ref text));
+            }
+        }
+
+        [Fact]
         public void CollapsibleSplitterHidesAndShowsItsControlFromTheGripUnlessDisabled()
         {
             using (var form = new Form { Size = new Size(400, 300) })
