@@ -38,6 +38,13 @@ namespace VelmeTro.GUI
 		[Description("Occurs when a thumbnail control in the collection is selected")]
         [Category("Action")]
 		public event System.EventHandler SelectionChangedEventHandler;
+
+		/// <summary>Display settings kept with the gallery (its height, the thumbnail size), for derived galleries to load and save.</summary>
+		protected VelmeTro.Legacy.GUI.ThumbnailInfo m_info = new VelmeTro.Legacy.GUI.ThumbnailInfo();
+		/// <summary>The layout of the thumbnails: the collection and the item size.</summary>
+		protected VelmeTro.Legacy.GUI.GalleryLayout m_layout = new VelmeTro.Legacy.GUI.GalleryLayout();
+		/// <summary>While false the gallery raises no SelectionChanged (set during batch updates).</summary>
+		protected bool m_fireEvents = true;
         [Browsable(true)]
         [Category("Action")]
 		[Description("Occurs when a thumbnail control in the collection is double clicked")]
@@ -105,6 +112,7 @@ namespace VelmeTro.GUI
 			Panel.MouseMove += new MouseEventHandler(Panel_MouseMove);
 
 			m_Thumbs = new ThumbnailCollection();
+			m_layout.Thumbnails = m_Thumbs;
 			
 			m_Thumbs.AddedAtPositionEventHandler += new EventHandler(OnAddedAtPositionEventHandler);
 			m_Thumbs.RemovedAtPositionEventHandler += new EventHandler(OnRemovedAtPositionEventHandler);
@@ -1035,15 +1043,12 @@ namespace VelmeTro.GUI
 				Panel.Invalidate();
 				Panel.Update();
 				
-				if (SelectionChangedEventHandler != null)
-				{
-					SelectionChangedEventHandler(this, null);
-				}
+				OnSelectionChanged();
 
 			}
 		}
 
-		private void MakeThumbnailSelected(RALVONOThumbnail thumbnail)
+		protected void MakeThumbnailSelected(RALVONOThumbnail thumbnail)
 		{
 			m_SelectedIndex = thumbnail.Index;
 			thumbnail.IsActive = true;
@@ -1052,6 +1057,48 @@ namespace VelmeTro.GUI
 				SelectedIndices.Add(thumbnail.Index);
 			if(!SelectedItems.Contains(thumbnail))
 				SelectedItems.Add(thumbnail);
+		}
+
+		/// <summary>
+		/// Selects the thumbnail as MakeThumbnailSelected(thumbnail) does, or takes it out of the
+		/// selection.
+		/// </summary>
+		protected void MakeThumbnailSelected(RALVONOThumbnail thumbnail, bool selected)
+		{
+			if (selected)
+			{
+				MakeThumbnailSelected(thumbnail);
+				return;
+			}
+			thumbnail.Selected = false;
+			thumbnail.IsActive = false;
+			SelectedItems.Remove(thumbnail);
+			SelectedIndices.Remove(thumbnail.Index);
+		}
+
+		/// <summary>
+		/// Takes every thumbnail out of the selection.
+		/// </summary>
+		public void UnselectAll()
+		{
+			foreach (RALVONOThumbnail thumbnail in Thumbnails)
+			{
+				thumbnail.Selected = false;
+				thumbnail.IsActive = false;
+			}
+			SelectedItems.Clear();
+			SelectedIndices.Clear();
+			m_SelectedIndex = -1;
+			Panel.Invalidate();
+		}
+
+		/// <summary>
+		/// Raises SelectionChangedEventHandler unless m_fireEvents is off.
+		/// </summary>
+		protected void OnSelectionChanged()
+		{
+			if (m_fireEvents && SelectionChangedEventHandler != null)
+				SelectionChangedEventHandler(this, null);
 		}
 
 		public void ClearAll()

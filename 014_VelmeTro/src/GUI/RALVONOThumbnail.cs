@@ -22,6 +22,10 @@ namespace VelmeTro.GUI
 		private bool m_bSelected;
 		private bool m_bIsActive;
 		private bool m_bIsSelectable = true;
+		private bool m_bIsVisible = true;
+		private bool m_bFixedBorder;
+		private int m_nPaddingHorizontal = Gap;
+		private int m_nPaddingVertical = Gap;
 		private int m_nIndex = -1;
 		private int m_nOldIndex = -1;
 		private int m_nImageWidth = 100;
@@ -103,10 +107,40 @@ namespace VelmeTro.GUI
 		}
 
 		/// <summary>The position before the last change of Index.</summary>
-		[Browsable(false)]
 		public int OldIndex
 		{
 			get { return m_nOldIndex; }
+			set { m_nOldIndex = value; }
+		}
+
+		/// <summary>Whether the thumbnail is drawn at all.</summary>
+		[DefaultValue(true)]
+		public bool IsVisible
+		{
+			get { return m_bIsVisible; }
+			set { m_bIsVisible = value; Redraw(); }
+		}
+
+		/// <summary>Draws the frame also when the thumbnail is neither selected nor active.</summary>
+		[DefaultValue(false)]
+		public bool FixedBorder
+		{
+			get { return m_bFixedBorder; }
+			set { m_bFixedBorder = value; Redraw(); }
+		}
+
+		/// <summary>Space left and right of the image and text.</summary>
+		public int PaddingHorizontal
+		{
+			get { return m_nPaddingHorizontal; }
+			set { m_nPaddingHorizontal = value; Redraw(); }
+		}
+
+		/// <summary>Space above and below the image and text.</summary>
+		public int PaddingVertical
+		{
+			get { return m_nPaddingVertical; }
+			set { m_nPaddingVertical = value; Redraw(); }
 		}
 
 		public ThumbnailSize SizeType
@@ -210,6 +244,8 @@ namespace VelmeTro.GUI
 
 		private void Draw(Graphics g, Rectangle bounds, bool sizable)
 		{
+			if (!m_bIsVisible)
+				return;
 			RALVONOColor color = new RALVONOColor(Enabled);
 			using (Brush back = new SolidBrush(m_bSelected ? color.GetSignalGray() : color.GetGrayWhite()))
 				g.FillRectangle(back, bounds);
@@ -217,7 +253,7 @@ namespace VelmeTro.GUI
 			// Large and sizable thumbnails show the text below the image, the others beside it.
 			Rectangle imageBox, textBox;
 			bool textBelow = sizable || m_SizeType == ThumbnailSize.Large;
-			Rectangle inner = Rectangle.Inflate(bounds, -Gap, -Gap);
+			Rectangle inner = Rectangle.Inflate(bounds, -m_nPaddingHorizontal, -m_nPaddingVertical);
 			if (sizable)
 			{
 				imageBox = new Rectangle(inner.X, inner.Y, m_nImageWidth, m_nImageHeight);
@@ -260,7 +296,7 @@ namespace VelmeTro.GUI
 				g.DrawString(lineText, font, text, textBox, format);
 			}
 
-			if (m_bSelected || m_bIsActive)
+			if (m_bSelected || m_bIsActive || m_bFixedBorder)
 			{
 				using (Pen frame = new Pen(m_bIsActive ? color.GetCoralRed() : color.GetBlackBlue()))
 					g.DrawRectangle(frame, bounds.X, bounds.Y, bounds.Width - 1, bounds.Height - 1);
