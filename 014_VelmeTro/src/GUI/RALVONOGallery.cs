@@ -38,6 +38,13 @@ namespace VelmeTro.GUI
 		[Description("Occurs when a thumbnail control in the collection is selected")]
         [Category("Action")]
 		public event System.EventHandler SelectionChangedEventHandler;
+
+		/// <summary>Display settings kept with the gallery (its height, the thumbnail size), for derived galleries to load and save.</summary>
+		protected VelmeTro.Legacy.GUI.ThumbnailInfo m_info = new VelmeTro.Legacy.GUI.ThumbnailInfo();
+		/// <summary>The layout of the thumbnails: the collection and the item size.</summary>
+		protected VelmeTro.Legacy.GUI.GalleryLayout m_layout = new VelmeTro.Legacy.GUI.GalleryLayout();
+		/// <summary>While false the gallery raises no SelectionChanged (set during batch updates).</summary>
+		protected bool m_fireEvents = true;
         [Browsable(true)]
         [Category("Action")]
 		[Description("Occurs when a thumbnail control in the collection is double clicked")]
@@ -105,6 +112,7 @@ namespace VelmeTro.GUI
 			Panel.MouseMove += new MouseEventHandler(Panel_MouseMove);
 
 			m_Thumbs = new ThumbnailCollection();
+			m_layout.Thumbnails = m_Thumbs;
 			
 			m_Thumbs.AddedAtPositionEventHandler += new EventHandler(OnAddedAtPositionEventHandler);
 			m_Thumbs.RemovedAtPositionEventHandler += new EventHandler(OnRemovedAtPositionEventHandler);
@@ -1035,10 +1043,7 @@ namespace VelmeTro.GUI
 				Panel.Invalidate();
 				Panel.Update();
 				
-				if (SelectionChangedEventHandler != null)
-				{
-					SelectionChangedEventHandler(this, null);
-				}
+				OnSelectionChanged();
 
 			}
 		}
@@ -1055,50 +1060,46 @@ namespace VelmeTro.GUI
 		}
 
 		/// <summary>
-		/// Selects or deselects a thumbnail.
+		/// Selects the thumbnail as MakeThumbnailSelected(thumbnail) does, or takes it out of the
+		/// selection.
 		/// </summary>
 		protected void MakeThumbnailSelected(RALVONOThumbnail thumbnail, bool selected)
 		{
 			if (selected)
-				MakeThumbnailSelected(thumbnail);
-			else
 			{
-				thumbnail.Selected = false;
-				RemoveFromSelection(thumbnail);
+				MakeThumbnailSelected(thumbnail);
+				return;
 			}
+			thumbnail.Selected = false;
+			thumbnail.IsActive = false;
+			SelectedItems.Remove(thumbnail);
+			SelectedIndices.Remove(thumbnail.Index);
 		}
 
 		/// <summary>
-		/// Deselects every thumbnail.
+		/// Takes every thumbnail out of the selection.
 		/// </summary>
 		public void UnselectAll()
 		{
-			foreach (RALVONOThumbnail tn in Thumbnails)
+			foreach (RALVONOThumbnail thumbnail in Thumbnails)
 			{
-				tn.Selected = false;
-				tn.IsActive = false;
+				thumbnail.Selected = false;
+				thumbnail.IsActive = false;
 			}
 			SelectedItems.Clear();
 			SelectedIndices.Clear();
-			m_SelectedThumb = null;
 			m_SelectedIndex = -1;
+			Panel.Invalidate();
 		}
 
 		/// <summary>
-		/// Raises SelectionChanged, unless events are held back (m_fireEvents).
+		/// Raises SelectionChangedEventHandler unless m_fireEvents is off.
 		/// </summary>
 		protected void OnSelectionChanged()
 		{
 			if (m_fireEvents && SelectionChangedEventHandler != null)
-				SelectionChangedEventHandler(this, EventArgs.Empty);
+				SelectionChangedEventHandler(this, null);
 		}
-
-		/// <summary>The gallery settings a derived gallery saves and restores (height, item size...).</summary>
-		protected VelmeTro.Legacy.GUI.ThumbnailInfo m_info = new VelmeTro.Legacy.GUI.ThumbnailInfo();
-		/// <summary>The layout of the thumbnails (their item size).</summary>
-		protected VelmeTro.Legacy.GUI.GalleryLayout m_layout = new VelmeTro.Legacy.GUI.GalleryLayout();
-		/// <summary>False while a derived gallery adds thumbnails in a batch: no selection events meanwhile.</summary>
-		protected bool m_fireEvents = true;
 
 		public void ClearAll()
 		{
