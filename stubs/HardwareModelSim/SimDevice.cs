@@ -66,6 +66,8 @@ namespace HardwareSim
 		public SimAxis(SimUnit unit, int min, int max, int value, int speed)
 		{
 			Unit = unit; Min = LowLimit = min; Max = HighLimit = max; Value = value; Speed = speed;
+			// every simulated control is motorized and coded (reports its position)
+			unit.Types = new[] { 4098, 4099 };
 			foreach (int iid in new[] { 0x100, 0x107, 0x109, 0x10A, 0x10B, 0x10C, 0x10D }) unit.AddIf(iid, this);
 			unit.AddIf(0x106, unit);
 		}
@@ -260,7 +262,7 @@ namespace HardwareSim
 	{
 		public Dictionary<int, string> Names = new Dictionary<int, string>();
 		public Dictionary<int, int> Lookahead = new Dictionary<int, int>();
-		public int Current = 1;
+		public int Current = 101;
 
 		public void Set(int id)
 		{
@@ -323,9 +325,10 @@ namespace HardwareSim
 			Y = new SimAxis(stage.Add(new SimUnit("stage-y", 4123)), 0, 100000, 50000, 500) { Scale = 1 };
 			SimUnit zdrive = mic.Add(new SimUnit("zdrive", 4101));
 			Z = new SimAxis(zdrive, 0, 50000, 20000, 200) { Scale = 0.1 };
-			Z.Defined[4097] = FocusPlane; Z.Names[4097] = "focus";
-			Z.Defined[4098] = 0; Z.Names[4098] = "lower threshold";
-			Z.Defined[4099] = 50000; Z.Names[4099] = "upper threshold";
+			// defined values (EMicrocopeDefinedValueIds): the focus stop and the thresholds, by the names the stand gives
+			Z.Defined[4097] = FocusPlane; Z.Names[4097] = "Z-FOCUS";
+			Z.Defined[4098] = 0; Z.Names[4098] = "Z-LOWER";
+			Z.Defined[4099] = 50000; Z.Names[4099] = "Z-UPPER";
 			zdrive.AddIf(0x110, Z);
 			// objectives and cubes as the stand describes them: an array (PROP_OBJECTIVES, PROP_ILTURRET_CUBES) of
 			// entries holding one set of properties (PROP_OBJECTIVE, PROP_ILTURRET_CUBE)
@@ -350,10 +353,13 @@ namespace HardwareSim
 			turret.AddIf(0x104, Props(new SimProperty(4353, SimKind.Array, cubes)));
 			new SimAxis(il.Add(new SimUnit("il-shutter", 4134)), 0, 1, 1, 1) { MetricsId = 3 };
 			SimMethods methods = new SimMethods();
-			for (int i = 0; i < Cubes.Length; i++)
+			// method ids are grouped: 100.. transmitted light, 200.. incident light
+			methods.Names[101] = "BF";
+			methods.Lookahead[101] = 1;
+			for (int i = 1; i < Cubes.Length; i++)
 			{
-				methods.Names[i + 1] = i == 0 ? "BF" : "FLUO " + Cubes[i];
-				methods.Lookahead[i + 1] = i + 1;
+				methods.Names[200 + i] = "FLUO " + Cubes[i];
+				methods.Lookahead[200 + i] = i + 1;
 			}
 			mic.AddIf(0x1000, methods);
 			mic.AddIf(0x1004, methods);
