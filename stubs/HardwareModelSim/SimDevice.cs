@@ -213,7 +213,7 @@ namespace HardwareSim
 		public void WriteFile(string file, string path)
 		{
 			XmlDocument doc = new XmlDocument();
-			if (System.IO.File.Exists(file)) doc.Load(file);
+			if (System.IO.File.Exists(file) && new System.IO.FileInfo(file).Length > 0) doc.Load(file);
 			XmlNode at = doc;
 			foreach (string part in (path ?? "").Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries))
 			{

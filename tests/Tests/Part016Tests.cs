@@ -198,6 +198,34 @@ namespace VelmeTro.Tests
         }
 
         [Fact]
+        public void SettingsSnapshotWrittenToXmlRestoresTheStand()
+        {
+            Unit mic = Model.GetUnit("detect-a-discovery");
+            BasicControlValue nose = Get<BasicControlValue>(Child(mic, "nosepiece"), (int)HwIID.IID_BASIC_CONTROL_VALUE);
+            Snapshots factory = Get<Snapshots>(Model.GetUnit("ahmpersist"), (int)HwIID.IID_SNAPSHOTS);
+            UnitList units = factory.CreateUnitList();
+            units.AddUnit(mic);
+            string file = System.IO.Path.GetTempFileName();
+            try
+            {
+                nose.SetControlValue(2);
+                Snapshot saved = factory.CreateSnapshot();
+                saved.ReadFromUnitList(1, units);
+                saved.WriteToXMLFile(file, "settings/Customer");
+                nose.SetControlValue(4);
+                Snapshot loaded = factory.CreateSnapshot();
+                loaded.ReadFromXMLFile(file, "settings/Customer");
+                loaded.WriteToUnitList(1, units);
+                Assert.Equal(2, nose.GetControlValue());
+            }
+            finally
+            {
+                System.IO.File.Delete(file);
+                nose.SetControlValue(3);
+            }
+        }
+
+        [Fact]
         public void IndexedPropertyHelpersSelectOptionsByZeroBasedIndex()
         {
             Properties props = Get<Properties>(Model.GetUnit("simcam"), (int)HwIID.IID_PROPERTIES);
