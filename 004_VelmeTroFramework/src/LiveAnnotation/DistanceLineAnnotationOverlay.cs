@@ -15,7 +15,7 @@ namespace VelmeTro.Framework.LiveAnnotation
             if (annotation == null) throw new ArgumentNullException("annotation");
             if (interactionController == null) throw new ArgumentNullException("interactionController");
 
-            CoordinateSystem = CoordinateSystems.ImagePixels;
+            CoordinateSystem = CoordinateSystems.ModelMapped;
             Annotation = annotation;
             Graphic = annotation.Graphic;
             InteractionController = interactionController;

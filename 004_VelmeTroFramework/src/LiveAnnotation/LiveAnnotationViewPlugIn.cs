@@ -936,7 +936,7 @@ namespace VelmeTro.Framework.LiveAnnotation
 			{
 				return new CoordinateTransformContext();
 			}
-			RectangleF viewportRegion = coordInfo.GetMappingRegion(CoordinateSystems.LogicalViewportCoords);
+			RectangleF viewportRegion = coordInfo.GetMappingRegion(CoordinateSystems.Logical);
 			var nativeImageSize = new SizeF((float)_camera.CaptureXResolution, (float)_camera.CaptureYResolution);
 			// Without a known capture resolution, the viewport size is used for both sides, so
 			// line widths are not rescaled.
@@ -1024,7 +1024,7 @@ namespace VelmeTro.Framework.LiveAnnotation
 					_polylineCreator.DrawingComplete += _polylineCreator_InitialisationComplete;
 					_polylineCreator.DrawingStarted += _polylineCreator_InteractionStarted;
 					_polylineCreator.BeginDrawing();
-					_polylineCreator.Overlay.CoordinateSystem = CoordinateSystems.FrameBufferCoords;
+					_polylineCreator.Overlay.CoordinateSystem = CoordinateSystems.ModelMapped;
 					_polylineCreator.Overlay.Graphic.LineColour = _uiControl.SelectedColour;
 					_polylineCreator.Overlay.Graphic.LineThickness = _uiControl.LineThickness;
 					_polylineCreator.Overlay.SizeScalingProvider = GetAnnotationLineWidthScaling;

@@ -13,7 +13,7 @@ namespace VelmeTro.Framework.LiveAnnotation
         {
             if (annotation == null) throw new ArgumentNullException("annotation");
 
-            CoordinateSystem = CoordinateSystems.ImagePixels;
+            CoordinateSystem = CoordinateSystems.ModelMapped;
             Annotation = annotation;
             Graphic = annotation.Graphic;
             InteractionController = interactionController;
