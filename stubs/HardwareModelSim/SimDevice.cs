@@ -316,20 +316,22 @@ namespace HardwareSim
 
 		static SimWorld()
 		{
+			// the motorized and coded components are typed so (TID MICROSCOPE_MOTORIZED_UNIT, MICROSCOPE_CODED_UNIT)
+			const int Motorized = 4098, Coded = 4099;
 			SimUnit mic = new SimUnit("detect-a-discovery", 4096, 4097, 4098, 4099);
 			Roots.Add(mic);
-			SimUnit stage = mic.Add(new SimUnit("stage", 4112));
-			X = new SimAxis(stage.Add(new SimUnit("stage-x", 4122)), 0, 100000, 50000, 500) { Scale = 1 };
-			Y = new SimAxis(stage.Add(new SimUnit("stage-y", 4123)), 0, 100000, 50000, 500) { Scale = 1 };
-			SimUnit zdrive = mic.Add(new SimUnit("zdrive", 4101));
+			SimUnit stage = mic.Add(new SimUnit("stage", 4112, Motorized, Coded));
+			X = new SimAxis(stage.Add(new SimUnit("stage-x", 4122, Motorized, Coded)), 0, 100000, 50000, 500) { Scale = 1 };
+			Y = new SimAxis(stage.Add(new SimUnit("stage-y", 4123, Motorized, Coded)), 0, 100000, 50000, 500) { Scale = 1 };
+			SimUnit zdrive = mic.Add(new SimUnit("zdrive", 4101, Motorized, Coded));
 			Z = new SimAxis(zdrive, 0, 50000, 20000, 200) { Scale = 0.1 };
-			Z.Defined[4097] = FocusPlane; Z.Names[4097] = "focus";
-			Z.Defined[4098] = 0; Z.Names[4098] = "lower threshold";
-			Z.Defined[4099] = 50000; Z.Names[4099] = "upper threshold";
+			Z.Defined[4097] = FocusPlane; Z.Names[4097] = "Z-FOCUS";
+			Z.Defined[4098] = 0; Z.Names[4098] = "Z-LOWER";
+			Z.Defined[4099] = 50000; Z.Names[4099] = "Z-UPPER";
 			zdrive.AddIf(0x110, Z);
 			// objectives and cubes as the stand describes them: an array (PROP_OBJECTIVES, PROP_ILTURRET_CUBES) of
 			// entries holding one set of properties (PROP_OBJECTIVE, PROP_ILTURRET_CUBE)
-			SimUnit nose = mic.Add(new SimUnit("nosepiece", 4100));
+			SimUnit nose = mic.Add(new SimUnit("nosepiece", 4100, Motorized, Coded));
 			Nosepiece = new SimAxis(nose, 1, Magnifications.Length, 3, 1) { MetricsId = 3 };
 			List<SimValue> objs = new List<SimValue>();
 			foreach (double mag in Magnifications)
@@ -340,21 +342,24 @@ namespace HardwareSim
 			}
 			nose.AddIf(0x104, Props(new SimProperty(4097, SimKind.Array, objs)));
 			SimUnit tl = mic.Add(new SimUnit("tl-axis", 4102));
-			new SimAxis(tl.Add(new SimUnit("tl-shutter", 4133)), 0, 1, 1, 1) { MetricsId = 3 };
-			new SimAxis(tl.Add(new SimUnit("tl-lamp", 4216)), 0, 255, 128, 255) { MetricsId = 2, Scale = 12.0 / 255 };
+			new SimAxis(tl.Add(new SimUnit("tl-shutter", 4133, Motorized, Coded)), 0, 1, 1, 1) { MetricsId = 3 };
+			new SimAxis(tl.Add(new SimUnit("tl-lamp", 4216, Motorized, Coded)), 0, 255, 128, 255) { MetricsId = 2, Scale = 12.0 / 255 };
 			SimUnit il = mic.Add(new SimUnit("il-axis", 4103));
-			SimUnit turret = il.Add(new SimUnit("il-turret", 4104));
+			SimUnit turret = il.Add(new SimUnit("il-turret", 4104, Motorized, Coded));
 			Turret = new SimAxis(turret, 1, Cubes.Length, 1, 1) { MetricsId = 3 };
 			List<SimValue> cubes = new List<SimValue>();
 			foreach (string cube in Cubes) cubes.Add(Entry(4354, new SimProperty(4355, SimKind.String, cube)));
 			turret.AddIf(0x104, Props(new SimProperty(4353, SimKind.Array, cubes)));
-			new SimAxis(il.Add(new SimUnit("il-shutter", 4134)), 0, 1, 1, 1) { MetricsId = 3 };
+			new SimAxis(il.Add(new SimUnit("il-shutter", 4134, Motorized, Coded)), 0, 1, 1, 1) { MetricsId = 3 };
 			SimMethods methods = new SimMethods();
+			// method ids as the stand numbers them: transmitted light from 100, incident light from 200
 			for (int i = 0; i < Cubes.Length; i++)
 			{
-				methods.Names[i + 1] = i == 0 ? "BF" : "FLUO " + Cubes[i];
-				methods.Lookahead[i + 1] = i + 1;
+				int id = i == 0 ? 100 : 200 + i;
+				methods.Names[id] = i == 0 ? "BF" : "FLUO " + Cubes[i];
+				methods.Lookahead[id] = i + 1;
 			}
+			methods.Current = 100;
 			mic.AddIf(0x1000, methods);
 			mic.AddIf(0x1004, methods);
 			mic.AddIf(0x1003, new SimMemory { Microscope = mic });
