@@ -10,6 +10,7 @@ using Xunit;
 
 namespace VelmeTro.Tests
 {
+    [Collection("hardware")]
     public class Part015Tests
     {
         [Fact]
@@ -116,6 +117,30 @@ namespace VelmeTro.Tests
             Assert.Equal(1u, GDIScaleBar.NumberOfDecimalPlaces(12.3));
             Assert.Equal(2u, GDIScaleBar.NumberOfDecimalPlaces(5));
             Assert.Equal(3u, GDIScaleBar.NumberOfDecimalPlaces(0.5));
+        }
+
+        [Fact]
+        public void DiscoveryFocusKeepsToTheHardwareLimitsWhenAskedTo()
+        {
+            var root = VelmeTro.HardwareModel.HardwareModel.TheHardwareModelLAS().GetUnit("detect-a-discovery");
+            var microscope = new MicroscopeBaseClass(root, null,
+                new System.Resources.ResourceManager("VelmeTro.Framework.Resources.HWModelWrpStrings", typeof(MicroscopeBaseClass).Assembly));
+            Type discoveryFocus = typeof(Focus).Assembly.GetType("VelmeTro.Framework.MicControl.Discovery.DiscoveryFocus");
+            var focus = (Focus)discoveryFocus.GetMethod("Create", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)
+                .Invoke(null, new object[] { microscope, Focus.DefaultComponentType });
+
+            // Hardware limits: the upper one is the stored focus plane (the zero of the user
+            // positions), the lower one the Z-LOWER threshold; software limits are then ignored.
+            focus.UseHardwareLimits = true;
+            focus.UpperLimit = 1000;
+            Assert.Equal(0, focus.UpperLimit, 6);
+            Assert.True(focus.LowerLimit < 0);
+
+            focus.EnforceLimits = true;
+            Assert.Throws<ArgumentOutOfRangeException>(() => focus.MoveTo(10));
+            focus.MoveTo(-10);
+            focus.EnforceLimits = false;
+            focus.UseHardwareLimits = false;
         }
 
         private class TestTarget : IIndexTracker
