@@ -139,6 +139,7 @@ namespace VelmeTro.Tests
             focus.EnforceLimits = true;
             Assert.Throws<ArgumentOutOfRangeException>(() => focus.MoveTo(10));
             focus.MoveTo(-10);
+            for (int i = 0; i < 300 && focus.IsMoving; i++) System.Threading.Thread.Sleep(10);
             focus.EnforceLimits = false;
             focus.UseHardwareLimits = false;
         }
