@@ -66,8 +66,6 @@ namespace HardwareSim
 		public SimAxis(SimUnit unit, int min, int max, int value, int speed)
 		{
 			Unit = unit; Min = LowLimit = min; Max = HighLimit = max; Value = value; Speed = speed;
-			// every simulated control is motorized and coded (reports its position)
-			unit.Types = new[] { 4098, 4099 };
 			foreach (int iid in new[] { 0x100, 0x107, 0x109, 0x10A, 0x10B, 0x10C, 0x10D }) unit.AddIf(iid, this);
 			unit.AddIf(0x106, unit);
 		}
@@ -262,7 +260,7 @@ namespace HardwareSim
 	{
 		public Dictionary<int, string> Names = new Dictionary<int, string>();
 		public Dictionary<int, int> Lookahead = new Dictionary<int, int>();
-		public int Current = 101;
+		public int Current;
 
 		public void Set(int id)
 		{
