@@ -43,16 +43,6 @@ namespace VelmeTro.Tests
             AssertPixel(245, 235, 225, Pixel(image, 0, 0));
 
             image = TwoPixels();
-            new FlipCommand(true).Run(image);
-            AssertPixel(B.R, B.G, B.B, Pixel(image, 0, 0));
-
-            image = TwoPixels();
-            new RotateCommand { Angle = 9000, Flags = RotateCommandFlags.Resize }.Run(image);
-            Assert.Equal(new[] { 1, 2 }, new[] { image.Width, image.Height });
-            AssertPixel(A.R, A.G, A.B, Pixel(image, 0, 0));
-            AssertPixel(B.R, B.G, B.B, Pixel(image, 0, 1));
-
-            image = TwoPixels();
             new CropCommand(new Rectangle(1, 0, 1, 1)).Run(image);
             Assert.Equal(1, image.Width);
             AssertPixel(B.R, B.G, B.B, Pixel(image, 0, 0));
@@ -201,6 +191,31 @@ namespace VelmeTro.Tests
             saved.Clear();
             Assert.False(controller.ApplyManualCalibration());
             Assert.Empty(saved);
+        }
+    
+        [Fact]
+        public void ProcessTabFlipsAndRotatesTheImage()
+        {
+            var framework = new Moq.Mock<VelmeTro.Framework.IFrameworkServices> { DefaultValue = Moq.DefaultValue.Mock };
+            framework.Setup(f => f.GUIManager.GetMainForm()).Returns(new System.Windows.Forms.Form());
+            var ctrl = new VelmeTro.Framework.LASProcessingCtrl(framework.Object);
+            ctrl.OriginalImage = TwoPixels();
+            const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
+            object flipHorizontal = typeof(VelmeTro.Framework.LASProcessingCtrl).GetField("flipHorizBtn", Private).GetValue(ctrl);
+            typeof(VelmeTro.Framework.LASProcessingCtrl).GetMethod("FlipImage", Private).Invoke(ctrl, new[] { flipHorizontal, EventArgs.Empty });
+            using (RasterImage flipped = ctrl.Processed)
+            {
+                AssertPixel(B.R, B.G, B.B, Pixel(flipped, 0, 0));
+            }
+
+            // A quarter turn clockwise of the flipped image [B A] stands B on top of A.
+            ((System.Windows.Forms.NumericUpDown)typeof(VelmeTro.Framework.LASProcessingCtrl).GetField("rotate", Private).GetValue(ctrl)).Value = 90;
+            using (RasterImage rotated = ctrl.Processed)
+            {
+                Assert.Equal(new[] { 1, 2 }, new[] { rotated.Width, rotated.Height });
+                AssertPixel(B.R, B.G, B.B, Pixel(rotated, 0, 0));
+                AssertPixel(A.R, A.G, A.B, Pixel(rotated, 0, 1));
+            }
         }
     }
 }
