@@ -1,0 +1,88 @@
+using System;
+using System.Windows.Forms;
+using Moq;
+using VelmeTro.Framework;
+using Xunit;
+
+namespace VelmeTro.Tests
+{
+    public class Part024Tests
+    {
+        /// <summary>A PreferencesView activated in a framework whose Options menu is the one given.</summary>
+        static PreferencesView ActivePreferences(ToolStripMenuItem optionsMenu)
+        {
+            var gui = new Mock<IGUIManager>();
+            gui.Setup(g => g.OptionsMenu).Returns(optionsMenu);
+            var services = new Mock<IFrameworkServices>();
+            services.Setup(s => s.GUIManager).Returns(gui.Object);
+            var view = new PreferencesView();
+            view.Initialise(services.Object);
+            view.Activate();
+            return view;
+        }
+
+        /// <summary>Opens Options → Preferences and closes the dialog with the given button once it shows.</summary>
+        static TabControl OpenPreferencesAndClose(ToolStripMenuItem optionsMenu, PreferencesView view, bool ok)
+        {
+            TabControl shown = null;
+            var timer = new Timer { Interval = 200 };
+            timer.Tick += delegate
+            {
+                Form dialog = Form.ActiveForm ?? Application.OpenForms[Application.OpenForms.Count - 1];
+                if (dialog == null || !dialog.Modal) return;
+                timer.Stop();
+                foreach (Control c in dialog.Controls) if (c is TabControl) shown = (TabControl)c;
+                Assert.Equal(2, shown.TabPages.Count);
+                ((Button)(ok ? dialog.AcceptButton : dialog.CancelButton)).PerformClick();
+            };
+            view.PreferencesAboutToBeShown += delegate { timer.Start(); };
+            optionsMenu.DropDownItems[0].PerformClick();
+            timer.Dispose();
+            return shown;
+        }
+
+        [Fact]
+        public void PreferencesShowTheAddedPagesAndOkRunsTheirHandlers()
+        {
+            var options = new ToolStripMenuItem("Options");
+            PreferencesView view = ActivePreferences(options);
+            var image = new TabPage("Image");
+            var shutdown = new TabPage("Shutdown");
+            var gallery = new TabPage("Gallery");
+            int imageOk = 0, galleryOk = 0, cancelled = 0;
+            view.AddTabPage(image, delegate { imageOk++; });
+            view.AddTabPage(shutdown, delegate { });
+            EventHandler galleryHandler = delegate { galleryOk++; };
+            view.AddTabPage(gallery, galleryHandler);
+            view.RemoveTabPage(gallery, galleryHandler);
+            view.CancelButtonClick += delegate { cancelled++; };
+
+            OpenPreferencesAndClose(options, view, true);
+
+            Assert.Equal(new[] { 1, 0, 0 }, new[] { imageOk, galleryOk, cancelled });
+            Assert.False(image.IsDisposed);
+            Assert.Null(image.Parent);
+
+            view.Deactivate();
+            Assert.Empty(options.DropDownItems);
+        }
+
+        [Fact]
+        public void CancelLeavesThePagesUnstored()
+        {
+            var options = new ToolStripMenuItem("Options");
+            PreferencesView view = ActivePreferences(options);
+            var magnification = new Mock<IMagnificationPreferencesView>();
+            magnification.Setup(m => m.MagnificationTabPage).Returns(new TabPage("Magnification"));
+            int stored = 0, cancelled = 0;
+            view.AddMagnificationPage(magnification.Object, delegate { stored++; });
+            view.AddTabPage(new TabPage("Image"), delegate { stored++; });
+            view.CancelButtonClick += delegate { cancelled++; };
+
+            OpenPreferencesAndClose(options, view, false);
+
+            Assert.Equal(new[] { 0, 1 }, new[] { stored, cancelled });
+            Assert.Same(magnification.Object, view.MagnificationPreferencesView);
+        }
+    }
+}
