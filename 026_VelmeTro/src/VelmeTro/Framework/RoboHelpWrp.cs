@@ -11,12 +11,10 @@ namespace VelmeTro.Framework
     /// </summary>
     public class RoboHelpWrp
     {
-        /// <summary>Help map IDs the callers name: the first page is topic 1 (as ShowHelp()), Processing is
-        /// topic 38 (as BasicProcessingView). The tree holds no map ID for the annotation tab, so it opens
-        /// the first page.</summary>
+        /// <summary>Help map IDs the callers name: the first page is topic 1 (as ShowHelp()). The tree holds
+        /// no map ID for the annotation tab, so it opens the first page.</summary>
         public enum RoboHelpContextEntry { LASEZFirstPage = 1 }
         public static class RoboHelpIndex { public const int ANNOTATION_TAB = 1; }
-        public static class AssistantContext { public const int Processing = 38; }
 
         private static RoboHelpAPI.CRoboHelpAPI mRoboHelpAPI = null;
         private static string helpFile;
