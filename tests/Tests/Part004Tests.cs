@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using Leadtools;
 using Leadtools.ImageProcessing;
@@ -83,17 +84,15 @@ namespace VelmeTro.Tests
             dataFile.GetMethod("SaveAnnotations").Invoke(null, new object[] { container, file });
             try
             {
-                var loaded = new LTANNLib.LEADRasterAnnotationClass();
-                Assert.Equal(0, loaded.AnnLoad(file, 0));
-                Assert.Equal(0, loaded.AnnGetObjectFromTag(loaded.AnnContainer, 7, false));
-                int h = loaded.AnnTagObject;
-                loaded.AnnGetType(h);
-                Assert.Equal(LTANNLib.AnnObjectType.annRULER, loaded.AnnType);
-                var px = new LTRASTERVARIANTLib.LEADRasterVariant();
-                loaded.AnnGetPointX(h, px);
-                Assert.Equal(new[] { 10f, 40.5f }, new[] { px.get_FloatItemValue(0), px.get_FloatItemValue(1) });
-                loaded.AnnGetObjectFromTag(loaded.AnnContainer, 8, false);
-                Assert.Equal("label < & >", loaded.AnnGetText(loaded.AnnTagObject));
+                // Loaded through the annotation manager, as the Annotation tab does for an opened image.
+                object manager = NewAnnotationManager();
+                Type m = manager.GetType();
+                m.GetMethod("LoadAnnotationFile").Invoke(manager, new object[] { file });
+                int loadedRuler = (int)m.GetMethod("GetAnnotationFromTag").Invoke(manager, new object[] { 7 });
+                Assert.Equal(LTANNLib.AnnObjectType.annRULER, m.GetMethod("DoAnnGetType").Invoke(manager, new object[] { loadedRuler }));
+                Assert.Equal(50.3, (double)m.GetMethod("DoAnnGetDistance").Invoke(manager, new object[] { loadedRuler }), 2);
+                int label = (int)m.GetMethod("GetLabelObject").Invoke(manager, new object[] { loadedRuler });
+                Assert.Equal("label < & >", m.GetMethod("DoAnnGetText").Invoke(manager, new object[] { label }));
             }
             finally
             {
@@ -216,6 +215,33 @@ namespace VelmeTro.Tests
                 AssertPixel(B.R, B.G, B.B, Pixel(rotated, 0, 0));
                 AssertPixel(A.R, A.G, A.B, Pixel(rotated, 0, 1));
             }
+        }
+    
+        /// <summary>The annotation manager (internal) over a fresh container.</summary>
+        static object NewAnnotationManager()
+        {
+            Assembly asm = typeof(VelmeTro.Framework.LineDrawMode).Assembly;
+            object module = System.Runtime.Serialization.FormatterServices.GetUninitializedObject(asm.GetType("VelmeTro.Framework.AnnotationModule"));
+            return Activator.CreateInstance(asm.GetType("VelmeTro.Framework.LeadtoolsAnnotation.LeadAnnotationManager"),
+                BindingFlags.Public | BindingFlags.Instance, null, new[] { module, new LTANNLib.LEADRasterAnnotationClass() }, null);
+        }
+
+        [Fact]
+        public void ScaleBarLengthSnapsToOneTwoOrFiveTimesAPowerOfTen()
+        {
+            object manager = NewAnnotationManager();
+            MethodInfo snap = manager.GetType().GetMethod("NearestAcceptableMicronMarkerLengthValue", BindingFlags.NonPublic | BindingFlags.Static);
+            Assert.Equal(new[] { 200f, 500f, 100f, 1f, 20f }, new[] { 370f, 460f, 150f, 1.7f, 25f }.Select(v => (float)snap.Invoke(null, new object[] { v })).ToArray());
+
+            // Calibrated, the bar is a fifth of the image rounded in calibrated units: 1500 px wide at
+            // 0.5 um per pixel proposes 150 um, shown as 100 um, drawn 200 px long.
+            manager.GetType().GetProperty("ImageWidth").SetValue(manager, 1500f, null);
+            manager.GetType().GetProperty("Calibration").SetValue(manager, new VelmeTro.Framework.Calibration(0.5, "Microns"), null);
+            MethodInfo defaultLength = manager.GetType().GetMethod("DefaultMicronMarkerLengthInPixels", BindingFlags.NonPublic | BindingFlags.Instance,
+                null, new[] { typeof(float).MakeByRefType() }, null);
+            var args = new object[] { 0f };
+            Assert.Equal(200f, (float)defaultLength.Invoke(manager, args), 3);
+            Assert.Equal(100f, (float)args[0], 3);
         }
     }
 }
