@@ -38,6 +38,14 @@ namespace VelmeTro.Framework
 		/// <summary>
 		/// Not a unit: asks for the unit the current settings use.
 		/// </summary>
-		UseSystemUnits
+		UseSystemUnits,
+		/// <summary>
+		/// Not a unit: no unit is known yet (e.g. no stored preference).
+		/// </summary>
+		Unknown,
+		/// <summary>
+		/// No calibration applies: the same as None.
+		/// </summary>
+		NoCalibration = None
 	}
 }

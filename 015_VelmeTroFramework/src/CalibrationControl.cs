@@ -667,8 +667,9 @@ namespace VelmeTro.Framework
 		{
 			units.Items.Clear();
 			units.Items.AddRange(Enum.GetNames(typeof(UnitStrings)));
-			// The last name in UnitStrings is left out of the choices.
-			units.Items.RemoveAt(units.Items.Count - 1);
+			// None and the names after it (not units) are left out of the choices.
+			while (units.Items.Count > (int)UnitStrings.None)
+				units.Items.RemoveAt(units.Items.Count - 1);
 			// This relies on the units list order matching the UnitStrings values, so an enum
 			// value can be used as an index.
 			units.SelectedIndex = (int)calibrationModel.DefaultUnits;

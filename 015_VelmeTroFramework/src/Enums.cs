@@ -23,7 +23,9 @@ namespace VelmeTro.Framework
 		IC80HD,
 		MC1,
 		DMS300,
-		DMS1000
+		DMS1000,
+		/// <summary>The EZ4D camera, the EZ4 family's.</summary>
+		EZ4D = EZ4Family
 	}
 
 	/// <summary>

@@ -14,6 +14,8 @@ namespace VelmeTro.Imaging
         ///   If it is smaller than the card, it is placed untouched.
         /// </summary>                                  
         CompressOnly = 0x01,
+        /// <summary>  The image is scaled to the card extents, as Fit.  </summary>
+        Scale = Fit,
     }
 
     /// <summary>

@@ -35,8 +35,8 @@ namespace VelmeTro.Framework
             foreach (String name in names)
             {
                 UnitStrings unitString = ParseEnum<UnitStrings>(name);
-                // These two members are not length units and are left out of the selectable list.
-                if (unitString == UnitStrings.None || unitString == UnitStrings.Pixels)
+                // Pixels, None and the members after None are not length units and are left out of the selectable list.
+                if (unitString >= UnitStrings.None || unitString == UnitStrings.Pixels)
                     continue;
                 // Each remaining enum name must also be a name known to LengthUnit.FromName.
                 String localName = LengthUnit.FromName(name).LocalisedName;
