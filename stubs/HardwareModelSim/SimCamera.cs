@@ -76,7 +76,7 @@ namespace HardwareSim
 			Props.Add(new SimProperty(8195, SimKind.Float, 1.0).Range(1.0, 10.0));         // analog gain
 			Props.Add(new SimProperty(8221, SimKind.Float, 1.0).Range(0.5, 2.0));          // gamma
 			Props.Add(new SimProperty(8240, SimKind.Float, 1.0).Range(0.0, 2.0));          // saturation
-			Props.Add(new SimProperty(8206, SimKind.Index, 0).Enum("24 bit", "8 bit"));    // colour depth
+			Props.Add(new SimProperty(8206, SimKind.Index, 0).Enum("24", "8"));    // bits per pixel (the program reads the option as a number)
 			Props.Add(new SimProperty(8202, SimKind.Bool, false));                        // sensitivity binning
 			Props.Add(new SimProperty(8207, SimKind.Bool, false));                        // grey
 			Props.Add(new SimProperty(8212, SimKind.Bool, false));                        // mirror

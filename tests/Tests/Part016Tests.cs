@@ -233,7 +233,7 @@ namespace VelmeTro.Tests
             Assert.Equal(2, IndexedProperty.GetNumOptions(depth));
             IndexedProperty.SetCurrentIndex(depth, 1);
             Assert.Equal(1, IndexedProperty.GetCurrentIndex(depth));
-            Assert.Equal("8 bit", ((PropertyValueString)IndexedProperty.GetValueFromIndex(depth, 1)).GetValue());
+            Assert.Equal("8", ((PropertyValueString)IndexedProperty.GetValueFromIndex(depth, 1)).GetValue());
             Assert.Throws<ArgumentException>(() => IndexedProperty.SetCurrentIndex(depth, 2));
             IndexedProperty.SetCurrentIndex(depth, 0);
             Assert.Equal(0, IndexedProperty.GetCurrentIndex(depth));
