@@ -4,15 +4,23 @@ using Moq;
 using VelmeTro.Framework;
 using Xunit;
 
+// Mono's Windows Forms keeps one modal state for all threads: two test classes showing modal
+// dialogs at the same time (this one, Part014's message boxes) hang each other. Run the tests one
+// after the other.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace VelmeTro.Tests
 {
     public class Part024Tests
     {
+        readonly Form mainForm = new Form();
+
         /// <summary>A PreferencesView activated in a framework whose Options menu is the one given.</summary>
-        static PreferencesView ActivePreferences(ToolStripMenuItem optionsMenu)
+        PreferencesView ActivePreferences(ToolStripMenuItem optionsMenu)
         {
             var gui = new Mock<IGUIManager>();
             gui.Setup(g => g.OptionsMenu).Returns(optionsMenu);
+            gui.Setup(g => g.GetMainForm()).Returns(mainForm);
             var services = new Mock<IFrameworkServices>();
             services.Setup(s => s.GUIManager).Returns(gui.Object);
             var view = new PreferencesView();
@@ -22,23 +30,25 @@ namespace VelmeTro.Tests
         }
 
         /// <summary>Opens Options → Preferences and closes the dialog with the given button once it shows.</summary>
-        static TabControl OpenPreferencesAndClose(ToolStripMenuItem optionsMenu, PreferencesView view, bool ok)
+        /// <returns>The number of pages the dialog showed.</returns>
+        int OpenPreferencesAndClose(ToolStripMenuItem optionsMenu, PreferencesView view, bool ok)
         {
-            TabControl shown = null;
+            int pages = -1;
             var timer = new Timer { Interval = 200 };
             timer.Tick += delegate
             {
-                Form dialog = Form.ActiveForm ?? Application.OpenForms[Application.OpenForms.Count - 1];
-                if (dialog == null || !dialog.Modal) return;
+                Form dialog = null;
+                try { foreach (Form f in Application.OpenForms) if (f.Owner == mainForm && f.Visible) dialog = f; }
+                catch (InvalidOperationException) { return; } // another test's thread opened or closed a form: look again
+                if (dialog == null) return;
                 timer.Stop();
-                foreach (Control c in dialog.Controls) if (c is TabControl) shown = (TabControl)c;
-                Assert.Equal(2, shown.TabPages.Count);
+                foreach (Control c in dialog.Controls) if (c is TabControl) pages = ((TabControl)c).TabPages.Count;
                 ((Button)(ok ? dialog.AcceptButton : dialog.CancelButton)).PerformClick();
             };
             view.PreferencesAboutToBeShown += delegate { timer.Start(); };
             optionsMenu.DropDownItems[0].PerformClick();
             timer.Dispose();
-            return shown;
+            return pages;
         }
 
         [Fact]
@@ -57,7 +67,7 @@ namespace VelmeTro.Tests
             view.RemoveTabPage(gallery, galleryHandler);
             view.CancelButtonClick += delegate { cancelled++; };
 
-            OpenPreferencesAndClose(options, view, true);
+            Assert.Equal(2, OpenPreferencesAndClose(options, view, true));
 
             Assert.Equal(new[] { 1, 0, 0 }, new[] { imageOk, galleryOk, cancelled });
             Assert.False(image.IsDisposed);
@@ -79,7 +89,7 @@ namespace VelmeTro.Tests
             view.AddTabPage(new TabPage("Image"), delegate { stored++; });
             view.CancelButtonClick += delegate { cancelled++; };
 
-            OpenPreferencesAndClose(options, view, false);
+            Assert.Equal(2, OpenPreferencesAndClose(options, view, false));
 
             Assert.Equal(new[] { 0, 1 }, new[] { stored, cancelled });
             Assert.Same(magnification.Object, view.MagnificationPreferencesView);
