@@ -154,6 +154,182 @@ namespace VelmeTro.Tests
         }
 
         [Fact]
+        public void NumericUpDownClampsWhatIsEnteredAndRestoresTextThatIsNoNumber()
+        {
+            var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = System.Globalization.CultureInfo.InvariantCulture;
+            try
+            {
+                using (var form = new Form())
+                {
+                    var number = new RALVONONumericUpDown { Size = new Size(80, 25), Maximum = 50, DecimalPlaces = 1 };
+                    form.Controls.Add(number);
+                    form.Show();
+                    var text = number.Controls.OfType<RALVONOTextBox>().Single();
+                    int submitted = 0;
+                    number.TextSubmitted += (s, e) => submitted++;
+                    Action enter = () => WindowsAPI.SendMessage(text.Handle, 0x0100, WindowsAPI.VK_RETURN, 0);
+
+                    number.Value = 20;
+                    text.Text = "75";
+                    enter();
+                    Assert.Equal(50m, number.Value);
+                    Assert.Equal("50.0", text.Text);
+                    Assert.Equal(1, submitted);
+
+                    text.Text = "abc";
+                    enter();
+                    Assert.Equal(50m, number.Value);
+                    Assert.Equal("50.0", text.Text);
+                    Assert.Equal(1, submitted);
+                }
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+            }
+        }
+
+        [Fact]
+        public void ToolbarPushButtonsLatchToggleButtonsOnlyClickAndCallersButtonStyleActsAsPushButton()
+        {
+            using (var form = new Form { Size = new Size(400, 200) })
+            {
+                var toolbar = new RALVONOToolBar { Location = new Point(10, 10) };
+                var push = new ToolBarBtn { Text = "P", Style = ToolBarBtnStyle.PushButton };
+                var toggle = new ToolBarBtn { Text = "T", Style = ToolBarBtnStyle.ToggleButton };
+                var button = new ToolBarBtn { Text = "B", Style = ToolBarBtnStyle.Button };
+                toolbar.Buttons.AddRange(new[] { push, toggle, button });
+                form.Controls.Add(toolbar);
+                form.Show();
+                Application.DoEvents();
+                int toggleClicks = 0;
+                toggle.Click += (s, e) => toggleClicks++;
+
+                Click(push, 3, 3);
+                Click(toggle, 3, 3);
+                Click(button, 3, 3);
+                Assert.True(push.CheckState);
+                Assert.False(toggle.CheckState);
+                Assert.Equal(1, toggleClicks);
+                Assert.True(button.CheckState);
+
+                Click(push, 3, 3);
+                Assert.False(push.CheckState);
+            }
+        }
+
+        [Fact]
+        public void ComboBoxDropsItsListDownAndTakesTheItemClickedInIt()
+        {
+            using (var form = new Form { Size = new Size(400, 300) })
+            {
+                var combo = new RALVONOComboBox { Location = new Point(20, 20), Width = 150 };
+                foreach (var item in new[] { "One", "Two", "Three" })
+                    combo.Items.Add(item);
+                combo.SelectedIndex = 0;
+                form.Controls.Add(combo);
+                form.Show();
+                Application.DoEvents();
+
+                Click(combo, combo.Width - 8, combo.Height / 2);
+                Application.DoEvents();
+                Assert.True(combo.DroppedDown);
+                var popup = Application.OpenForms.OfType<ComboBoxPopUpForm>().Single();
+                var list = popup.Controls.OfType<RALVONOListBox>().Single().Controls.OfType<ListBox>().Single();
+                Rectangle third = list.GetItemRectangle(2);
+                Click(list, third.X + 5, third.Y + third.Height / 2);
+                Application.DoEvents();
+
+                Assert.Equal(2, combo.SelectedIndex);
+                Assert.Equal("Three", combo.Text);
+                Assert.False(combo.DroppedDown);
+                Assert.Empty(Application.OpenForms.OfType<ComboBoxPopUpForm>());
+            }
+        }
+
+        [Fact]
+        public void WizardShowsTheStepAskedForInPlaceOfTheOverview()
+        {
+            using (var form = new Form { Size = new Size(700, 450) })
+            {
+                var wizard = new VelmeTro.ApplicationWizard.RALVONOWizardControl { Location = new Point(10, 10), Size = new Size(600, 350), Title = "Wizard" };
+                var first = new VelmeTro.ApplicationWizard.StepPage { StepTitle = "Step one", StepNumber = 1 };
+                var second = new VelmeTro.ApplicationWizard.StepPage { StepTitle = "Step two", StepNumber = 2 };
+                wizard.AddPage(first);
+                wizard.AddPage(second);
+                form.Controls.Add(wizard);
+                form.Show();
+                Application.DoEvents();
+                int changes = 0;
+                wizard.StepChanged += (s, e) => changes++;
+                Assert.Null(first.Parent);
+
+                wizard.ShowStep("Step one");
+                Assert.Equal(1, changes);
+                Assert.NotNull(first.Parent);
+                Assert.Null(second.Parent);
+                Assert.Same(first, wizard.GetNamedPage("Step one"));
+                Assert.Throws<ArgumentException>(() => wizard.AddPage(new VelmeTro.ApplicationWizard.StepPage { StepTitle = "Step one", StepNumber = 3 }));
+            }
+        }
+
+        [Fact]
+        public void TreeComboDropsItsTreeDownAndTakesTheNodeClicked()
+        {
+            using (var form = new Form { Size = new Size(400, 300) })
+            {
+                var combo = new RALVONOTreeComboBox { Location = new Point(20, 20), Width = 200 };
+                var root = combo.Nodes.Add("Root");
+                root.Nodes.Add("Leaf");
+                root.Expand();
+                form.Controls.Add(combo);
+                form.Show();
+                Application.DoEvents();
+
+                Click(combo, combo.Width - 8, combo.Height / 2);
+                Application.DoEvents();
+                var popup = Application.OpenForms.OfType<TreeComboBoxPopUpForm>().Single();
+                var tree = popup.Controls.OfType<RALVONOTreeView>().Single().Controls.OfType<TreeView>().Single();
+                Rectangle leaf = tree.Nodes[0].Nodes[0].Bounds;
+                WindowsAPI.SendMessage(tree.Handle, WindowsAPI.WM_MOUSEMOVE, 0, Tools.MAKEWPARAM(leaf.X + 2, leaf.Y + 2));
+                // the press alone picks the node and closes the popup
+                WindowsAPI.SendMessage(tree.Handle, WM_LBUTTONDOWN, 1, Tools.MAKEWPARAM(leaf.X + 2, leaf.Y + 2));
+                Application.DoEvents();
+
+                Assert.Equal("Leaf", combo.SelectedNode.Text);
+                Assert.Empty(Application.OpenForms.OfType<TreeComboBoxPopUpForm>());
+            }
+        }
+
+        [Fact]
+        public void GridKeepsATextPerCellAndRefusesCellsOutsideIt()
+        {
+            using (var form = new Form { Size = new Size(500, 400) })
+            {
+                var grid = new RALVONOGridControl { Location = new Point(10, 10), Size = new Size(400, 300) };
+                form.Controls.Add(grid);
+                form.Show();
+                Application.DoEvents();
+                grid.CreateCells(2, 2, "");
+                grid.AddRow("new");
+                Assert.Equal(3, grid.RowNumber);
+
+                Assert.True(grid.SetTextAt(1, 1, "b"));
+                string text = null;
+                Assert.True(grid.GetTextAt(1, 1, ref text));
+                Assert.Equal("b", text);
+                Assert.True(grid.GetTextAt(2, 0, ref text));
+                Assert.Equal("new", text);
+                Assert.False(grid.SetTextAt(5, 0, "x"));
+
+                grid.RemoveLastRow();
+                Assert.Equal(2, grid.RowNumber);
+                Assert.False(grid.GetTextAt(2, 0, ref text));
+            }
+        }
+
+        [Fact]
         public void CollapsibleSplitterHidesAndShowsItsControlFromTheGripUnlessDisabled()
         {
             using (var form = new Form { Size = new Size(400, 300) })

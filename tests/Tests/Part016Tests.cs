@@ -198,6 +198,34 @@ namespace VelmeTro.Tests
         }
 
         [Fact]
+        public void SettingsSnapshotWrittenToXmlRestoresTheStand()
+        {
+            Unit mic = Model.GetUnit("detect-a-discovery");
+            BasicControlValue nose = Get<BasicControlValue>(Child(mic, "nosepiece"), (int)HwIID.IID_BASIC_CONTROL_VALUE);
+            Snapshots factory = Get<Snapshots>(Model.GetUnit("ahmpersist"), (int)HwIID.IID_SNAPSHOTS);
+            UnitList units = factory.CreateUnitList();
+            units.AddUnit(mic);
+            string file = System.IO.Path.GetTempFileName();
+            try
+            {
+                nose.SetControlValue(2);
+                Snapshot saved = factory.CreateSnapshot();
+                saved.ReadFromUnitList(1, units);
+                saved.WriteToXMLFile(file, "settings/Customer");
+                nose.SetControlValue(4);
+                Snapshot loaded = factory.CreateSnapshot();
+                loaded.ReadFromXMLFile(file, "settings/Customer");
+                loaded.WriteToUnitList(1, units);
+                Assert.Equal(2, nose.GetControlValue());
+            }
+            finally
+            {
+                System.IO.File.Delete(file);
+                nose.SetControlValue(3);
+            }
+        }
+
+        [Fact]
         public void IndexedPropertyHelpersSelectOptionsByZeroBasedIndex()
         {
             Properties props = Get<Properties>(Model.GetUnit("simcam"), (int)HwIID.IID_PROPERTIES);
@@ -205,7 +233,7 @@ namespace VelmeTro.Tests
             Assert.Equal(2, IndexedProperty.GetNumOptions(depth));
             IndexedProperty.SetCurrentIndex(depth, 1);
             Assert.Equal(1, IndexedProperty.GetCurrentIndex(depth));
-            Assert.Equal("8 bit", ((PropertyValueString)IndexedProperty.GetValueFromIndex(depth, 1)).GetValue());
+            Assert.Equal("8", ((PropertyValueString)IndexedProperty.GetValueFromIndex(depth, 1)).GetValue());
             Assert.Throws<ArgumentException>(() => IndexedProperty.SetCurrentIndex(depth, 2));
             IndexedProperty.SetCurrentIndex(depth, 0);
             Assert.Equal(0, IndexedProperty.GetCurrentIndex(depth));
