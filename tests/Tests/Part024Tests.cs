@@ -4,11 +4,6 @@ using Moq;
 using VelmeTro.Framework;
 using Xunit;
 
-// Mono's Windows Forms keeps one modal state for all threads: two test classes showing modal
-// dialogs at the same time (this one, Part014's message boxes) hang each other. Run the tests one
-// after the other.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 namespace VelmeTro.Tests
 {
     public class Part024Tests
