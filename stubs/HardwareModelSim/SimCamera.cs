@@ -72,8 +72,9 @@ namespace HardwareSim
 
 		public SimCamera()
 		{
-			Props.Add(new SimProperty(8194, SimKind.Float, 50.0).Range(0.1, 2000.0));      // exposure, ms
-			Props.Add(new SimProperty(8195, SimKind.Float, 1.0).Range(1.0, 10.0));         // analog gain
+			// exposure (s) and analog gain are option lists: the program's trackers step through their options
+			Props.Add(new SimProperty(8194, SimKind.Index, 5).Enum(0.001, 0.002, 0.005, 0.01, 0.02, 0.05, 0.1, 0.2, 0.5, 1.0, 2.0));
+			Props.Add(new SimProperty(8195, SimKind.Index, 0).Enum(1.0, 1.5, 2.0, 3.0, 4.0, 6.0, 8.0, 10.0));
 			Props.Add(new SimProperty(8221, SimKind.Float, 1.0).Range(0.5, 2.0));          // gamma
 			Props.Add(new SimProperty(8240, SimKind.Float, 1.0).Range(0.0, 2.0));          // saturation
 			Props.Add(new SimProperty(8206, SimKind.Index, 0).Enum("24", "8"));    // bits per pixel (the program reads the option as a number)
@@ -98,7 +99,7 @@ namespace HardwareSim
 			Unit.AddIf(0x104, Props);
 		}
 
-		double F(int pid) { return Convert.ToDouble(Props.Find(pid).Value.V); }
+		double F(int pid) { SimProperty p = Props.Find(pid); return Convert.ToDouble(p.Value.Kind == SimKind.Index ? p.Options[(int)p.Value.V].V : p.Value.V); }
 		bool B(int pid) { return (bool)Props.Find(pid).Value.V; }
 
 		public SimFrame Live()
@@ -176,7 +177,7 @@ namespace HardwareSim
 			// bright field is lit by the transmitted-light lamp, the fluorescence cubes through the incident-light shutter
 			double lamp = SimWorld.Turret.Value == 1 ? SimWorld.Find("tl-lamp").Axis.Value / 128.0 * SimWorld.Find("tl-shutter").Axis.Value
 				: SimWorld.Find("il-shutter").Axis.Value;
-			double level = F(8194) / 50.0 * F(8195) * lamp, gamma = F(8221), sat = F(8240);
+			double level = F(8194) / 0.05 * F(8195) * lamp, gamma = F(8221), sat = F(8240);
 			bool grey = B(8207) || (int)Props.Find(8206).Value.V == 1;
 			double[][] tints = { new double[] { 1, 1, 1 }, new double[] { 1, 0.35, 0.2 }, new double[] { 0.2, 1, 0.25 }, new double[] { 0.15, 0.25, 1 } };
 			double[] t = tints[SimWorld.Turret.Value - 1];

@@ -152,7 +152,7 @@ namespace HardwareSim
 		public SimProperty Enum(params object[] options)
 		{
 			InfoKind = 2; Options = new List<SimValue>();
-			foreach (object o in options) Options.Add(new SimValue(Value.Kind == SimKind.Index ? SimKind.String : Value.Kind, o));
+			foreach (object o in options) Options.Add(new SimValue(Value.Kind != SimKind.Index ? Value.Kind : o is double ? SimKind.Float : SimKind.String, o));
 			return this;
 		}
 		public int CurrentOption()

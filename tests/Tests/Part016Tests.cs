@@ -135,14 +135,14 @@ namespace VelmeTro.Tests
         public void CameraPropertySetIsReadBackAndLimitedByItsRange()
         {
             Properties props = Get<Properties>(Model.GetUnit("simcam"), (int)HwIID.IID_PROPERTIES);
-            Property exposure = props.FindProperty((int)IsPID.PID_EXPOSURE_TIME);
-            Assert.Equal(typeof(PropertyValueFloat), exposure.GetValue().GetType());
-            ((PropertyValueFloat)exposure.GetValue()).SetValue(120.0);
-            Assert.Equal(120.0, ((PropertyValueFloat)props.FindProperty((int)IsPID.PID_EXPOSURE_TIME).GetValue()).GetValue());
-            PropertyInfoRange range = (PropertyInfoRange)exposure.GetInfo();
-            Assert.Equal(2000.0, ((PropertyValueFloat)range.MaxValue()).GetValue());
+            Property saturation = props.FindProperty((int)IsPID.PID_COLOUR_SATURATION);
+            Assert.Equal(typeof(PropertyValueFloat), saturation.GetValue().GetType());
+            ((PropertyValueFloat)saturation.GetValue()).SetValue(1.5);
+            Assert.Equal(1.5, ((PropertyValueFloat)props.FindProperty((int)IsPID.PID_COLOUR_SATURATION).GetValue()).GetValue());
+            PropertyInfoRange range = (PropertyInfoRange)saturation.GetInfo();
+            Assert.Equal(2.0, ((PropertyValueFloat)range.MaxValue()).GetValue());
             Assert.Equal((int)Property.EAccessRights.READWRITE, range.GetAccessRights());
-            ((PropertyValueFloat)exposure.GetValue()).SetValue(((PropertyValueFloat)range.GetDefaultValue()).GetValue());
+            ((PropertyValueFloat)saturation.GetValue()).SetValue(((PropertyValueFloat)range.GetDefaultValue()).GetValue());
         }
 
         class Receiver : IImageReceiver
