@@ -28,6 +28,7 @@ namespace VelmeTro.Tests
             Assert.Equal("BaseView", prefs.BaseTypeName);
             Assert.Equal(typeof(PreferencesView).FullName, prefs.FullTypeName);
             Assert.Equal(typeof(BasePlugin).Assembly.Location, prefs.Location);
+            Assert.Equal("BaseApplication", ((PluginInfo)list["LASEZ"]).BaseTypeName);
             Assert.False(list.ContainsKey("BaseView"));
             Assert.False(list.ContainsKey("BaseModule"));
         }
