@@ -216,7 +216,7 @@ namespace Microsoft.DirectX.Direct3D
 
 		public void Clear(ClearFlags flags, Color color, float zdepth, int stencil)
 		{
-			using (Graphics g = Graphics.FromImage(backBuffer)) g.Clear(color);
+			lock (this) using (Graphics g = Graphics.FromImage(backBuffer)) g.Clear(color);
 		}
 
 		public void BeginScene() { }
@@ -256,6 +256,8 @@ namespace Microsoft.DirectX.Direct3D
 		/// <summary>Draws a triangle list: coloured triangles are filled, a textured list (a quad) maps the texture on.</summary>
 		public void DrawUserPrimitives(PrimitiveType primitiveType, int primitiveCount, object vertexStreamZeroData)
 		{
+			// a MultiThreaded device serialises its calls: the live stream draws while the window thread resets
+			lock (this)
 			using (Graphics g = Graphics.FromImage(backBuffer))
 			{
 				CustomVertex.TransformedColored[] coloured = vertexStreamZeroData as CustomVertex.TransformedColored[];
