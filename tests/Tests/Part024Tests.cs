@@ -1,4 +1,5 @@
 using System;
+using System.Reflection;
 using System.Windows.Forms;
 using Moq;
 using VelmeTro.Framework;
@@ -88,6 +89,26 @@ namespace VelmeTro.Tests
 
             Assert.Equal(new[] { 0, 1 }, new[] { stored, cancelled });
             Assert.Same(magnification.Object, view.MagnificationPreferencesView);
+        }
+        [Fact]
+        public void WithoutASupportedCameraExitNeitherAsksNorReadsTheShutdownPreference()
+        {
+            // A strict user manager fails the test on any read or write of a preference.
+            var users = new Mock<IUserManager>(MockBehavior.Strict);
+            var services = new Mock<IFrameworkServices>();
+            services.Setup(s => s.UserManager).Returns(users.Object);
+            var lasez = new LASEZ();
+            const BindingFlags Any = BindingFlags.NonPublic | BindingFlags.Instance;
+            typeof(BasePlugin).GetField("theFramework", Any).SetValue(lasez, services.Object);
+            typeof(LASEZ).GetField("_camera", Any).SetValue(lasez, new CameraHWModel()); // no device: camera type None
+            typeof(LASEZ).GetField("_showCameraSettingsOnShutdown", Any).SetValue(lasez, true);
+
+            typeof(LASEZ).GetMethod("LoadShutdownPreferences", Any).Invoke(lasez, null);
+            typeof(LASEZ).GetMethod("ShowCameraSettingsOnShutDown", Any).Invoke(lasez, null);
+            typeof(LASEZ).GetMethod("SaveShutdownPreferences", Any).Invoke(lasez, null);
+
+            Assert.True((bool)typeof(LASEZ).GetField("_showCameraSettingsOnShutdown", Any).GetValue(lasez));
+            Assert.False((bool)typeof(LASEZ).GetMethod("IsShutdownPageRequired", Any).Invoke(lasez, null));
         }
     }
 }
