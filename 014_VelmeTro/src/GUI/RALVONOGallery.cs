@@ -247,7 +247,7 @@ namespace VelmeTro.GUI
 
 		private void OnAddedRangeEventHandler(object NewItemsList, EventArgs e)
 		{
-			ArrayList citems = (ArrayList)NewItemsList;
+			IList citems = (IList)NewItemsList;
 			ThumbnailCollection.ThumbCollectionEventArgs args = (ThumbnailCollection.ThumbCollectionEventArgs)e;
 			RALVONOThumbnail selectedThumb = null;
 			for(int i = 0; i < citems.Count; i++)
