@@ -242,10 +242,16 @@ namespace VelmeTro.GUI
 				m_ThumbOwner.Invalidate(true);
 		}
 
+		/// <summary>Called before the thumbnail is drawn, so a derived thumbnail can ask for its real image.</summary>
+		protected virtual void OnDrawing()
+		{
+		}
+
 		private void Draw(Graphics g, Rectangle bounds, bool sizable)
 		{
 			if (!m_bIsVisible)
 				return;
+			OnDrawing();
 			RALVONOColor color = new RALVONOColor(Enabled);
 			using (Brush back = new SolidBrush(m_bSelected ? color.GetSignalGray() : color.GetGrayWhite()))
 				g.FillRectangle(back, bounds);

@@ -51,6 +51,14 @@ namespace VelmeTro.Framework
         }
 
         /// <summary>
+        /// Asks for the real thumbnail before it is drawn, as the legacy Thumbnail's DrawItem did.
+        /// </summary>
+        protected override void OnDrawing()
+        {
+            LoadRealThumbnailAsRequired();
+        }
+
+        /// <summary>
         /// Takes the thumbnail loaded in the background.
         /// </summary>
         public void ImageLoaded(Image thumbnail)
