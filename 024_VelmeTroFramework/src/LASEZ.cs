@@ -281,6 +281,11 @@ namespace VelmeTro.Framework
 				this._browseView.Activate();
 			}
 
+			if (this._saveAndRestore != null)
+			{
+				this._saveAndRestore.Activate();
+			}
+
 			this.UpdateSplashScreen("InitialiseAnnotation");
 			if (this._annotation != null)
 			{

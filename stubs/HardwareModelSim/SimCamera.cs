@@ -68,7 +68,8 @@ namespace HardwareSim
 		public bool LiveFocus;
 		public RectangleF FocusRoi = RectangleF.Empty;
 		public SimFormat LiveControl, CaptureControl;
-		public string[] Inputs = { "SimCam" };
+		// the input name holds a camera family the program knows ("mc1"), so its magnifications and shutdown settings apply
+		public string[] Inputs = { "SimCam MC1" };
 
 		public SimCamera()
 		{

@@ -363,6 +363,7 @@ namespace VelmeTro.Framework
                 if(thePreferencesView != null)
                 {
                     thePreferencesView.PreferencesAboutToBeShown += new EventHandler(thePreferencesView_PreferencesAboutToBeShown);
+                    thePreferencesView.AddTabPage(theGalleryPreferences.PreferencePage, delegate { SaveUserSettings(); });
                 }
                 
                 imageGalleryControl.OpenImageInThirdPartyApp += new EventHandler(GalleryControl_OpenImageInThirdParty);
