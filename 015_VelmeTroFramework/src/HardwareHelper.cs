@@ -2521,7 +2521,7 @@ namespace VelmeTro.Framework
 
                     if (theZDriveComponent.theControl != null)
                     {
-                        theZDriveComponent.theControl.OnCurrentValueChanged += new VelmeTro.HardwareModel.MicControlBaseClass.CurrentValueChanged(this.OnZDriveValueChanged);
+                        theZDriveComponent.theControl.OnCurrentValueChanged += new MicControlBaseClass.CurrentValueChanged(this.OnZDriveValueChanged);
                     }
 
                     // The timer is created and hooked here but not started in this method.
@@ -5517,7 +5517,7 @@ namespace VelmeTro.Framework
                             m_nCurrentMagChanger = micComp.theControl.CurrentValue;
                             micComp.ManualUpdateInterval = HardwareHelper.POLLING_INTERVAL;
 
-                            micComp.theControl.OnCurrentValueChanged += new VelmeTro.HardwareModel.MicControlBaseClass.CurrentValueChanged(this.OnMagnificationValueChanged);
+                            micComp.theControl.OnCurrentValueChanged += new MicControlBaseClass.CurrentValueChanged(this.OnMagnificationValueChanged);
                         }
 
                     }

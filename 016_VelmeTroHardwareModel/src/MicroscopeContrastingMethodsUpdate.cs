@@ -79,6 +79,8 @@ namespace VelmeTro.HardwareModel
 	/// </summary>
 	public enum EErrorCode
 	{
+		// "in motion" of the old hardware API (HardwareHelper); the simulated device never reports it
+		ERR_IN_MOTION = ERROR_CODE_MAX + 1,
 		ERROR_CODE_MAX = 10,
 		ERROR_CODE_LOADING_DRIVER_FAILED = 9,
 		ERROR_CODE_MANUAL_INTERACTION_NEEDED = 8,

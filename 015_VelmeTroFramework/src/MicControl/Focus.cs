@@ -12,7 +12,7 @@ namespace VelmeTro.Framework.MicControl
     /// <remarks>This class is still virtual so that it can serve as a base class for
     /// classes such as IX81F which may differ from the normal. Expected implementations of
     /// this class should be one per microscope type</remarks>
-    public abstract class Focus : IMcmComponent, IMcmTypeVariation
+    public abstract partial class Focus : IMcmComponent, IMcmTypeVariation
     {
         #region Member Data Members
 
@@ -208,6 +208,7 @@ namespace VelmeTro.Framework.MicControl
             // Nothing stops a later call. The rule that the type stays fixed after construction is
             // kept only by convention.
             _componentType = componentType;
+            SetLimitEnforcer(componentType);
         }
 
         /// <summary>
@@ -230,7 +231,9 @@ namespace VelmeTro.Framework.MicControl
         {
             get
             {
-                return this.upperLimit;
+                // A NaN limit from the enforcer (or no enforcer) sets no bound, so the stored value is used.
+                double result = LimitEnforcer != null ? LimitEnforcer.UpperLimit : Double.NaN;
+                return Double.IsNaN(result) ? this.upperLimit : result;
             }
             set
             {
@@ -245,7 +248,9 @@ namespace VelmeTro.Framework.MicControl
         {
             get
             {
-                return this.lowerLimit;
+                // A NaN limit from the enforcer (or no enforcer) sets no bound, so the stored value is used.
+                double result = LimitEnforcer != null ? LimitEnforcer.LowerLimit : Double.NaN;
+                return Double.IsNaN(result) ? this.lowerLimit : result;
             }
             set
             {
