@@ -1461,7 +1461,7 @@ namespace VelmeTro.Framework
 
 				// load the Unit
 				prefKey = string.Format("{0}_magnification{1}_Unit", prefKeyRoot, index);
-				UnitStrings? unit = (UnitStrings?)userManager.GetUserPreference(prefKey, (int?)UnitStrings.Unknown, this.Name);
+				UnitStrings? unit = (UnitStrings?)(int?)userManager.GetUserPreference(prefKey, (int?)UnitStrings.Unknown, this.Name);
 				// Unknown is mapped back to null, matching how a null unit is saved.
 				if (unit == UnitStrings.Unknown && unit != null)
 				{
