@@ -94,8 +94,9 @@ namespace VelmeTro.Framework
 				PreferencesAboutToBeShown(this, EventArgs.Empty);
 			}
 
-			DialogResult result;
-			using (Form dialog = new Form())
+			// Shown modeless: while it is open the user places the calibration distance line on the
+			// live viewer (the live annotation disables its own panel meanwhile).
+			Form dialog = new Form();
 			{
 				TabControl tabControl = new TabControl();
 				tabControl.Dock = DockStyle.Fill;
@@ -126,16 +127,23 @@ namespace VelmeTro.Framework
 				dialog.Controls.Add(tabControl);
 				dialog.Controls.Add(buttons);
 
-				result = dialog.ShowDialog(theFramework.GUIManager.GetMainForm());
+				okButton.Click += delegate { dialog.Close(); };
+				cancelButton.Click += delegate { dialog.Close(); };
+				dialog.FormClosing += delegate
+				{
+					// The pages belong to their owners: take them out before the dialog is disposed.
+					tabControl.TabPages.Clear();
+					((ToolStripItem)sender).Enabled = true;
 
-				// The pages belong to their owners: take them out before the dialog is disposed.
-				tabControl.TabPages.Clear();
-			}
+					EventHandler handler = (dialog.DialogResult == DialogResult.OK) ? OKButtonClick : CancelButtonClick;
+					if (handler != null)
+					{
+						handler(this, EventArgs.Empty);
+					}
+				};
 
-			EventHandler handler = (result == DialogResult.OK) ? OKButtonClick : CancelButtonClick;
-			if (handler != null)
-			{
-				handler(this, EventArgs.Empty);
+				((ToolStripItem)sender).Enabled = false;
+				dialog.Show(theFramework.GUIManager.GetMainForm());
 			}
 		}
 	}

@@ -43,6 +43,7 @@ namespace VelmeTro.Tests
             };
             view.PreferencesAboutToBeShown += delegate { timer.Start(); };
             optionsMenu.DropDownItems[0].PerformClick();
+            while (pages == -1) Application.DoEvents(); // the dialog is modeless: run the messages until it closed
             timer.Dispose();
             return pages;
         }
