@@ -381,13 +381,14 @@ namespace VelmeTro.Framework.LiveAnnotation
 				// A unit passed in explicitly wins over the row's stored unit. If the row has no
 				// unit, micrometres are assumed, and the row's own unit setting is left unchanged.
 				UnitStrings measurementUnit = unit != UnitStrings.UseSystemUnits ? unit : magnification.Unit ?? UnitStrings.Microns; // not change the unit setting of the Calibration
-				// The typed length is converted to metres so that all rows store their calibration
-				// in the same unit.
+				// The typed length is converted to micrometres, the unit of the camera's pixel size
+				// that CalculateDisplayCalibrationValue divides by it, so that all rows store their
+				// calibration in the same unit.
 				var calibration = new Calibration(_currentLength, measurementUnit.ToString());
-				var unitCalibration = calibration.ConvertTo(UnitStrings.Meters);
-				// Stores metres per pixel. For example, 50 micrometres (5e-5 m) over 200 pixels
-				// gives 2.5e-7 m per pixel.
-				double value = unitCalibration.CalibrationValue / lengthInPixel; // calibration value in meter per pixel
+				var unitCalibration = calibration.ConvertTo(UnitStrings.Microns);
+				// Stores micrometres per pixel. For example, 50 micrometres over 200 pixels
+				// gives 0.25 um per pixel.
+				double value = unitCalibration.CalibrationValue / lengthInPixel; // calibration value in micrometre per pixel
 				magnification.CalibrationValue = value;
 				// Records the live pixel width in force when this row was calibrated.
 				// CalculateDisplayCalibrationValue later divides by it to rescale to the capture
