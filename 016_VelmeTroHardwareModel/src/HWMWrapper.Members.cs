@@ -329,7 +329,7 @@ namespace VelmeTro.HardwareModel
 		public void ReadFromFile(string pStrFileName) { Sim.ReadFile(pStrFileName, ""); }
 		public void WriteToXMLFile(string pStrFileName, string pStrXmlPath) { Sim.WriteFile(pStrFileName, pStrXmlPath); }
 		public void ReadFromXMLFile(string pStrFileName, string pStrXmlPath) { Sim.ReadFile(pStrFileName, pStrXmlPath); }
-		public string GetXMLDescription() { return Sim.Xml(); }
+		public string GetXMLDescription() { return Sim.Xml(true); }
 		public void Dispose() { }
 	}
 

@@ -4,6 +4,8 @@
 // The camera "simcam" is in SimCamera.cs. The wrappers of 016/018 reach these objects through ahm.Native.
 using System;
 using System.Collections.Generic;
+using System.Drawing;
+using System.Globalization;
 using System.Threading;
 using System.Xml;
 
@@ -169,15 +171,27 @@ namespace HardwareSim
 		public SimProperty Find(int id) { return List.Find(p => p.Id == id); }
 	}
 
-	/// <summary>Settings of a set of units (control values by unit name), as the native snapshots hold them.</summary>
+	/// <summary>Settings of a set of units, as the native snapshots hold them: control values by unit name and the
+	/// values of the units' settable properties (exposure, gain... of a camera) by unit name and property id.</summary>
 	public class SimSnapshot
 	{
 		public Dictionary<string, int> Values = new Dictionary<string, int>();
+		public Dictionary<string, SortedDictionary<int, SimValue>> Settings = new Dictionary<string, SortedDictionary<int, SimValue>>();
 
 		public void Read(List<SimUnit> units)
 		{
 			Values.Clear();
-			foreach (SimUnit u in units) foreach (SimUnit d in u.All()) if (d.Axis != null) Values[d.Name] = d.Axis.Value;
+			Settings.Clear();
+			foreach (SimUnit u in units)
+				foreach (SimUnit d in u.All())
+				{
+					if (d.Axis != null) Values[d.Name] = d.Axis.Value;
+					foreach (SimProperty p in Settable(d))
+					{
+						if (!Settings.ContainsKey(d.Name)) Settings[d.Name] = new SortedDictionary<int, SimValue>();
+						Settings[d.Name][p.Id] = new SimValue(p.Value.Kind, p.Value.V);
+					}
+				}
 		}
 		public void Write(List<SimUnit> units)
 		{
@@ -185,28 +199,93 @@ namespace HardwareSim
 				foreach (SimUnit d in u.All())
 				{
 					int v;
+					SortedDictionary<int, SimValue> s;
+					SimValue sv;
 					if (d.Axis != null && Values.TryGetValue(d.Name, out v)) d.Axis.Set(v);
+					if (Settings.TryGetValue(d.Name, out s))
+						foreach (SimProperty p in Settable(d)) if (s.TryGetValue(p.Id, out sv)) p.Value.Set(sv.V);
 				}
 		}
-		public string Xml()
+		/// <summary>The unit's read-write properties holding a single value (not the arrays describing objectives or cubes).</summary>
+		static IEnumerable<SimProperty> Settable(SimUnit u)
+		{
+			SimInterface i;
+			if (u.Ifs.TryGetValue(0x104, out i))
+				foreach (SimProperty p in ((SimProperties)i.Target).List)
+					if (p.Access == 3 && p.Value.Kind != SimKind.Array && p.Value.Kind != SimKind.Properties) yield return p;
+		}
+		public string Xml() { return Xml(false); }
+		/// <summary>As a description (GetXMLDescription) the values are desc attributes and the elements hold no text.</summary>
+		public string Xml(bool description)
 		{
 			XmlDocument doc = new XmlDocument();
 			XmlElement root = doc.CreateElement("snapshot");
 			doc.AppendChild(root);
-			foreach (KeyValuePair<string, int> kv in Values)
+			List<string> names = new List<string>(Values.Keys);
+			foreach (string n in Settings.Keys) if (!Values.ContainsKey(n)) names.Add(n);
+			foreach (string name in names)
 			{
 				XmlElement e = doc.CreateElement("unit");
-				e.SetAttribute("name", kv.Key);
-				e.SetAttribute("value", kv.Value.ToString());
+				e.SetAttribute("name", name);
+				int v;
+				if (Values.TryGetValue(name, out v)) e.SetAttribute("value", v.ToString());
+				if (description) e.SetAttribute("desc", Values.ContainsKey(name) ? name + " = " + v : name);
+				SortedDictionary<int, SimValue> s;
+				if (Settings.TryGetValue(name, out s))
+					foreach (KeyValuePair<int, SimValue> kv in s)
+					{
+						// a property element as the program's settings parsers read it: ahm-id "#<hex id>", its value the first child's text
+						XmlElement p = doc.CreateElement("property");
+						p.SetAttribute("ahm-id", "#" + kv.Key.ToString("X"));
+						string text = kv.Value.V is RectangleF ? Rect((RectangleF)kv.Value.V) : Convert.ToString(kv.Value.V, CultureInfo.InvariantCulture);
+						if (description) p.SetAttribute("desc", p.GetAttribute("ahm-id") + " = " + text);
+						else
+						{
+							XmlElement value = doc.CreateElement("value");
+							value.SetAttribute("type", kv.Value.Kind.ToString().ToLowerInvariant());
+							value.InnerText = text;
+							p.AppendChild(value);
+						}
+						e.AppendChild(p);
+					}
 				root.AppendChild(e);
 			}
 			return doc.OuterXml;
 		}
+		static string Rect(RectangleF r)
+		{
+			return string.Format(CultureInfo.InvariantCulture, "{0} {1} {2} {3}", r.X, r.Y, r.Width, r.Height);
+		}
 		public void FromXml(XmlNode root)
 		{
 			Values.Clear();
+			Settings.Clear();
 			foreach (XmlNode n in root.SelectNodes("descendant-or-self::unit"))
-				Values[n.Attributes["name"].Value] = int.Parse(n.Attributes["value"].Value);
+			{
+				string name = n.Attributes["name"].Value;
+				if (n.Attributes["value"] != null) Values[name] = int.Parse(n.Attributes["value"].Value);
+				foreach (XmlNode p in n.SelectNodes("property[value]"))
+				{
+					XmlNode value = p.SelectSingleNode("value");
+					SimKind kind = (SimKind)System.Enum.Parse(typeof(SimKind), value.Attributes["type"].Value, true);
+					if (!Settings.ContainsKey(name)) Settings[name] = new SortedDictionary<int, SimValue>();
+					Settings[name][Convert.ToInt32(p.Attributes["ahm-id"].Value.Substring(1), 16)] = new SimValue(kind, Parse(kind, value.InnerText));
+				}
+			}
+		}
+		static object Parse(SimKind kind, string text)
+		{
+			CultureInfo c = CultureInfo.InvariantCulture;
+			switch (kind)
+			{
+				case SimKind.Float: return double.Parse(text, c);
+				case SimKind.Bool: return bool.Parse(text);
+				case SimKind.String: return text;
+				case SimKind.FloatRect:
+					float[] f = Array.ConvertAll(text.Split(' '), t => float.Parse(t, c));
+					return new RectangleF(f[0], f[1], f[2], f[3]);
+				default: return int.Parse(text, c);
+			}
 		}
 		public void WriteFile(string file, string path)
 		{
