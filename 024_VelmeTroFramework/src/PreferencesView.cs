@@ -100,7 +100,6 @@ namespace VelmeTro.Framework
 			{
 				TabControl tabControl = new TabControl();
 				tabControl.Dock = DockStyle.Fill;
-				tabControl.TabPages.AddRange(_pages.ToArray());
 
 				Button okButton = new Button();
 				okButton.Text = _resourceManager.GetString("OK");
@@ -144,6 +143,9 @@ namespace VelmeTro.Framework
 
 				((ToolStripItem)sender).Enabled = false;
 				dialog.Show(theFramework.GUIManager.GetMainForm());
+				// The pages go in once the dialog has its window: a page that already has one (shown
+				// before) is only placed into a tab control whose window exists, else it stays hidden.
+				tabControl.TabPages.AddRange(_pages.ToArray());
 			}
 		}
 	}
