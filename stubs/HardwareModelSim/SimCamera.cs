@@ -59,7 +59,9 @@ namespace HardwareSim
 		public SimProperties Props = new SimProperties();
 		public SimStream Stream;
 		public SimFrame Last;
-		public int LiveFormat, CaptureFormat;
+		public int LiveFormat { get { return liveFormat; } set { liveFormat = value; PixelSize(8243, value); } }
+		public int CaptureFormat { get { return captureFormat; } set { captureFormat = value; PixelSize(8245, value); } }
+		int liveFormat, captureFormat;
 		public static readonly Size[] Formats = { new Size(640, 480), new Size(320, 240) };
 		public double[] Balance = { 1, 1, 1 };
 		public double[,] Matrix = { { 1, 0, 0 }, { 0, 1, 0 }, { 0, 0, 1 } };
@@ -265,6 +267,16 @@ namespace HardwareSim
 		public void ResetProperties()
 		{
 			foreach (SimProperty p in Props.List) p.Value.Set(p.Default.V);
+			PixelSize(8243, liveFormat);
+			PixelSize(8245, captureFormat);
+		}
+
+		/// <summary>A smaller format shows the whole chip with larger pixels: their size (um, X and Y) in the property pair from pid.</summary>
+		void PixelSize(int pid, int format)
+		{
+			double um = 6.45 * 640 / Formats[format].Width;
+			Props.Find(pid).Value.Set(um);
+			Props.Find(pid + 1).Value.Set(um);
 		}
 	}
 }
