@@ -108,16 +108,23 @@ namespace Microsoft.DirectX.Direct3D
 	public class Texture : IDisposable
 	{
 		internal Bitmap Bitmap;
+		private readonly Device device;
 		public Texture(Device device, int width, int height, int numLevels, Usage usage, Format format, Pool pool)
 		{
+			this.device = device;
 			Bitmap = new Bitmap(width, height, PixelFormat.Format32bppArgb);
 		}
 		public SurfaceDescription GetLevelDescription(int level) { return GetSurfaceLevel(level).Description; }
 		public Surface GetSurfaceLevel(int level) { return new Surface(Bitmap); }
+		/// <summary>Frees the bitmap between the device's draws: the live stream's thread may be drawing this texture
+		/// (a Direct3D texture lives on while the device uses it; libgdiplus crashes on a bitmap freed mid-draw).</summary>
 		public void Dispose()
 		{
-			if (Bitmap != null) Bitmap.Dispose();
-			Bitmap = null;
+			lock (device)
+			{
+				if (Bitmap != null) Bitmap.Dispose();
+				Bitmap = null;
+			}
 		}
 	}
 
