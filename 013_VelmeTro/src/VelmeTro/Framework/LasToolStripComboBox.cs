@@ -111,6 +111,8 @@ namespace VelmeTro.Framework
 
             // set the combo boxes height
             e.ItemHeight = itemBorder + info.Icon.Height*2 + itemBorder;
+            // Mono sizes the open list as ItemHeight x item count, not by the measured heights
+            ComboBox.ItemHeight = e.ItemHeight;
 
             // set the comboboxes width. To show both cases with and without text, the width of the longest is taken
             e.ItemWidth = Math.Max(Width, itemBorder + info.Icon.Width + itemBorder + (int)stringSize.Width + itemBorder);
