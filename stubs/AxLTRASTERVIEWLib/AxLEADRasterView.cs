@@ -189,9 +189,29 @@ namespace AxLTRASTERVIEWLib
 
         PointF ToImage(PointF p) { return new PointF((p.X - DstLeft) / Zoom, (p.Y - DstTop) / Zoom); }
 
+        /// <summary>
+        /// The ActiveX window does not clip sibling windows laid over it, so it shows through a window that paints
+        /// nothing of its own (004's MouseEventInterceptor); X clips them, so the view paints into those windows too.
+        /// </summary>
         protected override void OnPaint(PaintEventArgs e)
         {
-            Graphics g = e.Graphics;
+            PaintView(e.Graphics);
+            if (_panWindow != null) _panWindow.Invalidate();
+            if (Parent == null) return;
+            foreach (Control above in Parent.Controls)
+            {
+                if (above == this) break;
+                if (!above.Visible || !above.Bounds.IntersectsWith(Bounds)) continue;
+                using (Graphics g = above.CreateGraphics())
+                {
+                    g.TranslateTransform(Left - above.Left, Top - above.Top);
+                    PaintView(g);
+                }
+            }
+        }
+
+        void PaintView(Graphics g)
+        {
             g.Clear(BackColor);
             RasterImage image = Image;
             if (image == null) return;
