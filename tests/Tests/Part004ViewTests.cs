@@ -32,5 +32,21 @@ namespace VelmeTro.Tests
                 File.Delete(file);
             }
         }
+
+        [Fact]
+        public void AnEmptyDescriptionReadsBackEmpty()
+        {
+            // Shown in the Annotation tab's description box and label.
+            string image = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".tif");
+            VelmeTro.Framework.ImageInfoFile.SaveImageInfo(image, "10:00", "1.1.2020", "", "");
+            try
+            {
+                Assert.Equal("", VelmeTro.Framework.ImageInfoFile.ReadImageInfo(image).ImageDescription);
+            }
+            finally
+            {
+                File.Delete(VelmeTro.Framework.ImageInfoFile.GetInfoFileName(image));
+            }
+        }
     }
 }

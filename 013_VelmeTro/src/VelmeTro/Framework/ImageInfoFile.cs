@@ -56,7 +56,8 @@ namespace VelmeTro.Framework
             {
                 return null;
             }
-            using (XmlReader reader = XmlReader.Create(infoFileName))
+            // Mono's writer puts a line break and indent inside an element whose text is empty; that is no value.
+            using (XmlReader reader = XmlReader.Create(infoFileName, new XmlReaderSettings { IgnoreWhitespace = true }))
             {
                 return (ImageInfo)new XmlSerializer(typeof(ImageInfo)).Deserialize(reader);
             }
