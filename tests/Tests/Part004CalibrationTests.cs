@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using System.Drawing;
-using System.IO;
-using System.Reflection;
 using System.Windows.Forms;
 using Moq;
 using VelmeTro.Framework;
@@ -38,27 +36,10 @@ namespace VelmeTro.Tests
             page.Setup(p => p.MagnificationTabPage).Returns(new TabPage("Magnification"));
 
             // The plug-ins as LAS EZ creates them, with the simulated camera (6.45 um pixels) connected.
-            const BindingFlags Any = BindingFlags.NonPublic | BindingFlags.Instance;
-            var folders = new TestServices();
-            var users = new UserManager();
-            typeof(UserManager).GetField("userPrefsFile", Any).SetValue(users, Path.Combine(folders.UserAppDataPath, "User Preferences.xml"));
-            var manager = new PluginManager();
-            var services = new Mock<IFrameworkServices>();
-            services.Setup(s => s.PluginManager).Returns(manager);
-            services.Setup(s => s.UserManager).Returns(users);
-            services.Setup(s => s.GUIManager).Returns(gui.Object);
-            services.Setup(s => s.CommonAppDataPath).Returns(folders.CommonAppDataPath);
-            services.Setup(s => s.UserAppDataPath).Returns(folders.UserAppDataPath);
-            typeof(PluginManager).GetField("framework", Any).SetValue(manager, services.Object);
-            typeof(PluginManager).GetMethod("AddNewPlugin", Any).Invoke(manager, new object[] { typeof(BasePlugin).Assembly.Location });
-            var owner = new OwnerApplication(1, AlrinorConstants.EZ4DAppName);
-            string config = Path.Combine(Path.GetDirectoryName(typeof(HWModelWrp).Assembly.Location), AlrinorConstants.EZ4DAHMConfigFile);
-            var hardware = (HWModelWrp)manager.CreatePlugin("HWModelWrp", owner);
-            hardware.sExternalAHMConfigFile = config;
-            var camera = (CameraHWModel)manager.CreatePlugin("CameraHWModel", owner);
-            camera.ExternalAhmConfigFile = config;
-            typeof(CameraHWModel).GetField("_hardware", Any).SetValue(camera, hardware);
-            Assert.True(camera.InitialiseImageSource());
+            PluginManager manager;
+            Mock<IFrameworkServices> services;
+            OwnerApplication owner;
+            Part024StartTests.CameraPlugins(new UserManager(), gui.Object, out manager, out services, out owner);
             var preferences = (PreferencesView)manager.CreatePlugin("PreferencesView", owner);
             preferences.AddMagnificationPage(page.Object, delegate { });
             preferences.Activate();

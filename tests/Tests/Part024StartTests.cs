@@ -15,22 +15,22 @@ namespace VelmeTro.Tests
         const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance;
         readonly UserManager users = new UserManager();
 
-        /// <summary>LAS EZ with the simulated camera (an MC1 by its name) connected, as its plug-ins create it.</summary>
-        LASEZ LasEzWithCamera()
+        /// <summary>The plug-ins as LAS EZ creates them, with the simulated camera (an MC1 by its name, 6.45 um pixels) connected.</summary>
+        internal static CameraHWModel CameraPlugins(UserManager users, IGUIManager gui, out PluginManager manager, out Mock<IFrameworkServices> services, out OwnerApplication owner)
         {
             var folders = new TestServices();
             typeof(UserManager).GetField("userPrefsFile", Any).SetValue(users, Path.Combine(folders.UserAppDataPath, "User Preferences.xml"));
-            var manager = new PluginManager();
-            var services = new Mock<IFrameworkServices>();
+            manager = new PluginManager();
+            services = new Mock<IFrameworkServices>();
             services.Setup(s => s.PluginManager).Returns(manager);
             services.Setup(s => s.UserManager).Returns(users);
-            services.Setup(s => s.GUIManager).Returns(new Mock<IGUIManager>().Object);
+            services.Setup(s => s.GUIManager).Returns(gui);
             services.Setup(s => s.CommonAppDataPath).Returns(folders.CommonAppDataPath);
             services.Setup(s => s.UserAppDataPath).Returns(folders.UserAppDataPath);
             typeof(PluginManager).GetField("framework", Any).SetValue(manager, services.Object);
             typeof(PluginManager).GetMethod("AddNewPlugin", Any).Invoke(manager, new object[] { typeof(BasePlugin).Assembly.Location });
 
-            var owner = new OwnerApplication(1, AlrinorConstants.EZ4DAppName);
+            owner = new OwnerApplication(1, AlrinorConstants.EZ4DAppName);
             string config = Path.Combine(Path.GetDirectoryName(typeof(HWModelWrp).Assembly.Location), AlrinorConstants.EZ4DAHMConfigFile);
             var hardware = (HWModelWrp)manager.CreatePlugin("HWModelWrp", owner);
             hardware.sExternalAHMConfigFile = config;
@@ -38,6 +38,16 @@ namespace VelmeTro.Tests
             camera.ExternalAhmConfigFile = config;
             typeof(CameraHWModel).GetField("_hardware", Any).SetValue(camera, hardware);
             Assert.True(camera.InitialiseImageSource());
+            return camera;
+        }
+
+        /// <summary>LAS EZ with the simulated camera connected, as its plug-ins create it.</summary>
+        LASEZ LasEzWithCamera()
+        {
+            PluginManager manager;
+            Mock<IFrameworkServices> services;
+            OwnerApplication owner;
+            CameraHWModel camera = CameraPlugins(users, new Mock<IGUIManager>().Object, out manager, out services, out owner);
 
             var lasez = new LASEZ();
             typeof(BasePlugin).GetField("theFramework", Any).SetValue(lasez, services.Object);

@@ -111,5 +111,32 @@ namespace VelmeTro.Tests
             Assert.True((bool)typeof(LASEZ).GetField("_showCameraSettingsOnShutdown", Any).GetValue(lasez));
             Assert.False((bool)typeof(LASEZ).GetMethod("IsShutdownPageRequired", Any).Invoke(lasez, null));
         }
+
+        /// <summary>
+        /// The calibration distance line is dragged on the live viewer while Preferences is open, so the dialog
+        /// must leave the main window to the mouse: the menu click returns with the dialog still open.
+        /// </summary>
+        [Fact]
+        public void PreferencesStayOpenWithoutHoldingTheMainWindow()
+        {
+            var options = new ToolStripMenuItem("Options");
+            PreferencesView view = ActivePreferences(options);
+            int stored = 0;
+            view.AddTabPage(new TabPage("Magnification"), delegate { stored++; });
+            Form dialog = null;
+            // A dialog that held the main window would only return here once this timer closed it.
+            var timer = new Timer { Interval = 1000 };
+            timer.Tick += delegate { timer.Stop(); foreach (Form f in Application.OpenForms) if (f.Owner == mainForm) f.Close(); };
+            timer.Start();
+
+            options.DropDownItems[0].PerformClick();
+            timer.Dispose();
+
+            foreach (Form f in Application.OpenForms) if (f.Owner == mainForm && f.Visible) dialog = f;
+            Assert.NotNull(dialog);
+            Assert.Equal(0, stored);
+            ((Button)dialog.AcceptButton).PerformClick();
+            Assert.Equal(1, stored);
+        }
     }
 }
