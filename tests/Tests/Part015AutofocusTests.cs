@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
 using Moq;
@@ -26,16 +25,7 @@ namespace VelmeTro.Tests
             var viewer = new Mock<IImageViewer>();
             viewer.SetupProperty(v => v.State);
             gui.Setup(g => g.ImageViewer).Returns(viewer.Object);
-            var manager = new PluginManager();
-            var services = new Mock<IFrameworkServices>();
-            services.Setup(s => s.PluginManager).Returns(manager);
-            services.Setup(s => s.GUIManager).Returns(gui.Object);
-            var users = new Mock<IUserManager>();
-            users.Setup(u => u.GetUserPreference(It.IsAny<string>(), It.IsAny<object>(), It.IsAny<string>())).Returns((string n, object value, string p) => value);
-            services.Setup(s => s.UserManager).Returns(users.Object);
-            services.Setup(s => s.CommonAppDataPath).Returns(Path.GetDirectoryName(typeof(HWModelWrp).Assembly.Location));
-            typeof(PluginManager).GetField("framework", Any).SetValue(manager, services.Object);
-            typeof(PluginManager).GetMethod("AddNewPlugin", Any).Invoke(manager, new object[] { typeof(BasePlugin).Assembly.Location });
+            var manager = Part015MicTests.StandPlugins(gui.Object);
 
             var module = (AutoFocusMod)manager.CreatePlugin("AutoFocusMod", new OwnerApplication(1, "AutofocusTest"));
             var view = (AutoFocusView)typeof(AutoFocusMod).GetField("m_view", Any).GetValue(module);

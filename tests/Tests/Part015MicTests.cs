@@ -31,6 +31,25 @@ namespace VelmeTro.Tests
             return done();
         }
 
+        /// <summary>
+        /// A plug-in manager holding the library's plug-ins in a framework with the given GUI, whose preferences answer
+        /// their defaults and whose common data folder holds the simulated stand's ahmconfig.xml (beside the library).
+        /// </summary>
+        internal static PluginManager StandPlugins(IGUIManager gui)
+        {
+            var manager = new PluginManager();
+            var services = new Mock<IFrameworkServices>();
+            services.Setup(s => s.PluginManager).Returns(manager);
+            services.Setup(s => s.GUIManager).Returns(gui);
+            var users = new Mock<IUserManager>();
+            users.Setup(u => u.GetUserPreference(It.IsAny<string>(), It.IsAny<object>(), It.IsAny<string>())).Returns((string n, object value, string p) => value);
+            services.Setup(s => s.UserManager).Returns(users.Object);
+            services.Setup(s => s.CommonAppDataPath).Returns(Path.GetDirectoryName(typeof(HWModelWrp).Assembly.Location));
+            typeof(PluginManager).GetField("framework", Any).SetValue(manager, services.Object);
+            typeof(PluginManager).GetMethod("AddNewPlugin", Any).Invoke(manager, new object[] { typeof(BasePlugin).Assembly.Location });
+            return manager;
+        }
+
         [Fact]
         public void MicroscopePanelMovesTheStageAndTheFocusAndShowsWhereTheyStop()
         {
@@ -38,17 +57,7 @@ namespace VelmeTro.Tests
             IntPtr handle = mainForm.Handle;
             var gui = new Mock<IGUIManager>();
             gui.Setup(g => g.GetMainForm()).Returns(mainForm);
-            var manager = new PluginManager();
-            var services = new Mock<IFrameworkServices>();
-            services.Setup(s => s.PluginManager).Returns(manager);
-            services.Setup(s => s.GUIManager).Returns(gui.Object);
-            var users = new Mock<IUserManager>();
-            users.Setup(u => u.GetUserPreference(It.IsAny<string>(), It.IsAny<object>(), It.IsAny<string>())).Returns((string n, object value, string p) => value);
-            services.Setup(s => s.UserManager).Returns(users.Object);
-            // the simulated stand's ahmconfig.xml lies beside the library
-            services.Setup(s => s.CommonAppDataPath).Returns(Path.GetDirectoryName(typeof(HWModelWrp).Assembly.Location));
-            typeof(PluginManager).GetField("framework", Any).SetValue(manager, services.Object);
-            typeof(PluginManager).GetMethod("AddNewPlugin", Any).Invoke(manager, new object[] { typeof(BasePlugin).Assembly.Location });
+            var manager = StandPlugins(gui.Object);
 
             var module = (MicControlModule)manager.CreatePlugin("MicControlModule", new OwnerApplication(1, "MicTest"));
             RALVONOControlPanel panel = module.StagePositionPanel;
