@@ -902,6 +902,7 @@ namespace VelmeTro.Framework
                 null, // no image
                 SecondMonitorSupport, // for method calling
                 Keys.F5);
+            _fullScreen.ShortcutKeys = Keys.F5; // Mono's constructor drops its keys
 
             _screen = Screen.PrimaryScreen;
             _optionsMenuItem.DropDownItems.Add(_fullScreen);
