@@ -755,17 +755,17 @@ namespace VelmeTro.Framework
 
             string currentFolder = folderViewControl.SelectedFolder;
 
-            // The default path gets a trailing backslash so it matches the tree's selected path in
+            // The default path gets a trailing separator so it matches the tree's selected path in
             // the comparison below.
-            if (!defaultFolder.EndsWith(@"\"))
-                defaultFolder = defaultFolder + @"\";
+            if (!defaultFolder.EndsWith(Path.DirectorySeparatorChar.ToString()))
+                defaultFolder = defaultFolder + Path.DirectorySeparatorChar;
 
             // When the default folder is already selected, no navigation happens and no event
             // fires.
             if (currentFolder == defaultFolder)
                 return;
 
-            // The stored path is passed as it was saved, without the added backslash.
+            // The stored path is passed as it was saved, without the added separator.
             folderViewControl.ExpandTofolder(imagePrefs.CurrentDefaultFolderLocation);
             FolderDoubleClicked(this, new DirectoryBrowserEventArgs(imagePrefs.CurrentDefaultFolderLocation));
         }

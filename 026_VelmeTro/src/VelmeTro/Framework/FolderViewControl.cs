@@ -432,7 +432,7 @@ namespace VelmeTro.Framework
 					myComputerNode.Nodes.Add(childNode);
 					SetNodeTag(childNode,path);
 
-					GetSubDirectoryNodes(childNode, path + @"\", false);
+					GetSubDirectoryNodes(childNode, (string)childNode.Tag, false);
 				}
 
 				GetSubDirectoryNodes(deskTopNode, DeskTopPath, false);
@@ -841,9 +841,9 @@ namespace VelmeTro.Framework
 			}
 			string parentPath = selectedNode.Tag as string;
 			string folderNamePath = parentPath;
-			if (folderNamePath != null && !folderNamePath.EndsWith(@"\"))
+			if (folderNamePath != null && !folderNamePath.EndsWith(Path.DirectorySeparatorChar.ToString()))
 			{
-				folderNamePath = folderNamePath + @"\";
+				folderNamePath = folderNamePath + Path.DirectorySeparatorChar;
 			}
 
 			string folderName = "New Folder";
@@ -956,11 +956,11 @@ namespace VelmeTro.Framework
 
 			string selectedPath = selectedNode.Tag as string;
 			string parentPath = selectedNode.Parent.Tag as string;
-			if (parentPath != null && !parentPath.EndsWith(@"\"))
+			if (parentPath != null && !parentPath.EndsWith(Path.DirectorySeparatorChar.ToString()))
 			{
-				parentPath = parentPath + @"\";
+				parentPath = parentPath + Path.DirectorySeparatorChar;
 			}
-			parentPath = parentPath + folderName + @"\";
+			parentPath = parentPath + folderName + Path.DirectorySeparatorChar;
 
 			try 
 			{
@@ -1117,9 +1117,9 @@ namespace VelmeTro.Framework
 
 			if (folderName != null && treeViewInitialised)
 			{
-				if (!folderName.EndsWith(@"\"))
+				if (!folderName.EndsWith(Path.DirectorySeparatorChar.ToString()))
 				{
-					folderName = folderName +  @"\";
+					folderName = folderName +  Path.DirectorySeparatorChar;
 				}
 				
 				TreeNode node = FindNodeFromPath(folderName);
