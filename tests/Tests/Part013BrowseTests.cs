@@ -1,7 +1,10 @@
 using System;
+using System.Drawing;
+using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
 using VelmeTro.Framework;
+using VelmeTro.GUI;
 using Xunit;
 
 namespace VelmeTro.Tests
@@ -31,6 +34,29 @@ namespace VelmeTro.Tests
                 var key = Message.Create(form.Handle, 0x100 /* WM_KEYDOWN */, (IntPtr)Keys.F5, IntPtr.Zero);
                 form.PreProcessMessage(ref key);
                 Assert.False(fullScreen.Checked);
+            }
+        }
+
+        [Fact]
+        public void ImageSizeCalShowsWidthByHeight()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "h013size" + Guid.NewGuid().ToString("N") + ".bmp");
+            using (var bitmap = new Bitmap(640, 480)) bitmap.Save(file, System.Drawing.Imaging.ImageFormat.Bmp);
+            try
+            {
+                using (var browse = new BrowseControl(null))
+                {
+                    browse.FileInfoPanel.PanelState = ControlPanelState.Extended;
+                    browse.CurrentImageFile = file;
+                    browse.UpdateDisplayedFileInfo();
+                    var text = (RALVONOTextBox)typeof(BrowseControl).GetField("ralvonoTextBoxImSizeCal", Any).GetValue(browse);
+                    Assert.Equal("640 x 480 Pixels", text.Text);
+                }
+            }
+            finally
+            {
+                File.Delete(file);
+                File.Delete(file + ".xml");
             }
         }
     }

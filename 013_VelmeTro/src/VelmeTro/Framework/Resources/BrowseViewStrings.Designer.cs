@@ -228,7 +228,7 @@ namespace VelmeTro.Framework.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Times recalled.
+        ///   Looks up a localized string similar to x.
         /// </summary>
         internal static string Times {
             get {
