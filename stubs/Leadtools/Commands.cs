@@ -281,6 +281,10 @@ namespace Leadtools.ImageProcessing.Color
             double sf = (1000 + saturation) / 1000.0, vf = (1000 + intensity) / 1000.0;
             RasterCommand.ForEachPixel(image, (ref int r, ref int g, ref int b) =>
             {
+                // Saturation as in HSI: each channel moves towards the pixel's intensity (the mean of the three),
+                // which stays; the saturation, 1 - min / intensity, goes no higher than 1.
+                double i = (r + g + b) / 3.0, lo = Math.Min(r, Math.Min(g, b)), k = lo < i ? Math.Min(sf, i / (i - lo)) : 1;
+                r = (int)Math.Round(i + (r - i) * k); g = (int)Math.Round(i + (g - i) * k); b = (int)Math.Round(i + (b - i) * k);
                 double max = Math.Max(r, Math.Max(g, b)), min = Math.Min(r, Math.Min(g, b));
                 double v = max, s = max == 0 ? 0 : (max - min) / max, h = 0;
                 if (max != min)
@@ -290,7 +294,6 @@ namespace Leadtools.ImageProcessing.Color
                     else h = 60 * (4 + (r - g) / (max - min));
                 }
                 h = ((h + hueShift) % 360 + 360) % 360;
-                s = Math.Min(1, s * sf);
                 v = Math.Min(255, v * vf);
                 double c = v * s, x = c * (1 - Math.Abs(h / 60 % 2 - 1)), m = v - c;
                 double rr, gg, bb;
