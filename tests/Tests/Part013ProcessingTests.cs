@@ -53,5 +53,20 @@ namespace VelmeTro.Tests
                 Assert.Equal(Color.FromArgb(170, 170, 170).ToArgb(), bmp.GetPixel(1, 0).ToArgb());
             }
         }
+
+        [Fact]
+        public void TheProcessingPanelsHoldTheirControlsAtTheTabsWidth()
+        {
+            // The Processing step's tab page is 288 pixels wide (1280 x 1024 screen); its layout gives each panel that width.
+            LASProcessingCtrl ctrl = EducationalProcessing();
+            ctrl.TabPage.Width = 288;
+            Call(Get(ctrl.TabPage, "tabPageLayout"), "RefreshPositioning");
+            // Convert to colour is hidden in LAS EZ.
+            foreach (Control panel in ctrl.TabPage.Controls)
+            {
+                Assert.Equal(288, panel.Width);
+                foreach (Control c in panel.Controls.Cast<Control>().Where(c => c.Name != "" && c.Name != "convertToColour")) Assert.True(c.Right <= panel.Width - 6, panel.Text + ": " + c.Name + " ends at " + c.Right);
+            }
+        }
     }
 }
