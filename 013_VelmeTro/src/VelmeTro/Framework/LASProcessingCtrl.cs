@@ -817,10 +817,10 @@ namespace VelmeTro.Framework
 
 		private void viewer_RubberBandChanged(object sender, RubberBandChangedEventArgs e)
 		{
-			cropRegionLabel.Text = String.Format(BasicProcessingViewStrings.cropSizeInfo, e.RubberBand.Width, 
-			                                                               e.RubberBand.Height, 
-			                                                               e.RubberBand.Left, 
-			                                                               e.RubberBand.Top);
+			cropRegionLabel.Text = String.Format(BasicProcessingViewStrings.cropSizeInfo, e.RubberBand.Left, 
+			                                                               e.RubberBand.Top, 
+			                                                               e.RubberBand.Width, 
+			                                                               e.RubberBand.Height);
 			LASImageViewerControl viewer = theFramework.GUIManager.ImageViewer as LASImageViewerControl;
 			AllowFinish(viewer);
 		}
