@@ -318,7 +318,7 @@ namespace AxLTRASTERVIEWLib
         protected override void OnKeyDown(KeyEventArgs e)
         {
             base.OnKeyDown(e);
-            if (Overlay != null) Overlay.KeyDown(e.KeyCode);
+            if (Overlay != null) Overlay.KeyDown(e.KeyData);
             _sink.KeyDown((short)e.KeyCode, Shift(e.Modifiers));
         }
 

@@ -68,5 +68,60 @@ namespace VelmeTro.Tests
                 foreach (Control c in panel.Controls.Cast<Control>().Where(c => c.Name != "" && c.Name != "convertToColour")) Assert.True(c.Right <= panel.Width - 6, panel.Text + ": " + c.Name + " ends at " + c.Right);
             }
         }
+
+        [Fact]
+        public void PastingLinesKeepsAtMostFive()
+        {
+            // A still image in the LEAD viewer, the Annotation tab shown and "Show lines" ticked (the mode draws lines).
+            var viewer = new AxLEADRasterView { Size = new Size(640, 480) };
+            var mainForm = new Form();
+            mainForm.Controls.Add(viewer);
+            viewer.CreateControl();
+            viewer.Raster.SetDIB(new RasterImage(new Bitmap(640, 480)).ToDib(RasterConvertToDibType.BitmapInfoHeader).ToInt32());
+            var imageViewer = new Mock<IImageViewer>();
+            imageViewer.Setup(v => v.LeadViewer).Returns(viewer);
+            imageViewer.Setup(v => v.DxViewer).Returns(new VelmeTro.Framework.DisplayEngine.ImageOverlayViewer());
+            imageViewer.Setup(v => v.ImageGallery).Returns(new Mock<IImageGallery>().Object);
+            imageViewer.Setup(v => v.State).Returns(ImageViewerState.StillImage);
+            var gui = new Mock<IGUIManager> { DefaultValue = DefaultValue.Mock };
+            gui.Setup(g => g.ImageViewer).Returns(imageViewer.Object);
+            gui.Setup(g => g.GetMainForm()).Returns(mainForm);
+            PluginManager manager;
+            Mock<IFrameworkServices> services;
+            OwnerApplication owner;
+            Part024StartTests.CameraPlugins(new UserManager(), gui.Object, out manager, out services, out owner);
+            var module = (AnnotationModule)manager.CreatePlugin("AnnotationModule", owner);
+            DateTime created = DateTime.Now;
+            module.Activate();
+            object view = Get(module, "ProcessView");
+            Call(view, "annotationTabPageProvider_OnTabPageActivated", null, EventArgs.Empty);
+            ((CheckBox)Get(Get(view, "_annotationControl"), "LineShowCheckBox")).Checked = true;
+
+            // Four lines drawn with the mouse, two of them selected (as by clicks in Edit mode), Ctrl+C and Ctrl+V on the viewer.
+            MethodInfo down = typeof(Control).GetMethod("OnMouseDown", Any), up = typeof(Control).GetMethod("OnMouseUp", Any);
+            MethodInfo move = typeof(Control).GetMethod("OnMouseMove", Any), key = typeof(Control).GetMethod("OnKeyDown", Any);
+            for (int y = 100; y <= 400; y += 100)
+            {
+                down.Invoke(viewer, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 50, y, 0) });
+                move.Invoke(viewer, new object[] { new MouseEventArgs(MouseButtons.Left, 0, 300, y, 0) });
+                up.Invoke(viewer, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 300, y, 0) });
+            }
+            object annotations = Get(module, "_annotationManager");
+            var container = (LTANNLib.LEADRasterAnnotationClass)Get(annotations, "AnnotationContainer");
+            int[] lines = (int[])Call(annotations, "GetAllUserLines", false);
+            Assert.Equal(4, lines.Length);
+            container.AnnSetSelected(lines[0], true, false);
+            container.AnnSetSelected(lines[1], true, false);
+            key.Invoke(viewer, new object[] { new KeyEventArgs(Keys.Control | Keys.C) });
+            key.Invoke(viewer, new object[] { new KeyEventArgs(Keys.Control | Keys.V) });
+
+            // Five lines stay, and the viewer's mouse is taken (a click shows the limit message).
+            Assert.Equal(5, Call(annotations, "GetLineAnnotationCount"));
+            Assert.True((bool)Get(Get(module, "_mouseEventInterceptor"), "Enabled"));
+            // The panel's text boxes submit once 2 s after they are made (RALVONOTextBox.AutoSubmit): a user closes later.
+            for (DateTime until = created.AddSeconds(2.5); DateTime.Now < until; System.Threading.Thread.Sleep(20)) Application.DoEvents();
+            module.Destroy();
+            mainForm.Dispose();
+        }
     }
 }
