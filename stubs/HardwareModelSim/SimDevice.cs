@@ -410,13 +410,14 @@ namespace HardwareSim
 			Z.Defined[4099] = 50000; Z.Names[4099] = "Z-UPPER";
 			zdrive.AddIf(0x110, Z);
 			// objectives and cubes as the stand describes them: an array (PROP_OBJECTIVES, PROP_ILTURRET_CUBES) of
-			// entries holding one set of properties (PROP_OBJECTIVE, PROP_ILTURRET_CUBE)
+			// entries holding one set of properties (PROP_OBJECTIVE, PROP_ILTURRET_CUBE); the magnification is a number
+			// given as text, as the stand gives it (the program reads it as text and parses it)
 			SimUnit nose = mic.Add(new SimUnit("nosepiece", 4100, Motorized, Coded));
 			Nosepiece = new SimAxis(nose, 1, Magnifications.Length, 3, 1) { MetricsId = 3 };
 			List<SimValue> objs = new List<SimValue>();
 			foreach (double mag in Magnifications)
 			{
-				objs.Add(Entry(4098, new SimProperty(4099, SimKind.Float, mag),
+				objs.Add(Entry(4098, new SimProperty(4099, SimKind.String, mag.ToString(CultureInfo.InvariantCulture)),
 					new SimProperty(4101, SimKind.Float, Math.Min(0.95, 0.02 * mag + 0.05)),
 					new SimProperty(4100, SimKind.String, "SIM " + mag + "x")));
 			}

@@ -113,7 +113,7 @@ namespace VelmeTro.Tests
             position.SetControlValue(5);
             Properties entry = ((PropertyValueProperties)objectives.GetValue(position.GetControlValue() - 1)).GetProperties();
             Properties objective = ((PropertyValueProperties)entry.FindProperty((int)MICPROPID.PROP_OBJECTIVE).GetValue()).GetProperties();
-            Assert.Equal(40.0, ((PropertyValueFloat)objective.FindProperty((int)MICPROPID.PROP_MAGNIFICATION).GetValue()).GetValue());
+            Assert.Equal("40", ((PropertyValueString)objective.FindProperty((int)MICPROPID.PROP_MAGNIFICATION).GetValue()).GetValue());
             // the pattern is magnified: fewer edges per image than at 2.5x
             Assert.True(Sharpness(grabber.GrabImage()) < low);
             position.SetControlValue(3);
