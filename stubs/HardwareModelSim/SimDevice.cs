@@ -64,6 +64,7 @@ namespace HardwareSim
 		SimAsync pending;
 		int target;
 		Timer timer;
+		readonly object stepping = new object();
 
 		public SimAxis(SimUnit unit, int min, int max, int value, int speed)
 		{
@@ -91,17 +92,24 @@ namespace HardwareSim
 				return pending;
 			}
 		}
+		/// <summary>One step and its event at a time, in order: the event's handlers may wait for the window thread
+		/// (so not under this lock, which Halt takes there), and a tick that comes meanwhile is skipped.</summary>
 		void Step(object o)
 		{
-			int v;
-			lock (this)
+			if (!Monitor.TryEnter(stepping)) return;
+			try
 			{
-				if (pending == null) return;
-				Value += Math.Max(-Speed, Math.Min(Speed, target - Value));
-				v = Value;
-				if (Value == target) { pending.State = 1; End(); }
+				int v;
+				lock (this)
+				{
+					if (pending == null) return;
+					Value += Math.Max(-Speed, Math.Min(Speed, target - Value));
+					v = Value;
+					if (Value == target) { pending.State = 1; End(); }
+				}
+				Unit.Raise(0x100, v);
 			}
-			Unit.Raise(0x100, v);
+			finally { Monitor.Exit(stepping); }
 		}
 		void End()
 		{

@@ -1,5 +1,6 @@
 using System;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using Moq;
 using VelmeTro.Framework;
@@ -40,6 +41,36 @@ namespace VelmeTro.Tests
                 Assert.Equal(10, turret[3].Magnification);
                 Assert.Equal(20, turret[4].Magnification);
                 Assert.StartsWith("10x/", turret[3].Description);
+            });
+        }
+
+        static void Press(Control button, string handler)
+        {
+            typeof(Control).GetMethod(handler, Any).Invoke(button, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0) });
+        }
+
+        [Fact]
+        public void StageArrowsLeaveThePanelWhereTheStageStops()
+        {
+            WithMicControl((module, panel) =>
+            {
+                var stage = (VelmeTro.Framework.MicControl.Stage)typeof(MicControlModule).GetField("stage", Any).GetValue(module);
+                var x = (TextBox)panel.Controls.Find("txtXPosition", true)[0];
+                var view = typeof(MicControlModule).GetField("micControlView", Any).GetValue(module);
+                object control = view.GetType().GetProperty("StagePositionControl").GetValue(view);
+                for (int i = 0; i < 20; i++)
+                {
+                    var arrow = (Control)control.GetType().GetField(i % 2 == 0 ? "btnStgRight" : "btnStgLeft", Any).GetValue(control);
+                    // the window thread, busy between its messages as with the live image on, answers the events late
+                    Press(arrow, "OnMouseDown");
+                    for (int t = 0; t < 3 + i % 4; t++) { Application.DoEvents(); Thread.Sleep(40); }
+                    Press(arrow, "OnMouseUp");
+                    // the panel and MicControl come to where the stand stopped (up to 2 s), and stay there
+                    Func<bool> there = () => !SimWorld.X.Moving && Math.Abs(stage.PositionX - SimWorld.X.Value) < 0.5 && x.Text == (SimWorld.X.Value / 1000.0).ToString("0.##");
+                    for (int t = 0; t < 50 && !there(); t++) { Application.DoEvents(); Thread.Sleep(40); }
+                    for (int t = 0; t < 5; t++) { Application.DoEvents(); Thread.Sleep(40); }
+                    Assert.True(there(), "drive " + i + ": stand " + SimWorld.X.Value + " um, MicControl " + stage.PositionX + " um, panel " + x.Text + " mm");
+                }
             });
         }
     }
