@@ -64,6 +64,7 @@ namespace HardwareSim
 		SimAsync pending;
 		int target;
 		Timer timer;
+		readonly object stepping = new object();
 
 		public SimAxis(SimUnit unit, int min, int max, int value, int speed)
 		{
@@ -91,17 +92,24 @@ namespace HardwareSim
 				return pending;
 			}
 		}
+		/// <summary>One step and its event at a time, in order: the event's handlers may wait for the window thread
+		/// (so not under this lock, which Halt takes there), and a tick that comes meanwhile is skipped.</summary>
 		void Step(object o)
 		{
-			int v;
-			lock (this)
+			if (!Monitor.TryEnter(stepping)) return;
+			try
 			{
-				if (pending == null) return;
-				Value += Math.Max(-Speed, Math.Min(Speed, target - Value));
-				v = Value;
-				if (Value == target) { pending.State = 1; End(); }
+				int v;
+				lock (this)
+				{
+					if (pending == null) return;
+					Value += Math.Max(-Speed, Math.Min(Speed, target - Value));
+					v = Value;
+					if (Value == target) { pending.State = 1; End(); }
+				}
+				Unit.Raise(0x100, v);
 			}
-			Unit.Raise(0x100, v);
+			finally { Monitor.Exit(stepping); }
 		}
 		void End()
 		{
@@ -410,13 +418,14 @@ namespace HardwareSim
 			Z.Defined[4099] = 50000; Z.Names[4099] = "Z-UPPER";
 			zdrive.AddIf(0x110, Z);
 			// objectives and cubes as the stand describes them: an array (PROP_OBJECTIVES, PROP_ILTURRET_CUBES) of
-			// entries holding one set of properties (PROP_OBJECTIVE, PROP_ILTURRET_CUBE)
+			// entries holding one set of properties (PROP_OBJECTIVE, PROP_ILTURRET_CUBE); the magnification is a number
+			// given as text, as the stand gives it (the program reads it as text and parses it)
 			SimUnit nose = mic.Add(new SimUnit("nosepiece", 4100, Motorized, Coded));
 			Nosepiece = new SimAxis(nose, 1, Magnifications.Length, 3, 1) { MetricsId = 3 };
 			List<SimValue> objs = new List<SimValue>();
 			foreach (double mag in Magnifications)
 			{
-				objs.Add(Entry(4098, new SimProperty(4099, SimKind.Float, mag),
+				objs.Add(Entry(4098, new SimProperty(4099, SimKind.String, mag.ToString(CultureInfo.InvariantCulture)),
 					new SimProperty(4101, SimKind.Float, Math.Min(0.95, 0.02 * mag + 0.05)),
 					new SimProperty(4100, SimKind.String, "SIM " + mag + "x")));
 			}
