@@ -20,21 +20,21 @@ namespace VelmeTro.Tests
         private const int WM_LBUTTONDOWN = 0x0201, WM_LBUTTONUP = 0x0202;
 
         /// <summary>A left click at (x, y) of the control, through its window procedure.</summary>
-        private static void Click(Control control, int x, int y)
+        internal static void Click(Control control, int x, int y)
         {
             WindowsAPI.SendMessage(control.Handle, WM_LBUTTONDOWN, 1, Tools.MAKEWPARAM(x, y));
             WindowsAPI.SendMessage(control.Handle, WM_LBUTTONUP, 0, Tools.MAKEWPARAM(x, y));
         }
 
         /// <summary>Runs action once, after delay, inside whatever message loop is then running.</summary>
-        private static void Later(int delay, Action action)
+        internal static void Later(int delay, Action action)
         {
             var timer = new Timer { Interval = delay };
             timer.Tick += (s, e) => { timer.Stop(); timer.Dispose(); action(); };
             timer.Start();
         }
 
-        private static RALVONOMessageBox OpenMessageBox()
+        internal static RALVONOMessageBox OpenMessageBox()
         {
             return Application.OpenForms.OfType<RALVONOMessageBox>().FirstOrDefault();
         }

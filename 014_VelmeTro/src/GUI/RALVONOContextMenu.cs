@@ -74,6 +74,10 @@ namespace VelmeTro.GUI
 			// nDummy only receives the value TrackPopup returns by reference; it is not read
 			// afterwards.
 			int	nDummy = 0;
+            // The opener (or its child) still holds the mouse capture of the click that opened
+            // the menu; taking and releasing it here lets the menu receive the next click.
+            control.Capture = true;
+            control.Capture = false;
             // Visible reads true from here until TrackPopup returns.
             isVisible = true;
 			m_PopupMenu.TrackPopup(pointScreen, new Point( 0, 0 ), m_MenuCommands, 0, false, null, true, ref nDummy);

@@ -1,0 +1,95 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.InteropServices;
+using System.Windows.Forms;
+using VelmeTro.Framework;
+using VelmeTro.General;
+using VelmeTro.GUI;
+using VelmeTro.SubControls;
+using VelmeTro.Win32;
+using Xunit;
+
+namespace VelmeTro.Tests
+{
+    /// <summary>The gallery and dialogs of part 014 as the viewer's gallery (013) uses them, under Xvfb.</summary>
+    public class Part014GalleryTests
+    {
+        const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance;
+
+        [DllImport("libX11.so.6")] static extern IntPtr XOpenDisplay(IntPtr name);
+        [DllImport("libX11.so.6")] static extern int XSendEvent(IntPtr display, IntPtr window, bool propagate, IntPtr mask, long[] xevent);
+        [DllImport("libX11.so.6")] static extern int XCloseDisplay(IntPtr display);
+
+        /// <summary>A left click at (x, y) of the control as the X server hands it to the program (motion, press, release).</summary>
+        static void XClick(Control control, int x, int y)
+        {
+            IntPtr display = XOpenDisplay(IntPtr.Zero);
+            foreach (int type in new[] { 6, 4, 5 })
+            {
+                var xevent = new long[24]; // XMotionEvent, XButtonEvent: type, window, x|y, state|button, same_screen
+                xevent[0] = type; xevent[4] = (long)control.Handle; xevent[8] = x | (long)y << 32;
+                xevent[10] = type == 6 ? 0 : (type == 5 ? 0x100 : 0) | 1L << 32; xevent[11] = 1;
+                XSendEvent(display, control.Handle, false, IntPtr.Zero, xevent);
+            }
+            XCloseDisplay(display);
+        }
+
+        /// <summary>The gallery of the viewer, docked at the bottom of a form: an image in view, then more imported.</summary>
+        static ImageGalleryControl GalleryWith(Form form, int images)
+        {
+            string folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "part014-" + Guid.NewGuid().ToString("N"))).FullName;
+            var files = Enumerable.Range(0, images).Select(i => Path.Combine(folder, "image" + i + ".png")).ToList();
+            foreach (string file in files)
+                using (var bitmap = new Bitmap(64, 48))
+                using (Graphics g = Graphics.FromImage(bitmap))
+                {
+                    g.Clear(Color.Red);
+                    bitmap.Save(file);
+                }
+            var gallery = new ImageGalleryControl { Dock = DockStyle.Bottom };
+            form.Controls.Add(gallery);
+            form.Show();
+            gallery.Add(files[0]);
+            WaitFor(gallery, 1);
+            gallery.AddFilesFromList(files.Skip(1).ToList());
+            WaitFor(gallery, images);
+            Assert.Equal(images, gallery.Thumbnails.Count);
+            return gallery;
+        }
+
+        static void WaitFor(RALVONOGallery gallery, int thumbnails)
+        {
+            for (DateTime until = DateTime.Now.AddSeconds(20); gallery.Thumbnails.Count < thumbnails && DateTime.Now < until; System.Threading.Thread.Sleep(20))
+                Application.DoEvents();
+        }
+
+        [Fact]
+        public void AThumbnailsMenuRunsTheItemClickedFirst()
+        {
+            using (var form = new Form { Size = new Size(700, 300) })
+            {
+                ImageGalleryControl gallery = GalleryWith(form, 4);
+                var panel = (Control)typeof(RALVONOGallery).GetField("Panel", Any).GetValue(gallery);
+                RALVONOContextMenu menu = gallery.Thumbnails[0].RALVONOContextMenu;
+                Part014Tests.Later(300, () =>
+                {
+                    object popup = typeof(RALVONOContextMenu).GetField("m_PopupMenu", Any).GetValue(menu);
+                    var dropDown = (ToolStripDropDown)typeof(PopupMenu).GetField("m_DropDown", Any).GetValue(popup);
+                    ToolStripItem selectAll = dropDown.Items[0];
+                    XClick(dropDown, selectAll.Bounds.X + 10, selectAll.Bounds.Y + selectAll.Height / 2);
+                });
+                // a menu the click did not reach is closed after a while
+                Part014Tests.Later(2000, () => menu.Hide());
+
+                // the right click on the first thumbnail that opens the menu
+                WindowsAPI.SendMessage(panel.Handle, 0x0204, 2, Tools.MAKEWPARAM(20, 20));
+                WindowsAPI.SendMessage(panel.Handle, 0x0205, 0, Tools.MAKEWPARAM(20, 20));
+
+                Assert.Equal(4, gallery.SelectedItems.Count);
+            }
+        }
+    }
+}
