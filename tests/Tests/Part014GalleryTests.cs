@@ -22,6 +22,7 @@ namespace VelmeTro.Tests
         [DllImport("libX11.so.6")] static extern IntPtr XOpenDisplay(IntPtr name);
         [DllImport("libX11.so.6")] static extern int XSendEvent(IntPtr display, IntPtr window, bool propagate, IntPtr mask, long[] xevent);
         [DllImport("libX11.so.6")] static extern int XCloseDisplay(IntPtr display);
+        [DllImport("libX11.so.6")] static extern int XSetInputFocus(IntPtr display, IntPtr window, int revertTo, IntPtr time);
 
         /// <summary>A left click at (x, y) of the control as the X server hands it to the program (motion, press, release).</summary>
         static void XClick(Control control, int x, int y)
@@ -90,6 +91,34 @@ namespace VelmeTro.Tests
 
                 Assert.Equal(4, gallery.SelectedItems.Count);
             }
+        }
+
+        [Fact]
+        public void AMessageBoxOverADialogClosesByItsCloseButton()
+        {
+            DialogResult answer = DialogResult.None;
+            using (var dialog = new RALVONOForm { Size = new Size(300, 200) })
+            {
+                Part014Tests.Later(300, () =>
+                {
+                    // the dialog has the keyboard, as the X server gives it (xdotool windowfocus; no window manager)
+                    IntPtr display = XOpenDisplay(IntPtr.Zero);
+                    XSetInputFocus(display, dialog.Handle, 2, IntPtr.Zero);
+                    XCloseDisplay(display);
+                    RALVONOMessageBox box = null;
+                    Part014Tests.Later(300, () =>
+                    {
+                        box = Part014Tests.OpenMessageBox();
+                        Part014Tests.Click(box.Controls.OfType<PictureBox>().Single(p => p.Name == "CloseBtnBox"), 5, 5);
+                    });
+                    // a box the close button did not close is answered OK after a while
+                    Part014Tests.Later(2000, () => { if (!box.IsDisposed && box.Visible) box.DialogResult = DialogResult.OK; });
+                    answer = RALVONOMessageBox.Show(dialog, "The name is not a valid file name.", "Rename", MessageBoxButtons.OKCancel, MessageBoxIcon.Error);
+                    dialog.DialogResult = DialogResult.OK;
+                });
+                dialog.ShowDialog();
+            }
+            Assert.Equal(DialogResult.Cancel, answer);
         }
     }
 }

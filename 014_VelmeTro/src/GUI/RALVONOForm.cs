@@ -434,7 +434,12 @@ namespace VelmeTro.GUI
 
         private void CloseBtnBox_Click(object sender, System.EventArgs e)
         {
-            Close();
+            // A modal form ends by its DialogResult (Mono ignores Close() on a modal form
+            // opened from another modal form).
+            if (Modal)
+                DialogResult = DialogResult.Cancel;
+            else
+                Close();
         }
 
         private void MinimizeBtnBox_MouseMove(object sender, System.Windows.Forms.MouseEventArgs e)
