@@ -120,5 +120,24 @@ namespace VelmeTro.Tests
             }
             Assert.Equal(DialogResult.Cancel, answer);
         }
+
+        [Fact]
+        public void EveryThumbnailInViewIsDrawnWhenMoreAreAddedThanFit()
+        {
+            using (var form = new Form { Size = new Size(700, 300) })
+            {
+                ImageGalleryControl gallery = GalleryWith(form, 8);
+                var panel = (Control)typeof(RALVONOGallery).GetField("Panel", Any).GetValue(gallery);
+                Application.DoEvents();
+                using (var shown = new Bitmap(panel.Width, panel.Height))
+                {
+                    panel.DrawToBitmap(shown, new Rectangle(Point.Empty, panel.Size));
+                    int step = gallery.Thumbnails[0].Width + 1;
+                    // each thumbnail whose middle is in view shows its red image (at the left of its text)
+                    for (int x = step / 2; x < panel.Width; x += step)
+                        Assert.True(Enumerable.Range(0, panel.Height).Any(y => shown.GetPixel(x - step / 4, y).ToArgb() == Color.Red.ToArgb()), "thumbnail at " + x);
+                }
+            }
+        }
     }
 }

@@ -794,6 +794,7 @@ namespace VelmeTro.GUI
 				HScrollbar.LargeChange = Panel.Width;		
 				HScrollbar.SmallChange = m_XStepWidth;
 				HScrollbar.Visible = true;
+				RecalculateHorzThumbnailLocaitons();
 			}
 			ResizeGallery();
 		}
