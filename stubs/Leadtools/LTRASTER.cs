@@ -102,22 +102,25 @@ namespace LTRASTERLib
             Bitmap = LeadHandles.AddBitmap(image);
         }
 
-        /// <summary>Excluding the mask only asks whether the clipboard holds an image (non-zero if so).</summary>
+        // The image Copy put on the clipboard, a bitmap of its own (the raster disposes its bitmap when it
+        // reloads); Mono's Clipboard.GetImage gives null inside one process, so Paste takes this one.
+        static System.Drawing.Bitmap s_Copied;
+
+        /// <summary>Excluding the mask only asks whether an image was copied (non-zero if so).</summary>
         public short Paste(RasterPasteConstants flags)
         {
-            if (!Clipboard.ContainsImage()) return 0;
+            if (s_Copied == null) return 0;
             if (flags == RasterPasteConstants.PasteIsExcludeMask) return 1;
-            using (System.Drawing.Image image = Clipboard.GetImage())
-            {
-                Bitmap = LeadHandles.AddBitmap(new RasterImage(image));
-            }
+            Bitmap = LeadHandles.AddBitmap(new RasterImage(s_Copied));
             return 0;
         }
 
         public short Copy(RasterCopyConstants flags)
         {
             if (Image == null) return 1;
-            Clipboard.SetImage(Image.Bitmap);
+            if (s_Copied != null) s_Copied.Dispose();
+            s_Copied = RasterImage.To24(Image.Bitmap);
+            Clipboard.SetImage(s_Copied);
             return 0;
         }
 
