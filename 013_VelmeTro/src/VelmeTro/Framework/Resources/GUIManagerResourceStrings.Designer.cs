@@ -183,7 +183,7 @@ namespace VelmeTro.Framework.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Would you like to quit the program?.
+        ///   Looks up a localized string similar to Would you like to quit the program.
         /// </summary>
         internal static string quitMessage {
             get {
