@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Drawing.Drawing2D;
 using System.Drawing.Printing;
 using System.Windows.Forms;
 using AxLTRASTERVIEWLib;
@@ -87,11 +88,14 @@ namespace VelmeTro.Framework
 
         private void OnPreview(object sender, EventArgs e)
         {
+            PrintController controller = _model.Document.PrintController;
             using (PrintPreviewDialog dialog = new PrintPreviewDialog())
             {
                 dialog.Document = _model.Document;
                 dialog.ShowDialog();
             }
+            // Mono's preview leaves its preview controller on the document, which Print would then print into.
+            _model.Document.PrintController = controller;
         }
 
         private void OnEditHeader(object sender, EventArgs e)
@@ -178,7 +182,12 @@ namespace VelmeTro.Framework
                     using (StringFormat format = new StringFormat())
                     {
                         format.Alignment = alignments[i];
-                        g.DrawString(Realise(texts[i]), model.Font, brush, line, format);
+                        // From the origin moved to the text's place: Mono's printer graphics leaves out text drawn into a
+                        // layout rectangle and puts text drawn from a point at that point taken in printer points.
+                        GraphicsState state = g.Save();
+                        g.TranslateTransform(line.X + line.Width * i / 2f, line.Y);
+                        g.DrawString(Realise(texts[i]), model.Font, brush, 0, 0, format);
+                        g.Restore(state);
                     }
                 }
             }
