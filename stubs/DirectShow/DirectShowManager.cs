@@ -1,13 +1,18 @@
 // Stand-in for the native DirectShow manager of part 010 (dsm.CDirectShowManager with its filter graph, video
 // renderer and event marshaller, built by 010's C++ half). A plain managed graph: it takes the frames of a basic
 // image stream and hands them to its client while events are connected, else shows the latest one in its window
-// as the windowless video renderer would. It records no movie files and fails to play one (no codecs here).
+// as the windowless video renderer would. It records no movie files; it plays an uncompressed AVI file's frames
+// (no codecs here: another movie fails to play as an unsupported file).
 using System;
 using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
 using System.Runtime.InteropServices;
+using System.Threading;
 using System.Windows.Forms;
 using dsm;
 using VelmeTro.HardwareModel.ImageSource;
+using VelmeTro.Framework;
 using ImageConverter = VelmeTro.HardwareModel.ImageSource.ImageConverter;
 
 /// <summary>DirectShow's filter states (strmif.h).</summary>
@@ -34,12 +39,61 @@ namespace VelmeTro.Imaging
 		private BasicStreamSite site;
 		private IImageStream stream;
 		private Bitmap lastFrame;
+		private string movieFile;
+		private byte[] movie;
+		private int movieFrame;
+		private TimeSpan frameTime, duration;
+		private FILTER_STATE playbackState;
+		private System.Threading.Timer player;
+		private SynchronizationContext playerContext;
+		// the frames handed on in turn: a receiver keeps one until the next comes
+		private readonly HardwareSim.SimFrame[] movieFrames = { new HardwareSim.SimFrame(), new HardwareSim.SimFrame() };
 
 		private DirectShowManager(DirectShowClientBase client) { this.client = client; }
 
 		internal bool EventsConnected { get; set; }
 		internal Control Window { get; set; }
-		internal FILTER_STATE PlaybackState { get; set; }
+		/// <summary>Pausing or stopping stops the frames; the position stays.</summary>
+		internal FILTER_STATE PlaybackState
+		{
+			get { return playbackState; }
+			set
+			{
+				lock (this)
+				{
+					playbackState = value;
+					if (value != FILTER_STATE.State_Running && player != null)
+					{
+						player.Dispose();
+						player = null;
+						movie = null;
+					}
+				}
+			}
+		}
+
+		/// <summary>The movie file played from its start; its frame time and duration from its header.</summary>
+		internal string MovieFile
+		{
+			get { return movieFile; }
+			set
+			{
+				PlaybackState = FILTER_STATE.State_Stopped;
+				movieFile = value;
+				movieFrame = 0;
+				frameTime = value == null ? TimeSpan.Zero : MovieIO.GetFrameTime(File.ReadAllBytes(value));
+				duration = value == null ? TimeSpan.Zero : MovieIO.GetDuration(value);
+			}
+		}
+
+		internal TimeSpan Duration { get { return duration; } }
+
+		/// <summary>The position in seconds: the time of the next frame.</summary>
+		internal double Position
+		{
+			get { return movieFrame * frameTime.TotalSeconds; }
+			set { movieFrame = frameTime > TimeSpan.Zero ? (int)(value / frameTime.TotalSeconds) : 0; }
+		}
 
 		internal static unsafe CDirectShowManager* Create(DirectShowClientBase client)
 		{
@@ -54,6 +108,7 @@ namespace VelmeTro.Imaging
 		internal static unsafe void Destroy(CDirectShowManager* manager)
 		{
 			Of(manager).SetImageStream(null);
+			Of(manager).PlaybackState = FILTER_STATE.State_Stopped;
 			GCHandle.FromIntPtr((IntPtr)manager).Free();
 		}
 
@@ -118,10 +173,61 @@ namespace VelmeTro.Imaging
 			if (disposable != null) disposable.Dispose();
 		}
 
-		/// <summary>No filter graph can be built for a movie file here: playing one fails as for an unsupported file.</summary>
+		/// <summary>
+		/// Plays an uncompressed movie's frames from the position at its frame rate, as the live frames go; at its end
+		/// the playback stops and completes on the caller's thread. Another movie fails as an unsupported file.
+		/// </summary>
 		internal void Play(string file)
 		{
-			throw new NotSupportedException("No DirectShow filters to play " + file);
+			if (PlaybackState == FILTER_STATE.State_Running)
+				return;
+			byte[] data = File.ReadAllBytes(file);
+			using (Image first = MovieIO.GetFrame(data, 0))
+				if (first == null)
+					throw new NotSupportedException("No DirectShow filters to play " + file);
+			lock (this)
+			{
+				movie = data;
+				playerContext = SynchronizationContext.Current;
+				playbackState = FILTER_STATE.State_Running;
+				player = new System.Threading.Timer(NextFrame, null, 0, Math.Max(1, (int)frameTime.TotalMilliseconds));
+			}
+		}
+
+		private unsafe void NextFrame(object state)
+		{
+			HardwareSim.SimFrame frame;
+			lock (this)
+			{
+				if (playbackState != FILTER_STATE.State_Running || movie == null)
+					return;
+				using (Bitmap image = (Bitmap)MovieIO.GetFrame(movie, movieFrame))
+				{
+					frame = image == null ? null : movieFrames[movieFrame++ % movieFrames.Length];
+					if (frame != null)
+					{
+						frame.W = image.Width;
+						frame.H = image.Height;
+						frame.Channels = 3;
+						frame.Data = new byte[frame.W * frame.H * 3];
+						BitmapData bits = image.LockBits(new Rectangle(Point.Empty, image.Size), ImageLockMode.ReadOnly, PixelFormat.Format24bppRgb);
+						for (int row = 0; row < frame.H; row++)
+							Marshal.Copy(bits.Scan0 + row * bits.Stride, frame.Data, row * frame.W * 3, frame.W * 3);
+						image.UnlockBits(bits);
+					}
+				}
+			}
+			if (frame != null)
+			{
+				((IImageReceiver)this).NewImage(new DisposableImageWrapper(ahm.Native.Ptr<ahm.Image>(frame)));
+				return;
+			}
+			PlaybackState = FILTER_STATE.State_Stopped;
+			SendOrPostCallback completed = delegate { client.__PlaybackCompleted(); };
+			if (playerContext != null)
+				playerContext.Post(completed, null);
+			else
+				completed(null);
 		}
 
 		/// <summary>A copy of the latest frame the renderer showed, or null.</summary>

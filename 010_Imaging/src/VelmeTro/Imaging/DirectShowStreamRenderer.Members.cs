@@ -154,10 +154,18 @@ namespace VelmeTro.Imaging
 		public bool OffsetTimeStamp { get; set; }
 		public TimeSpan MaxRecordingDuration { get; set; }
 
-		public string MovieClipFilename { get; set; }
-		public double PlaybackPosition { get; set; }
+		public string MovieClipFilename
+		{
+			get { return this.Manager.MovieFile; }
+			set { this.Manager.MovieFile = value; }
+		}
+		public double PlaybackPosition
+		{
+			get { return this.Manager.Position; }
+			set { this.Manager.Position = value; }
+		}
 		public double PlaybackRate { get; set; }
-		public TimeSpan PlaybackDuration { get { return TimeSpan.Zero; } }
+		public TimeSpan PlaybackDuration { get { return this.Manager.Duration; } }
 		public ulong PlaybackLength { get { return 0; } }
 
 		public MoviePlayerState PlayerState

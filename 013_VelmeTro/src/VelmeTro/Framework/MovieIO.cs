@@ -44,13 +44,34 @@ namespace VelmeTro.Framework
         }
 
         /// <summary>
+        /// Time per frame from the main AVI header of a movie's data.
+        /// </summary>
+        public static TimeSpan GetFrameTime(byte[] data)
+        {
+            int header = FindChunk(data, "avih");
+            return header < 0 ? TimeSpan.Zero : TimeSpan.FromTicks(BitConverter.ToUInt32(data, header) * 10L);
+        }
+
+        /// <summary>
         /// The first frame of an uncompressed movie (24 or 32 bit); null for other movies.
         /// </summary>
         public static Image GetPreviewImage(string fileName)
         {
-            byte[] data = File.ReadAllBytes(fileName);
+            return GetFrame(File.ReadAllBytes(fileName), 0);
+        }
+
+        /// <summary>
+        /// A frame of an uncompressed movie's data (24 or 32 bit); null for other movies and past the last frame.
+        /// </summary>
+        public static Image GetFrame(byte[] data, int index)
+        {
             int format = FindChunk(data, "strf");
             int frame = FindChunk(data, "00db");
+            for (int i = 0; i < index && frame >= 0; i++)
+            {
+                int size = BitConverter.ToInt32(data, frame - 4);
+                frame = FindChunk(data, "00db", frame + size + (size & 1), data.Length);
+            }
             if (format < 0 || frame < 0)
             {
                 return null;
