@@ -74,7 +74,7 @@ namespace VelmeTro.HardwareModel.ImageSource
 		}
 		unsafe void OnFrame(SimFrame frame)
 		{
-			RaiseNewImage(new DisposableImageWrapper(Native.Ptr<ahm.Image>(frame)));
+			RaiseNewImage(new DisposableImageWrapper(Native.New<ahm.Image>(frame)));
 		}
 		protected unsafe virtual void Dispose(bool disposing)
 		{
@@ -191,7 +191,8 @@ namespace VelmeTro.HardwareModel.ImageSource
 		}
 		public unsafe IImageInfo GetImageInfo()
 		{
-			if (m_pImageInfo == null) m_pImageInfo = new ImageInfo(Native.Ptr<ahm.ImageInfo>(Sim));
+			// the header is part of the image: its pointer is the image's
+			if (m_pImageInfo == null && Sim != null) m_pImageInfo = new ImageInfo((ahm.ImageInfo*)m_pnogcImage);
 			return m_pImageInfo;
 		}
 		public IntPtr LockPixelData()
@@ -207,6 +208,7 @@ namespace VelmeTro.HardwareModel.ImageSource
 		protected unsafe virtual void Dispose(bool disposing)
 		{
 			UnlockPixelData();
+			if (this is DisposableImageWrapper && m_pnogcImage != null) Native.Free(m_pnogcImage);
 			m_pnogcImage = null;
 		}
 	}
@@ -246,7 +248,7 @@ namespace VelmeTro.HardwareModel.ImageSource
 				eventsCallback(ImageAcquisitionEventId.IAEV_EXPOSURE_COMPLETE);
 				eventsCallback(ImageAcquisitionEventId.IAEV_DATA_TRANSFERRED);
 			}
-			return new DisposableImageWrapper(Native.Ptr<ahm.Image>(f));
+			return new DisposableImageWrapper(Native.New<ahm.Image>(f));
 		}
 		public IImageControl GetImageControl()
 		{

@@ -25,6 +25,18 @@ namespace ahm
 			}
 		}
 
+		/// <summary>A pointer of its own to a simulated object, for an owner that releases it (Free).</summary>
+		public static T* New<T>(object o) where T : unmanaged
+		{
+			return (T*)GCHandle.ToIntPtr(GCHandle.Alloc(o));
+		}
+
+		/// <summary>Releases a pointer given by New.</summary>
+		public static void Free(void* p)
+		{
+			GCHandle.FromIntPtr((System.IntPtr)p).Free();
+		}
+
 		/// <summary>The simulated object behind a pointer.</summary>
 		public static T Obj<T>(void* p) where T : class
 		{
