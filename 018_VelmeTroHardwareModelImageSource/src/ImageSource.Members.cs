@@ -309,8 +309,8 @@ namespace VelmeTro.HardwareModel.ImageSource
 	{
 		SimCamera Sim { get { unsafe { return Native.Obj<SimCamera>(m_pnogcAutoWhiteBalance); } } }
 		public void ExecuteWhiteBalance() { Sim.WhiteBalance(0, 0, 1, 1); }
-		/// <summary>Balances on a region given as fractions (0..1) of the image.</summary>
-		public void ExecuteWhiteBalance(double left, double top, double right, double bottom) { Sim.WhiteBalance(left, top, right, bottom); }
+		/// <summary>Balances on a region given in per cent (0..100) of the image, as the program gives it.</summary>
+		public void ExecuteWhiteBalance(double left, double top, double right, double bottom) { Sim.WhiteBalance(left / 100, top / 100, right / 100, bottom / 100); }
 		public void ResetWhiteBalance() { Sim.Balance = new double[] { 1, 1, 1 }; }
 	}
 

@@ -55,5 +55,52 @@ namespace VelmeTro.Tests
                 Assert.InRange(GC.GetTotalMemory(true) - before, -100000000, 10000000);
             }
         }
+
+        [Fact]
+        public void EducationalPanelsWhiteBalanceOnAClickedPointMakesTheTintedLiveImageGrey()
+        {
+            var viewer = new LiveViewer { Size = new Size(640, 480) };
+            viewer.CreateControl();
+            var imageViewer = new Mock<IImageViewer>();
+            imageViewer.Setup(v => v.DxViewer).Returns(viewer);
+            var gui = new Mock<IGUIManager>();
+            gui.Setup(g => g.ImageViewer).Returns(imageViewer.Object);
+            IFrameworkServices framework;
+            CameraHWModel camera = Camera(gui.Object, out framework);
+            var panel = new AdjustCameraSettingsEducational();
+            panel.SetFramework(framework);
+            panel.SetCameraHWModel(camera);
+            // a fluorescence cube: the image is red
+            SimWorld.Turret.Set(2);
+            try
+            {
+                RunLive(camera, viewer, 500);
+                Click((Control)typeof(AdjustCameraSettingsEducational).GetField("oneShotRoiWhiteBalanceButton", Any).GetValue(panel));
+                typeof(Control).GetMethod("OnMouseClick", Any).Invoke(viewer, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 320, 240, 0) });
+
+                double[] mean = new double[3];
+                using (Leadtools.RasterImage image = camera.GrabImage())
+                    for (int y = 200; y < 280; y++)
+                        for (int x = 280; x < 360; x++)
+                        {
+                            Leadtools.RasterColor c = image.GetPixelColor(y, x);
+                            mean[0] += c.R; mean[1] += c.G; mean[2] += c.B;
+                        }
+                Assert.InRange(mean[0] / mean[2], 0.9, 1.1);
+                Assert.InRange(mean[1] / mean[2], 0.9, 1.1);
+            }
+            finally
+            {
+                SimWorld.Turret.Set(1);
+                camera.ResetWhiteBalance();
+                viewer.Dispose();
+            }
+        }
+
+        static void Click(Control button)
+        {
+            ((ToolBarBtn)button).CheckState = !((ToolBarBtn)button).CheckState;
+            typeof(Control).GetMethod("OnClick", Any).Invoke(button, new object[] { EventArgs.Empty });
+        }
     }
 }
