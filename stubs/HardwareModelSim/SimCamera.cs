@@ -1,10 +1,11 @@
 // Stand-in for the camera behind the native image source library (ahm image source): the simulated camera
-// "simcam" with its properties (exposure, gain, gamma, saturation, colour depth, binning, ROI...), formats,
-// a live stream and snapshot grabs. Frames are rendered from a test pattern that moves with the stage,
+// "simcam" with its properties (exposure, gain, gamma, saturation, colour depth, binning, ROI, auto brightness...),
+// formats, a live stream and snapshot grabs. Frames are rendered from a test pattern that moves with the stage,
 // scales with the objective, blurs with the focus error and is tinted by the filter cube.
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Linq;
 using System.Threading;
 
 namespace HardwareSim
@@ -88,6 +89,8 @@ namespace HardwareSim
 			Props.Add(new SimProperty(8209, SimKind.Bool, false));                        // ROI enabled
 			Props.Add(new SimProperty(8208, SimKind.FloatRect, new RectangleF(0, 0, 1, 1))).InfoKind = 3; // ROI, fractions
 			Props.Add(new SimProperty(8228, SimKind.Int, 0).Enum(0, 1, 2));               // trigger mode
+			Props.Add(new SimProperty(8216, SimKind.Bool, false));                        // auto brightness (AutoExpose)
+			Props.Add(new SimProperty(8217, SimKind.Index, 50).Enum(Enumerable.Range(0, 101).Select(i => (object)(double)i).ToArray())); // its target, % of full scale
 			Props.Add(new SimProperty(8192, SimKind.Int, 640) { Access = 1 });            // chip width
 			Props.Add(new SimProperty(8193, SimKind.Int, 480) { Access = 1 });            // chip height
 			Props.Add(new SimProperty(8245, SimKind.Float, 6.45) { Access = 1 });         // capture pixel size, um
@@ -108,7 +111,30 @@ namespace HardwareSim
 		public SimFrame Live()
 		{
 			Size s = Formats[LiveFormat];
-			return Last = Render(s.Width, s.Height, SimWorld.Z.Value);
+			object exposure = Props.Find(8194).Value.V;
+			Last = Render(s.Width, s.Height, SimWorld.Z.Value);
+			if (B(8216)) AutoExpose(Last, exposure);
+			return Last;
+		}
+
+		/// <summary>Auto brightness: the exposure moves one option toward the brightness level when a frame at that option
+		/// (a small one of the same field) has a mean on the same side of the level or clearly nearer it; not for a frame
+		/// rendered before the last move.</summary>
+		void AutoExpose(SimFrame f, object exposure)
+		{
+			SimProperty e = Props.Find(8194);
+			double mean = Mean(f), target = Math.Max(1, F(8217)) / 100;
+			int next = mean < target ? (int)exposure + 1 : (int)exposure - 1;
+			if (!Equals(e.Value.V, exposure) || next < 0 || next >= e.Options.Count) return;
+			double after = Mean(Render(f.W / 8, f.H / 8, SimWorld.Z.Value, (double)e.Options[next].V));
+			if ((after - target) * (mean - target) > 0 || Math.Abs(Math.Log(after / target)) + 0.05 < Math.Abs(Math.Log(mean / target)))
+				e.Value.Set(next);
+		}
+		static double Mean(SimFrame f)
+		{
+			double m = 0;
+			foreach (byte b in f.Data) m += b;
+			return Math.Max(1, m / f.Data.Length) / 255;
 		}
 		public SimFrame Grab()
 		{
@@ -173,14 +199,15 @@ namespace HardwareSim
 			}
 		}
 
-		public SimFrame Render(int w, int h, int z)
+		/// <summary>A frame at focus position z, at the given exposure (s) or else the exposure property's.</summary>
+		public SimFrame Render(int w, int h, int z, double exposure = 0)
 		{
 			if (B(8202)) { w /= 2; h /= 2; }
 			float[] img = Intensity(w, h, z, w);
 			// bright field is lit by the transmitted-light lamp, the fluorescence cubes through the incident-light shutter
 			double lamp = SimWorld.Turret.Value == 1 ? SimWorld.Find("tl-lamp").Axis.Value / 128.0 * SimWorld.Find("tl-shutter").Axis.Value
 				: SimWorld.Find("il-shutter").Axis.Value;
-			double level = F(8194) / 0.05 * F(8195) * lamp, gamma = F(8221), sat = F(8240);
+			double level = (exposure > 0 ? exposure : F(8194)) / 0.05 * F(8195) * lamp, gamma = F(8221), sat = F(8240);
 			bool grey = B(8207) || (int)Props.Find(8206).Value.V == 1;
 			double[][] tints = { new double[] { 1, 1, 1 }, new double[] { 1, 0.35, 0.2 }, new double[] { 0.2, 1, 0.25 }, new double[] { 0.15, 0.25, 1 } };
 			double[] t = tints[SimWorld.Turret.Value - 1];

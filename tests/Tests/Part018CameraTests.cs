@@ -102,5 +102,51 @@ namespace VelmeTro.Tests
             ((ToolBarBtn)button).CheckState = !((ToolBarBtn)button).CheckState;
             typeof(Control).GetMethod("OnClick", Any).Invoke(button, new object[] { EventArgs.Empty });
         }
+
+        [Fact]
+        public void EducationalPanelsAutoBrightnessBrightensADarkLiveImageAndItsButtonsSetTheModes()
+        {
+            IFrameworkServices framework;
+            CameraHWModel camera = Camera(new Mock<IGUIManager>().Object, out framework);
+            var panel = new AdjustCameraSettingsEducational();
+            panel.SetFramework(framework);
+            panel.SetCameraHWModel(camera);
+            Func<string, Control> button = name => (Control)typeof(AdjustCameraSettingsEducational).GetField(name, Any).GetValue(panel);
+            var toolbar = (VelmeTro.GUI.RALVONOToolBar)typeof(AdjustCameraSettings).GetField("adjustCameraToolbar", Any).GetValue(panel);
+            foreach (string name in new[] { "manualControlBtn", "autoExpBtn", "defIncidentLightBtn", "defTransmittedLightBtn" })
+                Assert.Contains(button(name), toolbar.Buttons.Cast<Control>());
+            try
+            {
+                // 1 ms: a dark image; Auto brings the exposure up toward the brightness level
+                camera.ExposureTracker.Index = 0;
+                Click(button("autoExpBtn"));
+                Assert.True(camera.AutoBrightnessEnabled);
+                using (var viewer = new LiveViewer { Size = new Size(640, 480) })
+                {
+                    viewer.CreateControl();
+                    RunLive(camera, viewer, 3000);
+                    viewer.SetLiveSource(null);
+                }
+                Assert.InRange(camera.ExposureTracker.Index, 3, 10);
+
+                // Manual: auto off, the exposure slider back
+                Click(button("manualControlBtn"));
+                Assert.False(camera.AutoBrightnessEnabled);
+                Assert.Same(camera.ExposureTracker, ((VelmeTro.GUI.CameraExposureTracker)typeof(AdjustCameraSettings).GetField("exposure", Any).GetValue(panel)).Target);
+
+                // the default lights: auto on at their brightness levels (60 and 70 %)
+                Click(button("defIncidentLightBtn"));
+                Assert.True(camera.AutoBrightnessEnabled);
+                Assert.Equal(60, camera.BrightnessLevel);
+                Click(button("defTransmittedLightBtn"));
+                Assert.Equal(70, camera.BrightnessLevel);
+            }
+            finally
+            {
+                camera.AutoBrightnessEnabled = false;
+                camera.ExposureTracker.SetToDefault();
+                camera.GammaTracker.SetToDefault();
+            }
+        }
     }
 }
