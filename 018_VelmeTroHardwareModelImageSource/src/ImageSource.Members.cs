@@ -74,7 +74,7 @@ namespace VelmeTro.HardwareModel.ImageSource
 		}
 		unsafe void OnFrame(SimFrame frame)
 		{
-			RaiseNewImage(new DisposableImageWrapper(Native.Ptr<ahm.Image>(frame)));
+			RaiseNewImage(new DisposableImageWrapper(Native.New<ahm.Image>(frame)));
 		}
 		protected unsafe virtual void Dispose(bool disposing)
 		{
@@ -191,7 +191,8 @@ namespace VelmeTro.HardwareModel.ImageSource
 		}
 		public unsafe IImageInfo GetImageInfo()
 		{
-			if (m_pImageInfo == null) m_pImageInfo = new ImageInfo(Native.Ptr<ahm.ImageInfo>(Sim));
+			// the header is part of the image: its pointer is the image's
+			if (m_pImageInfo == null && Sim != null) m_pImageInfo = new ImageInfo((ahm.ImageInfo*)m_pnogcImage);
 			return m_pImageInfo;
 		}
 		public IntPtr LockPixelData()
@@ -207,6 +208,7 @@ namespace VelmeTro.HardwareModel.ImageSource
 		protected unsafe virtual void Dispose(bool disposing)
 		{
 			UnlockPixelData();
+			if (this is DisposableImageWrapper && m_pnogcImage != null) Native.Free(m_pnogcImage);
 			m_pnogcImage = null;
 		}
 	}
@@ -246,7 +248,7 @@ namespace VelmeTro.HardwareModel.ImageSource
 				eventsCallback(ImageAcquisitionEventId.IAEV_EXPOSURE_COMPLETE);
 				eventsCallback(ImageAcquisitionEventId.IAEV_DATA_TRANSFERRED);
 			}
-			return new DisposableImageWrapper(Native.Ptr<ahm.Image>(f));
+			return new DisposableImageWrapper(Native.New<ahm.Image>(f));
 		}
 		public IImageControl GetImageControl()
 		{
@@ -307,8 +309,8 @@ namespace VelmeTro.HardwareModel.ImageSource
 	{
 		SimCamera Sim { get { unsafe { return Native.Obj<SimCamera>(m_pnogcAutoWhiteBalance); } } }
 		public void ExecuteWhiteBalance() { Sim.WhiteBalance(0, 0, 1, 1); }
-		/// <summary>Balances on a region given as fractions (0..1) of the image.</summary>
-		public void ExecuteWhiteBalance(double left, double top, double right, double bottom) { Sim.WhiteBalance(left, top, right, bottom); }
+		/// <summary>Balances on a region given in per cent (0..100) of the image, as the program gives it.</summary>
+		public void ExecuteWhiteBalance(double left, double top, double right, double bottom) { Sim.WhiteBalance(left / 100, top / 100, right / 100, bottom / 100); }
 		public void ResetWhiteBalance() { Sim.Balance = new double[] { 1, 1, 1 }; }
 	}
 
