@@ -46,8 +46,6 @@ namespace VelmeTro.Imaging
 		private FILTER_STATE playbackState;
 		private System.Threading.Timer player;
 		private SynchronizationContext playerContext;
-		// the frames handed on in turn: a receiver keeps one until the next comes
-		private readonly HardwareSim.SimFrame[] movieFrames = { new HardwareSim.SimFrame(), new HardwareSim.SimFrame() };
 
 		private DirectShowManager(DirectShowClientBase client) { this.client = client; }
 
@@ -203,9 +201,10 @@ namespace VelmeTro.Imaging
 					return;
 				using (Bitmap image = (Bitmap)MovieIO.GetFrame(movie, movieFrame))
 				{
-					frame = image == null ? null : movieFrames[movieFrame++ % movieFrames.Length];
+					frame = image == null ? null : new HardwareSim.SimFrame();
 					if (frame != null)
 					{
+						movieFrame++;
 						frame.W = image.Width;
 						frame.H = image.Height;
 						frame.Channels = 3;
@@ -219,7 +218,7 @@ namespace VelmeTro.Imaging
 			}
 			if (frame != null)
 			{
-				((IImageReceiver)this).NewImage(new DisposableImageWrapper(ahm.Native.Ptr<ahm.Image>(frame)));
+				((IImageReceiver)this).NewImage(new DisposableImageWrapper(ahm.Native.New<ahm.Image>(frame)));
 				return;
 			}
 			PlaybackState = FILTER_STATE.State_Stopped;
