@@ -197,8 +197,8 @@ namespace VelmeTro.Framework
         }
 
         /// <summary>
-        /// OK is enabled only while the name box is not empty. The OK button starts with Valid set
-        /// to false in the designer, and its enabled state is first set when the text changes.
+        /// OK is enabled only while the name box is not empty. The OK button starts disabled from
+        /// the designer resources, and its enabled state then follows the text.
         /// </summary>
         private void shadingReferenceNameTextBox_TextChanged(object sender, System.EventArgs e)
         {

@@ -1,0 +1,95 @@
+using System;
+using System.Drawing;
+using System.Reflection;
+using System.Windows.Forms;
+using Moq;
+using VelmeTro.Framework;
+using VelmeTro.Framework.AutoFocusing;
+using VelmeTro.GUI;
+using VelmeTro.SubControls;
+using HardwareSim;
+using Xunit;
+
+namespace VelmeTro.Tests
+{
+    /// <summary>The Acquire step's camera, shading, autofocus and stage panels and the dialogs they open.</summary>
+    [Collection("hardware")]
+    public class Part015DialogTests
+    {
+        const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance;
+        readonly UserManager users = new UserManager();
+
+        /// <summary>Runs the steps, one a tick, on the dialog of the type named once it shows; stops when it has closed.</summary>
+        static void OnDialog(string type, params Action<Form>[] steps)
+        {
+            var timer = new System.Windows.Forms.Timer { Interval = 150 };
+            int step = 0;
+            timer.Tick += delegate
+            {
+                Form form = null;
+                try { foreach (Form f in Application.OpenForms) if (f.GetType().Name == type && f.Visible) form = f; }
+                catch (InvalidOperationException) { return; }
+                if (form == null ? step > 0 : step == steps.Length) timer.Dispose();
+                else if (form != null) steps[step++](form);
+            };
+            timer.Start();
+        }
+
+        /// <summary>A string of the Acquire view's resources, as the panels show it.</summary>
+        static string S(string name)
+        {
+            Type strings = typeof(CameraSetupCtrl).Assembly.GetType("VelmeTro.Framework.Resources.AcquireViewStrings");
+            return (string)strings.GetProperty(name, BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+        }
+
+        static Action<Form> Click(string button)
+        {
+            return form => ((Button)form.Controls.Find(button, true)[0]).PerformClick();
+        }
+
+        /// <summary>Picks the entry in the drop-down as the user does.</summary>
+        static void Choose(RALVONOComboBox box, object item)
+        {
+            box.SelectedIndex = box.Items.IndexOf(item);
+            typeof(RALVONOComboBox).GetMethod("FireSelectionChangeComitted", Any).Invoke(box, null);
+        }
+
+        /// <summary>The camera panel and the shading control as LAS EZ sets them up, over the simulated camera.</summary>
+        CameraHWModel CameraPanels(out RALVONOComboBox configurations, out RALVONOComboBox shading)
+        {
+            var mainForm = new Form();
+            IntPtr handle = mainForm.Handle;
+            var gui = new Mock<IGUIManager>();
+            gui.Setup(g => g.GetMainForm()).Returns(mainForm);
+            PluginManager manager;
+            Mock<IFrameworkServices> services;
+            OwnerApplication owner;
+            CameraHWModel camera = Part024StartTests.CameraPlugins(users, gui.Object, out manager, out services, out owner);
+            var setup = new CameraSetupCtrl();
+            setup.Setup(services.Object, camera);
+            configurations = (RALVONOComboBox)typeof(CameraSetupCtrl).GetField("Configurations", Any).GetValue(setup);
+            var shadingCtrl = new ShadingCorrectionCtrl();
+            shadingCtrl.SetCamera(camera);
+            shadingCtrl.SetFramework(services.Object);
+            shadingCtrl.SetupShadingCorrection();
+            shading = (RALVONOComboBox)typeof(ShadingCorrectionCtrl).GetField("_shadingReferenceComboBox", Any).GetValue(shadingCtrl);
+            return camera;
+        }
+
+        [Fact]
+        public void SaveCurrentAndCreateOfferNoOkBeforeANameIsTyped()
+        {
+            RALVONOComboBox configurations, shading;
+            CameraPanels(out configurations, out shading);
+            bool saveOk = true, createOk = true;
+
+            OnDialog("SaveConfig", form => { saveOk = form.Controls.Find("okBtn", true)[0].Enabled; Click("cancelBtn")(form); });
+            Choose(configurations, S("SaveCurrent"));
+            OnDialog("CreateShadingReferenceDlg", form => { createOk = form.Controls.Find("OKButton", true)[0].Enabled; Click("cancelBtn")(form); });
+            Choose(shading, S("CreateShading"));
+
+            Assert.False(saveOk);
+            Assert.False(createOk);
+        }
+    }
+}
