@@ -518,7 +518,7 @@ namespace VelmeTro.Framework
 			else if ((SelectedConfigIndex > 0) && !deleteOptionExists)
 			{
 				Configurations.Items.Insert(Configurations.Items.IndexOf(AcquireViewStrings.SaveCurrent) + 1, AcquireViewStrings.DeleteCurrent);
-				_lastSelectedConfigIndex = SelectedConfigIndex;
+				SelectedConfigIndex = Configurations.Items.IndexOf(Configurations.Text);
 			}
 		}
 

@@ -47,6 +47,11 @@ namespace VelmeTro.Tests
             return form => ((Button)form.Controls.Find(button, true)[0]).PerformClick();
         }
 
+        static Action<Form> Enter(string box, string text)
+        {
+            return form => form.Controls.Find(box, true)[0].Text = text;
+        }
+
         /// <summary>Picks the entry in the drop-down as the user does.</summary>
         static void Choose(RALVONOComboBox box, object item)
         {
@@ -90,6 +95,41 @@ namespace VelmeTro.Tests
 
             Assert.False(saveOk);
             Assert.False(createOk);
+        }
+
+        [Fact]
+        public void DeleteCurrentDeletesTheConfigurationChosen()
+        {
+            RALVONOComboBox configurations, shading;
+            CameraHWModel camera = CameraPanels(out configurations, out shading);
+            foreach (string name in new[] { "cfgA", "cfgB" })
+            {
+                // from "Last Used", save the current settings under the name
+                Choose(configurations, configurations.Items[0]);
+                OnDialog("SaveConfig", Enter("configName", name), Click("okBtn"));
+                Choose(configurations, S("SaveCurrent"));
+            }
+            Assert.Equal("cfgB", configurations.Text);
+
+            string asked = null;
+            OnDialog("RALVONOMessageBox", form => { asked = FindText(form); form.DialogResult = DialogResult.Yes; });
+            Choose(configurations, S("DeleteCurrent"));
+
+            Assert.Contains("'cfgB'", asked);
+            Assert.Contains("cfgA", camera.CurrentUserConfigFiles);
+            Assert.DoesNotContain("cfgB", camera.CurrentUserConfigFiles);
+        }
+
+        /// <summary>The message box's question: the text that names a configuration.</summary>
+        static string FindText(Control parent)
+        {
+            foreach (Control c in parent.Controls)
+            {
+                if (c.Text.Contains("cfg")) return c.Text;
+                string inner = FindText(c);
+                if (inner != null) return inner;
+            }
+            return null;
         }
     }
 }
