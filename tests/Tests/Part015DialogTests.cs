@@ -131,5 +131,54 @@ namespace VelmeTro.Tests
             }
             return null;
         }
+
+        /// <summary>The deepest control under the point (screen coordinates), as a mouse click there finds it.</summary>
+        static Control ControlAt(Control parent, Point screen)
+        {
+            Control child = parent.GetChildAtPoint(parent.PointToClient(screen));
+            return child == null ? parent : ControlAt(child, screen);
+        }
+
+        [Fact]
+        public void GlobalSearchPickedOnTheAutofocusPageBringsTheStandToTheSharpPlane()
+        {
+            var mainForm = new Form { Size = new Size(400, 600) };
+            var tabs = new TabControl { Dock = DockStyle.Fill };
+            mainForm.Controls.Add(tabs);
+            var gui = new Mock<IGUIManager>();
+            gui.Setup(g => g.GetMainForm()).Returns(mainForm);
+            var viewer = new Mock<IImageViewer>();
+            viewer.SetupProperty(v => v.State);
+            gui.Setup(g => g.ImageViewer).Returns(viewer.Object);
+            // the Autofocus page and its panels go into the main form as the framework places them
+            gui.Setup(g => g.AddTabPage(It.IsAny<WorkflowTopic>(), It.IsAny<RALVONOTabPageImaging>()))
+               .Callback((WorkflowTopic t, RALVONOTabPageImaging page) => tabs.TabPages.Add(page));
+            gui.Setup(g => g.AddCollapsiblePanel(It.IsAny<WorkflowTopic>(), It.IsAny<string>(), It.IsAny<RALVONOControlPanel>(), It.IsAny<int>()))
+               .Callback((WorkflowTopic t, string title, RALVONOControlPanel panel, int at) => ((RALVONOTabPageImaging)tabs.TabPages[0]).AddCollapsiblePanel(panel, at));
+            mainForm.Show();
+            var manager = Part015MicTests.StandPlugins(gui.Object);
+
+            var module = (AutoFocusMod)manager.CreatePlugin("AutoFocusMod", new OwnerApplication(1, "AutofocusTest"));
+            try
+            {
+                Application.DoEvents();
+                SimWorld.Z.Set(25000 - 1500);
+                // the user clicks "Global search" where it shows on the page, then Start
+                var global = (RadioButton)mainForm.Controls.Find("m_global", true)[0];
+                Control clicked = ControlAt(mainForm, global.PointToScreen(new Point(global.Width / 2, global.Height / 2)));
+                Assert.Same(global, clicked);
+                global.PerformClick();
+                Assert.True(global.Checked);
+                var start = (Button)mainForm.Controls.Find("m_start", true)[0];
+                Assert.Same(start, ControlAt(mainForm, start.PointToScreen(new Point(start.Width / 2, start.Height / 2))));
+                start.PerformClick();
+                Assert.InRange(SimWorld.Z.Value, 24900, 25100);
+            }
+            finally
+            {
+                manager.DestroyPlugin(module);
+                mainForm.Dispose();
+            }
+        }
     }
 }
