@@ -180,5 +180,33 @@ namespace VelmeTro.Tests
                 mainForm.Dispose();
             }
         }
+
+        [Fact]
+        public void StagePanelShowsStopOnlyWhileTheStageMoves()
+        {
+            var mainForm = new Form { Size = new Size(400, 400) };
+            IntPtr handle = mainForm.Handle;
+            var gui = new Mock<IGUIManager>();
+            gui.Setup(g => g.GetMainForm()).Returns(mainForm);
+            var manager = Part015MicTests.StandPlugins(gui.Object);
+            var module = (MicControlModule)manager.CreatePlugin("MicControlModule", new OwnerApplication(1, "MicTest"));
+            RALVONOControlPanel panel = module.StagePositionPanel;
+            mainForm.Controls.Add(panel);
+            mainForm.Show();
+            try
+            {
+                var stop = panel.Controls.Find("btnStop", true)[0];
+                Assert.False(stop.Visible);
+                // a long move: Stop shows while the stage runs and goes once it has stopped
+                Part015MicTests.Type(panel, "txtXPosition", SimWorld.X.Value > 50000 ? "0" : "100");
+                Assert.True(stop.Visible);
+                Assert.True(Part015MicTests.WaitFor(() => !stop.Visible));
+            }
+            finally
+            {
+                manager.DestroyPlugin(module);
+                mainForm.Dispose();
+            }
+        }
     }
 }

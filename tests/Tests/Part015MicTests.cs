@@ -17,7 +17,7 @@ namespace VelmeTro.Tests
         const BindingFlags Any = BindingFlags.NonPublic | BindingFlags.Instance;
 
         /// <summary>Types the text into the panel's box and leaves it, as the user does.</summary>
-        static void Type(Control panel, string box, string text)
+        internal static void Type(Control panel, string box, string text)
         {
             var input = (TextBox)panel.Controls.Find(box, true)[0];
             input.Text = text;
@@ -25,7 +25,7 @@ namespace VelmeTro.Tests
             typeof(Control).GetMethod("OnValidated", Any).Invoke(input, new object[] { EventArgs.Empty });
         }
 
-        static bool WaitFor(Func<bool> done)
+        internal static bool WaitFor(Func<bool> done)
         {
             for (int i = 0; i < 500 && !done(); i++) { Application.DoEvents(); Thread.Sleep(10); }
             return done();
