@@ -278,7 +278,7 @@ namespace VelmeTro.Tests
         }
 
         [Fact]
-        public void FolderTreeListsAFolderMadeForTheRun()
+        public void FolderTreeListsAFolderMadeForTheRunOpensTheDriveAndSelectsTheFolderItIsSentTo()
         {
             string desktop = Path.Combine(Path.GetTempPath(), "h026desk" + Guid.NewGuid().ToString("N"));
             string made = Path.Combine(desktop, "Made for the run");
@@ -305,6 +305,14 @@ namespace VelmeTro.Tests
                     TreeNode madeNode = desktopNode.Nodes.Cast<TreeNode>().FirstOrDefault(n => n.Text == "Made for the run");
                     Assert.NotNull(madeNode);
                     Assert.Equal(made + Path.DirectorySeparatorChar, madeNode.Tag);
+
+                    // My Computer's drive "/" lists its folders.
+                    TreeNode drive = tree.Nodes[0].Nodes[1].Nodes.Cast<TreeNode>().First(n => (string)n.Tag == "/");
+                    Assert.NotEmpty(drive.Nodes);
+
+                    // The default / last folder, given as it is stored (no trailing separator), is selected.
+                    folders.ExpandTofolder(made);
+                    Assert.Equal(made + Path.DirectorySeparatorChar, folders.SelectedFolder);
                 }
             }
             finally
