@@ -54,16 +54,18 @@ namespace VelmeTro.Tests
             form.Controls.Add(gallery);
             form.Show();
             gallery.Add(files[0]);
-            WaitFor(gallery, 1);
+            WaitFor(() => gallery.Thumbnails.Count >= 1);
             gallery.AddFilesFromList(files.Skip(1).ToList());
-            WaitFor(gallery, images);
+            WaitFor(() => gallery.Thumbnails.Count >= images);
             Assert.Equal(images, gallery.Thumbnails.Count);
+            // the thumbnails the gallery draws (up to m_End) have their images from its thumbnail thread
+            WaitFor(() => gallery.Thumbnails.Cast<ImageThumbnailControl>().Take((int)typeof(RALVONOGallery).GetField("m_End", Any).GetValue(gallery) + 1).All(t => !t.HasDefaultImage));
             return gallery;
         }
 
-        static void WaitFor(RALVONOGallery gallery, int thumbnails)
+        static void WaitFor(Func<bool> condition)
         {
-            for (DateTime until = DateTime.Now.AddSeconds(20); gallery.Thumbnails.Count < thumbnails && DateTime.Now < until; System.Threading.Thread.Sleep(20))
+            for (DateTime until = DateTime.Now.AddSeconds(20); !condition() && DateTime.Now < until; System.Threading.Thread.Sleep(20))
                 Application.DoEvents();
         }
 
@@ -73,23 +75,27 @@ namespace VelmeTro.Tests
             using (var form = new Form { Size = new Size(700, 300) })
             {
                 ImageGalleryControl gallery = GalleryWith(form, 4);
-                var panel = (Control)typeof(RALVONOGallery).GetField("Panel", Any).GetValue(gallery);
-                RALVONOContextMenu menu = gallery.Thumbnails[0].RALVONOContextMenu;
-                Part014Tests.Later(300, () =>
+                try
                 {
-                    object popup = typeof(RALVONOContextMenu).GetField("m_PopupMenu", Any).GetValue(menu);
-                    var dropDown = (ToolStripDropDown)typeof(PopupMenu).GetField("m_DropDown", Any).GetValue(popup);
-                    ToolStripItem selectAll = dropDown.Items[0];
-                    XClick(dropDown, selectAll.Bounds.X + 10, selectAll.Bounds.Y + selectAll.Height / 2);
-                });
-                // a menu the click did not reach is closed after a while
-                Part014Tests.Later(2000, () => menu.Hide());
+                    var panel = (Control)typeof(RALVONOGallery).GetField("Panel", Any).GetValue(gallery);
+                    RALVONOContextMenu menu = gallery.Thumbnails[0].RALVONOContextMenu;
+                    Part014Tests.Later(300, () =>
+                    {
+                        object popup = typeof(RALVONOContextMenu).GetField("m_PopupMenu", Any).GetValue(menu);
+                        var dropDown = (ToolStripDropDown)typeof(PopupMenu).GetField("m_DropDown", Any).GetValue(popup);
+                        ToolStripItem selectAll = dropDown.Items[0];
+                        XClick(dropDown, selectAll.Bounds.X + 10, selectAll.Bounds.Y + selectAll.Height / 2);
+                    });
+                    // a menu the click did not reach is closed after a while
+                    Part014Tests.Later(2000, () => menu.Hide());
 
-                // the right click on the first thumbnail that opens the menu
-                WindowsAPI.SendMessage(panel.Handle, 0x0204, 2, Tools.MAKEWPARAM(20, 20));
-                WindowsAPI.SendMessage(panel.Handle, 0x0205, 0, Tools.MAKEWPARAM(20, 20));
+                    // the right click on the first thumbnail that opens the menu
+                    WindowsAPI.SendMessage(panel.Handle, 0x0204, 2, Tools.MAKEWPARAM(20, 20));
+                    WindowsAPI.SendMessage(panel.Handle, 0x0205, 0, Tools.MAKEWPARAM(20, 20));
 
-                Assert.Equal(4, gallery.SelectedItems.Count);
+                    Assert.Equal(4, gallery.SelectedItems.Count);
+                }
+                finally { gallery.Destroy(); } // its threads end as the program ends them, before the form goes
             }
         }
 
@@ -127,16 +133,20 @@ namespace VelmeTro.Tests
             using (var form = new Form { Size = new Size(700, 300) })
             {
                 ImageGalleryControl gallery = GalleryWith(form, 8);
-                var panel = (Control)typeof(RALVONOGallery).GetField("Panel", Any).GetValue(gallery);
-                Application.DoEvents();
-                using (var shown = new Bitmap(panel.Width, panel.Height))
+                try
                 {
-                    panel.DrawToBitmap(shown, new Rectangle(Point.Empty, panel.Size));
-                    int step = gallery.Thumbnails[0].Width + 1;
-                    // each thumbnail whose middle is in view shows its red image (at the left of its text)
-                    for (int x = step / 2; x < panel.Width; x += step)
-                        Assert.True(Enumerable.Range(0, panel.Height).Any(y => shown.GetPixel(x - step / 4, y).ToArgb() == Color.Red.ToArgb()), "thumbnail at " + x);
+                    var panel = (Control)typeof(RALVONOGallery).GetField("Panel", Any).GetValue(gallery);
+                    Application.DoEvents();
+                    using (var shown = new Bitmap(panel.Width, panel.Height))
+                    {
+                        panel.DrawToBitmap(shown, new Rectangle(Point.Empty, panel.Size));
+                        int step = gallery.Thumbnails[0].Width + 1;
+                        // each thumbnail whose middle is in view shows its red image (at the left of its text)
+                        for (int x = step / 2; x < panel.Width; x += step)
+                            Assert.True(Enumerable.Range(0, panel.Height).Any(y => shown.GetPixel(x - step / 4, y).ToArgb() == Color.Red.ToArgb()), "thumbnail at " + x);
+                    }
                 }
+                finally { gallery.Destroy(); }
             }
         }
     }
