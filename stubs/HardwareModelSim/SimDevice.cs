@@ -210,8 +210,9 @@ namespace HardwareSim
 					SortedDictionary<int, SimValue> s;
 					SimValue sv;
 					if (d.Axis != null && Values.TryGetValue(d.Name, out v)) d.Axis.Set(v);
+					// a value stored in another form than the property's (gamma was a number before it was a list) is not recalled
 					if (Settings.TryGetValue(d.Name, out s))
-						foreach (SimProperty p in Settable(d)) if (s.TryGetValue(p.Id, out sv)) p.Value.Set(sv.V);
+						foreach (SimProperty p in Settable(d)) if (s.TryGetValue(p.Id, out sv) && sv.Kind == p.Value.Kind) p.Value.Set(sv.V);
 				}
 		}
 		/// <summary>The unit's read-write properties holding a single value (not the arrays describing objectives or cubes).</summary>
