@@ -76,10 +76,11 @@ namespace HardwareSim
 
 		public SimCamera()
 		{
-			// exposure (s) and analog gain are option lists: the program's trackers step through their options
+			// exposure (s), analog gain and gamma are option lists: the program's trackers step through their options;
+			// the educational panel sets gamma by option: 2 (0.70) and 5 (1.20) for its default lights, 4 (1.00) its reset level
 			Props.Add(new SimProperty(8194, SimKind.Index, 5).Enum(0.001, 0.002, 0.005, 0.01, 0.02, 0.05, 0.1, 0.2, 0.5, 1.0, 2.0));
 			Props.Add(new SimProperty(8195, SimKind.Index, 0).Enum(1.0, 1.5, 2.0, 3.0, 4.0, 6.0, 8.0, 10.0));
-			Props.Add(new SimProperty(8221, SimKind.Float, 1.0).Range(0.5, 2.0));          // gamma
+			Props.Add(new SimProperty(8221, SimKind.Index, 4).Enum(0.5, 0.6, 0.7, 0.85, 1.0, 1.2, 1.4, 1.7, 2.0));
 			Props.Add(new SimProperty(8240, SimKind.Float, 1.0).Range(0.0, 2.0));          // saturation
 			Props.Add(new SimProperty(8206, SimKind.Index, 0).Enum("24", "8"));    // bits per pixel (the program reads the option as a number)
 			Props.Add(new SimProperty(8202, SimKind.Bool, false));                        // sensitivity binning

@@ -134,12 +134,15 @@ namespace VelmeTro.Tests
                 Assert.False(camera.AutoBrightnessEnabled);
                 Assert.Same(camera.ExposureTracker, ((VelmeTro.GUI.CameraExposureTracker)typeof(AdjustCameraSettings).GetField("exposure", Any).GetValue(panel)).Target);
 
-                // the default lights: auto on at their brightness levels (60 and 70 %)
+                // the default lights: auto on at their brightness levels (60 and 70 %), gamma a level above and below 1.00
+                // (at 0.10 the image was near black and auto brightness drove it white)
                 Click(button("defIncidentLightBtn"));
                 Assert.True(camera.AutoBrightnessEnabled);
                 Assert.Equal(60, camera.BrightnessLevel);
+                Assert.InRange(camera.GammaLevel, 1.01, 2);
                 Click(button("defTransmittedLightBtn"));
                 Assert.Equal(70, camera.BrightnessLevel);
+                Assert.InRange(camera.GammaLevel, 0.5, 0.99);
             }
             finally
             {
