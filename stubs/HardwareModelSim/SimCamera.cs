@@ -98,6 +98,7 @@ namespace HardwareSim
 			Props.Add(new SimProperty(8246, SimKind.Float, 6.45) { Access = 1 });
 			Props.Add(new SimProperty(8243, SimKind.Float, 6.45) { Access = 1 });         // live pixel size, um
 			Props.Add(new SimProperty(8244, SimKind.Float, 6.45) { Access = 1 });
+			Props.Add(new SimProperty(8261, SimKind.Index, 0) { Access = 1 }.Enum("Firmware 1.0.0", "FPGA 1.0")); // version lines of the active input
 			Stream = new SimStream { Camera = this };
 			LiveControl = new SimFormat { Camera = this, Live = true };
 			CaptureControl = new SimFormat { Camera = this };
