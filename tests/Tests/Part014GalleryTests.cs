@@ -38,8 +38,12 @@ namespace VelmeTro.Tests
             XCloseDisplay(display);
         }
 
-        /// <summary>The gallery of the viewer, docked at the bottom of a form: an image in view, then more imported.</summary>
-        static ImageGalleryControl GalleryWith(Form form, int images)
+        /// <summary>
+        /// Runs the test on the gallery of the viewer (and its thumbnail panel), docked at the bottom of a form: an image
+        /// in view, then more imported. The gallery ends as the program ends it (Destroy, its threads' quit) before the
+        /// form is disposed.
+        /// </summary>
+        static void GalleryWith(int images, Action<ImageGalleryControl, Control> test)
         {
             string folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "part014-" + Guid.NewGuid().ToString("N"))).FullName;
             var files = Enumerable.Range(0, images).Select(i => Path.Combine(folder, "image" + i + ".png")).ToList();
@@ -50,17 +54,24 @@ namespace VelmeTro.Tests
                     g.Clear(Color.Red);
                     bitmap.Save(file);
                 }
-            var gallery = new ImageGalleryControl { Dock = DockStyle.Bottom };
-            form.Controls.Add(gallery);
-            form.Show();
-            gallery.Add(files[0]);
-            WaitFor(() => gallery.Thumbnails.Count >= 1);
-            gallery.AddFilesFromList(files.Skip(1).ToList());
-            WaitFor(() => gallery.Thumbnails.Count >= images);
-            Assert.Equal(images, gallery.Thumbnails.Count);
-            // the thumbnails the gallery draws (up to m_End) have their images from its thumbnail thread
-            WaitFor(() => gallery.Thumbnails.Cast<ImageThumbnailControl>().Take((int)typeof(RALVONOGallery).GetField("m_End", Any).GetValue(gallery) + 1).All(t => !t.HasDefaultImage));
-            return gallery;
+            using (var form = new Form { Size = new Size(700, 300) })
+            {
+                var gallery = new ImageGalleryControl { Dock = DockStyle.Bottom };
+                form.Controls.Add(gallery);
+                form.Show();
+                try
+                {
+                    gallery.Add(files[0]);
+                    WaitFor(() => gallery.Thumbnails.Count >= 1);
+                    gallery.AddFilesFromList(files.Skip(1).ToList());
+                    WaitFor(() => gallery.Thumbnails.Count >= images);
+                    Assert.Equal(images, gallery.Thumbnails.Count);
+                    // the thumbnails the gallery draws (up to m_End) have their images from its thumbnail thread
+                    WaitFor(() => gallery.Thumbnails.Cast<ImageThumbnailControl>().Take((int)typeof(RALVONOGallery).GetField("m_End", Any).GetValue(gallery) + 1).All(t => !t.HasDefaultImage));
+                    test(gallery, (Control)typeof(RALVONOGallery).GetField("Panel", Any).GetValue(gallery));
+                }
+                finally { gallery.Destroy(); }
+            }
         }
 
         static void WaitFor(Func<bool> condition)
@@ -72,31 +83,25 @@ namespace VelmeTro.Tests
         [Fact]
         public void AThumbnailsMenuRunsTheItemClickedFirst()
         {
-            using (var form = new Form { Size = new Size(700, 300) })
+            GalleryWith(4, (gallery, panel) =>
             {
-                ImageGalleryControl gallery = GalleryWith(form, 4);
-                try
+                RALVONOContextMenu menu = gallery.Thumbnails[0].RALVONOContextMenu;
+                Part014Tests.Later(300, () =>
                 {
-                    var panel = (Control)typeof(RALVONOGallery).GetField("Panel", Any).GetValue(gallery);
-                    RALVONOContextMenu menu = gallery.Thumbnails[0].RALVONOContextMenu;
-                    Part014Tests.Later(300, () =>
-                    {
-                        object popup = typeof(RALVONOContextMenu).GetField("m_PopupMenu", Any).GetValue(menu);
-                        var dropDown = (ToolStripDropDown)typeof(PopupMenu).GetField("m_DropDown", Any).GetValue(popup);
-                        ToolStripItem selectAll = dropDown.Items[0];
-                        XClick(dropDown, selectAll.Bounds.X + 10, selectAll.Bounds.Y + selectAll.Height / 2);
-                    });
-                    // a menu the click did not reach is closed after a while
-                    Part014Tests.Later(2000, () => menu.Hide());
+                    object popup = typeof(RALVONOContextMenu).GetField("m_PopupMenu", Any).GetValue(menu);
+                    var dropDown = (ToolStripDropDown)typeof(PopupMenu).GetField("m_DropDown", Any).GetValue(popup);
+                    ToolStripItem selectAll = dropDown.Items[0];
+                    XClick(dropDown, selectAll.Bounds.X + 10, selectAll.Bounds.Y + selectAll.Height / 2);
+                });
+                // a menu the click did not reach is closed after a while
+                Part014Tests.Later(2000, () => menu.Hide());
 
-                    // the right click on the first thumbnail that opens the menu
-                    WindowsAPI.SendMessage(panel.Handle, 0x0204, 2, Tools.MAKEWPARAM(20, 20));
-                    WindowsAPI.SendMessage(panel.Handle, 0x0205, 0, Tools.MAKEWPARAM(20, 20));
+                // the right click on the first thumbnail that opens the menu
+                WindowsAPI.SendMessage(panel.Handle, 0x0204, 2, Tools.MAKEWPARAM(20, 20));
+                WindowsAPI.SendMessage(panel.Handle, 0x0205, 0, Tools.MAKEWPARAM(20, 20));
 
-                    Assert.Equal(4, gallery.SelectedItems.Count);
-                }
-                finally { gallery.Destroy(); } // its threads end as the program ends them, before the form goes
-            }
+                Assert.Equal(4, gallery.SelectedItems.Count);
+            });
         }
 
         [Fact]
@@ -130,24 +135,18 @@ namespace VelmeTro.Tests
         [Fact]
         public void EveryThumbnailInViewIsDrawnWhenMoreAreAddedThanFit()
         {
-            using (var form = new Form { Size = new Size(700, 300) })
+            GalleryWith(8, (gallery, panel) =>
             {
-                ImageGalleryControl gallery = GalleryWith(form, 8);
-                try
+                Application.DoEvents();
+                using (var shown = new Bitmap(panel.Width, panel.Height))
                 {
-                    var panel = (Control)typeof(RALVONOGallery).GetField("Panel", Any).GetValue(gallery);
-                    Application.DoEvents();
-                    using (var shown = new Bitmap(panel.Width, panel.Height))
-                    {
-                        panel.DrawToBitmap(shown, new Rectangle(Point.Empty, panel.Size));
-                        int step = gallery.Thumbnails[0].Width + 1;
-                        // each thumbnail whose middle is in view shows its red image (at the left of its text)
-                        for (int x = step / 2; x < panel.Width; x += step)
-                            Assert.True(Enumerable.Range(0, panel.Height).Any(y => shown.GetPixel(x - step / 4, y).ToArgb() == Color.Red.ToArgb()), "thumbnail at " + x);
-                    }
+                    panel.DrawToBitmap(shown, new Rectangle(Point.Empty, panel.Size));
+                    int step = gallery.Thumbnails[0].Width + 1;
+                    // each thumbnail whose middle is in view shows its red image (at the left of its text)
+                    for (int x = step / 2; x < panel.Width; x += step)
+                        Assert.True(Enumerable.Range(0, panel.Height).Any(y => shown.GetPixel(x - step / 4, y).ToArgb() == Color.Red.ToArgb()), "thumbnail at " + x);
                 }
-                finally { gallery.Destroy(); }
-            }
+            });
         }
     }
 }
