@@ -71,8 +71,8 @@ namespace SVGControl
 		{
 			lock (this)
 			{
-				// When no handler was ever added, the list is null here, so Count throws.
-				int arrayCount = m_aEventSinkHelpers.Count;
+				// When no handler was ever added, the list is null here, so it counts as empty.
+				int arrayCount = m_aEventSinkHelpers == null ? 0 : m_aEventSinkHelpers.Count;
 				int index = 0;
 				if (arrayCount > 0)
 				{
