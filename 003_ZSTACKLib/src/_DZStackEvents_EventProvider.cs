@@ -53,6 +53,7 @@ namespace ZSTACKLib
                 {
                     // Removing a delegate that was never added, or whose sinks are already gone,
                     // leaves everything unchanged.
+                    if (this.m_aEventSinkHelpers == null) return;
                     int count = this.m_aEventSinkHelpers.Count;
                     for (int i = 0; i < count; i++)
                     {
@@ -104,6 +105,7 @@ namespace ZSTACKLib
                 {
                     // Same removal rules as MouseUp: first match only, and release of the
                     // connection point once the last sink of any event is gone.
+                    if (this.m_aEventSinkHelpers == null) return;
                     int count = this.m_aEventSinkHelpers.Count;
                     for (int i = 0; i < count; i++)
                     {
@@ -146,6 +148,7 @@ namespace ZSTACKLib
             {
                 lock (this)
                 {
+                    if (this.m_aEventSinkHelpers == null) return;
                     int count = this.m_aEventSinkHelpers.Count;
                     for (int i = 0; i < count; i++)
                     {
@@ -188,6 +191,7 @@ namespace ZSTACKLib
             {
                 lock (this)
                 {
+                    if (this.m_aEventSinkHelpers == null) return;
                     int count = this.m_aEventSinkHelpers.Count;
                     for (int i = 0; i < count; i++)
                     {
@@ -230,6 +234,7 @@ namespace ZSTACKLib
             {
                 lock (this)
                 {
+                    if (this.m_aEventSinkHelpers == null) return;
                     int count = this.m_aEventSinkHelpers.Count;
                     for (int i = 0; i < count; i++)
                     {
