@@ -117,7 +117,10 @@ namespace VelmeTro.Framework
             ImageIO.MetadataFileHandlers.Remove(this);
             AnnotationMetadata.UnauthorizedAccessExceptionHandler = null;
 
-            ConnectAnnotationEvents(false);
+            if (_annotationManager != null)
+            {
+                ConnectAnnotationEvents(false);
+            }
 
             if (ProcessView != null)
             {
@@ -1449,6 +1452,30 @@ namespace VelmeTro.Framework
             _annotationManager.AnnotationDrawn -= _annotationManager_AnnotationDrawn;
             _annotationManager.DeletingAnnotation -= _annotationManager_DeletingAnnotation;
             _annotationManager.SelectionChanged -= _annotationManager_SelectionChanged;
+
+            ProcessView.OnScaleBarEndStyleSelected -= theAnnotationView_OnScaleBarEndStyleSelected;
+            ProcessView.OnSelectFont -= theAnnotationView_OnSelectFont;
+            ProcessView.OnSelectLineColor -= theAnnotationView_OnSelectLineColor;
+            ProcessView.OnSelectTextBackColor -= theAnnotationView_OnSelectTextBackColor;
+            ProcessView.OnSelectTextColor -= theAnnotationView_OnSelectTextColor;
+            ProcessView.OnAnnotationClearEventHandler -= theAnnotationView_OnAnnotationClearEventHandler;
+            ProcessView.LineDrawModeChanged -= theAnnotationView_LineDrawModeChanged;
+            ProcessView.LineDisplaySelectedChanged -= theAnnotationView_LineDisplaySelectedChanged;
+            ProcessView.OnAnnotationHiddenChanged -= theAnnotationView_OnAnnotationHiddenChanged;
+            ProcessView.OnImageNameSelectedChanged -= theAnnotationView_OnImageNameSelectedChanged;
+            ProcessView.OnScaleBarSelectedChanged -= theAnnotationView_OnScaleBarSelectedChanged;
+            ProcessView.OnImageDescriptionSelectedChanged -= theAnnotationView_OnImageDescriptionSelectedChanged;
+            ProcessView.OnImageDescriptionChanged -= theAnnotationView_OnImageDescriptionChanged;
+            ProcessView.OnImageDateSelectedChanged -= theAnnotationView_OnImageDateSelectedChanged;
+            ProcessView.OnImageTimeSelectedChanged -= theAnnotationView_OnImageTimeSelectedChanged;
+            ProcessView.OnlineWidthChanged -= theAnnotationView_OnlineWidthChanged;
+            ProcessView.OnScaleBarLengthModeChanged -= theAnnotationView_OnScaleBarLengthModeChanged;
+            ProcessView.OnScaleBarUserDefLengthChanged -= theAnnotationView_OnScaleBarUserDefLengthChanged;
+            ProcessView.OnFontTransparentChanged -= theAnnotationView_OnFontTransparentChanged;
+            ProcessView.OnBurnAnnotationEventHandler -= theAnnotationView_OnBurnAnnotationEventHandler;
+            ProcessView.OnArrowLabelChanged -= theAnnotationView_OnArrowLabelChanged;
+            ProcessView.AnnotationTabPageActivated -= theAnnotationView_AnnotationTabPageActivated;
+            ProcessView.AnnotationTabPageDeactivated -= theAnnotationView_AnnotationTabPageDeactivated;
 
             if (_calibrationController != null)
             {
