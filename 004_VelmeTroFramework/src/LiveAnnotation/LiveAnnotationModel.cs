@@ -105,9 +105,9 @@ namespace VelmeTro.Framework.LiveAnnotation
             if(_annotations.Contains(annotation))
                 throw new ArgumentException("Cannot add the same annotation twice.", "annotation");
             // Measurement lines (DistanceLineAnnotation) bypass the limit, so the count can exceed
-            // MaxAnnotationLimit; once it does, Count is no longer equal to the limit and further
-            // ordinary annotations are accepted too.
-            if((_annotations.Count == MaxAnnotationLimit) && !(annotation is DistanceLineAnnotation))
+            // MaxAnnotationLimit; ordinary annotations are refused whenever the count is at or
+            // above the limit.
+            if((_annotations.Count >= MaxAnnotationLimit) && !(annotation is DistanceLineAnnotation))
                 throw new InvalidOperationException("The annotation collection already contains the maximum number of annotations allowed [" + MaxAnnotationLimit + "]. See the MaximumAnnotationLimit property.");
             _annotations.Add(annotation);
         }
