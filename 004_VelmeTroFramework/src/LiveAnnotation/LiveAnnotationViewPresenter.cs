@@ -120,7 +120,11 @@ namespace VelmeTro.Framework.LiveAnnotation
          // leaves it empty.
          _model.ClearAnnotation();
          if(_temAnnotations == null)
+         {
+            if(_model.Annotations!=null)
+               _view.SetAnnotations(_model.Annotations.ToArray());
             return;
+         }
          foreach(var annotation in _temAnnotations)
          {
             _model.AddAnnotation(annotation);     
