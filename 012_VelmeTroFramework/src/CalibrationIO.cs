@@ -138,8 +138,8 @@ namespace VelmeTro.Framework
 						XmlAttributeCollection xac = xn.Attributes;
 						if ( xac != null )
 						{
-							xac.GetNamedItem( ValueName ).Value = XmlConvert.ToString( calib.CalibrationValue );
-							xac.GetNamedItem( UnitName ).Value = calib.Units;
+							((XmlElement)xn).SetAttribute( ValueName, XmlConvert.ToString( calib.CalibrationValue ) );
+							((XmlElement)xn).SetAttribute( UnitName, calib.Units );
 							XmlNode magnificationNode = xac.GetNamedItem(MagnificationName);
 							// An existing element gets a magnification only if it already has that
 							// attribute.
