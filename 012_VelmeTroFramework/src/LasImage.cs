@@ -176,9 +176,9 @@ namespace VelmeTro.Framework
         {
             get
             {
-                // A missing key returns null. A deleted entry is stored as LasDeletedObject, so
-                // reading it makes this cast throw InvalidCastException.
-                return (Calibration)Metadata[CommonKeys.Calibration];
+                // A missing key, or a deleted entry (stored as LasDeletedObject), gives
+                // Calibration.Empty.
+                return Metadata[CommonKeys.Calibration] as Calibration? ?? Calibration.Empty;
             }
             set
             {
@@ -279,10 +279,11 @@ namespace VelmeTro.Framework
         {
             // The thumbnail fits within 120x120 and keeps the aspect ratio, e.g. a 1000x500 image
             // gives 120x60. Reading LeadtoolsImage here can load pixels through the updater.
+            IRasterImage source = LeadtoolsImage;
             Size thumbnailSize = ScaleSize(Size, DefaultThumbnailSize);
 
             // The intermediate raster is disposed; only the GDI+ copy is kept.
-            using (IRasterImage thumb = GetLeadtoolsThumbnailImage(LeadtoolsImage, thumbnailSize))
+            using (IRasterImage thumb = GetLeadtoolsThumbnailImage(source, thumbnailSize))
             {
                 Thumbnail = thumb.ConvertToGdiPlusImage();
             }
@@ -357,10 +358,10 @@ namespace VelmeTro.Framework
             double origW = original.Width;
             double BoxH = boundingBox.Height;
             double BoxW = boundingBox.Width;
-            // Landscape or square images take the box width, and portrait images take the box
-            // height. The other side is derived from the aspect ratio and truncated, e.g. 300x600
+            // Images relatively wider than the box take the box width, and relatively taller ones
+            // take the box height. The other side is derived from the aspect ratio and truncated, e.g. 300x600
             // in 120x120 gives 60x120.
-            if (original.Height > original.Width)
+            if (origH * BoxW > origW * BoxH)
             {
                 BoxW = BoxH * (origW / origH);
             }
