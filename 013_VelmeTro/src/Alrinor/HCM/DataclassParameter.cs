@@ -194,9 +194,9 @@ namespace Alrinor.HCM
 			}// if NodeName != ""
 			else {
 				// ohne Nodename werden die enthaltenen Subunits gespeichert
-				this.theSubunits.Save (xmlwriter, sm);
+				return this.theSubunits.Save (xmlwriter, sm);
 			}
-			// This always reports success. The result of saving the subunits is not passed on.
+			// The node branch reports success here; the subunit branch returns its own result.
 			return true;
 		}
 	}//DataclassParameter end
