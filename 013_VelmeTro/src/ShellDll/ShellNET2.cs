@@ -83,7 +83,7 @@ namespace ShellDll
     [PreserveSig()]
     int CompareIDs(IntPtr lParam, IntPtr pidl1, IntPtr pidl2);
     [PreserveSig()]
-    int CreateViewObject(IntPtr hwndOwner, Guid riid, out IntPtr ppv);
+    int CreateViewObject(IntPtr hwndOwner, [MarshalAs(UnmanagedType.LPStruct)] Guid riid, out IntPtr ppv);
     /// <summary>
     /// SizeParamIndex=0 ties the array length to cidl, so cidl must equal apidl.Length.
     /// </summary>
@@ -136,7 +136,7 @@ namespace ShellDll
     [PreserveSig()]
     int EnumFormatEtc(int dwDirection, ref IEnumFORMATETC ppenumFormatEtc);
     [PreserveSig()]
-    int DAdvise([In()] ref ShellAPI.FORMATETC pformatetc, [In()] ref ShellAPI.ADVF advf, [In()] ref IAdviseSink pAdvSink,[In(), Out()] ref int pdwConnection);
+    int DAdvise([In()] ref ShellAPI.FORMATETC pformatetc, [In()] ShellAPI.ADVF advf, [In()] IAdviseSink pAdvSink,[In(), Out()] ref int pdwConnection);
     [PreserveSig()]
     int DUnadvise(int dwConnection);
     [PreserveSig()]
