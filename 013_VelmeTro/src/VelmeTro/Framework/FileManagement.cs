@@ -211,7 +211,7 @@ namespace VelmeTro.Framework
             {
                 // For a rundll32 command, the arguments are the registered command minus the
                 // executable name, with %1 swapped for the file path.
-                string dllCommand = command.Replace(_rundll32ExcutableName, "");
+                string dllCommand = command.Substring(command.IndexOf(_rundll32ExcutableName, StringComparison.Ordinal) + _rundll32ExcutableName.Length).TrimStart('"');
                 programPath = dllEXEPath;
                 file = dllCommand.Replace("%1", file);
             }
@@ -545,7 +545,7 @@ namespace VelmeTro.Framework
                 int index = programPath.LastIndexOf('.');
                 if (index > 0)
                 {
-                    programPath = programPath.Substring(0, index + _exeExtensionName.Length);
+                    programPath = programPath.Substring(0, Math.Min(index + _exeExtensionName.Length, programPath.Length));
                     programPath = programPath.Replace(_rundll32ExcutableName, "");
                     // Short 8.3 names are expanded; if expansion fails and returns empty, the
                     // trimmed path is used as is.
