@@ -80,10 +80,10 @@ namespace VelmeTro.Framework
             }
             public LasGroup GetGroup(string path)
             {
-                  if (path == null)
+                  if (String.IsNullOrEmpty(path))
                   {
                         // default to root if no path given.
-                        path = "";
+                        return RootGroup;
                   }
                   // Each separator-delimited segment is one level below the root; a folder that
                   // exists on disk but is not yet in memory is added on the way down, and any
@@ -552,8 +552,8 @@ namespace VelmeTro.Framework
             }
             private string NameFromPath(string image)
             {
-                  // The image name is the file name without its extension.
-                  return Path.GetFileNameWithoutExtension(image);
+                  // The image name is the file name, as images are saved under their name.
+                  return Path.GetFileName(image);
             }
             private void ReSyncSubGroupList(LasGroup group)
             {
