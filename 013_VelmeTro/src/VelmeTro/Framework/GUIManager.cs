@@ -1012,7 +1012,7 @@ namespace VelmeTro.Framework
             }
 
             //LAS-2695 happens there, otherwise it will be overwritten in application
-            Capture.Enabled = ActiveTabPage.IsAlrinorActionButtonSubscribedTo();
+            Capture.Enabled = ActiveTabPage != null && ActiveTabPage.IsAlrinorActionButtonSubscribedTo();
             Capture.Text = AlrinorActionButtonName;
         }
 
