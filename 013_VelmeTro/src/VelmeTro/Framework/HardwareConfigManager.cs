@@ -262,9 +262,16 @@ namespace VelmeTro.Framework
 				}
 
 				// get the name of the local firmware-package
-				string	sLocArgument = FirmwareForm.dui.m_sMainExecArgument;
-				_sLocalFirmwareFile = sLocArgument.Substring(9);				// remove prefix
-				FirmwareForm.strLocalPackageName = _sLocalFirmwareFile;
+				if (FirmwareForm.UpdateAvailable)
+				{
+					string	sLocArgument = FirmwareForm.dui.m_sMainExecArgument;
+					_sLocalFirmwareFile = sLocArgument.Substring(9);				// remove prefix
+					FirmwareForm.strLocalPackageName = _sLocalFirmwareFile;
+				}
+				else
+				{
+					_sLocalFirmwareFile = "";
+				}
 				
 
 				try
@@ -415,10 +422,12 @@ namespace VelmeTro.Framework
 						}
 					}
 				}
-
-				// all others
-				sBuf = configurationsElement.Attributes["lgm-stand"].Value;
-				strStand = sBuf;
+				else
+				{
+					// all others
+					sBuf = configurationsElement.Attributes["lgm-stand"].Value;
+					strStand = sBuf;
+				}
 			}
 			else
 			{
@@ -573,7 +582,7 @@ namespace VelmeTro.Framework
 			// check whether it is a stereo-microscope with manual zoom for white-balance procedure !!
 			// we have to do this, because there it is the only way to determin this unit-type !!!!!!
 
-			csAHMConfigFile = m_sRALVONORootDirectory + @"\Libraries\HWModel\ahmconfig.xml";
+			csAHMConfigFile = m_sAppCommonDataDirectory + "\\ahmconfig.xml";
 
 			GetActualMicroscopeFromAHMConfig(ref csUnit, ref csStand, ref csCOM , csAHMConfigFile);
 			return csStand;
@@ -584,7 +593,7 @@ namespace VelmeTro.Framework
 			string	csUnit = "";
 			string	csAHMConfigFile = "";
 
-			csAHMConfigFile = m_sRALVONORootDirectory + @"\Libraries\HWModel\ahmconfig.xml";
+			csAHMConfigFile = m_sAppCommonDataDirectory + "\\ahmconfig.xml";
 
 			// get the image source from the current AHM-Config-File
 			GetActualImageSourceFromAHMConfig(ref csUnit, csAHMConfigFile);
