@@ -220,9 +220,9 @@ namespace VelmeTro.Framework
                 string thumbSettingsFile = GetThumbSettingFilePath();
                 var xmlObjIO = new XmlObjectIO(typeof(ThumbnailInfo));
 
-                // File.OpenWrite does not truncate an existing file. If the new XML is shorter
-                // than the old file, bytes from the old file remain after it.
-                using (var file = File.OpenWrite(thumbSettingsFile))
+                // File.Create truncates an existing file, so no bytes from the old file remain
+                // after the new XML.
+                using (var file = File.Create(thumbSettingsFile))
                 {
                     // The current item size is copied into m_info just before the save, so the
                     // file always holds the layout size at the time of saving.
