@@ -193,12 +193,15 @@ namespace VelmeTro.Framework
 
 
         /// <summary>
-        /// Uses a stack, so the most recently queued thumbnail loads first. The push is outside
-        /// m_thumbsToAddLock while DequeueNextThumbnail pops under it.
+        /// Uses a stack, so the most recently queued thumbnail loads first. The push and the pop
+        /// in DequeueNextThumbnail both run under m_thumbsToAddLock.
         /// </summary>
         internal void QueueThumbnailForProcessing(ImageThumbnailControl thumb)
         {
-            m_thumbStack.Push(thumb);
+            using (TimedLock.Lock(m_thumbsToAddLock))
+            {
+                m_thumbStack.Push(thumb);
+            }
             m_processThumbs.Set();
         }
         #endregion
@@ -300,8 +303,7 @@ namespace VelmeTro.Framework
                 prepareTime.Start("prep");
 
                 SyncedFiles files;
-                // Ends on the first empty batch. A stale batch comes back with its files, is
-                // built, and is then rejected at the UI side by its controls' SyncKey.
+                // Ends on the first empty batch. Stale batches are skipped by DequeueFiles.
                 do
                 {
                     files = DequeueFiles();
@@ -386,7 +388,7 @@ namespace VelmeTro.Framework
 
             using (TimedLock.Lock(m_fileQueueLock))
             {
-                if (m_fileQueue.Count > 0)
+                while (m_fileQueue.Count > 0)
                 {
                     files = m_fileQueue.Dequeue();
                     if (files.Sync == SyncKey)
@@ -394,7 +396,7 @@ namespace VelmeTro.Framework
                 }
             }
 
-            return files;
+            return new SyncedFiles(-1);
         }
 
         /// <summary>
@@ -467,11 +469,16 @@ namespace VelmeTro.Framework
             // create them in original sort order
             for (int i = 0; i < files.Files.Length; ++i)
             {
-                // CreateThumbnail returns null when the file has disappeared, and the Selected
-                // assignment would then throw.
+                // CreateThumbnail returns null when the file has disappeared, and that entry is
+                // skipped.
                 thumbControls[i] = AddThumbnail(files.Files[i]);
-                thumbControls[i].Selected = files.Selected;
+                if (thumbControls[i] != null)
+                    thumbControls[i].Selected = files.Selected;
             }
+
+            thumbControls = Array.FindAll(thumbControls, c => c != null);
+            if (thumbControls.Length == 0)
+                return;
 
             // add to queue - invokes UI_AddThumbnailsFromQueue()
             EnqueueAndInvokeAddFromQueue(thumbControls);
@@ -481,7 +488,8 @@ namespace VelmeTro.Framework
         {
 
             var control = CreateThumbnail(filename);
-            control.Image = m_defaultThumbnail;
+            if (control != null)
+                control.Image = m_defaultThumbnail;
 
             return control;
         }
