@@ -224,6 +224,7 @@ namespace VelmeTro.Framework
             if (theViewerControl != null)
             {
                 theViewerControl.Visible = false;
+                theViewerControl.OnCaptureImage -= theViewerControl_OnCaptureImage;
                 theViewerControl.ImageViewerStateChanged -= theViewerControl_StateChanged;
             }
             UnSubscribeToEvents();
@@ -250,11 +251,13 @@ namespace VelmeTro.Framework
             theViewerControl.Visible = true;
             if (theViewerControl != null)
             {
-                // Deactivate removes the state-change handler again, so repeated activate and
-                // deactivate cycles never attach it twice.
+                // Deactivate removes the capture and state-change handlers again, so repeated
+                // activate and deactivate cycles never attach them twice.
                 theViewerControl.OnCaptureImage += theViewerControl_OnCaptureImage;
                 theViewerControl.ImageViewerStateChanged += theViewerControl_StateChanged;
             }
+            UnSubscribeToEvents();
+            SubscribeToEvents();
             theFramework.GUIManager.ReplaceImageViewer(theViewerControl);
             // The default folder is loaded once the application has started, not during
             // activation.
@@ -888,6 +891,10 @@ namespace VelmeTro.Framework
             }
             else
             {
+                if (_camera == null)
+                {
+                    return true;
+                }
                 int factor = (imagePrefs.DefaultColourDepth == ImagePreferences.DefaultColourDepthForSaving.SixteenBit) ? SixteenBitPixelSize : EightBitPixelSize;
                 // The still estimate is uncompressed and compared in bytes. For example, 2048 ×
                 // 1536 × 3 = 9,437,184 bytes for an eight-bit colour capture.
