@@ -1072,6 +1072,7 @@ namespace VelmeTro.Framework
             {
                 if (_displayAnnotation != value)
                 {
+                    _displayAnnotation = value;
                     OnDisplayAnnotationChanged();
                 }
                 _displayAnnotation = value;
