@@ -113,6 +113,8 @@ namespace VelmeTro.Framework
 		{
 			theFramework = framework;
 			parent = theFramework.GUIManager.GetMainForm();
+			hsiTimer.SynchronizingObject = parent;
+			bcgTimer.SynchronizingObject = parent;
 		}
 
 		#region ILasProcessingCtrl Members
@@ -138,10 +140,11 @@ namespace VelmeTro.Framework
 					return;
 				}
 				EnableAllControls(true);
-				IRasterImage tempOriginal = value;
+				IRasterImage tempOriginal = value.Clone();
+				Clear();
 				// Three separate clones: original is kept for revert, processed is the base for
 				// the active adjustment, and intermediate is the base plus the active adjustment.
-				original = tempOriginal.Clone();
+				original = tempOriginal;
 				processed = tempOriginal.Clone();
 				intermediate = tempOriginal.Clone();
 				Reset();
@@ -359,8 +362,8 @@ namespace VelmeTro.Framework
 		/// <param name="state">State.</param>
 		private void ApplyBCGProcessing(BCGState state)
 		{
-			// Runs on a System.Timers thread, so cursor and display changes are marshalled through
-			// parent.Invoke. The image work itself runs on this thread.
+			// The timer raises its tick on the UI thread through SynchronizingObject, so the image
+			// work never overlaps the UI handlers; the parent.Invoke checks then call straight through.
 			SetBusyCursorFromDifferentThread();
 			// Each timer tick starts again from processed, the image as it was before this slider
 			// group was touched, so settings replace one another instead of stacking.
@@ -437,8 +440,8 @@ namespace VelmeTro.Framework
 		/// <param name="state">State.</param>
 		private void ApplyHSIProcessing(HSIState state)
 		{
-			// Same threading rule as ApplyBCGProcessing: this runs on a timer thread and starts
-			// again from processed on each tick.
+			// Same threading rule as ApplyBCGProcessing: this runs on the UI thread through the
+			// timer and starts again from processed on each tick.
 			SetBusyCursorFromDifferentThread();
 			CloneProcessed();
 			if(converted)
@@ -607,7 +610,9 @@ namespace VelmeTro.Framework
 			CloneIntermediate();
 			EnableHSIAndConvertControls(processed);
 			DisplayImage(processed);
+			bool dirty = IsDirty;
 			Reset();
+			IsDirty = dirty;
 		}
 
 		private void EnableHSIAndConvertControls(IRasterImage raster)
@@ -846,13 +851,20 @@ namespace VelmeTro.Framework
 		{
 			LASImageViewerControl viewer = theFramework.GUIManager.ImageViewer as LASImageViewerControl;
 			// Commits any pending adjustment before cropping, so the crop works on the image as
-			// shown.
+			// shown, then commits the crop and resets the sliders so later adjustments start from it.
 			CloneIntermediate();
+			Unsubscribe();
+			currentProcessing = CurrentProcessing.None;
+			ResetHueSaturationIntensity();
+			ResetBrightnessContrastGamma();
+			ResetRotation();
+			Subscribe();
 			if(viewer != null)
 			{
 				CropCommand comm = new CropCommand(viewer.ScaledRubberBandSize);
 				Process(comm);
 			}
+			CloneIntermediate();
 			DisplayIntermediateImage();
 			TurnOffRubberBand();
 		}
