@@ -31,6 +31,12 @@ namespace VelmeTro.Framework
         /// ClearApplicationList and ResetApplicationDropdown dereference it without checking.
         /// </summary>
         LasToolStripComboBox appDropdown;
+
+        /// <summary>
+        /// Dropdown height and item limit the dropdown had before any application was added.
+        /// </summary>
+        int appDropdownBaseHeight;
+        int appDropdownBaseMaxItems;
         #endregion
 
         #region ExitButton
@@ -125,6 +131,8 @@ namespace VelmeTro.Framework
                     {
                         // create instance of custom application dropdown and add it to the menu
                         appDropdown = new LasToolStripComboBox();
+                        appDropdownBaseHeight = appDropdown.DropDownHeight;
+                        appDropdownBaseMaxItems = appDropdown.MaxDropDownItems;
                         // Company, Product and the enabled flag may have been set before the
                         // dropdown existed, so the stored values are copied in here.
                         appDropdown.Company = company;
@@ -432,9 +440,11 @@ namespace VelmeTro.Framework
         /// </summary>
         public void ClearApplicationList()
         {
-            // Only the items are cleared: the DropDownHeight and MaxDropDownItems added by
-            // AddApplication are not reduced, so later additions pile onto the old size.
+            // The items are cleared and the DropDownHeight and MaxDropDownItems added by
+            // AddApplication are returned to their starting values.
             appDropdown.Items.Clear();
+            appDropdown.DropDownHeight = appDropdownBaseHeight;
+            appDropdown.MaxDropDownItems = appDropdownBaseMaxItems;
         }
 
     }
