@@ -45,6 +45,8 @@ namespace VelmeTro.Framework
 			{
 				if(disposing && components != null) 
 					components.Dispose();
+				if (disposing)
+					TabControl.Dispose();
 				base.Dispose(disposing);
 
 				isDisposed = true;
@@ -54,8 +56,6 @@ namespace VelmeTro.Framework
 		~MainControlPanel()
 		{
 			Dispose(false);
-
-			TabControl.Dispose();
 		}
 		#region Designer generated code
 		/// <summary> 
