@@ -165,7 +165,7 @@ namespace VelmeTro.Framework
             }
             set
             {
-                if (value.GetType().BaseType == typeof(IBaseApplication))
+                if (value is IBaseApplication)
                 {
                     activeApplication = (BasePlugin)value;
                     OnActiveApplicationChangedHandler(new EventArgs());
@@ -283,7 +283,7 @@ namespace VelmeTro.Framework
             foreach (System.Collections.DictionaryEntry de in pluginList )
             {
                 plgInfo = (PluginInfo) de.Value;
-                if (plgInfo.BaseTypeName == "BaseApplication" || plgInfo.BaseTypeName == "IBaseModule")
+                if (plgInfo.BaseTypeName == "BaseApplication" || plgInfo.BaseTypeName == "BaseModule")
                 {
                     names.Add(plgInfo.Name );
                 }
@@ -451,6 +451,10 @@ namespace VelmeTro.Framework
         /// </summary>
         public void OnRemovePlugin(object sender, EventArgs e)
         {
+            if (pluginViewer.DisplayLoadedPlugins.SelectedNode == null)
+            {
+                return;
+            }
             string nodeText = pluginViewer.DisplayLoadedPlugins.SelectedNode.Text;
             
             if (pluginList.ContainsKey(nodeText))
