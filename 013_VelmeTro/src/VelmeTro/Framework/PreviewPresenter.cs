@@ -45,6 +45,7 @@ namespace VelmeTro.Framework
             _dialog.PreviewWindow.MouseDown += new MouseEventHandler(previewWindow_MouseDown);
             _dialog.PreviewWindow.MouseUp += new MouseEventHandler(previewWindow_MouseUp);
             _dialog.Form.MouseUp += new MouseEventHandler(Form_MouseUp);
+            _dialog.Form.ResizeEnd += new EventHandler(Form_ResizeEnd);
             _dialog.Form.Resize += new EventHandler(Form_Resize);
             _dialog.Form.VisibleChanged += new EventHandler(Form_VisibilityChanged);
 
@@ -198,6 +199,16 @@ namespace VelmeTro.Framework
             formResized = false;
         }
 
+        private void Form_ResizeEnd(Object sender, EventArgs e)
+        {
+            if (formResized)
+            {
+                PreviewRegion = ValidateRegion(CalculateRegion());
+                OnPreviewRegionChanged(this, EventArgs.Empty);
+            }
+            formResized = false;
+        }
+
         private void Form_Resize(Object sender, EventArgs e)
         {
             // Resizes during load (designer size, restored size) are ignored until FormLoaded is
@@ -206,7 +217,7 @@ namespace VelmeTro.Framework
             {
                 formResized = true;
                 // The region follows the window during resizing but is recentred without an event;
-                // the event is raised in Form_MouseUp.
+                // the event is raised in Form_ResizeEnd or Form_MouseUp.
                 PreviewRegion = ValidateRegion(CalculateRegion());
             }
         }
