@@ -509,9 +509,9 @@ namespace VelmeTro.Framework
 					
                     if (mSelectedWorkflowItem == workflowTitle)
 					{
-						// Count is read after this topic was removed, so with exactly one other
-						// step left nothing new is shown.
-						if (workflowItemToPanelMap.Count > 1)
+						// Count is read after this topic was removed, so any other step left is
+						// shown.
+						if (workflowItemToPanelMap.Count > 0)
 						{
 							ICollection panelTitles = workflowItemToPanelMap.Keys;
 							IEnumerator oTitleEnum = panelTitles.GetEnumerator();
@@ -528,12 +528,12 @@ namespace VelmeTro.Framework
 						else
 						{
 							this.SuspendLayout();
-							panelControls.Controls.Remove(mainControlPanel);
+							panelTabControl.Controls.Remove(mainControlPanel);
 							this.ResumeLayout(false);
 						}
 					}
-                    // The panel is disposed even when it is still in panelTabControl, because only
-                    // panelControls is cleared above.
+                    // The panel is disposed even when it is still in panelTabControl, because it is
+                    // taken out above only when no other step remains.
                     mainControlPanel.Dispose();
 				}
 			    this.workFlowItemsSize = ralvonoWorkflowBar.ConnectionPoint.X;
@@ -1413,7 +1413,7 @@ namespace VelmeTro.Framework
                         // Only the page that the active workflow panel reports as active is
                         // announced. Tab changes on a panel that is not shown are passed over,
                         // apart from the floating panel update.
-                        if (panel.ActiveTabPageName == tabControl.ActivePage.Text)
+                        if (tabControl.ActivePage != null && panel.ActiveTabPageName == tabControl.ActivePage.Text)
                         {
                             if (ActiveTabPageChanged != null)
                             {
