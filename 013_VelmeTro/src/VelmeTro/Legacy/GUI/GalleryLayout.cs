@@ -268,10 +268,10 @@ namespace VelmeTro.Legacy.GUI
             point = this.GetAdjustedPointForScroll(point);
 
             // A point left or above the border gives a negative numerator; integer division rounds
-            // it toward zero, so it lands in cell 0.
+            // it toward zero, so such points are rejected before the cell is used.
             int x = (point.X - this.BorderWidth) / this.ItemSize.Width;
             int y = (point.Y - this.BorderWidth) / this.ItemSize.Height;
-            if (x >= this.MaxItemsPerRow)
+            if (point.X < this.BorderWidth || point.Y < this.BorderWidth || x >= this.MaxItemsPerRow)
             {
                 return null;
             }
@@ -330,7 +330,7 @@ namespace VelmeTro.Legacy.GUI
             Point point = this.GetScrollPositionFor(thumb);
 
             // Determine whether the whole cell is visible
-            if (point.Y + this.ItemSize.Height > this.Size.Height)
+            if (point.Y + this.ItemSize.Height > this.VerticalScroll + this.Size.Height)
             {
                 return true;
             }
