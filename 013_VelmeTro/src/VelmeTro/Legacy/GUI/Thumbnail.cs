@@ -371,9 +371,9 @@ namespace VelmeTro.Legacy.GUI
 			double scaledHeight = boundingBox.Height;
 			double scaledWidth = boundingBox.Width;
 
-			// Fits the longer side to the box and scales the other by the aspect ratio. For
+			// Fits the side that reaches the box first and scales the other by the aspect ratio. For
 			// example, 400x300 into 100x100 gives 100x75. The short side is never below 1.
-			if (original.Height > original.Width)
+			if (originalHeight * scaledWidth > originalWidth * scaledHeight)
 			{
 				scaledWidth = scaledHeight * (originalWidth / originalHeight);
 				if (scaledWidth < 1)
