@@ -147,12 +147,21 @@ namespace VelmeTro.ApplicationWizard
 
             // Only one page sits in the step panel at a time; clearing first keeps the previous
             // page from staying on top of the new one.
+            foreach (Control shownControl in m_stepPanel.Controls)
+            {
+                BasePage shownPage = shownControl as BasePage;
+                if (shownPage != null)
+                {
+                    this.StepChanging -= new System.ComponentModel.CancelEventHandler(shownPage.ConfirmStepChange);
+                }
+            }
             m_stepPanel.Controls.Clear();
             m_stepPanel.Controls.Add(contents);
 
             // The page's ConfirmStepChange handler is subscribed each time the page is shown and
-            // is never removed, so every page shown so far keeps voting on StepChanging, and a
-            // page shown twice is asked twice.
+            // is removed when the page leaves the step panel, so only the shown page votes on
+            // StepChanging.
+            this.StepChanging -= new System.ComponentModel.CancelEventHandler(contents.ConfirmStepChange);
             this.StepChanging += new System.ComponentModel.CancelEventHandler(contents.ConfirmStepChange);
 
             EnableStep(contents.NextStep);
