@@ -632,6 +632,8 @@ namespace VelmeTro.ApplicationWizard
                 int nCurItem = this.ActiveItem;
 
                 IFlowItem item = this.ItemClicked(e.X, e.Y);
+                if (item != null && nCurItem >= 0 && item == (IFlowItem)m_Items[nCurItem])
+                    item.Active = true;
                 if (item != null && item.Disabled == false && item.Active == false)
                 {
                     m_nextStep = item;
