@@ -81,7 +81,7 @@ namespace VelmeTro.ApplicationWizard
 				// 115. With three items it gives 760 x 153.
 				int itemWidth = pageSize.Width / numRows - 40;
 				int itemHeight = (pageSize.Height - 40) / 4;
-				if ( ItemData.Length <= 4 )
+				if ( ItemData.Length > 0 && ItemData.Length <= 4 )
 					itemHeight = (pageSize.Height - 40) / ItemData.Length;
 
 				Point itemLocation = new Point(20, m_Description.Bottom+20);
