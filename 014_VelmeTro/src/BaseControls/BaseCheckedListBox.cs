@@ -158,7 +158,7 @@ namespace VelmeTro.BaseControls
 					if (DisplayMember != String.Empty)
 				{
 					object ret = item.GetType().InvokeMember(DisplayMember, BindingFlags.GetField | BindingFlags.GetProperty, null, item, null);
-					Text = ret.ToString();
+					Text = (ret != null) ? ret.ToString() : "";
 				}
 				else
 					Text = item.ToString();
