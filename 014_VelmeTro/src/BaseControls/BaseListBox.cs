@@ -173,7 +173,8 @@ namespace VelmeTro.BaseControls
 				else if(DisplayMember != String.Empty)
 				{
 					object ret = item.GetType().InvokeMember(DisplayMember, BindingFlags.GetField | BindingFlags.GetProperty, null, item, null);
-					Text = ret.ToString();
+					if(ret != null)
+						Text = ret.ToString();
 				}
 				else
 					Text = item.ToString();
