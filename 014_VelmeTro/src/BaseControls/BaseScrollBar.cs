@@ -735,13 +735,16 @@ namespace VelmeTro.BaseControls
 		{
             RALVONOColor col = new RALVONOColor(this.Enabled);
                 
-            GraphicsPath  shadowsPath = new GraphicsPath();
-            shadowsPath.AddRectangle(m_rBottomRightButton);
-            shadowsPath.CloseFigure();
-            Shadow rShadow = new Shadow(shadowsPath, Shadow.ShadowStyle.BottomRight);
-            rShadow.Enabled = Enabled;
-            rShadow.Render(g, col.GetColor(m_lightShadow), col.GetColor(m_darkShadow));
-            shadowsPath.Dispose();
+            using(GraphicsPath  shadowsPath = new GraphicsPath())
+            {
+                shadowsPath.AddRectangle(m_rBottomRightButton);
+                shadowsPath.CloseFigure();
+                using(Shadow rShadow = new Shadow(shadowsPath, Shadow.ShadowStyle.BottomRight))
+                {
+                    rShadow.Enabled = Enabled;
+                    rShadow.Render(g, col.GetColor(m_lightShadow), col.GetColor(m_darkShadow));
+                }
+            }
 
             Color borderColour = col.GetBlackBlue();
             Color fillColour = col.GetWhite();
