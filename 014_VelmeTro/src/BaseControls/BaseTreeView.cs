@@ -193,9 +193,10 @@ namespace VelmeTro.BaseControls
 
         /// <summary>
         /// When the tree is collapsible, a left click on the arrow area toggles the node. The arrow
-        /// area is 12 pixels wide and starts 2 pixels left of the label, plus the icon width and 2
-        /// more if an icon is drawn. Example: a 16-pixel icon at label X 100 gives an area from 80
-        /// to 92. Base handling still runs after the toggle.
+        /// area is 16 pixels wide and starts 16 pixels left of the label, plus the icon width and 2
+        /// more if an icon is drawn, and the checkbox width and 2 more if checkboxes are shown.
+        /// Example: a 16-pixel icon at label X 100 gives an area from 66 to 82. Base handling still
+        /// runs after the toggle.
         /// </summary>
         protected override void OnMouseDown(MouseEventArgs e)
         {
@@ -212,7 +213,7 @@ namespace VelmeTro.BaseControls
                 if (curNode != null)
                 {
                     Rectangle rect = curNode.Bounds;
-                    rect.X -= ARROW_PADDING;
+                    rect.X -= ARROW_WIDTH + 2 * ARROW_PADDING;
 
                     Image image = GetNodeImage(curNode);
                     if (image != null)
@@ -221,10 +222,15 @@ namespace VelmeTro.BaseControls
                     }
 
 
+                    if (CheckBoxes)
+                    {
+                        rect.X -= (CheckedBoxImage.Width + ARROW_PADDING);
+                    }
+
                     // Leaf nodes draw no arrow, so clicks on them never toggle.
                     if (curNode.Nodes.Count > 0)
                     {
-                        rect.Width = ARROW_WIDTH; 
+                        rect.Width = ARROW_WIDTH + 2 * ARROW_PADDING;
                         if (rect.Contains(e.X, e.Y))
                         {
                             curNode.Toggle();
