@@ -48,9 +48,10 @@ namespace VelmeTro.Collections
             if (index >= 0 && index <= List.Count)
             {
                 List.Insert(index, item);
+                item.m_Control = m_WorkflowBar;
                 // Renumbers from the bar's own WorkflowItems, which assumes that is this
-                // collection. Unlike Add and RemoveAt, no region recalculation or repaint happens
-                // here.
+                // collection. The bar recalculates its regions and repaints on the collection's
+                // Inserted event.
                 for (int i = 0; i < m_WorkflowBar.WorkflowItems.Count; i++)
                 {
                     WorkflowItem wItem = m_WorkflowBar.WorkflowItems[i];
