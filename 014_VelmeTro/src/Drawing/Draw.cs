@@ -527,6 +527,7 @@ namespace VelmeTro.Drawing
             // The fill is drawn first and the outline on top of it, with the same aliasing choice
             // for both.
             SpecialFillRoundedRect(g, colorBG, r, s, type, bOnlyArcAntiAliasing);
+			if (type == RoundedCorner.Round) return RoundedRectangle(g, colorFG, r, s, bOnlyArcAntiAliasing);
 			return SpecialRoundedRect(g, colorFG, r, s, type, bOnlyArcAntiAliasing);
 		}
 		public static GraphicsPath OutlinedSpecialRoundedRect(Graphics g, Color colorBG, Color colorFG, Rectangle r, Size s, RoundedCorner type)
@@ -636,6 +637,7 @@ namespace VelmeTro.Drawing
 
 			//add to background
 			g.DrawImage(bm, pt.X, pt.Y);
+			bm.Dispose();
 						
 			// The caller's smoothing mode is saved on entry and put back here, so this method
 			// leaves the Graphics as it found it.
