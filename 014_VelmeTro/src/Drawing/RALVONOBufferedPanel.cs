@@ -283,6 +283,11 @@ namespace VelmeTro.Drawing
 
             if (AutoScroll == true)
             {
+                if (m_ScrollControl != null)
+                {
+                    m_ScrollControl.LocationChanged -= new EventHandler(m_ScrollControl_LocationChanged);
+                    m_ScrollControl = null;
+                }
                 if (this.Controls.Count > 0)
                 {                      
                     for (int i = 0; i < (this.Controls.Count); i++)
@@ -302,7 +307,10 @@ namespace VelmeTro.Drawing
                             }
                         }
                     }
-                    m_ScrollControl.LocationChanged += new EventHandler(m_ScrollControl_LocationChanged);
+                    if (m_ScrollControl != null)
+                    {
+                        m_ScrollControl.LocationChanged += new EventHandler(m_ScrollControl_LocationChanged);
+                    }
                 }
                 
                 CustomScrollArea = new Size(maxWidth, maxHeight);
@@ -740,7 +748,10 @@ namespace VelmeTro.Drawing
             Point point = CustomScrollPosition;
             newX = point.X;
 
-            m_ScrollControl.Location = new Point(newX, m_OldVScrollValue);
+            if (m_ScrollControl != null)
+            {
+                m_ScrollControl.Location = new Point(newX, m_OldVScrollValue);
+            }
             m_OldHScrollValue = CustomScrollPosition.X;
             Refresh();
         }
@@ -754,7 +765,10 @@ namespace VelmeTro.Drawing
             int newY;
             Point point = CustomScrollPosition;
             newY = point.Y;
-            m_ScrollControl.Location = new Point(m_OldHScrollValue, newY);
+            if (m_ScrollControl != null)
+            {
+                m_ScrollControl.Location = new Point(m_OldHScrollValue, newY);
+            }
             m_OldVScrollValue = CustomScrollPosition.Y;
             Refresh();
         }
