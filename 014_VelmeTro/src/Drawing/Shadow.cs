@@ -31,7 +31,7 @@ namespace VelmeTro.Drawing {
 
         /// <summary>
         /// The copies are cloned here, so later edits to the caller's path do not move the shadow.
-        /// If shadows are off at this moment, no copies are built.
+        /// If shadows are off at this moment, the copies are built at the first render that uses them.
         /// </summary>
         public Shadow( GraphicsPath gp, ShadowStyle style )
         {
@@ -60,6 +60,9 @@ namespace VelmeTro.Drawing {
             }
 
             // Colours passed in are also dimmed through alpha when this shadow is disabled.
+            if ( m_LightGP == null ) {
+                CreateShadowPaths( );
+            }
             General.RALVONOColor ralvonoColor = new General.RALVONOColor(this.Enabled);
             g.SmoothingMode = SmoothingMode.AntiAlias;
             // Light is filled first so the 1 px dark copy covers it, leaving only the outer 1 px
@@ -94,7 +97,7 @@ namespace VelmeTro.Drawing {
         }
 
         /// <summary>
-        /// The copies are null when shadows were off at construction.
+        /// The copies are null when shadows were off at construction and no render has built them since.
         /// </summary>
         public void Dispose() {
             if ( m_DarkGP != null ) {
