@@ -54,9 +54,9 @@ namespace VelmeTro.GUI
                 return 1;
             }
 
-            // Only horizontal tracks convert the position; vertically value stays 0 and is then
-            // clamped up to InnerMin.
-            if (Orientation == RALVONOOrientation.Horizontal && step != 0)
+            // The signed step converts the position in both orientations; with a zero step value
+            // stays 0 and is then clamped up to InnerMin.
+            if (step != 0)
             {
                 // Example: handle 1 at pixel 20, handle 3 at 120, inner range 0..50 gives a step
                 // of 2 px, so position 70 yields 25.
@@ -154,9 +154,9 @@ namespace VelmeTro.GUI
                 pix = rRange.Bottom - (double)(val_1 - OuterMin1) * m_Value1Step;
             }
 
-            // Compares raw pixels, so in vertical orientation this keeps handle 1 at or above
-            // handle 3's pixel, not below it.
-            if (pix <= m_PixelPos3)
+            // Vertical pixels grow downward, so there handle 1 must stay at or below handle 3's
+            // pixel.
+            if (Orientation == RALVONOOrientation.Horizontal ? pix <= m_PixelPos3 : pix >= m_PixelPos3)
             {
                 m_PixelPos1 = pix;
                 return true;
@@ -182,7 +182,7 @@ namespace VelmeTro.GUI
                 pix = rRange.Bottom - (double)(val_3 - OuterMin2) * m_Value3Step;
             }
 
-            if (pix >= m_PixelPos1)
+            if (Orientation == RALVONOOrientation.Horizontal ? pix >= m_PixelPos1 : pix <= m_PixelPos1)
             {
                 m_PixelPos3 = pix;
                 return true;
