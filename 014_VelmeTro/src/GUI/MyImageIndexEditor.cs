@@ -34,9 +34,13 @@ namespace VelmeTro.GUI
                     if (imageListProperty != null)
                     {
                         ImageList imageList = (ImageList)imageListProperty.GetValue(e.Context.Instance);
-                        // draw the image into the given rectangle using the current index
-                        Image img = imageList.Images[(int)e.Value];
-                        e.Graphics.DrawImage(img, e.Bounds, 0, 0, img.Width, img.Height, GraphicsUnit.Pixel);
+                        int index = (int)e.Value;
+                        if (imageList != null && index >= 0 && index < imageList.Images.Count)
+                        {
+                            // draw the image into the given rectangle using the current index
+                            Image img = imageList.Images[index];
+                            e.Graphics.DrawImage(img, e.Bounds, 0, 0, img.Width, img.Height, GraphicsUnit.Pixel);
+                        }
                     }
                 }
             }
