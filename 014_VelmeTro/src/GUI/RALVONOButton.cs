@@ -389,6 +389,7 @@ namespace VelmeTro.GUI {
             // handle if it does not exist yet.
             Graphics g = Graphics.FromHwnd(Handle);
             SizeF sSize = g.MeasureString(s, f);
+            g.Dispose();
             float fCenterX = rClient.X + (rClient.Width - sSize.Width) / 2;
             float fCenterY = rClient.Y + (rClient.Height - sSize.Height) / 2;
 
@@ -413,6 +414,7 @@ namespace VelmeTro.GUI {
             PointF aPoint = new PointF(0, 0);
             Graphics g = Graphics.FromHwnd(Handle);
             SizeF size = g.MeasureString(s, f);
+            g.Dispose();
             float centerX = rClient.X + (rClient.Width - size.Width) / 2;
             float centerY = rClient.Y + (rClient.Height - size.Height) / 2;
             switch (TextAlign) {
