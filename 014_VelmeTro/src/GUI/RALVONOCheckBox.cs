@@ -384,6 +384,7 @@ namespace VelmeTro.GUI
 			// Measures with a Graphics from the window handle, so this needs the handle to exist.
 			Graphics g = Graphics.FromHwnd(this.Handle);
 			SizeF size = g.MeasureString(s, f);
+			g.Dispose();
 			// The centre values are taken from rClient before the CheckAlign switch may replace
 			// it, so centred text stays centred in the original area even when the box is on the
 			// right.
