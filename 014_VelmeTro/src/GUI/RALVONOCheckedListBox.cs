@@ -268,15 +268,6 @@ namespace VelmeTro.GUI
 			}
 			bDoubleClick = false;
 
-			// Show Context Menu on Right Click
-			if (e.Button == MouseButtons.Right && m_ContextMenu != null)
-			{
-				// The right-click menu is shown at list coordinates but anchored to this control;
-				// the list is offset by at most one ItemHeight, so the menu may appear slightly
-				// shifted.
-				m_ContextMenu.Show(this, new Point(e.X, e.Y));
-			}
-
 			// We Throw an event now
 			if (InternalMouseUp != null) 
 			{
@@ -293,7 +284,7 @@ namespace VelmeTro.GUI
 			{
 				InternalMouseDown(this, e);
 			}
-			OnMouseDown(e);
+			OnMouseDown(new MouseEventArgs(e.Button, e.Clicks, e.X + m_ListBox.Left, e.Y + m_ListBox.Top, e.Delta));
 		}
 
 		private void m_ListBox_DoubleClick(object sender, EventArgs e)
@@ -758,7 +749,7 @@ namespace VelmeTro.GUI
 					}
 					if (Index == Items.Count-1)
 					{
-						Draw.OutlinedSpecialRoundedRect(g , m_ListBox.SelectionColor , bColors.GetBlackBlue(), 
+						Draw.OutlinedSpecialRoundedRect(g , m_ListBox.BackColor , bColors.GetBlackBlue(), 
 							rBottom, new Size(m_nRadius, m_nRadius), RoundedCorner.Bottom);
 					}
 				}
