@@ -948,17 +948,18 @@ namespace VelmeTro.GUI
 						item = ListBox.Items[val];
 					}
 					// String items are shown as-is. Otherwise, if DisplayMember is set, that
-					// property or field is read by reflection from the DataSource element at the
-					// same index. This requires DataSource to be an IList whose order matches
-					// Items.
+					// property or field is read from the DataSource element at the same index
+					// when DataSource is an IList, else from the item itself.
 					if (item != null && item is string) 
 					{
 						s = item.ToString();
 					} 
 					else if (this.DisplayMember != string.Empty) 
 					{
-						IList itemsTemp = (IList) this.DataSource;
-						object member = itemsTemp[val].GetType().InvokeMember(this.DisplayMember, System.Reflection.BindingFlags.GetProperty | System.Reflection.BindingFlags.GetField, null, itemsTemp[val], new object[0]);
+						IList itemsTemp = this.DataSource as IList;
+						object source = itemsTemp != null ? itemsTemp[val] : item;
+						PropertyDescriptor prop = TypeDescriptor.GetProperties(source).Find(this.DisplayMember, true);
+						object member = prop != null ? prop.GetValue(source) : source.GetType().InvokeMember(this.DisplayMember, System.Reflection.BindingFlags.GetProperty | System.Reflection.BindingFlags.GetField, null, source, new object[0]);
 						s = member.ToString();
 					} 
 					else 
@@ -1000,8 +1001,10 @@ namespace VelmeTro.GUI
 					} 
 					else if (this.DisplayMember != string.Empty) 
 					{
-						IList itemsTemp = (IList) this.DataSource;
-						object member = itemsTemp[val].GetType().InvokeMember(this.DisplayMember, System.Reflection.BindingFlags.GetProperty | System.Reflection.BindingFlags.GetField, null, itemsTemp[val], new object[0]);
+						IList itemsTemp = this.DataSource as IList;
+						object source = itemsTemp != null ? itemsTemp[val] : item;
+						PropertyDescriptor prop = TypeDescriptor.GetProperties(source).Find(this.DisplayMember, true);
+						object member = prop != null ? prop.GetValue(source) : source.GetType().InvokeMember(this.DisplayMember, System.Reflection.BindingFlags.GetProperty | System.Reflection.BindingFlags.GetField, null, source, new object[0]);
 						s = member.ToString();
 					} 
 					else 
