@@ -880,6 +880,7 @@ namespace VelmeTro.GUI
 		///</summary>
 		public void Toggle()
 		{
+			m_PanelState = ( m_PanelState == ControlPanelState.Expanded ) ? ControlPanelState.Collapsed : ControlPanelState.Expanded;
 			if ( m_PanelState == ControlPanelState.Expanded )
 			{	
 				SendExtendedChangedEvent(m_PanelState);
@@ -976,6 +977,7 @@ namespace VelmeTro.GUI
 			newpanelform.FloatWithoutContainer = true;
 			newpanelform.Owner = ownerForm;
 			newpanelform.StartPosition = FormStartPosition.CenterScreen;
+			newpanelform.Closing += new CancelEventHandler(form_Closing);
 			// For a dialog, the floating state is set before ShowDialog so the panel already draws
 			// as floating while the modal form is open.
 			if ( bIsDialog )
@@ -986,8 +988,8 @@ namespace VelmeTro.GUI
 			else
 				newpanelform.Show();
 			newpanelform.BringToFront();
-			newpanelform.Closing += new CancelEventHandler(form_Closing);
-			FloatingState = true;
+			if ( !bIsDialog )
+				FloatingState = true;
 		}
 
 		internal FloatingPanelForm FloatingForm
@@ -1016,6 +1018,7 @@ namespace VelmeTro.GUI
 			newpanelform.Owner = ownerForm;
 			newpanelform.StartPosition = FormStartPosition.Manual;
 			newpanelform.Location = ptStartPosition;
+			newpanelform.Closing += new CancelEventHandler(form_Closing);
 			if ( bIsDialog )
 			{
 				FloatingState = true;
@@ -1025,8 +1028,8 @@ namespace VelmeTro.GUI
 				newpanelform.Show();
 			newpanelform.BringToFront();
 
-			newpanelform.Closing += new CancelEventHandler(form_Closing);
-			FloatingState = true;
+			if ( !bIsDialog )
+				FloatingState = true;
 		}
 
 		///<summary>
