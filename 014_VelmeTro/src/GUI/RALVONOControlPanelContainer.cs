@@ -394,8 +394,8 @@ namespace VelmeTro.GUI
         {
             foreach (Control control in Controls)
             {
-				// Each visible child's Bottom is compared with this container's own Bottom value.
-				if (control.Visible && control.Bottom > Bottom)
+				// Each visible child's Bottom is compared with this container's client height.
+				if (control.Visible && control.Bottom > ClientSize.Height)
                     return false;
             }
             return true;
