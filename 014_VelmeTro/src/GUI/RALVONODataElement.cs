@@ -655,8 +655,8 @@ namespace VelmeTro.GUI
 		{
 			get{return m_bUseTooltip;}
 			// The tooltip gets built on first use with 5000, 300 and 500 millisecond delays.
-			// Turning the option off disposes it but keeps the reference, so MouseHover still sees
-			// it as not null.
+			// Turning the option off disposes it and clears the reference, so MouseHover skips it
+			// and turning it on again builds a new one.
 			set
 			{
 				m_bUseTooltip = value;
@@ -673,6 +673,7 @@ namespace VelmeTro.GUI
 				else if (m_ToolTip != null)
 				{
 					m_ToolTip.Dispose();
+					m_ToolTip = null;
 				}
 			}	
 		}
