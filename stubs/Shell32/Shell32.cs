@@ -11,7 +11,9 @@ namespace Shell32
 	public enum ShellSpecialFolderConstants
 	{
 		ssfDESKTOP = 0,
-		ssfDRIVES = 17
+		ssfPERSONAL = 5,
+		ssfDRIVES = 17,
+		ssfNETWORK = 18
 	}
 
 	public interface FolderItem

@@ -285,10 +285,10 @@ namespace VelmeTro.GUI
 					TreeNode nodeTop = new TreeNode();
 					nodeTop.Text = chfi.Name;
 
-					// These are matched by display name, so they are recognised only when the
-					// shell reports exactly these names. Other folders fall through to the
+					// These are matched by display name or by the path of the matching special
+					// folder. Other folders fall through to the
 					// user-folder branch.
-					if (chfi.Name.Equals("My Computer"))
+					if (chfi.Name.Equals("My Computer") || IsSpecialFolder(chfi, Shell32.ShellSpecialFolderConstants.ssfDRIVES))
 					{
 						SpecialTreeNodeData stn = new SpecialTreeNodeData(chfi);
 						NodeMyComputer.Text = nodeTop.Text;
@@ -306,7 +306,7 @@ namespace VelmeTro.GUI
 							FillMyComputer(chfi);						
 						}
 					}
-					else if (chfi.Name.Equals("My Documents"))
+					else if (chfi.Name.Equals("My Documents") || IsSpecialFolder(chfi, Shell32.ShellSpecialFolderConstants.ssfPERSONAL))
 					{
 						SpecialTreeNodeData stn = new SpecialTreeNodeData(chfi);
 
@@ -318,7 +318,7 @@ namespace VelmeTro.GUI
 						m_RootNodes.Add(NodeMyDocuments);
 
 					}
-					else if (chfi.Name.Equals("My Network Places"))
+					else if (chfi.Name.Equals("My Network Places") || IsSpecialFolder(chfi, Shell32.ShellSpecialFolderConstants.ssfNETWORK))
 					{
 						SpecialTreeNodeData stn = new SpecialTreeNodeData(chfi);
 
@@ -342,6 +342,12 @@ namespace VelmeTro.GUI
 					}
 				}
 			}
+		}
+
+		private bool IsSpecialFolder(Shell32.FolderItem fi, Shell32.ShellSpecialFolderConstants id)
+		{
+			Shell32.Folder f = ((Shell32.IShellDispatch5)_shell.Shell).NameSpace(id);
+			return f != null && f.Self != null && f.Self.Path != null && f.Self.Path.Length > 0 && f.Self.Path.Equals(fi.Path);
 		}
 
 		// My Computer
@@ -732,6 +738,10 @@ namespace VelmeTro.GUI
 
 			string names = "";
 			ListBoxItemData s=(ListBoxItemData)ListBox.SelectedItem;
+			if(s == null)
+			{
+				return;
+			}
 			bool dirFound = false;
 			// Handled in this order: a top-level folder, then a drive of My Computer, then an
 			// ordinary folder or file. The first two branches only move the tree selection.
@@ -949,15 +959,14 @@ namespace VelmeTro.GUI
 		private TreeNode FindRootNode(TreeNode tn)
 		{
 			TreeNode tnout = tn;
-			// The upward climb is capped at 10 steps in total, shared by both loops, so a deeper
-			// node returns an ancestor below its root.
+			// The upward climb stops at the top of the tree.
 			int nStop = 10;
 			if(tnout.Parent!=null)
 			{
 
 				// Returns the child of Desktop above the node. Inside My Computer it returns the
 				// drive node instead, so each drive counts as its own root.
-				while (tnout.Parent != this.NodeDesktop && nStop != 0)
+				while (tnout.Parent != this.NodeDesktop && tnout.Parent != null)
 				{
 					tnout = tnout.Parent;
 					nStop--;
@@ -967,7 +976,7 @@ namespace VelmeTro.GUI
 				if(tnout==NodeMyComputer)
 				{
 					tnout = tn;	// New Start
-					while (tnout.Parent != this.NodeMyComputer && nStop != 0)
+					while (tnout.Parent != this.NodeMyComputer && tnout.Parent != null)
 					{
 						tnout = tnout.Parent;
 						nStop--;
@@ -1004,7 +1013,7 @@ namespace VelmeTro.GUI
 		{
 			// Nothing happens at the top of the tree. The current node's children are cleared
 			// unless the parent reached is Desktop.
-			if(NodeSelected.Parent!=null)
+			if(NodeSelected!=null && NodeSelected.Parent!=null)
 			{
 				NodeSelected = NodeSelected.Parent;
 				if(!NodeSelected.Equals(NodeDesktop))
@@ -1028,7 +1037,7 @@ namespace VelmeTro.GUI
 		{
 			// The guard stops the Text assignments below from searching again once the text equals
 			// the found name.
-			if(!m_SearchString.Equals(TBFileName.Text))
+			if(TBFileName.Text.Length > 0 && !m_SearchString.Equals(TBFileName.Text))
 			{
 				m_SearchString = TBFileName.Text;
 				// A later match overrides an earlier one: the last matching file wins, otherwise
