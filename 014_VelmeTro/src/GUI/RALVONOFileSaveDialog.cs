@@ -50,9 +50,10 @@ namespace VelmeTro.GUI
 		// ShowDialog
 		public DialogResult ShowDialog()
 		{
-			// A new form is created on every show, so values set through the properties before
-			// this call are not carried into it.
-			m_TheFileDialog = new RALVONOFileSaveDialogForm( new DelegateCreateImage( CallCreatePreviewImage ) );
+			// The configured form is reused, so values set through the properties before
+			// this call are carried into it; a new form is created only if it was disposed.
+			if( m_TheFileDialog == null || m_TheFileDialog.IsDisposed )
+				m_TheFileDialog = new RALVONOFileSaveDialogForm( new DelegateCreateImage( CallCreatePreviewImage ) );
 			m_TheFileDialog.BringToFront();
 			m_TheFileDialog.ShowDialog();	
 			// Returns the form's DialogResult after the modal loop ends, not the value ShowDialog
