@@ -1072,6 +1072,12 @@ namespace VelmeTro.GUI
     /// <param name="e"></param>
     private void SaveBtn_Click(object sender, EventArgs e)
     {
+      this.FileName = this.TBFileName.Text;
+      if (this.AddExtension && this.FileName.Length > 0 && this.DefaultExt != null &&
+        this.DefaultExt != "*.*" && this.FileName.IndexOf('.') < 0)
+      {
+        this.FileName += "." + this.DefaultExt.TrimStart('*', '.');
+      }
       this.DialogResult = DialogResult.OK;
       Close();
     }
@@ -1157,7 +1163,7 @@ namespace VelmeTro.GUI
       // never reaches the desktop (or My Computer) stops after ten parents instead of looping; at
       // the cap the node returned is whatever ancestor was reached.
       int index = 10;
-      while (activeFolder.Parent != this.NodeDesktop && index != 0)
+      while (activeFolder.Parent != null && activeFolder.Parent != this.NodeDesktop && index != 0)
       {
         activeFolder = activeFolder.Parent;
         index--;
@@ -1217,7 +1223,7 @@ namespace VelmeTro.GUI
     private void BtnFolderUp_Click(object sender, EventArgs e)
     {
       // root selected? the Parent node is not equal null!
-      if (this.NodeSelected.Parent != null)
+      if (this.NodeSelected != null && this.NodeSelected.Parent != null)
       {
         this.NodeSelected = this.NodeSelected.Parent;
         // dont erase "desktop" childs
@@ -1236,15 +1242,18 @@ namespace VelmeTro.GUI
     }
 
     /// <summary>
-    /// clear the text in TextBox on any key down
+    /// clear the selected name in TextBox on key down
     /// </summary>
     /// <param name="sender"></param>
     /// <param name="e"></param>
     private void TBFileName_KeyDown(object sender, KeyEventArgs e)
     {
-      // Any key press empties the text box first, so typed text replaces rather than edits the
-      // selected name.
-      this.TBFileName.Text = "";
+      // A key press while the box shows the selected name empties it first, so typed text replaces
+      // rather than edits the selected name.
+      if (this.TBFileName.Text == this.FileName)
+      {
+        this.TBFileName.Text = "";
+      }
     }
 
     /// <summary>
