@@ -347,8 +347,8 @@ namespace VelmeTro.GUI
 		
 		/// <summary>
 		/// m_Rows is created here but then replaced by InstallControls with a collection that has
-		/// event handlers attached. OnInitialUpdate then calls CreateCells(2, 2, ""), which sets
-		/// both counts again.
+		/// event handlers attached. OnInitialUpdate calls CreateCells(2, 2, ""); the grid is then
+		/// rebuilt at the requested size.
 		/// </summary>
 		public RALVONOGridControl(int nRows,int nColumns)
 		{
@@ -372,6 +372,7 @@ namespace VelmeTro.GUI
 			
 			InstallControls();
 			OnInitialUpdate();
+			CreateCells(nRows, nColumns, "");
 		}
 		
 		~RALVONOGridControl()
@@ -506,11 +507,13 @@ namespace VelmeTro.GUI
 		public void Dispose()
 		{
 			// This method hides Component.Dispose(); a call through an IDisposable or Control
-			// reference runs the base method instead. It only disposes the system image list.
+			// reference runs the base method instead. It disposes the system image list and then
+			// the base control.
 			if (SystemImageList != null)
 			{
 				SystemImageList.Dispose();
 			}
+			base.Dispose();
 		}
 
 		protected override void OnPaint(PaintEventArgs e)
@@ -997,7 +1000,7 @@ namespace VelmeTro.GUI
 			{
 				if (m_iCurrentImage < m_ImageList.Images.Count-1)			m_iCurrentImage++;
 				else															m_iCurrentImage = 0;
-				SetImageAt(iCol, iRow, m_iCurrentImage);
+				SetImageAt(iRow, iCol, m_iCurrentImage);
 			}
 		}
 
