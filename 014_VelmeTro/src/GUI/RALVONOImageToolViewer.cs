@@ -133,8 +133,8 @@ namespace VelmeTro.GUI
 			// additional labels
 			//
 			m_LeftViewLabel = new RALVONOLabel();
-			// Both labels are added to Controls at the end of Initialize, but the views are not,
-			// so after construction the labels are shown while neither view is.
+			// Neither the labels nor the views are added to Controls here; the DisplayMode
+			// setter adds each label together with its view.
 			m_LeftViewLabel.Text = VelmeTro.General.ResourceObjects.Instance.S_ImageToolViewer_Original;
 			m_LeftViewLabel.TextAlign = ContentAlignment.MiddleCenter;
 			m_LeftViewLabel.Font = FontHelper.GetUnivers57Font(12, FontStyle.Regular);
@@ -152,8 +152,6 @@ namespace VelmeTro.GUI
 			DisplayAreaPanel.TabIndex = 0;
 
 			this.Controls.Add(DisplayAreaPanel);
-			this.Controls.Add(m_RightViewLabel);
-			this.Controls.Add(m_LeftViewLabel);
 
 		}
 
@@ -562,11 +560,17 @@ namespace VelmeTro.GUI
 			}
 			set
 			{
-				// Setting a view adds it to the panel straight away, whatever the display mode is,
-				// and does not remove or unhook the old view.
-				m_LeftView = value;
+				// Setting a view removes and unhooks the old view and adds the new one to the panel
+				// only if the current display mode shows it.
+				DisposeOfLeftView();
 				if (m_LeftView != null)
 				{
+					DisplayAreaPanel.Controls.Remove(m_LeftView);
+				}
+				m_LeftView = value;
+				if (m_LeftView != null && (DisplayMode & (EnumDisplayMode.eSingleLeft | EnumDisplayMode.eDouble)) != 0)
+				{
+					InitializeLeftView();
 					DisplayAreaPanel.Controls.Add(m_LeftView);
 				}
 			}
@@ -584,9 +588,15 @@ namespace VelmeTro.GUI
 			}
 			set
 			{
-				m_RightView = value;
+				DisposeOfRightView();
 				if (m_RightView != null)
 				{
+					DisplayAreaPanel.Controls.Remove(m_RightView);
+				}
+				m_RightView = value;
+				if (m_RightView != null && (DisplayMode & (EnumDisplayMode.eSingleRight | EnumDisplayMode.eDouble)) != 0)
+				{
+					InitializeRightView();
 					DisplayAreaPanel.Controls.Add (m_RightView);
 				}
 			}
