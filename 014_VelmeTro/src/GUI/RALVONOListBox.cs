@@ -546,9 +546,9 @@ namespace VelmeTro.GUI
 				return;
 			int height					= this.Size.Height;
 			int iItemCount				= 0;
-			// A DataSource that is not an IList makes this cast throw; when no DataSource is set,
-			// the count comes from Items instead.
-			IList list					= (IList)this.DataSource;
+			// When no DataSource is set, or it is not an IList, the count comes from Items
+			// instead.
+			IList list					= this.DataSource as IList;
 			if(list != null)
 			{
 				iItemCount				= list.Count;
@@ -608,7 +608,7 @@ namespace VelmeTro.GUI
 					}
 					if(Index == this.Items.Count - 1)
 					{
-						Draw.OutlinedSpecialRoundedRect(g, m_ListBox.SelectionColor, pen.GetBlackBlue(), rDown, new Size(m_nRadius, m_nRadius), RoundedCorner.Bottom);
+						Draw.OutlinedSpecialRoundedRect(g, m_ListBox.BackColor, pen.GetBlackBlue(), rDown, new Size(m_nRadius, m_nRadius), RoundedCorner.Bottom);
 					}
 				}
 			}
