@@ -229,9 +229,12 @@ namespace VelmeTro.GUI
 			rb.EventRangeValuesChanged -= new EventHandler(OnRangeValuesChanged);
 			rb.DoubleClick -= new EventHandler(OnRangeBarDoubleClick);
 
-			// Indices of later bars are not renumbered after removal.
+			// Later bars are renumbered after removal so each index matches its list position.
 			m_List.RemoveAt(index);
 			rb.Dispose();
+
+			for (int i = index; i < m_List.Count; i++)
+				((RangeBar)m_List[i]).Index = i;
 
 			m_nNumOfControls = m_List.Count;
 
@@ -881,6 +884,8 @@ namespace VelmeTro.GUI
 						m_Counter++;
 					if (bBackward)
 						m_Counter--;
+					if (m_Counter < 0 || m_Counter >= m_List.Count)
+						m_Counter = 0;
 					
 					rb = (RangeBar)m_List[m_Counter];
 					rb.Focus();
