@@ -132,8 +132,8 @@ namespace VelmeTro.GUI {
                 }
                 LastNodeSelected = node;
                 // Shift keeps the earlier anchor so the range runs from it to this node; any other
-                // click makes this node the new anchor.
-                if (!shiftPressed)
+                // click, or a Shift click with no anchor yet, makes this node the new anchor.
+                if (!shiftPressed || m_FirstNodeSelected == null)
                 {
                     m_FirstNodeSelected = node;
                 }
