@@ -105,11 +105,10 @@ namespace VelmeTro.GUI
         /// <param name="appearance">The <see cref="EnumAppearance"/> to use.</param>
         public RALVONOPlayerButtons(EnumAppearance appearance)
         {
-            // Must run before m_eAppearance is assigned: SetControlSize reads Appearance, which is
-            // still the default value here, and the constructor's appearance only takes effect
-            // from the next resize or Appearance set.
-            this.Initialize(appearance);
+            // m_eAppearance is assigned first: SetControlSize reads Appearance while Initialize
+            // runs, so the control is sized for the requested appearance.
             this.m_eAppearance = appearance;
+            this.Initialize(appearance);
             this.InitTimer();
         }
 
@@ -180,12 +179,19 @@ namespace VelmeTro.GUI
         /// </summary>
         public void StartPlaying()
         {
-            // Only marks the button as checked and raises Play; the image, tool tip and timer stay
-            // as they were, unlike a click on the play button.
+            // Marks the button as checked, switches the image and tool tip, raises Play and starts
+            // the timer, like a click on the play button.
             this.BtnPlay.CheckState = true;
+            this.BtnPlay.Image = ResourceObjects.Instance.PLAYER_BUTTON_PAUSE;
+            if (m_ToolTipPlayButtonStart != null)
+            {
+                m_ToolTip.SetToolTip(BtnPlay, m_ToolTipPlayButtonPause);
+            }
 
             if (this.Play != null)
                 this.Play(this, null);
+
+            StartTimer();
         }
 
         /// <summary>
@@ -445,10 +451,11 @@ namespace VelmeTro.GUI
             if ((this.Forward != null) && (this.m_PlayTimer.Enabled == true))
             {
                 // Stopping the timer while Forward runs keeps ticks from piling up during slow
-                // handlers; the interval restarts after it returns.
+                // handlers; the interval restarts after it returns unless playback was stopped.
                 this.m_PlayTimer.Stop();
                 this.Forward(this, null);
-                this.m_PlayTimer.Start();
+                if (this.BtnPlay.CheckState)
+                    this.StartTimer();
             }
         }
         #endregion
@@ -517,8 +524,7 @@ namespace VelmeTro.GUI
                 this.m_ButtonTable.Add("Backwards", this.BtnBackwards);
                 this.m_ButtonTable.Add("First", this.BtnFirst);
             }
-            // Sizing here uses the still unset m_eAppearance while the constructor runs, as noted
-            // there.
+            // Sizing here uses m_eAppearance, which the constructor assigns before calling this.
             this.SuspendLayout();
             SetControlSize(ToolBarBtn.GetSize(m_eButtonSize));
             this.Name = "RALVONOPlayerButtons";
@@ -662,24 +668,40 @@ namespace VelmeTro.GUI
             {
                 this.m_eAppearance = value;
 
-                // Only borders are changed; the button order and images set by Initialize stay as
-                // they were for the original appearance.
+                // Borders, arrow images and button order are switched to match the appearance.
                 if (BtnFirst != null)
                 {
+                    ResourceManager res = new ResourceManager(typeof(RALVONOPlayerButtons));
                     if (value == EnumAppearance.Horizontal)
                     {
                         this.BtnFirst.SetButtonBorder(ToolBarBtnBorder.LeftRound);
                         this.BtnLast.SetButtonBorder(ToolBarBtnBorder.Rectangle);
+                        this.BtnFirst.Image = ((System.Drawing.Image)(res.GetObject("BtnFirst.Image")));
+                        this.BtnBackwards.Image = ((System.Drawing.Image)(res.GetObject("BtnBackwards.Image")));
+                        this.BtnForward.Image = ((System.Drawing.Image)(res.GetObject("BtnForward.Image")));
+                        this.BtnLast.Image = ((System.Drawing.Image)(res.GetObject("BtnLast.Image")));
+                        this.SetButtonOrder(this.BtnFirst, this.BtnBackwards, this.BtnPlay, this.BtnForward, this.BtnLast);
                     }
                     else
                     {
                         this.BtnLast.SetButtonBorder(ToolBarBtnBorder.TopRound);
                         this.BtnFirst.SetButtonBorder(ToolBarBtnBorder.Rectangle);
+                        this.BtnFirst.Image = ResourceObjects.Instance.PLAYER_BUTTON_BOTTOM;
+                        this.BtnBackwards.Image = ResourceObjects.Instance.PLAYER_BUTTON_DOWN;
+                        this.BtnForward.Image = ResourceObjects.Instance.PLAYER_BUTTON_UP;
+                        this.BtnLast.Image = ResourceObjects.Instance.PLAYER_BUTTON_TOP;
+                        this.SetButtonOrder(this.BtnLast, this.BtnForward, this.BtnPlay, this.BtnBackwards, this.BtnFirst);
                     }
                 }
                 SetControlSize(ToolBarBtn.GetSize(m_eButtonSize));
                 this.Refresh();
             }
+        }
+
+        private void SetButtonOrder(params ToolBarBtn[] buttons)
+        {
+            for (int i = 0; i < buttons.Length; i++)
+                this.Controls.SetChildIndex(buttons[i], i);
         }
 
         /// <summary>
