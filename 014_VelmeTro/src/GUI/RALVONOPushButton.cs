@@ -561,6 +561,7 @@ namespace VelmeTro.GUI
             // handle must already exist; this call needs a live handle.
             Graphics g = System.Drawing.Graphics.FromHwnd(Handle);
             SizeF stringSize = g.MeasureString(s, f);
+            g.Dispose();
             float IcoX = rClient.X + ((rClient.Width - stringSize.Width) / 2);
             float IcoY = rClient.Y + ((rClient.Height - stringSize.Height) / 2);
 
@@ -583,6 +584,7 @@ namespace VelmeTro.GUI
             PointF textPoint = new PointF(0.0f, 0.0f);
             Graphics g = Graphics.FromHwnd(Handle);
             SizeF stringSize = g.MeasureString(s, f);
+            g.Dispose();
             float IcoX = rClient.X + ((rClient.Width - stringSize.Width) / 2);
             float IcoY = rClient.Y + ((rClient.Height - stringSize.Height) / 2);
 
