@@ -86,6 +86,11 @@ namespace VelmeTro.GUI
 		/// <param name="disposing">indicates, whether the managed and unmanaged resources should be disposed.</param>
 		protected override void Dispose(bool disposing) 
 		{
+			if(disposing)
+			{
+				if(gOffScreen != null) gOffScreen.Dispose();
+				if(OffScreenImage != null) OffScreenImage.Dispose();
+			}
 
 			base.Dispose( disposing );
 		}
@@ -150,6 +155,21 @@ namespace VelmeTro.GUI
 			RotaryItem itm = m_Items[index];
 			itm.MouseUp -= new MouseEventHandler(item_MouseUp);
 			itm.Resize -= new EventHandler(item_Resize);
+			itm.Parent = null;
+			int remaining = m_Items.Count - 1;
+			int j = 0;
+			for(int k = 0; k < m_Items.Count; k++)
+			{
+				if(k == index) continue;
+				RotaryItem other = m_Items[k];
+				double fAngle = (360*j)/remaining;
+				fAngle = (fAngle*Math.PI) / 180;
+				int px = rIconCircle.X + rIconCircle.Width/2 + (int)(Math.Cos(fAngle)*(rIconCircle.Width/2));
+				int py = rIconCircle.Y + rIconCircle.Height/2 + (int)(Math.Sin(fAngle)*(rIconCircle.Height/2));
+				other.Location = new Point(px - other.Width/2, py - other.Height/2);
+				j++;
+			}
+			Invalidate();
 		}
 
 		protected override void  OnParentChanged(EventArgs e)
@@ -419,6 +439,8 @@ namespace VelmeTro.GUI
 
             // OnPaint draws only into this buffer, and it is created only here. It is rebuilt on
             // every size change so it always matches the control.
+            if(gOffScreen != null) gOffScreen.Dispose();
+            if(OffScreenImage != null) OffScreenImage.Dispose();
             OffScreenImage	= new Bitmap(this.Width,this.Height);
 			gOffScreen = Graphics.FromImage(OffScreenImage);
 
