@@ -193,6 +193,8 @@ namespace VelmeTro.GUI
         }
       }
 
+      m_rAdditionalButton = Rectangle.Empty;
+
       // If the additional tab should be shown.
       if (m_bAdditionalButton && this.TabCount > 0)
       {
