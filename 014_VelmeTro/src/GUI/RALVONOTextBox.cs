@@ -274,9 +274,8 @@ namespace VelmeTro.GUI
 		protected override void OnLostFocus(EventArgs e)
 		{
 			base.OnLostFocus (e);
-			// m_OldBackColor is restored unconditionally; before it was first saved it holds the
-			// default empty colour.
-			BackColor=m_OldBackColor;
+			// m_OldBackColor is restored only in select-all mode, when it holds the saved colour.
+			if(m_bSelectAll) BackColor=m_OldBackColor;
 			m_PictureBox.Visible=false;
 			// Leaving the control always submits when there is a handler, with or without
 			// AutoSubmit, and cancels any pending timed submission.
@@ -328,6 +327,7 @@ namespace VelmeTro.GUI
 			if(AutoSubmit)
 			{
 				// Restarting on every change makes the interval count from the last key press.
+				m_Timer.Stop();
 				m_Timer.Start();
 			}
 		}
@@ -719,7 +719,7 @@ namespace VelmeTro.GUI
 					// A single click ends select-all mode and restores the colour saved before the
 					// double click.
 					base.WndProc (ref m);
-					BackColor=m_OldBackColor;
+					if(m_bSelectAll) BackColor=m_OldBackColor;
 					m_bSelectAll=false;
 					SendSelectionChangedEvent(m_bSelectAll);
 					break;
@@ -756,7 +756,7 @@ namespace VelmeTro.GUI
 					break;
 				case WM_KEYDOWN:
 					base.WndProc (ref m);
-					BackColor=m_OldBackColor;
+					if(m_bSelectAll) BackColor=m_OldBackColor;
 					m_bSelectAll=false;
 					// Only Shift or Ctrl+Shift can extend a selection from the keyboard, so only
 					// then is the overlay rebuilt; any other key hides it.
