@@ -109,6 +109,8 @@ namespace VelmeTro.GUI
 		{
 			ToolBarBtn newButton = m_Buttons[index];
 
+			this.Controls.Remove(newButton);
+
 			// Removing a freshly created delegate works because delegates compare equal by target
 			// and method. Handlers are detached before removal, while m_Buttons[index] still
 			// returns the button.
@@ -126,6 +128,18 @@ namespace VelmeTro.GUI
 
 		protected void OnClearedItems()
 		{
+			for (int i = Controls.Count - 1; i >= 0; i--)
+			{
+				ToolBarBtn oldButton = Controls[i] as ToolBarBtn;
+				if (oldButton != null)
+				{
+					oldButton.Click -= new EventHandler(toolbarbtn_Click);
+					oldButton.MouseDown -= new MouseEventHandler(toolbarbtn_MouseDown);
+					oldButton.MouseUp -= new MouseEventHandler(toolbarbtn_MouseUp);
+					Controls.RemoveAt(i);
+				}
+			}
+
 			CheckNewSize();
 			RecalculateButtons();	
 			Invalidate();
@@ -758,7 +772,27 @@ namespace VelmeTro.GUI
 			}
 			set
 			{
+				m_Buttons.Inserted -= new CollectionWithEvents.CollectionChange(OnInsertedItem);
+				m_Buttons.Removed -= new CollectionWithEvents.CollectionChange(OnRemovedItem);
+				m_Buttons.Removing -= new CollectionWithEvents.CollectionChange(OnRemovingItem);
+				m_Buttons.Cleared -= new CollectionWithEvents.CollectionClear(OnClearedItems);
+
 				this.m_Buttons = value;
+
+				m_Buttons.Inserted += new CollectionWithEvents.CollectionChange(OnInsertedItem);
+				m_Buttons.Removed += new CollectionWithEvents.CollectionChange(OnRemovedItem);
+				m_Buttons.Removing += new CollectionWithEvents.CollectionChange(OnRemovingItem);
+				m_Buttons.Cleared += new CollectionWithEvents.CollectionClear(OnClearedItems);
+
+				foreach (ToolBarBtn button in m_Buttons)
+				{
+					button.Click -= new EventHandler(toolbarbtn_Click);
+					button.MouseDown -= new MouseEventHandler(toolbarbtn_MouseDown);
+					button.MouseUp -= new MouseEventHandler(toolbarbtn_MouseUp);
+					button.Click += new EventHandler(toolbarbtn_Click);
+					button.MouseDown += new MouseEventHandler(toolbarbtn_MouseDown);
+					button.MouseUp += new MouseEventHandler(toolbarbtn_MouseUp);
+				}
 
 				CheckNewSize();
 				RecalculateButtons();	
