@@ -579,6 +579,7 @@ namespace VelmeTro.GUI
                     trackerPos = GetPixelPos(Value); // set tracker to mouse pressed
                 }
 
+                offset = 0;
                 // release the mouse capture
                 Capture = false;
             }
@@ -592,7 +593,7 @@ namespace VelmeTro.GUI
 					// The grab offset from the thumb centre is stored so that dragging does not
 					// snap the thumb centre to the cursor.
 					int trackerCenter = trackerRect.Left + (trackerWidth / 2);
-                    offset = (e.X - trackerCenter);
+                    offset = (trackerCenter - e.X);
                 }
                 else
                 {
@@ -887,6 +888,7 @@ namespace VelmeTro.GUI
 				// is rebuilt.
 				trackerPos = GetPixelPos(Value);
 			}
+			base.OnResize(e);
 		}
 
 		#region helper functions
