@@ -874,11 +874,12 @@ namespace VelmeTro.GUI
 			}
 			set
 			{
-				// Assigning a collection adds its nodes to the existing ones and does not replace
-				// them.
+				// Assigning a collection adds copies of its nodes to the existing ones and does not
+				// replace them.
 				TreeNodeCollection tnc = value;
-				for(int i=0;i<tnc.Count;i++)
-					TreeView.Nodes.Add(tnc[i]);
+				int count = tnc.Count;
+				for(int i=0;i<count;i++)
+					TreeView.Nodes.Add((TreeNode)tnc[i].Clone());
 			}
 		}
 		/// <summary>
