@@ -370,7 +370,7 @@ namespace VelmeTro.GUI
 				Point locCurs = m_TreeView.PointToClient(Cursor.Position);
 				TreeNode node = GetNodeAt(locCurs);
 				
-				if (node == m_TreeView.SelectedNode)
+				if (node != null && node == m_TreeView.SelectedNode)
 				{
 					m_TreeView_AfterSelect(m_TreeView, new TreeViewEventArgs(m_TreeView.SelectedNode, TreeViewAction.Unknown));
 				}
