@@ -456,6 +456,7 @@ namespace VelmeTro.GUI
             // does not exist yet.
             System.Drawing.Graphics g = System.Drawing.Graphics.FromHwnd(this.Handle);
             SizeF sText = g.MeasureString(s, f);
+            g.Dispose();
             float x = rClient.X + (rClient.Width - sText.Width) / 2; 
             float y = rClient.Y + (rClient.Height - sText.Height) / 2; 
 
@@ -477,6 +478,7 @@ namespace VelmeTro.GUI
             System.Drawing.PointF p = new System.Drawing.PointF(0, 0);
             System.Drawing.Graphics g = System.Drawing.Graphics.FromHwnd(this.Handle);
             SizeF sText = g.MeasureString(s, f);
+            g.Dispose();
             float x = rClient.X + (rClient.Width - sText.Width) / 2; 
             float y = rClient.Y + (rClient.Height - sText.Height) / 2; 
 
