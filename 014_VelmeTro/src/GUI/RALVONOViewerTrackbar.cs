@@ -418,6 +418,7 @@ namespace VelmeTro.GUI
 		/// <param name="e"></param>
 		protected override void OnResize(System.EventArgs e)
 		{
+			base.OnResize(e);
 			// rRange is recomputed only while IsSizeable is false. IsSizeable and Sizable are
 			// separate flags.
 			if(IsSizeable == false)
