@@ -281,7 +281,7 @@ namespace VelmeTro.GUI
 
                 // Worked example with no modes and the second of three items active. Item 0 is a
                 // rectangle at x = 11, which moves x to 119. Item 1 is an outer arrow at 119,
-                // which moves x to 245. Item 2 is an inner arrow at 245, which moves x to 335.
+                // which moves x to 245. Item 2 is a full arrow at 245, which moves x to 353.
                 if ((i == 0) && (nFoundIndex == i+1))
                 {
                     CreateRegion_Rectangle(Item, nXPos, m_nMiddlePos,106);
@@ -296,14 +296,14 @@ namespace VelmeTro.GUI
                     nXPos += 126;
                 }
 
-                if ((i != 0) && (i != nFoundIndex+1) 
+                if ((i != 0) && (i != nFoundIndex-1) 
                     && (i != nFoundIndex))
                 {
                     CreateRegion_FullArrow(Item, nXPos, m_nMiddlePos,106);
                     nXPos += 108;
                 }
 
-                if ((i != 0) && (i == nFoundIndex+1))
+                if ((i != 0) && (i == nFoundIndex-1))
                 {
                     // The advance of 90 is shorter than the width of 105, so the next shape
                     // overlaps this one's right edge by 15 px.
@@ -713,6 +713,12 @@ namespace VelmeTro.GUI
 			{
 				Draw.CenterString( gfx, m_WorkflowText, Color.White, Font,	textRect );
 			}
+
+			grayWhiteBrush.Dispose();
+			grayBrush.Dispose();
+			whiteBrush.Dispose();
+			redBrush.Dispose();
+			vermillionBrush.Dispose();
 		}
 
 		/// <summary>
@@ -888,9 +894,23 @@ namespace VelmeTro.GUI
 			get { return m_Items; }
 			set 
 			{
-				 // Replacing the collection does not hook the insert and remove handlers onto the
-				 // new one. Only this assignment rebuilds the layout.
+				 // Replacing the collection moves the insert and remove handlers onto the new
+				 // one. This assignment also rebuilds the layout.
+				 if (m_Items != null)
+				 {
+				     m_Items.Inserted  -= new VelmeTro.Collections.CollectionWithEvents.CollectionChange( this.OnInsertedItem );
+				     m_Items.Inserting -= new VelmeTro.Collections.CollectionWithEvents.CollectionChange( this.OnInsertingItem );
+				     m_Items.Removing  -= new VelmeTro.Collections.CollectionWithEvents.CollectionChange( this.OnRemovingItem );
+				     m_Items.Cleared   -= new VelmeTro.Collections.CollectionWithEvents.CollectionClear( this.OnClearedItems );
+				 }
 				 m_Items = value;
+				 if (m_Items != null)
+				 {
+				     m_Items.Inserted  += new VelmeTro.Collections.CollectionWithEvents.CollectionChange( this.OnInsertedItem );
+				     m_Items.Inserting += new VelmeTro.Collections.CollectionWithEvents.CollectionChange( this.OnInsertingItem );
+				     m_Items.Removing  += new VelmeTro.Collections.CollectionWithEvents.CollectionChange( this.OnRemovingItem );
+				     m_Items.Cleared   += new VelmeTro.Collections.CollectionWithEvents.CollectionClear( this.OnClearedItems );
+				 }
 				 CalculateItemRegions();
 				 Invalidate();
 			}
@@ -932,11 +952,13 @@ namespace VelmeTro.GUI
                         item.Active = false;
 				}
 
+				// The regions are rebuilt before the event is sent, so handlers see the new
+				// layout and connection point.
+				CalculateItemRegions();
+				Invalidate();
+
 				if (bNew)
 				{
-					// The regions are rebuilt before the event is sent, so handlers see the new
-					// layout and connection point.
-					CalculateItemRegions();
 					SendChangeEvent(itemChanged);
 				}
 			}
