@@ -98,6 +98,8 @@ namespace VelmeTro.Pattern
 			if (bUpdateInProgress)		// no recursion
 				return;
 			bUpdateInProgress	= true;
+			try
+			{
 			bool bContinue		= true;
 			do
 			{
@@ -115,7 +117,11 @@ namespace VelmeTro.Pattern
 				else
 					bContinue	= false;
 			}while (bContinue);
+			}
+			finally
+			{
 			bUpdateInProgress	= false;
+			}
 		}
 
 		#endregion
