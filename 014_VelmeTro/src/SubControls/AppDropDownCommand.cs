@@ -177,6 +177,8 @@ namespace VelmeTro.SubControls
 			_imageList = imageList;
 			_imageIndex = imageIndex;
 			_runningImageIndex = runningImageIndex;
+			_selectedImageIndex = -1;
+			_selectedRunningImageIndex = -1;
 			// The description starts equal to the text and does not follow later Text changes.
 			_description = text;
 			// Starts not running, matching the DefaultValue(false) on IsRunning.
