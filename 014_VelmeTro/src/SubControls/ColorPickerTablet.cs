@@ -65,6 +65,7 @@ namespace VelmeTro.SubControls
 			// rebuilding the panel
 			Controls.Clear();
 			m_ColorBoxes.Clear();
+			m_AddedIndex = 0;
 
 			int X = 0;
 			int Y = 0;
