@@ -118,7 +118,7 @@ namespace VelmeTro.SubControls
 					else
 					{
 						if (Index == Items.Count - 1)
-							Draw.OutlinedSpecialRoundedRect(g, m_ListBox.SelectionColor, color.GetWhite(), rcLastItem,
+							Draw.OutlinedSpecialRoundedRect(g, m_ListBox.BackColor, color.GetWhite(), rcLastItem,
 								new Size(m_nComboRadius, m_nComboRadius), GUI.RoundedCorner.Bottom);
 					}
 				}
