@@ -781,8 +781,9 @@ namespace VelmeTro.SubControls
 				UpdateRanges(m_WorldX1, m_WorldX2, Index, ERangeBarAction.KEY_DOWN);
 
 				this.Parent.Refresh();
+				return true;
 			}
-			return true;
+			return base.ProcessCmdKey(ref msg, keyData);
         }
 
         #endregion // ProcessCmdKey
