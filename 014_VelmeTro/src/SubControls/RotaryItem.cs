@@ -61,13 +61,13 @@ namespace VelmeTro.SubControls
             Graphics g = e.Graphics;
             Rectangle client = ClientRectangle;
 
-            // The measured width is only used to centre the caption under an icon.
-            SizeF t_stringSize = g.MeasureString(Text, this.Font);
-
             FontHelper.ApplyTextHints(g);
             // Draw Icon or picture
             using (Font t_txtFont = FontHelper.F02_Medium)
             {
+                // The width is measured in the caption font and only used to centre the caption
+                // under an icon.
+                SizeF t_stringSize = g.MeasureString(Text, t_txtFont);
                 if (Icon != null)
                 {
                     if (this.State == true)
@@ -116,8 +116,9 @@ namespace VelmeTro.SubControls
             // Reading Handle creates the window handle if it does not exist yet. The Graphics is
             // disposed straight after measuring.
             using (Graphics g = Graphics.FromHwnd(this.Handle))
+            using (Font t_txtFont = FontHelper.F02_Medium)
             {
-                t_stringSize = g.MeasureString(this.Text, this.Font);
+                t_stringSize = g.MeasureString(this.Text, t_txtFont);
             }
 
             // having icon ?
