@@ -81,7 +81,7 @@ namespace VelmeTro.SubControls
 				else
 				{
 					if (DisabledImage != null &&
-						(Enabled || !Parent.Enabled))
+						(!Enabled || !Parent.Enabled))
 					{
 						g.DrawImage( DisabledImage, rDest );
 					}
@@ -135,11 +135,13 @@ namespace VelmeTro.SubControls
 		protected override void OnMouseUp( MouseEventArgs e )
 		{
 			// A release outside the button clears the pressed look and ends without toggling
-			// CheckState or showing the context menu. A running repeat timer is not stopped on
-			// this path.
+			// CheckState or showing the context menu. A running repeat timer is stopped on a left
+			// release on this path.
 			if (!ClientRectangle.Contains(new Point(e.X, e.Y)))
 			{
 				m_bMouseButtonDown = false;
+				if (e.Button == MouseButtons.Left)
+					m_Timer.Stop();
 				Invalidate();
 				Update();
 				base.OnMouseUp (e);
@@ -571,6 +573,7 @@ namespace VelmeTro.SubControls
 				// ToSize truncates the measured width and height to whole pixels before they are
 				// used for positioning.
 				SizeF size = g.MeasureString(Text, Font).ToSize();
+				g.Dispose();
 				float x = rClient.X + (rClient.Width - size.Width)/2.0F;
 				float y = rClient.Y + (rClient.Height - size.Height)/2.0F;
 
