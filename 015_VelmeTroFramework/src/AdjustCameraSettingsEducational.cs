@@ -499,14 +499,17 @@ namespace VelmeTro.Framework
                     {
                         defTransmittedLightBtn.CheckState = false;
                         defIncidentLightBtn.CheckState = false;
-                        autoExpBtn.CheckState = false;
+                        if (autoExpBtn != null)
+                        {
+                            autoExpBtn.CheckState = false;
+                        }
                         Camera.AutoBrightnessEnabled = false;
                         gamma.Enabled = true;
                         saturation.Enabled = true;
                     }
                     else
                     {
-                        manualControlBtn.CheckState = !autoExpBtn.CheckState;
+                        manualControlBtn.CheckState = autoExpBtn == null || !autoExpBtn.CheckState;
                     }
                 }
             }
