@@ -192,6 +192,7 @@ namespace VelmeTro.Framework.AutoFocusing
                 // Checked state here raises checkedChanged on m_local only if that radio's state
                 // flips, which then writes back and raises SetupChanged.
                 m_global.Checked = m_setup.GlobalFocus;
+                m_local.Checked = !m_setup.GlobalFocus;
             }
         }
 
