@@ -158,7 +158,9 @@ namespace VelmeTro.Framework.AutoFocusing
 				mode = EAutofocusMode.AFMODE_FLAG_START_GLOBAL;
 
 			// If Initialise did not find the autofocus interface, m_autoFocus is null here and
-			// this call throws.
+			// no focus run takes place.
+			if(m_autoFocus == null)
+				return false;
 			m_autoFocus.RunAutofocus((int)mode);
 
 			if(wasOriginallyLive && m_imageSource != null)
