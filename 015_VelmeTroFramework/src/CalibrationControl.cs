@@ -1067,6 +1067,10 @@ namespace VelmeTro.Framework
 							calibrationConfigurations.Items.Add(calibrationItem.ConfigurationName);
 						}
 						lastIndex = (int)theFramework.UserManager.GetUserPreference("CalibConfig", 0, "SetupView");
+						if (lastIndex >= calibs1.Count)
+						{
+							lastIndex = 0;
+						}
 						calibrationConfigurations.SelectedIndex = lastIndex;
 						// Choosing a Manual type that has configurations shows the scale bar.
 						showScaleBar.Checked = true;
@@ -1537,7 +1541,7 @@ namespace VelmeTro.Framework
 						{
 							calibrationConfigurations.SelectedIndex = selectedIndex - 1;
 						}
-						else
+						else if (calibrationConfigurations.Items.Count > 0)
 						{
 							calibrationConfigurations.SelectedIndex = 0;
 						}
@@ -1553,7 +1557,10 @@ namespace VelmeTro.Framework
 		void CancelNewConfiguration()
 		{
 			deleteConfiguration.Text = theResourceManager.GetString("delete");
-			calibrationConfigurations.SelectedIndex = 0;
+			if (calibrationConfigurations.Items.Count > 0)
+			{
+				calibrationConfigurations.SelectedIndex = 0;
+			}
 			ImageViewer.Overlays.Remove(newConfigurationScaleBar);
 			newConfigurationScaleBar = null;
 			CameraStateBeforeCalibration.ResetCameraToPreviousState(theCamera);
