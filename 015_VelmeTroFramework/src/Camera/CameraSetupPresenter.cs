@@ -78,25 +78,41 @@ namespace VelmeTro.Framework.Camera
                 // The choice is stored by display name before the switch runs, so it is saved even
                 // if activation fails later.
                 _userManager.SaveUserPreference("SelectedCamera", e.Name, "CameraSetupCtrlEducational");
+                _requestedCamera = index;
                 // Switching cameras may be slow, so it runs off the UI thread; the field holds
-                // only the most recent delegate.
+                // only the most recent delegate. Switches run one at a time and only the latest
+                // request is applied.
                 _setActiveCameraAsync = () =>
                 {
-                    _camera.ActiveCamera = index;
+                    lock (_activationLock)
+                    {
+                        if (index == _requestedCamera)
+                        {
+                            _camera.ActiveCamera = index;
+                        }
+                    }
                 };
-                _setActiveCameraAsync.BeginInvoke(OnComplete, null);
+                _setActiveCameraAsync.BeginInvoke(OnComplete, _setActiveCameraAsync);
             }
         }
 
         /// <summary>
-        /// EndInvoke completes the asynchronous call and rethrows any exception raised while the
-        /// camera was being set.
+        /// EndInvoke completes the asynchronous call; an exception raised while the camera was
+        /// being set is caught here so it does not escape the thread-pool callback.
         /// </summary>
         private void OnComplete(IAsyncResult asyncResult)
         {
             if (asyncResult.IsCompleted)
             {
-                _setActiveCameraAsync.EndInvoke(asyncResult);
+                var setActiveCamera = (Action)asyncResult.AsyncState;
+                try
+                {
+                    setActiveCamera.EndInvoke(asyncResult);
+                }
+                catch (Exception)
+                {
+                    // A failed switch is not reported further.
+                }
             }
         }
         #endregion Event Handlers
@@ -116,6 +132,8 @@ namespace VelmeTro.Framework.Camera
         private readonly ICameraSetupCtrl _cameraControl;
         private readonly IUserManager _userManager;
         private Action _setActiveCameraAsync;
+        private readonly object _activationLock = new object();
+        private volatile int _requestedCamera;
 
         #endregion Private Data members
 
