@@ -3814,15 +3814,20 @@ namespace VelmeTro.Framework
 
                             this.OnActiveCameraChanging();
 
-                            this._imageSourceManager.SetActiveInput(value);
-                            this.CurrentActiveCamera = value;
-                            // The new camera's last used settings are applied before
-                            // ActiveCameraChanged, so handlers see the restored values.
-                            this.LoadOrCreateLastUsedConfig();
-
-                            // This re-enables the UI that OnActiveCameraChanging disabled; it is
-                            // skipped when a hardware exception is thrown in between.
-                            this.SetWorkflowBarEnable(true);
+                            try
+                            {
+                                this._imageSourceManager.SetActiveInput(value);
+                                this.CurrentActiveCamera = value;
+                                // The new camera's last used settings are applied before
+                                // ActiveCameraChanged, so handlers see the restored values.
+                                this.LoadOrCreateLastUsedConfig();
+                            }
+                            finally
+                            {
+                                // This re-enables the UI that OnActiveCameraChanging disabled, also
+                                // when an exception is thrown in between.
+                                this.SetWorkflowBarEnable(true);
+                            }
 
                             IxleNor.Trace(_traceSwitcher.TraceError, "Set active camera on image source to {0}.", value);
 
@@ -5562,6 +5567,7 @@ namespace VelmeTro.Framework
             try
             {
                 this.SaveUserPrefs(configName);
+                saved = File.Exists(this.GetConfigFilename(configName));
             }
             catch (Exception)
             {
@@ -5670,7 +5676,7 @@ namespace VelmeTro.Framework
 
             // The existing file is deleted before saving, so a failed save leaves no file and the
             // next LoadOrCreateLastUsedConfig creates a new one.
-            if (File.Exists(filename))
+            if (File.Exists(filename) && this._configurationHelper != null && this._imageSourceUnit != null)
             {
                 File.Delete(filename);
             }
@@ -5679,13 +5685,14 @@ namespace VelmeTro.Framework
             {
                 try
                 {
-                    // Only the active image source unit is written; errors are swallowed, so
-                    // SaveConfiguration returns true even when nothing was saved.
+                    // Only the active image source unit is written; errors are logged, and
+                    // SaveConfiguration reports failure when no file was written.
                     this._configurationHelper.SaveHardwareSettings(2, new VelmeTro.HardwareModel.Unit[] { this._imageSourceUnit }, filename);
                     IxleNor.Trace(this._traceSwitcher.TraceInfo, "Saved camera config file [{0}].", filename);
                 }
-                catch
+                catch (Exception ex)
                 {
+                    ReportError(String.Format("Error saving configuration [{0}]", filename), ex);
                 }
             }
         }
