@@ -560,9 +560,9 @@ namespace VelmeTro.Framework
                 // rectangle.
                 EndZoomFocus();
 
-                // The camera is written only when the mode or the region actually differs, which
-                // avoids resetting the indicator on redundant selections.
-                if (modeChanged || roiChanged)
+                // The camera is written only when the mode or the region actually differs, or when
+                // zoom must be rebuilt, which avoids resetting the indicator on other redundant selections.
+                if (modeChanged || roiChanged || mode == CameraFocusMode.Zoom)
                 {
                     // enter zoom focus.
                     if (mode == CameraFocusMode.Zoom)
@@ -881,6 +881,7 @@ namespace VelmeTro.Framework
             {
                 // currentRoi must still be set here; checking the box below consumes it through
                 // DisplayCaptureROI.
+                RemoveOverlay(currentRoi);
                 SetCameraCaptureROI(currentRoi.BoundingBox);
                 roiCheckBox.Checked = true;
             }
@@ -1001,6 +1002,7 @@ namespace VelmeTro.Framework
             }
             else
             {
+                RemoveOverlay(currentRoi);
                 SetCameraSpotExposureROI(currentRoi.BoundingBox);
                 spotExposureCheckBox.Checked = true;
             }
