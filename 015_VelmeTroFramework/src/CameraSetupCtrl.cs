@@ -628,7 +628,14 @@ namespace VelmeTro.Framework
 			{
 				return;
 			}
+			// Handlers are detached so rebuilding the lists is not treated as user input.
+			bool wasWired = _eventsWired;
+			UnwireEvents();
 			PopulateCaptureImageFormatOptionsList();
+			if (wasWired)
+			{
+				WireEvents();
+			}
 		}
 
 
@@ -767,6 +774,11 @@ namespace VelmeTro.Framework
 						if (getUserPrefs)
 						{
 							index = (int)_framework.UserManager.GetUserPreference(ColourDepthIndex, index, Name);
+							// A stored index past the available options falls back to the last one.
+							if (index >= ColourDepthComboBox.Items.Count)
+							{
+								index = ColourDepthComboBox.Items.Count - 1;
+							}
 							// A stored negative index is clamped to 0 before it is pushed to the
 							// camera.
 							if (index < 0)
