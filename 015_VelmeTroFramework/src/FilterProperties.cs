@@ -99,6 +99,10 @@ namespace VelmeTro.Framework
 				{
 					fcm = methods.Substring ( 0, indexOf );
 				}
+				else if ( indexOf < 0 )
+				{
+					fcm = methods;
+				}
 			}
 			return fcm;
 		}
