@@ -3,6 +3,7 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using VelmeTro.Framework.DisplayEngine;
+using VelmeTro.Framework.DisplayEngine.Extensions;
 using VelmeTro.Framework;
 
 namespace VelmeTro.Framework
@@ -204,9 +205,12 @@ namespace VelmeTro.Framework
 
         // Adjust the new Roi size to be between theRoi.X, theRoi.Y and the mouse.X, mouse.Y
         RectangleF rect = theRoi.BoundingBox;
-        // The clamp to 0..1 assumes normalised coordinates, which matches the ImageNormalized
-        // default. It is applied whatever RoiCoordinateSystem is set to.
-        ValidateXY(ref x, ref y);
+        // The clamp to 0..1 assumes normalised coordinates, which a mapped system such as the
+        // ModelMapped default has. It is applied only when RoiCoordinateSystem is mapped.
+        if (roiCoordSystem.IsMapped())
+        {
+          ValidateXY(ref x, ref y);
+        }
         // Width and height are measured from the fixed start point and may be negative when
         // dragging up or left. NormalisedBoundingBox is there for consumers that need a positive
         // size.
