@@ -50,7 +50,7 @@ namespace VelmeTro.Framework {
 			XmlDocument doc = new XmlDocument();
 			// With no resolver, Load fetches no external DTDs or entities referenced by the file.
 			doc.XmlResolver = null;
-			// Every failure in this block is swallowed without tracing. The caller cannot tell
+			// Every failure in this block is traced and not rethrown. The caller cannot tell
 			// whether the file was written.
 			try {
 				// Units are normalized before being stored, so the file keeps the UnitStrings
@@ -121,7 +121,7 @@ namespace VelmeTro.Framework {
 					}
 					doc.Save(dataPath);
 				}
-			}	catch {}
+			}	catch (Exception ex) { IxleNor.Trace (true, ex.Message); }
 		}
         /// <summary>
 		/// Gets the one-pixel calibration for a certain name of a pixel length cale bar from a user specific file. 
