@@ -261,12 +261,13 @@ namespace VelmeTro.Framework
                         else
                         {
                             unit = theHWModel.GetUnit(csHardwareName);
-                            // The three shared lists are appended together; SortedList.Add puts
-                            // the name at its sorted place, while the two ArrayList appends go to
-                            // the end.
+                            // The three shared lists are added to together; SortedList.Add puts
+                            // the name at its sorted place, and the two ArrayList entries are
+                            // inserted at that same place.
                             _theSharedUnitList.Add(csHardwareName, unit);
-                            _theSharedMicroscopeModelList.Add(null);
-                            _theSharedUnitCounterList.Add(1);
+                            iCounter = _theSharedUnitList.IndexOfKey(csHardwareName);
+                            _theSharedMicroscopeModelList.Insert(iCounter, null);
+                            _theSharedUnitCounterList.Insert(iCounter, 1);
                         }
                     }
                 }
@@ -874,9 +875,9 @@ namespace VelmeTro.Framework
                 {
                     StackFrame sf = st.GetFrame(i);
                     callerFilename = sf.GetFileName();
-                    // GetFileName is null when there are no debug symbols; the
-                    // NullReferenceException this causes is caught below and returns true.
-                    if (callerFilename.IndexOf(calledFilename) > -1)
+                    // GetFileName is null when there are no debug symbols; such frames are
+                    // skipped.
+                    if (callerFilename != null && callerFilename.IndexOf(calledFilename) > -1)
                     {
                         callerMethod = sf.GetMethod().ToString();
                         if (callerMethod.IndexOf(calledMethod) > -1)
@@ -1014,14 +1015,16 @@ namespace VelmeTro.Framework
             xmlTextReader.Close();
 
             // The microscope name is the name attribute of the unit with id MICROSCOPE under
-            // "configurations"; if that unit or attribute is missing, this throws a
-            // NullReferenceException.
+            // "configurations"; if that unit or attribute is missing, strUnit stays empty.
             configNode = xmlReader.GetDeviceCoreNode(configRoot, "configurations", "configurations");
             if (configNode != null)
             {
                 deviceNode = xmlReader.FindSubNodeWithAttribute(configNode, "unit", "id", "MICROSCOPE");
-                value = deviceNode.Attributes["name"].Value;
-                strUnit = value;
+                if (deviceNode != null && deviceNode.Attributes["name"] != null)
+                {
+                    value = deviceNode.Attributes["name"].Value;
+                    strUnit = value;
+                }
             }
 
             // The stand is taken first from serial-config; if that node is missing, lgm-config is
