@@ -487,6 +487,10 @@ namespace VelmeTro.Framework
 					{
 						theZDriveComponent.StopAutoUpdate();
 					}
+					if (micComp != null)
+					{
+						micComp.StopAutoUpdate();
+					}
 
 					// Finally delete the Hardware System
 					theFramework.PluginManager.DestroyPlugin(theHardwareWrapper);
@@ -1696,17 +1700,17 @@ namespace VelmeTro.Framework
 		}
 
 		/// <summary>
-		/// Both fluorescence intensity limits return the lamp range, not the attenuator range read
-		/// into m_nFluoIntMin and m_nFluoIntMax.
+		/// Both fluorescence intensity limits return the attenuator range read into m_nFluoIntMin
+		/// and m_nFluoIntMax.
 		/// </summary>
 		public int MaxFluoIntensity
 		{
-			get { return m_nLampMax; }
+			get { return m_nFluoIntMax; }
 		}
 
 		public int MinFluoIntensity
 		{
-			get { return m_nLampMin; }
+			get { return m_nFluoIntMin; }
 		}
 
 		public int MaxLamp
@@ -5150,7 +5154,7 @@ namespace VelmeTro.Framework
                                     if (tt == typeof(PropertyValueInt)) // PropertyValueInt
                                     {
                                         pvMagInt = (PropertyValueInt)pvMag;
-                                        nRetVal = pvMagInt.GetValue() / 1000;// divide by 1000 so that we get 1 x zoom to get an accurate depth of field scale
+                                        nRetVal = pvMagInt.GetValue() / 1000.0;// divide by 1000 so that we get 1 x zoom to get an accurate depth of field scale
                                     }
                                     else if (tt == typeof(VelmeTro.HardwareModel.PropertyValueProperties))
                                     {
@@ -5170,7 +5174,7 @@ namespace VelmeTro.Framework
                                                         if (tt == typeof(PropertyValueInt)) // PropertyValueInt
                                                         {
                                                             pvMagInt = (PropertyValueInt)pvMag2;
-                                                            nRetVal = pvMagInt.GetValue() / 1000;// divide by 1000 so that we get 1 x zoom to get an accurate depth of field scale
+                                                            nRetVal = pvMagInt.GetValue() / 1000.0;// divide by 1000 so that we get 1 x zoom to get an accurate depth of field scale
                                                         }
 
                                                         if (tt == typeof(PropertyValueString))
@@ -5241,7 +5245,7 @@ namespace VelmeTro.Framework
                                 if (tt == typeof(PropertyValueInt)) // PropertyValueInt
                                 {
                                     pvMagInt = (PropertyValueInt)pvMag;
-                                    nRetVal = pvMagInt.GetValue() / 1000;// divide by 1000 so that we get 1 x zoom to get an accurate depth of field scale
+                                    nRetVal = pvMagInt.GetValue() / 1000.0;// divide by 1000 so that we get 1 x zoom to get an accurate depth of field scale
                                 }
                                 else if (tt == typeof(VelmeTro.HardwareModel.PropertyValueProperties))
                                 {
@@ -5294,7 +5298,7 @@ namespace VelmeTro.Framework
                         if (tt == typeof(PropertyValueInt)) // PropertyValueInt
                         {
                             pvMagInt = (PropertyValueInt)pv3;
-                            nRetVal = pvMagInt.GetValue() / 1000;// divide by 1000 so that we get 1 x zoom to get an accurate depth of field scale
+                            nRetVal = pvMagInt.GetValue() / 1000.0;// divide by 1000 so that we get 1 x zoom to get an accurate depth of field scale
                         }
                         if (tt == typeof(PropertyValueString))
                         {
@@ -5501,7 +5505,7 @@ namespace VelmeTro.Framework
                                     }
                                     else
                                     {
-                                        m_sMagChangerValues[iPos - 1] = iPos.ToString();
+                                        m_sMagChangerValues[magChangerPos - 1] = iPos.ToString();
                                     }
                                     m_nNumMagChangeValues = iValueMax;
 
@@ -5516,6 +5520,7 @@ namespace VelmeTro.Framework
                         {
                             m_nCurrentMagChanger = micComp.theControl.CurrentValue;
                             micComp.ManualUpdateInterval = HardwareHelper.POLLING_INTERVAL;
+                            micComp.StartAutoUpdate();
 
                             micComp.theControl.OnCurrentValueChanged += new MicControlBaseClass.CurrentValueChanged(this.OnMagnificationValueChanged);
                         }
