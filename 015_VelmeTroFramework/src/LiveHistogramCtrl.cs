@@ -791,6 +791,7 @@ namespace VelmeTro.Framework
         {
             autoContrastMenuItem.Checked = !autoContrastMenuItem.Checked;
             camera.AutoContrastEnabled = autoContrastMenuItem.Checked;
+            contrastTimer.Enabled = camera.AutoContrastEnabled;
         }
 
         private void autoGammaMenuItem_Click(object sender, EventArgs e)
