@@ -378,7 +378,7 @@ namespace VelmeTro.Framework.MicBasicControlGUI
 	    	public void OnMouseUp(object sender, MouseEventArgs e)
 	    	{
 			//release cursor capturing, restore to normal cursor behavior
-			Cursor.Clip = new System.Drawing.Rectangle (0, 0, SystemInformation.PrimaryMonitorSize.Width,SystemInformation.PrimaryMonitorSize.Height);
+			Cursor.Clip = _MouseClipRect;
 			// The clip is reset on any button release, but only the left button ends a drag.
 			if (e.Button == MouseButtons.Left)
 			{
