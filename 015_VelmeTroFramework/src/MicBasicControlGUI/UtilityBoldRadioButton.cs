@@ -38,6 +38,17 @@ namespace VelmeTro.Framework.MicBasicControlGUI
 			_timer.Tick += new System.EventHandler(OnTimerTick);
 		}
 
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing)
+			{
+				_timer.Stop();
+				_timer.Tick -= new System.EventHandler(OnTimerTick);
+				_timer.Dispose();
+			}
+			base.Dispose(disposing);
+		}
+
 		public bool UserEnableBlink
 		{
 			get
