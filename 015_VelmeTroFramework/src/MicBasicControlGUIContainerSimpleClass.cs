@@ -74,7 +74,7 @@ namespace VelmeTro.Framework
 			int iWidth = 0;
 			int iLeftOffset = 0;
 
-            this.Size = new Size(120, _theMicCtrl.Height + 15);
+            this.Size = new Size(120, _theMicCtrl.Height + 26);
             _theMicCtrl.BackColor = System.Drawing.Color.FromArgb(212, 211, 204);
 
             iWidth      = _theMicCtrl.Width;
