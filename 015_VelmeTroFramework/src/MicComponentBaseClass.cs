@@ -257,9 +257,9 @@ namespace VelmeTro.Framework
 		{
 			get
 			{
-				// Throws when the component has no plain control object, because _theControl is
-				// dereferenced before the timer state is checked.
-				return (_theControl.EnableNotification || _timer.Enabled);
+				// When the component has no plain control object, only the timer state is
+				// checked.
+				return (((_theControl != null) && _theControl.EnableNotification) || _timer.Enabled);
 			}
 		}
 
