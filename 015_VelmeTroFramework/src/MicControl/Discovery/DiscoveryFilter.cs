@@ -191,7 +191,7 @@ namespace VelmeTro.Framework.MicControl.Discovery
         {
             get
             {
-                return this.filterCube.EmitterWavelengthMax;
+                return this.filterCube.ExciterWavelengthMax;
             }
         }
 
@@ -206,7 +206,7 @@ namespace VelmeTro.Framework.MicControl.Discovery
         {
             get
             {
-                return this.filterCube.EmitterWavelengthMax;
+                return this.filterCube.ExciterWavelengthMin;
             }
         }
 
