@@ -529,7 +529,7 @@ namespace VelmeTro.Framework.MicControl.Discovery
 			get
 			{
 				// The value stored under the zero-position key is converted to user microns here.
-				return (focusComponent.theDefinedControlValues != null) ? NativeToUser(MachineUnitsToMicrons(focusComponent.theDefinedControlValues[ZeroPositionIdString].Value)) : UpperLimit;
+				return (focusComponent.theDefinedControlValues != null) ? NativeToUser(MachineUnitsToMicrons(focusComponent.theDefinedControlValues[ZeroPositionIdString].Value)) : base.UpperLimit;
 			}
 		}
 
@@ -572,7 +572,7 @@ namespace VelmeTro.Framework.MicControl.Discovery
 			{
 				// The lower hardware limit is read from the "Z-LOWER" entry and converted to user
 				// microns.
-				return (focusComponent.theDefinedControlValues != null) ? NativeToUser(MachineUnitsToMicrons(focusComponent.theDefinedControlValues["Z-LOWER"].Value)) : UpperLimit;
+				return (focusComponent.theDefinedControlValues != null) ? NativeToUser(MachineUnitsToMicrons(focusComponent.theDefinedControlValues["Z-LOWER"].Value)) : base.LowerLimit;
 			}
 		}
 
@@ -809,8 +809,9 @@ namespace VelmeTro.Framework.MicControl.Discovery
 
 				if (receiveAsyncResultEvents)
 				{
-					// The handler is attached on every call. Overlapping async moves with events
-					// enabled add it more than once.
+					// The handler is detached before it is attached, so overlapping async moves
+					// with events enabled keep a single subscription.
+					timerAsync.Elapsed -= timer_Elapsed;
 					timerAsync.Elapsed += timer_Elapsed;
 					timerAsync.Start();
 				}
