@@ -47,10 +47,12 @@ namespace VelmeTro.Framework.MicControl.Discovery
 					_shutters = new HybridDictionary();					
 				}
 
+				Type shutterType = (componentType == null) ? typeof(ShutterComponentTypeILAxis) : componentType.GetType();
+
 				//If object exist then return it, otherwise create a new shutter object
-				if (_shutters.Contains(componentType.GetType())) 
+				if (_shutters.Contains(shutterType)) 
 				{
-					return _shutters[componentType.GetType()] as DiscoveryShutter;
+					return _shutters[shutterType] as DiscoveryShutter;
 				} 
 				else 
 				{
@@ -61,7 +63,7 @@ namespace VelmeTro.Framework.MicControl.Discovery
 						// null until Destroy clears the cache.
 						s = null;
 					}
-					_shutters.Add(componentType.GetType(), s);
+					_shutters.Add(shutterType, s);
 					return s;
 				}
 			}
@@ -127,7 +129,7 @@ namespace VelmeTro.Framework.MicControl.Discovery
 		private void theControl_OnCurrentValueChanged(object sender, int newControlValue)
 		{
 			Shutter.ShutterState shutterState = Shutter.ShutterState.Closed;
-			lock (shutter)
+			lock (shutterComponent)
 			{
 				if (newControlValue == SHUTTER_OPEN)
 				{
