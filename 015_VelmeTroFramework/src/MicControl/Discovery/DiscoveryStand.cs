@@ -74,8 +74,8 @@ namespace VelmeTro.Framework.MicControl.Discovery
                     {
                         methods.Add(new DiscoveryContrastMethod(contrastMethodCtrl.theMethods[i].Name));
                     }
-                    // The camera magnification is read only once, at construction, and only when
-                    // contrast control exists; otherwise TotalMagCamera stays 0.
+                    // The camera magnification is cached here only when contrast control exists;
+                    // TotalMagCamera reads the current value from the stand.
                     totalMagCamera = stand.dTMCameraport;
                 }
             }
@@ -127,7 +127,7 @@ namespace VelmeTro.Framework.MicControl.Discovery
         {
             [System.Diagnostics.DebuggerStepThrough]
             get {
-                return totalMagCamera;
+                return stand.dTMCameraport;
             }
         }
 
