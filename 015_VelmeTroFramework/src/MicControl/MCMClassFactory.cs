@@ -139,13 +139,15 @@ namespace VelmeTro.Framework.MicControl
 
 			if ( root != null  )
 			{
-				// root and rootUnit are not cleared, so a later DeInitialise without a successful
-				// reopen disposes them again.
+				// root and rootUnit are cleared after disposal, so they are neither disposed again
+				// nor reused by a later reopen.
 				hwModelWrp.DisposeSimplifiedMicroscopeModel( root );
+				root = null;
 			}
 			if( rootUnit != null )
 			{
 				hwModelWrp.DisposeUnit( rootUnit );
+				rootUnit = null;
 			}
 		}
 
