@@ -290,7 +290,12 @@ namespace VelmeTro.Framework.MicControl.Skywalker
 		{
 			get
             {
-                return NativeToUser(this.focus.theActiveMetricsConverter.GetMetricsValue(this.focus.MaxValue));
+                double maxPosition = 0;
+                if (this.controllable)
+                {
+                    maxPosition = NativeToUser(this.focus.theActiveMetricsConverter.GetMetricsValue(this.focus.MaxValue));
+                }
+                return maxPosition;
             }
 		}
 
@@ -301,7 +306,12 @@ namespace VelmeTro.Framework.MicControl.Skywalker
 		{
 			get
             {
-                return NativeToUser(this.focus.theActiveMetricsConverter.GetMetricsValue(this.focus.MinValue));
+                double minPosition = 0;
+                if (this.controllable)
+                {
+                    minPosition = NativeToUser(this.focus.theActiveMetricsConverter.GetMetricsValue(this.focus.MinValue));
+                }
+                return minPosition;
             }
 		}
 
@@ -331,7 +341,7 @@ namespace VelmeTro.Framework.MicControl.Skywalker
                         }
                     }
 
-                if (controlState == null)
+                if (controlState == null && this.controllable)
                 {
                     // Test if the focus position changes:
                     double positionAtStart = this.ReadPositionFromAhm();
