@@ -204,11 +204,11 @@ namespace VelmeTro.Framework.MicControl.Skywalker
 
                 // Fitted polynomial in zoom; the APO variant below replaces it when the stand name
                 // contains "APO", compared in upper case.
-                double Amin = 1.6e-3 + 28.5e-3 * zoom - 1.96e-3 * zoom * zoom * 2.1e-5 * zoom * zoom * zoom + 2.222e-6 * zoom * zoom * zoom * zoom;
+                double Amin = 1.6e-3 + 28.5e-3 * zoom - 1.96e-3 * zoom * zoom + 2.1e-5 * zoom * zoom * zoom + 2.222e-6 * zoom * zoom * zoom * zoom;
                 
                 if (this.root.MicroscopeName != null && this.root.MicroscopeName.ToUpper().IndexOf("APO") >= 0)
                 {
-                    Amin = 1.28e-3 + 28.5e-3 * zoom - 2.45e-3 * zoom * zoom * 32.8e-6 * zoom * zoom * zoom + 4.34e-6 * zoom * zoom * zoom * zoom;
+                    Amin = 1.28e-3 + 28.5e-3 * zoom - 2.45e-3 * zoom * zoom + 32.8e-6 * zoom * zoom * zoom + 4.34e-6 * zoom * zoom * zoom * zoom;
                 }
                 double Amax = aperture / (7.74 + 0.0257 * zoom - 0.000143 * zoom * zoom);
 
