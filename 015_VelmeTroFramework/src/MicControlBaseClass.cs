@@ -413,8 +413,9 @@ namespace VelmeTro.Framework
 				int iNativePos = GetNativeFromMetrics(value);
 
 				// Without an active converter GetNativeFromMetrics gives -1, and that value is
-				// sent to the hardware as a position.
-				CurrentValue = iNativePos;
+				// not sent to the hardware as a position.
+				if (iNativePos != -1)
+					CurrentValue = iNativePos;
 			}
 		}
 
