@@ -79,8 +79,9 @@ namespace VelmeTro.Framework
 
             if (m_ilAxis != null)
                 m_ilAxis.Destroy();
-			// Assumes Initialise ran. If it did not, factory is null here.
-			factory.DeInitialise();
+			// If Initialise did not run, factory is null here and is skipped.
+			if (factory != null)
+				factory.DeInitialise();
 
 			theFramework.PluginManager.DestroyPlugin(imageSource);		
 			theFramework.PluginManager.DestroyPlugin(hwModelWrpObject);
