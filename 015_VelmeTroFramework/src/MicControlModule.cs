@@ -201,6 +201,25 @@ namespace VelmeTro.Framework
       IxleNor.Enter(this.theTraceSwitcher.TraceVerbose, "MicControlModule.Destroy()");
       base.Destroy();
 
+      if (this.guiEventsInitialised)
+      {
+        StagePosition.FocusGUIChanged -= new StagePosition.FocusGUIChangedEventHandler(
+          this.StagePosition_FocusGUIChanged);
+        StagePosition.StageXGUIChanged -= new StagePosition.StageGUIChangedEventHandler(
+          this.StagePosition_StageXGUIChanged);
+        StagePosition.StageYGUIChanged -= new StagePosition.StageGUIChangedEventHandler(
+          this.StagePosition_StageYGUIChanged);
+        StagePosition.FocusDriveGUIChanged -= new StagePosition.FocusDriveGUIChangedEventHandler(
+          this.StagePosition_FocusDriveGUIChanged);
+        StagePosition.StageDriveGUIChanged -= new StagePosition.StageDriveGUIChangedEventHandler(
+          this.StagePosition_StageDriveGUIChanged);
+        if (this.micControlView != null)
+        {
+          this.micControlView.StagePositionControl.StopButtonClicked -= new EventHandler(StagePositionControl_StopButtonClicked);
+        }
+        this.guiEventsInitialised = false;
+      }
+
       // We need to release the other plugins View and Model
       if (this.micControlView != null)
       {
