@@ -482,8 +482,10 @@ namespace VelmeTro.Framework
 					if (iXResult != (int)TIdxxState.TIdST_Laufend 
 						&& iYResult != (int)TIdxxState.TIdST_Laufend)
 					{
-						if (OnXYAsyncMovementResultDelegate != null)
-							OnXYAsyncMovementResultDelegate.BeginInvoke(this, iXResult, iYResult, null, null);
+						XYAsyncMovementResult handlers = OnXYAsyncMovementResultDelegate;
+						if (handlers != null)
+							foreach (XYAsyncMovementResult handler in handlers.GetInvocationList())
+								handler.BeginInvoke(this, iXResult, iYResult, null, null);
 
 						// The slot is disposed and cleared after the report, so each finished
 						// movement is reported exactly once.
