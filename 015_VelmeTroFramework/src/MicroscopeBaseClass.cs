@@ -1358,11 +1358,11 @@ namespace VelmeTro.Framework
 			}
 			else
 			{
-				// With a zoom present the total is taken straight from the video sub-unit's
-				// current value in thousandths, e.g. 12500 gives 12.5; iPort is ignored, so both
-				// ports report the camera value, and a zoom without a VID sub-unit makes this line
-				// throw.
-				decimal dReturn = (decimal)_theZoomComponent.theSubComponents.GetByTID((TID)Unit.VID).theControl.CurrentValue/1000.0m;
+				// With a zoom present the total is taken straight from the port's sub-unit
+				// current value in thousandths, e.g. 12500 gives 12.5; port 1 reads the visual
+				// sub-unit and other ports the video one, and a zoom without that sub-unit makes
+				// this line throw.
+				decimal dReturn = (decimal)_theZoomComponent.theSubComponents.GetByTID((iPort == 1) ? (TID)Unit.VIS : (TID)Unit.VID).theControl.CurrentValue/1000.0m;
 				return (double)dReturn;
 			}
 		}
@@ -1541,20 +1541,20 @@ namespace VelmeTro.Framework
 					// Ports are walked from the control's MinValue to MaxValue, and the loop
 					// variable doubles as the port number in the events, so port 1 is the eyepiece
 					// and port 2 the camera.
+					int iCurrentPort = _theTubeComponent.theControl.CurrentValue;
 					for (int	dx=_theTubeComponent.theControl.MinValue;
 								dx<=_theTubeComponent.theControl.MaxValue;
 								 dx=				dx+1)
 					{
 						// Each tube position is selected in turn so the native zoom reading
-						// applies to that port; this moves the tube control and leaves it on
-						// MaxValue afterwards.
+						// applies to that port; the user's port is selected again after the loop.
 						_theTubeComponent.theControl.CurrentValue = dx;
 
 						int iNativeZoom		= Convert.ToInt32(zoomNativePos.GetValue());
 						double	dTotalMag	= _theTubeComponent.theControl.GetMetricsFromNative(iNativeZoom);
 						// A zero conversion ends the whole loop, so ports after that one get no
 						// event.
-						if (dTotalMag == 0.0) { return; }
+						if (dTotalMag == 0.0) { break; }
 						if (OnTotalMagOnPortChanged != null)
 						{
 							OnTotalMagOnPortChanged(this, dx, dTotalMag);
@@ -1575,6 +1575,7 @@ namespace VelmeTro.Framework
 							}
 						}
 					}
+					_theTubeComponent.theControl.CurrentValue = iCurrentPort;
 				}
 				catch(VelmeTro.HardwareModel.Exception exc)
 				{
