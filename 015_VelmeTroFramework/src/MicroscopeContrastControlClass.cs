@@ -456,7 +456,7 @@ namespace VelmeTro.Framework
 
 		/// <summary>
 		/// Group from the ID range: 100-199 TL, 200-299 IL, 300-399 C, 400 and above RESERVED. IDs
-		/// below 100 add no group, which shifts the group list out of step with the ID and name
+		/// below 100 get the group "?", which keeps the group list in step with the ID and name
 		/// lists.
 		/// </summary>
 		protected void CreateAllMethodsList()
@@ -501,6 +501,8 @@ namespace VelmeTro.Framework
 					else
 						if(iID >= 400)
 						this._alAllMethodsGroup.Add("RESERVED");
+					else
+						this._alAllMethodsGroup.Add("?");
 
 					// add informations to the debug string
 					csMethodsList = csMethodsList + this._alAllMethodsID[iLoop].ToString() + " / " + this._alAllMethods[iLoop].ToString() + " / " + this._alAllMethodsGroup[iLoop].ToString() + "\n";
