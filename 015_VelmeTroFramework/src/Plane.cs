@@ -93,8 +93,9 @@ namespace VelmeTro.Framework
         }
 
         /// <summary>
-        /// The point is on an edge when its slope to one end matches that edge's slope within
-        /// PredictiveFocus tolerance (0.1). Example: for edge (0,0)-(2,2) the slope is 1, and point
+        /// The point is on an edge when it lies between that edge's ends and its slope to one end
+        /// matches that edge's slope within PredictiveFocus tolerance (0.1). Example: for edge
+        /// (0,0)-(2,2) the slope is 1, and point
         /// (1,1.05) seen from (2,2) gives 0.95, so it matches.
         /// </summary>
         private bool PointOnEdge(Point3D point)
@@ -106,14 +107,22 @@ namespace VelmeTro.Framework
             double slopeTest2 = (point.Y - this.Point3.Y) / (point.X - this.Point3.X);
             double slopeTest3 = (point.Y - this.Point1.Y) / (point.X - this.Point1.X);
 
-            bool point1OK = PredictiveFocus.DoubleEquals(slopeTest1, slope1);
-            bool point2OK = PredictiveFocus.DoubleEquals(slopeTest2, slope2);
-            bool point3OK = PredictiveFocus.DoubleEquals(slopeTest3, slope3);
+            bool point1OK = PredictiveFocus.DoubleEquals(slopeTest1, slope1) && PointWithinSegment(point, this.Point1, this.Point2);
+            bool point2OK = PredictiveFocus.DoubleEquals(slopeTest2, slope2) && PointWithinSegment(point, this.Point2, this.Point3);
+            bool point3OK = PredictiveFocus.DoubleEquals(slopeTest3, slope3) && PointWithinSegment(point, this.Point3, this.Point1);
             bool conditionForEdge = point1OK || point2OK;
 
             //if conditionOForEdge is true or point3OK is true then
             //the point is on an edge return this value true
             return conditionForEdge || point3OK;
+        }
+
+        private bool PointWithinSegment(Point3D point, Point3D end1, Point3D end2)
+        {
+            double dx = end2.X - end1.X;
+            double dy = end2.Y - end1.Y;
+            double dot = (point.X - end1.X) * dx + (point.Y - end1.Y) * dy;
+            return dot >= 0 && dot <= dx * dx + dy * dy;
         }
 
         /// <summary>
