@@ -122,9 +122,9 @@ namespace VelmeTro.Framework
             if( obj is Point3D )
             {
                 Point3D p3Dobj = ( Point3D )obj;
-                // Equality compares hashes of the culture-formatted text, so it follows the
+                // Equality compares the culture-formatted text, so it follows the
                 // current UI culture's number formatting.
-                isEqual = ( this.GetHashCode() == p3Dobj.GetHashCode() );
+                isEqual = string.Equals( this.ToString(), p3Dobj.ToString(), StringComparison.Ordinal );
             }
 
             return isEqual;
