@@ -241,7 +241,7 @@ namespace VelmeTro.Framework
 
             // Only file entries may be deleted. They sit after Create... (and after Delete current
             // when that is inserted), so anything at or before Create... is ignored.
-            if (index <= 0 || index >= nCreateShadingPos)       // None or Delete or Create... item seleceted
+            if (index <= 0 || index <= nCreateShadingPos || index <= _shadingReferenceComboBox.Items.IndexOf(AcquireViewStrings.DeleteCurrent))       // None or Delete or Create... item seleceted
                 return;
 
             if (DeleteShadingCorrection( _shadingReferenceComboBox.Items[index] as string))
