@@ -172,8 +172,8 @@ namespace VelmeTro.Framework
 
 
         /// <summary>
-        /// In OnOff mode this follows the camera's live flag, not the chosen entry, so turning
-        /// sharpening on while live is off keeps the checkbox hidden.
+        /// In OnOff mode this follows the camera's sharpening flag, so turning sharpening on
+        /// allows the checkbox to be shown.
         /// </summary>
         private bool SharpeningOnLiveCanBeEnabled
         {
@@ -187,7 +187,7 @@ namespace VelmeTro.Framework
                         switch (this.camera.SupportedSharpeningMethod)
                         {
                             case SharpeningMethodSupportted.OnOff:
-                                bSharpeningOn = this.camera.LiveSharpeningEnabled;
+                                bSharpeningOn = this.camera.SharpeningEnabled;
                                 break;
                             case SharpeningMethodSupportted.Levels:
                                 // Any level above Off allows live sharpening.
