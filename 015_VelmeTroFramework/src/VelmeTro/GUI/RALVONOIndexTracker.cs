@@ -46,6 +46,10 @@ namespace VelmeTro.GUI
 
             if( disposing )
             {
+                if (m_target != null)
+                {
+                    m_target.IndexChanged -= new IndexTrackerChangedEventHandler(tracker_IndexChanged);
+                }
                 if (components != null) 
                 {
                     components.Dispose();
@@ -353,7 +357,7 @@ namespace VelmeTro.GUI
             // don't update control if user is using the tracker
             if (this.CurrentTrackbarValue == this.lastSent)
             {
-                m_trackbar.Value = Target.Index;
+                UpdateControl();
             }
         }
 
