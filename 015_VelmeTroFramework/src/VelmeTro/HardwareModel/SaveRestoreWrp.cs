@@ -900,6 +900,10 @@ namespace VelmeTro.HardwareModel
                 {
                     this._restoreError(ex, ((Exception)ex).GetErrorCode(), ((Exception)ex).GetErrorText());
                 }
+                else
+                {
+                    throw;
+                }
             }
         }
 
