@@ -89,7 +89,7 @@ namespace VelmeTro.Framework.DisplayEngine
         /// Gets the exception that caused the display engine error.
         /// </summary>
         /// <value>The exception thrown.</value>
-        private DisplayEngineException Error
+        public DisplayEngineException Error
         {
             get { return theError; }
         }
@@ -791,8 +791,14 @@ namespace VelmeTro.Framework.DisplayEngine
                         {
                             // Each item renders inside its own BeginScene and EndScene pair.
                             theGraphicsDevice.BeginScene();
-                            item.Render(e);
-                            theGraphicsDevice.EndScene();
+                            try
+                            {
+                                item.Render(e);
+                            }
+                            finally
+                            {
+                                theGraphicsDevice.EndScene();
+                            }
                         }
                         catch (Exception error)
                         {
