@@ -367,6 +367,11 @@ namespace VelmeTro.Framework.DisplayEngine
             
             try
             {
+                if (this.theDisplayEngine != null)
+                {
+                    this.theDisplayEngine.Dispose();
+                    this.theDisplayEngine = null;
+                }
                 this.theDisplayEngine = new DisplayEngine(this, new DisplayParameters());
 
                 this.theOverlays.DisplayEngine = this.theDisplayEngine;
@@ -558,12 +563,12 @@ namespace VelmeTro.Framework.DisplayEngine
         }
 
         /// <summary>
-        /// True for invisible items that are not mouse consumers and for NullOverlay; callers skip
-        /// these items.
+        /// True for invisible items, for items that are not mouse consumers and for NullOverlay;
+        /// callers skip these items.
         /// </summary>
         private static bool CanHitTest(IOverlayItem item)
         {
-            return (!item.Visible && !(item is IMouseEventConsumer))
+            return (!item.Visible || !(item is IMouseEventConsumer))
                    || item is NullOverlay;
         }
 
