@@ -134,7 +134,7 @@ namespace VelmeTro.Framework.DisplayEngine.Overlays
             base.SetFocus();
             // Make the item show on top of other overlay items.
             BringOverlayToFront();
-            if (IsSelected)
+            if (IsSelected && this.DisplayEngine != null && this.DisplayEngine.DisplayList.Contains(this._grabHandles))
             {
                 // When selected, the handles are raised after the line so they are drawn above it.
                 BringGrabHandlesToFront();
