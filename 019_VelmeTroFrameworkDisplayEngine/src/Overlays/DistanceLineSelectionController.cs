@@ -130,14 +130,14 @@ namespace VelmeTro.Framework.DisplayEngine.Overlays
 
     /// <summary>
     /// A click selects only the hit line. Everything else is cleared silently first, and the event
-    /// then comes from the hit line's IsSelectedChanged.
+    /// then comes from the hit line's IsSelectedChanged. A click that hits no line notifies directly.
     /// </summary>
     protected override void MouseDown(OverlayBehaviour ctx, MouseEventArgs e, out bool captureMouse)
     {
       base.MouseDown(ctx, e, out captureMouse);
 
       // Clicks outside the bounds have to be supported with a special overlay that is a child of the viewer overlays
-      UnSelectAll(true);
+      UnSelectAll(ctx is DistanceLineSelectionBehaviour);
 
       var orbCtx = ctx as DistanceLineSelectionBehaviour;
 
