@@ -84,7 +84,7 @@ namespace VelmeTro.Framework.DisplayEngine.Overlays
                     _displayEngine = value;
                     // A null engine only detaches; nothing is published until a real engine is
                     // set.
-                    if (_displayEngine != null) PublishDisplayItems(_displayEngine);
+                    if (_displayEngine != null && _visible) PublishDisplayItems(_displayEngine);
                 }
             }
         }
