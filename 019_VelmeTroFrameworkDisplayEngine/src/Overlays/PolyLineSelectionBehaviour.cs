@@ -75,7 +75,8 @@ namespace VelmeTro.Framework.DisplayEngine.Overlays
         public override void EndInteraction()
         {
             base.EndInteraction();
-            // The selection flag is left unchanged; only the handles are removed.
+            // The selection flag is cleared along with the handles.
+            IsSelected = false;
             HideGrabHandles();
         }
 
