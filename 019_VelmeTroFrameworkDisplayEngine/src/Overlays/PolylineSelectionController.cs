@@ -168,8 +168,8 @@ namespace VelmeTro.Framework.DisplayEngine.Overlays
             base.MouseDown(ctx, e, out captureMouse);
             // A click first clears all selections quietly and then selects the clicked polyline,
             // so only the final change raises SelectionChanged; a click on the background leaves
-            // nothing selected and no event.
-            UnSelectAll(true);
+            // nothing selected and raises SelectionChanged if anything was deselected.
+            UnSelectAll(ctx is PolylineSelectionBehaviour);
             if (ctx is PolylineSelectionBehaviour)
                 ((PolylineSelectionBehaviour)ctx).IsSelected = true;
         }
