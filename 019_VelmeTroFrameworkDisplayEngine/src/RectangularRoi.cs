@@ -179,15 +179,18 @@ namespace VelmeTro.Framework.DisplayEngine
 			localWidth = Math.Abs(localWidth - localX);
 			localHeight = Math.Abs(localHeight - localY);
 
+			RectangleF rect = RectangleF.FromLTRB(Math.Min(roiRect.Left, roiRect.Right), Math.Min(roiRect.Top, roiRect.Bottom),
+				Math.Max(roiRect.Left, roiRect.Right), Math.Max(roiRect.Top, roiRect.Bottom));
+
 			// The hit band reaches 2 line widths outside and inside the outline. Clicks deep
 			// inside the rectangle do not hit it, so the image beneath stays reachable.
-			RectangleF clickAreaRect = new RectangleF(roiRect.X - 2 * localWidth, roiRect.Y - 2 * localHeight,
-				roiRect.Width + 4 * localWidth, roiRect.Height + 4 * localHeight);
+			RectangleF clickAreaRect = new RectangleF(rect.X - 2 * localWidth, rect.Y - 2 * localHeight,
+				rect.Width + 4 * localWidth, rect.Height + 4 * localHeight);
 
 			// If the rectangle is thinner than 4 line widths, the size becomes negative and
 			// Contains returns false, so the whole area counts as a hit.
-			RectangleF safeAreaRect = new RectangleF(roiRect.X + 2 * localWidth, roiRect.Y + 2 * localHeight,
-				roiRect.Width - 4 * localWidth, roiRect.Height - 4 * localHeight);
+			RectangleF safeAreaRect = new RectangleF(rect.X + 2 * localWidth, rect.Y + 2 * localHeight,
+				rect.Width - 4 * localWidth, rect.Height - 4 * localHeight);
 
 			PointF localMouse = MouseCoordsToLocal(e);
 
