@@ -302,7 +302,7 @@ namespace VelmeTro.Framework.DisplayEngine
                                                             (float)visRect.Height / destRect.Height);
 
                   // Image only gets regenerated if visRect size changes (e.g. during zooming in/out)
-                  if (newSourceRect.Size != theSourceRect.Size)
+                  if (renderRequired || theImageRenderer.Image == null || newSourceRect.Size != theSourceRect.Size)
                   {
                     int imgWidth = destRect.Width, imgHeight = destRect.Height;
 
