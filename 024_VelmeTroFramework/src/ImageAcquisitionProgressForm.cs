@@ -80,8 +80,18 @@ namespace VelmeTro.Framework
 
 		private void ExecuteGrab()
 		{
-			grabbedImage = theCamera.GrabImage();
-			grabComplete = true;
+			try
+			{
+				grabbedImage = theCamera.GrabImage();
+			}
+			catch (Exception)
+			{
+				grabbedImage = null;
+			}
+			finally
+			{
+				grabComplete = true;
+			}
 		}
 
 		private void UpdateProgress()
@@ -94,8 +104,13 @@ namespace VelmeTro.Framework
 			{
 				TimeSpan grabDuration = DateTime.Now - startTime;
 				// Linear estimate, e.g. 1.5 s elapsed of a 3 s estimate with Maximum 100 gives 50.
+				double fraction = grabDuration.TotalMilliseconds / estimatedDuration.TotalMilliseconds;
+				if (double.IsNaN(fraction) || fraction > 1.0)
+					fraction = 1.0;
+				else if (fraction < 0.0)
+					fraction = 0.0;
 				this.progressBar.Value = 
-					(int)(this.progressBar.Maximum * grabDuration.TotalMilliseconds / estimatedDuration.TotalMilliseconds);
+					(int)(this.progressBar.Maximum * fraction);
 			}
 		}
 
