@@ -817,13 +817,13 @@ namespace VelmeTro.Framework
             switch (e.ColumnIndex)
             {
                 case MagnificationColumIndex:
-                    // An empty magnification cell starts at 1, and the row's length is reset to 1
+                    // An empty magnification cell starts at 1, and a missing row length becomes 1
                     // with the micron unit used when no unit is set.
                     if (_calibDataView.CurrentCell.Value == null)
                         _calibDataView.CurrentCell.Value = DefaultLengthValue;
                     var magnification = Magnifications[e.RowIndex];
                     magnification.Unit = magnification.Unit ?? DefaultUnits;
-                    magnification.Length = DefaultLengthValue;
+                    magnification.Length = magnification.Length ?? DefaultLengthValue;
                     RefreshMagnificationGrid();
                     break;
                 case NameColumIndex:
