@@ -352,6 +352,10 @@ namespace VelmeTro.Framework
 				{
 					IxleNor.Trace(theTraceSwitcher.TraceError, "Hardware unit does not support Store and Recall\nError Message: {0}", ex.ToString());
 				}
+				catch (VelmeTro.HardwareModel.Exception ex)
+				{
+					IxleNor.Trace(theTraceSwitcher.TraceError, "Hardware unit does not support Store and Recall\nError Message: {0}", ex.GetErrorText());
+				}
 			}
 
 		}
@@ -363,12 +367,12 @@ namespace VelmeTro.Framework
 		// Beschreibung: Save N Hardware-Settings (Multi Level SAVE)
 		public void SaveHardwareSettings(int iType, Unit[] unitlist, String sFullFilename)
 		{
-			// recall settings?
+			// store settings?
 			Boolean bRecallSettings = true; 
 
-			if (this.recallSettings == RecallSettings.Ask) 
+			if (this.storeSettings == RecallSettings.Ask) 
 			{
-				String strMessage = theResourceManager.GetString("recall");
+				String strMessage = theResourceManager.GetString("store");
 				String hwNameStr = Application.ProductName;
 				MessageBoxButtons messageBtn = MessageBoxButtons.YesNo;
 				MessageBoxIcon iconBtn = MessageBoxIcon.Question;
@@ -378,7 +382,7 @@ namespace VelmeTro.Framework
 					bRecallSettings = false;
 				}
 			} 
-			else if (this.recallSettings == RecallSettings.Never) 
+			else if (this.storeSettings == RecallSettings.Never) 
 			{
 				bRecallSettings = false;
 			}
@@ -893,8 +897,7 @@ namespace VelmeTro.Framework
 
 				string filename = GetSaveRecallFileName(this.theFramework.GUIManager.ImageViewer.ImageGallery.ActiveThumbnail.ImageFilename);
 
-				// When no settings file exists, the button and text are left as they were for the
-				// previous thumbnail.
+				// When no settings file exists, the button is disabled and the text is cleared.
 				if (this._theSRWrapper != null && File.Exists(filename)) 
 				{
 					xmlDesc = GetXMLDescription(filename);
@@ -913,6 +916,11 @@ namespace VelmeTro.Framework
 					{
 						this.devicePanel.deviceDesc.Text = ParseSaveRestoreXMLString(xmlDesc);
 					}
+				}
+				else
+				{
+					this.devicePanel.recallBtn.Enabled = false;
+					this.devicePanel.deviceDesc.Text = "";
 				}
 			}
 			catch(System.Exception ex)
