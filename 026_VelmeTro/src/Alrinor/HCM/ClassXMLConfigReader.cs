@@ -89,13 +89,14 @@ namespace Alrinor.HCM
 			XmlText.MoveToContent();
 			try
 			{
-				// A load failure is only shown in a message box; the document then stays empty,
-				// DocumentElement is null and the next line throws.
+				// A load failure is shown in a message box and null is returned.
 				XmlReader.Load(XmlText);
 			}
 			catch (Exception e)
 			{
 				RALVONOMessageBox.Show(e.ToString());
+				XmlText.Close();
+				return null;
 			}
 
 			// The reader is closed once the document is in memory; the file is not touched
@@ -185,6 +186,8 @@ namespace Alrinor.HCM
 			catch (Exception e)
 			{
 				RALVONOMessageBox.Show(e.ToString());
+				XmlText.Close();
+				return subnode;
 			}
 
 			XmlElement device = XmlReader.DocumentElement;
@@ -291,6 +294,8 @@ namespace Alrinor.HCM
 			catch (Exception e)
 			{
 				RALVONOMessageBox.Show(e.ToString());
+				XmlText.Close();
+				return subnode;
 			}
 
 			XmlElement device = XmlReader.DocumentElement;
@@ -299,8 +304,8 @@ namespace Alrinor.HCM
 			XmlElement property = null;
 
 		
-			// The section is the first element found with the section name anywhere below the
-			// root; strAttribute and strValue are passed but the shown search never compares them.
+			// The section is the first element found with the section name and the given
+			// attribute value anywhere below the root.
 			section = FindSubNodeWithAttribute(device, strSection, strAttribute, strValue);
 			
 			if (section != null)
@@ -380,10 +385,9 @@ namespace Alrinor.HCM
 					// child is searched recursively before moving on to the next child.
 					if (xmle.ChildNodes[i].Name == strNodeName || strNodeName == "*" || strNodeName == "**")
 					{
-						if ( xmle.ChildNodes[i].NodeType != XmlNodeType.Comment )
+						if ( xmle.ChildNodes[i].NodeType == XmlNodeType.Element )
 						{
-							// The cast assumes a matching child is an element; with "*" a text
-							// node would fail the cast.
+							// Only element children are taken, so the cast is safe.
 							returnNode=( XmlElement )xmle.ChildNodes[i];
 							return returnNode;
 						}
@@ -439,15 +443,18 @@ namespace Alrinor.HCM
 						if ( xmle.ChildNodes[i].NodeType != XmlNodeType.Comment )
 						{
 							returnNode=( XmlElement )xmle.ChildNodes[i];
-							return returnNode;
+							if (returnNode.GetAttribute(strAttribute) == strValue)
+							{
+								return returnNode;
+							}
+							returnNode = null;
 						}
 					}
     
 					if (xmle.ChildNodes[i].HasChildNodes)
 					{
-						// The recursion uses FindSubNode, so deeper levels also ignore the
-						// attribute criteria.
-						returnNode = FindSubNode( ( XmlElement ) xmle.ChildNodes[i], strNodeName );
+						// The recursion applies the same attribute criteria at deeper levels.
+						returnNode = FindSubNodeWithAttribute( ( XmlElement ) xmle.ChildNodes[i], strNodeName, strAttribute, strValue );
 					}
     
 					if (returnNode != null)
@@ -461,6 +468,10 @@ namespace Alrinor.HCM
 				if (xmle.NextSibling.Name == strNodeName || strNodeName == "*" || strNodeName == "**")
 				{
 					returnNode=( XmlElement )xmle.NextSibling;
+					if (returnNode.GetAttribute(strAttribute) != strValue)
+					{
+						returnNode = null;
+					}
 				}
 			}
 
