@@ -93,6 +93,10 @@ namespace MireNia
         {
           isOnline = true;
         }
+        if ( response != null )
+        {
+          response.Close();
+        }
       }
       catch (System.Net.WebException)
       {
