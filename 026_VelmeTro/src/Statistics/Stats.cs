@@ -50,6 +50,8 @@ namespace Statistics
 
 			m_dMin = m_arrValues[0];
 			m_dMax = m_arrValues[0];
+			m_dTotal = 0.0;
+			m_dStdDev = 0.0;
 
 			for (i=0; i < m_arrValues.Length; i++)
 			{
