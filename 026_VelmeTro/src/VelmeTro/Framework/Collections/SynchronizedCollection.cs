@@ -59,11 +59,19 @@ namespace VelmeTro.Framework.Collections
 			// Validation runs before the lock and before any hook, so a rejected item leaves the
 			// collection and subscribers untouched.
 			ValidateNewItem(item, index);
+			if (!AllowDuplicateItems)
+			{
+				CheckForDuplicates(item, -1);
+			}
 			OnInsertItem(item);
 			// Only the list change itself is locked; the before/after hooks run outside the lock,
 			// so overrides must not rely on holding SyncRoot.
 			lock (SyncRoot)
 			{
+				if (!AllowDuplicateItems)
+				{
+					CheckForDuplicates(item, -1);
+				}
 				base.InsertItem(index, item);
 			}
 			OnItemInserted(item);
