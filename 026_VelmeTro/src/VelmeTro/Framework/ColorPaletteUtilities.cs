@@ -112,9 +112,9 @@ namespace VelmeTro.Framework
 			Color[] paletteEntries = new Color[numberOfColors];
 			for (int index = 0; index < numberOfColors; index++)
 			{
-				// Alpha equals the intensity too, so index 0 is fully transparent black.
+				// Alpha is fully opaque, so index 0 is opaque black.
 				paletteEntries[index] = Color.FromArgb(
-					index * intensityStepSize, index * intensityStepSize, index * intensityStepSize, index * intensityStepSize);
+					255, index * intensityStepSize, index * intensityStepSize, index * intensityStepSize);
 			}
 			return CreateColorPalette(imageFormat, paletteEntries);
 		}
