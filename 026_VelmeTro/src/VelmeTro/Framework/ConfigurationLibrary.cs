@@ -211,7 +211,7 @@ namespace VelmeTro.Framework
                 // read the xml configuration data file 
                 try
                 {
-                    using (FileStream fileStream = new FileStream(fileName, FileMode.Open))
+                    using (FileStream fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.Read))
                     {
                         XmlSerializer xmlSer = new XmlSerializer(typeOfConfigData);
                         // The cast fails with InvalidCastException only if the type does not
