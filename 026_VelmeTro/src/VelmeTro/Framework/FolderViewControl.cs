@@ -449,8 +449,15 @@ namespace VelmeTro.Framework
 				sLogString += " ms";
 
 			}
-			catch (Exception)
+			catch (Exception exception)
 			{
+				IxleNor.Trace(_traceSwitcher.TraceError,
+					"Error in CreateFolderTreeBackground.\nMessage {0}\nSource {1}\nStack Trace {2}",
+					exception.Message, exception.Source, exception.StackTrace);
+				if (IsHandleCreated)
+				{
+					BeginInvoke((MethodInvoker)delegate { folderView.Enabled = true; });
+				}
 			}
 		}
 
@@ -883,6 +890,10 @@ namespace VelmeTro.Framework
 				catch(UnauthorizedAccessException noAccessException)
 				{
 					exception = noAccessException;
+				}
+				catch(ArgumentException argumentException)
+				{
+					exception = argumentException;
 				}
 				if (exception != null)
 				{
