@@ -251,6 +251,9 @@ namespace VelmeTro.Framework.StageViewer
 					wide = 0;
 				else
 				{
+					decimal ow = (decimal)this.FieldOfView.Width - sw;
+					if (ow > 0 && w > ow)
+						w -= ow;
 					decimal div = w / sw;
 					wide = (int) decimal.Floor(div);
 					decimal remainder = decimal.Remainder(w,sw);
@@ -265,6 +268,9 @@ namespace VelmeTro.Framework.StageViewer
 					high = 0;
 				else
 				{
+					decimal oh = (decimal)this.FieldOfView.Height - sh;
+					if (oh > 0 && h > oh)
+						h -= oh;
 					decimal div = h / sh;
 					high = (int) decimal.Floor(div);
                // Here remainder > 0.01 means that there is a fraction of a field at the end.
