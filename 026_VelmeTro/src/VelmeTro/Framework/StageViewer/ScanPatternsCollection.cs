@@ -32,6 +32,7 @@ namespace VelmeTro.Framework.StageViewer
 										// This avoids validation on a one-by-one basis
 			foreach (ScanPatternBase pattern in range)
 			{
+				pattern.ScanPatternChanged += new EventHandler(pattern_ScanPatternChanged);
 				OnPatternAdded(this, new PatternEventArgs(pattern));
 			}
 			OnPatternsChanged(this, EventArgs.Empty);
