@@ -100,11 +100,12 @@ namespace VelmeTro.Framework
                 tabPage.Controls.Remove(control);
 
                 GUI.RALVONOControlPanel controlPanel = control as GUI.RALVONOControlPanel;
-                ConfigurePanel(controlPanel);
-
                 //Remove Event Handlers
-                controlPanel.ExtendedChanged -= OnControlExpandedChanged;
-                controlPanel.FloatingStateChanged -= OnControlExpandedChanged;
+                if (controlPanel != null)
+                {
+                    controlPanel.ExtendedChanged -= OnControlExpandedChanged;
+                    controlPanel.FloatingStateChanged -= controlPanel_FloatingStateChanged;
+                }
              
                 // Closes the gap left by the removed control.
                 RefreshPositioning();
@@ -250,14 +251,14 @@ namespace VelmeTro.Framework
             int totalHeight = tabPage.Height;
             int controlHeights = 5;
 
-            // Every control on the page must be a RALVONOControlPanel, because the foreach casts
-            // each one. Hidden panels other than the target add only the 5-pixel gap. Example: a
+            // Controls that are not panels are counted by their height like any other.
+            // Hidden panels other than the target add only the 5-pixel gap. Example: a
             // page 400 high, a target extended to 150 and two others at 100 give 5+155+105+105 =
             // 370, so nothing collapses.
-            foreach (GUI.RALVONOControlPanel control in tabPage.Controls)
+            foreach (Control control in tabPage.Controls)
             {
                 if (control == controlPanel)
-                    controlHeights += control.ExtendedHeight;
+                    controlHeights += controlPanel.ExtendedHeight;
                 else if (control.Visible)
                     controlHeights += control.Height;
 
@@ -291,14 +292,14 @@ namespace VelmeTro.Framework
                             Int32 controlTotalHeight = 0;
                             // Re-measures after each collapse. This pass allows a 10-pixel gap per
                             // visible panel and skips hidden panels entirely.
-                            foreach (GUI.RALVONOControlPanel panel in tabPage.Controls)
+                            foreach (Control panel in tabPage.Controls)
                             {
                                 if (panel.Visible)
                                 {
                                     if (panel != controlPanel)
                                         controlTotalHeight += panel.Height;
                                     else
-                                        controlTotalHeight += panel.ExtendedHeight;
+                                        controlTotalHeight += controlPanel.ExtendedHeight;
 
                                     controlTotalHeight += offset * 2;
                                 }
