@@ -63,14 +63,14 @@ namespace VelmeTro.Framework.Utilities
         public static float GetFreeMegabytes(string disk)
         {
             // If $ is used in a shared drive, the backslashes need to be removed.
-            disk = disk.Replace(@"\", "");
+            string instance = disk.Replace(@"\", "");
 
             // Try using the cool performance counter if it's available.
-            if(PerfCounterExistsForDisk(disk))
+            if(PerfCounterExistsForDisk(instance))
             {
                 // The cleaned disk string is used as the LogicalDisk instance name, such as "C:".
                 // A new counter is created on each call.
-                PerformanceCounter freeMegabyes = new PerformanceCounter(Category, CounterName, disk);
+                PerformanceCounter freeMegabyes = new PerformanceCounter(Category, CounterName, instance);
                 return freeMegabyes.NextValue(); 
             }
 
