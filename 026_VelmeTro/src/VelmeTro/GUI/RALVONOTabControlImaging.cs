@@ -119,7 +119,7 @@ namespace VelmeTro.GUI
 		/// <summary>
 		/// If false the user will not be able to select disabled tab pages.
 		/// </summary>
-		[DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
+		[DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
 		[Browsable(true)]
 		[CategoryAttribute("Behavior")]
 		[Description("If false the user will not be able to select disabled tab pages.")]
