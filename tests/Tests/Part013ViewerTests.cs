@@ -1,6 +1,10 @@
+using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
 using Leadtools;
 using VelmeTro.Framework;
 using Xunit;
@@ -40,6 +44,29 @@ namespace VelmeTro.Tests
                     RasterColor pixel = shown.GetPixelColor(10, 10);
                     Assert.Equal(new[] { 255, 0, 0 }, new int[] { pixel.R, pixel.G, pixel.B });
                 }
+            }
+        }
+
+        [Fact]
+        public void AFileGoneBeforeTheGalleryBuildsItsThumbnailIsLeftOut()
+        {
+            string folder = new TestServices().UserAppDataPath;
+            string image = Path.Combine(folder, "image.png");
+            using (var bitmap = new Bitmap(64, 48))
+                bitmap.Save(image);
+            using (var form = new Form { Size = new Size(700, 300) })
+            {
+                var gallery = new ImageGalleryControl { Dock = DockStyle.Bottom };
+                form.Controls.Add(gallery);
+                form.Show();
+                try
+                {
+                    gallery.AddFilesFromList(new List<string> { Path.Combine(folder, "gone.png"), image });
+                    for (DateTime until = DateTime.Now.AddSeconds(20); gallery.Thumbnails.Count < 1 && DateTime.Now < until; Thread.Sleep(20))
+                        Application.DoEvents();
+                    Assert.Equal(1, gallery.Thumbnails.Count);
+                }
+                finally { gallery.Destroy(); }
             }
         }
     }
