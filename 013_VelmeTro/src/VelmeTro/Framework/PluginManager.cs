@@ -261,14 +261,6 @@ namespace VelmeTro.Framework
             }
         }
 
-        #region Destructor's
-        ~PluginManager()
-        {
-            if (pluginViewer != null)
-                pluginViewer.Dispose();
-        }
-        #endregion Destructor's
-
         #region UIElement's
 
         /// <summary>
