@@ -55,6 +55,52 @@ namespace VelmeTro.Tests
         }
 
         [Fact]
+        public void ACropStaysWhenTheBrightnessIsChangedAfterIt()
+        {
+            // The Processing step over the image viewer's still viewer, on a main form with a window (the sliders apply on its thread).
+            PluginManager manager;
+            Mock<IFrameworkServices> services;
+            OwnerApplication owner;
+            var gui = new Mock<IGUIManager> { DefaultValue = DefaultValue.Mock };
+            var main = new Form();
+            IntPtr window = main.Handle;
+            gui.Setup(g => g.GetMainForm()).Returns(main);
+            Part024StartTests.CameraPlugins(new UserManager(), gui.Object, out manager, out services, out owner);
+            var view = (ImageViewerView)manager.CreatePlugin("ImageViewerView", owner);
+            var viewer = (LASImageViewerControl)Get(view, "theViewerControl");
+            gui.Setup(g => g.ImageViewer).Returns(viewer);
+            viewer.State = ImageViewerState.Still;
+            var ctrl = new LASProcessingCtrl(services.Object);
+            ctrl.OriginalImage = new RasterImage(new Bitmap(40, 30, PixelFormat.Format24bppRgb));
+            var brightness = (VelmeTro.GUI.RALVONOTrackBar)Get(ctrl, "brightness");
+            Action<int> brighten = value =>
+            {
+                object before = Get(ctrl, "intermediate");
+                brightness.Value = value;
+                for (DateTime end = DateTime.Now.AddSeconds(5); Get(ctrl, "intermediate") == before && DateTime.Now < end; System.Threading.Thread.Sleep(10)) Application.DoEvents();
+            };
+            try
+            {
+                // Brighter, then a crop of the rubber band, then brighter again.
+                brighten(20);
+                Call(ctrl, "startCrop_Click", ctrl, EventArgs.Empty);
+                viewer.RubberBandSize = new RectangleF(viewer.LeadViewer.DstLeft + 50, viewer.LeadViewer.DstTop + 50, 200, 100);
+                Rectangle crop = viewer.ScaledRubberBandSize;
+                Call(ctrl, "finishCrop_Click", ctrl, EventArgs.Empty);
+                brighten(40);
+
+                using (RasterImage result = ctrl.Processed)
+                    Assert.Equal(crop.Size, new Size(result.Width, result.Height));
+            }
+            finally
+            {
+                ctrl.Dispose();
+                manager.DestroyPlugin(view);
+                main.Dispose();
+            }
+        }
+
+        [Fact]
         public void TheProcessingPanelsHoldTheirControlsAtTheTabsWidth()
         {
             // The Processing step's tab page is 288 pixels wide (1280 x 1024 screen); its layout gives each panel that width.
