@@ -453,6 +453,7 @@ namespace VelmeTro.GUI
             RectBorder.Size = new Size(RectBorder.Size.Width + 3, RectBorder.Size.Height + 3);
             Graphics g = Graphics.FromHwnd(Handle);            
             Draw.RoundedRectangle(g, color.GetWhite(), 1, RectBorder, new Size(4, 4));                    
+            g.Dispose();
         }   
         
         private void MaximizeBtnBox_MouseMove(object sender, System.Windows.Forms.MouseEventArgs e)
@@ -464,6 +465,7 @@ namespace VelmeTro.GUI
             
             Graphics g = Graphics.FromHwnd(Handle);
             Draw.RoundedRectangle(g, color.GetWhite(), 1, RectBorder, new Size(4, 4));  
+            g.Dispose();
   
         }
 
@@ -476,6 +478,7 @@ namespace VelmeTro.GUI
 
             Graphics g = Graphics.FromHwnd(Handle);
             Draw.RoundedRectangle(g, color.GetWhite(), 1, RectBorder, new Size(4, 4));  
+            g.Dispose();
             
         }
 
