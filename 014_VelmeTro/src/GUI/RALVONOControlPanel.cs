@@ -418,6 +418,7 @@ namespace VelmeTro.GUI
 
 			Graphics newGraphics = Graphics.FromHwnd(Handle);
 			Draw.RoundedRectangle(newGraphics, col.GetWhite(), 1, myRectangle, new Size(4, 4));
+			newGraphics.Dispose();
 		}
 
 		///<summary>
