@@ -214,6 +214,7 @@ namespace VelmeTro.GUI
 			Graphics grCon = Graphics.FromHwnd(this.Handle);
 			
 			textLength = grCon.MeasureString(this.Text, this.Font, new Point(this.CellPaddingSize, this.CellPaddingSize), m_TextFormat);
+			grCon.Dispose();
 
 			if (!(atualSize.Width > textLength.Width) || !(atualSize.Height > textLength.Height))
 			{
