@@ -462,6 +462,7 @@ namespace VelmeTro.GUI
 			Shadow       shadow		= new Shadow(buttonpath, Shadow.ShadowStyle.BottomRight);
 			shadow.Enabled = Enabled;
 			shadow.Render(g, color.GetColor(Color.FromArgb(45,49,52)), color.GetColor(Color.FromArgb(12,14,13)));
+			shadow.Dispose();
 
 			buttonpath.Dispose();
 			
