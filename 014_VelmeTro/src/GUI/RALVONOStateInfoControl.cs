@@ -136,6 +136,7 @@ namespace VelmeTro.GUI
                 Shadow oShadow = new Shadow(oBackoundRoundedPath, Shadow.ShadowStyle.BottomRight);
                 oShadow.Enabled = this.Enabled;
                 oShadow.Render(g);
+                oShadow.Dispose();
             }
             else
             {
