@@ -734,6 +734,7 @@ namespace VelmeTro.GUI
 				Shadow shadow = new Shadow(gpBorder, Shadow.ShadowStyle.BottomRight);
 				shadow.Enabled = Enabled;
 				shadow.Render(g);
+				shadow.Dispose();
 			}
 			else
 			{
@@ -808,6 +809,7 @@ namespace VelmeTro.GUI
 			gpBorder = General.Regions.PathOfSpecialRoundedRect(r, new Size(m_nRadius, m_nRadius), RoundedCorner.Top);
 			Shadow shadow = new Shadow(gpBorder, Shadow.ShadowStyle.BottomRight);
 			shadow.Render(g);
+			shadow.Dispose();
 			g.SmoothingMode = SmoothingMode.AntiAlias;
 			Draw.OutlinedSpecialRoundedRect(g, tmpBlackBlue, tmpWhite, r, new Size(m_nRadius, m_nRadius), RoundedCorner.Top);
 			
