@@ -136,6 +136,7 @@ namespace VelmeTro.GUI {
 
                 shadow.Enabled = Enabled;
                 shadow.Render(g);
+                shadow.Dispose();
 
                 polySH.Dispose();
             }
