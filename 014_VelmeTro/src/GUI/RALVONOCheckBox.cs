@@ -228,6 +228,7 @@ namespace VelmeTro.GUI
 				Shadow shadow = new Shadow(gp, Shadow.ShadowStyle.BottomRight);
 				shadow.Enabled = Enabled;
 				shadow.Render(g);
+				shadow.Dispose();
 			}
 			else
 			{
