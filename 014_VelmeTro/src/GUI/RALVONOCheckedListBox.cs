@@ -355,6 +355,7 @@ namespace VelmeTro.GUI
 			Shadow sShadow = new Shadow(gpToolbar, Shadow.ShadowStyle.BottomRight);
 			sShadow.Enabled = Enabled;
 			sShadow.Render(g);
+			sShadow.Dispose();
 			
 			// Create rounded rectangle layer
 			g.SmoothingMode = SmoothingMode.AntiAlias;
