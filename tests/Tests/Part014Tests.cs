@@ -249,6 +249,22 @@ namespace VelmeTro.Tests
         }
 
         [Fact]
+        public void ComboBoxShowsTheDisplayMemberOfAnItemAddedWithoutADataSource()
+        {
+            using (var form = new Form { Size = new Size(400, 300) })
+            {
+                var combo = new RALVONOComboBox { Location = new Point(20, 20), Width = 150, DisplayMember = "Name" };
+                combo.Items.Add(new ListBoxItemData { Name = "First" });
+                form.Controls.Add(combo);
+                form.Show();
+                Application.DoEvents();
+
+                combo.SelectedIndex = 0;
+                Assert.Equal("First", combo.Text);
+            }
+        }
+
+        [Fact]
         public void WizardShowsTheStepAskedForInPlaceOfTheOverview()
         {
             using (var form = new Form { Size = new Size(700, 450) })
