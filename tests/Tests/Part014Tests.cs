@@ -408,6 +408,29 @@ namespace VelmeTro.Tests
         }
 
         [Fact]
+        public void ControlPanelFloatedAsADialogReturnsToItsParentWhenTheDialogCloses()
+        {
+            using (var form = new RALVONOForm { Size = new Size(500, 400) })
+            {
+                var panel = new RALVONOControlPanel { Text = "Floating", Size = new Size(200, 100), Location = new Point(260, 40) };
+                form.Controls.Add(panel);
+                form.Show();
+                Application.DoEvents();
+                bool floatingWhileOpen = false;
+                Later(100, () =>
+                {
+                    floatingWhileOpen = panel.FloatingState;
+                    Application.OpenForms.OfType<FloatingPanelForm>().Single().Close();
+                });
+
+                panel.FloatPanel(form, true);
+                Assert.True(floatingWhileOpen);
+                Assert.Same(form, panel.Parent);
+                Assert.False(panel.FloatingState);
+            }
+        }
+
+        [Fact]
         public void PopupHelperCancelsOnEscapeUnlessAHandlerKeepsThePopupOpen()
         {
             using (var owner = new Form())
