@@ -540,8 +540,10 @@ namespace VelmeTro.Framework.MicControl.Discovery
                 tResult = this.stageX.MoveAsyncTo(positionX);
                 if (receiveAsyncResultEvents)
                 {
-                    // A handler is added on every call with events turned on and removed once the
-                    // move finishes, so overlapping calls fire it more than once per tick.
+                    // The handler is detached before it is attached, so overlapping calls with
+                    // events turned on keep a single subscription; it is removed once the move
+                    // finishes.
+                    this.timerAsyncX.Elapsed -= new ElapsedEventHandler(timerX_Elapsed);
                     this.timerAsyncX.Elapsed += new ElapsedEventHandler(timerX_Elapsed);
                     this.timerAsyncX.Start();
                 }
@@ -573,6 +575,7 @@ namespace VelmeTro.Framework.MicControl.Discovery
                 tResult = this.stageY.MoveAsyncTo(positionY);
                 if (receiveAsyncResultEvents)
                 {
+                    this.timerAsyncY.Elapsed -= new ElapsedEventHandler(timerY_Elapsed);
                     this.timerAsyncY.Elapsed += new ElapsedEventHandler(timerY_Elapsed);
                     this.timerAsyncY.Start();
                 }
