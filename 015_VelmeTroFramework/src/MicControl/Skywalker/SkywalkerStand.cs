@@ -8,7 +8,6 @@ namespace VelmeTro.Framework.MicControl.Skywalker
 	public class SkywalkerStand : Stand
 	{
 		private MicroscopeBaseClass stand;
-		private double totalMagCamera;
 		private CalibrationModel calibModel;
 
 		public SkywalkerStand(MicroscopeBaseClass root)
@@ -41,7 +40,7 @@ namespace VelmeTro.Framework.MicControl.Skywalker
 		{
 			get
 			{
-				return totalMagCamera;
+				return stand.dTMCameraport;
 			}
 		}
 
