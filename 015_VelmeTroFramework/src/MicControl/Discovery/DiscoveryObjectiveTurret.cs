@@ -136,7 +136,7 @@ namespace VelmeTro.Framework.MicControl.Discovery
 		{
 			get 
 			{
-				if (position <  MinPosition || position > MaxPosition)
+				if (objectivesList == null || position <  MinPosition || position > MaxPosition)
 				{
 					string message = Resources.GetString("positionOutOfRange") + position.ToString(CultureInfo.CurrentCulture);
 					throw new ArgumentOutOfRangeException(message);
