@@ -323,7 +323,7 @@ namespace VelmeTro.Framework.MicControl.Discovery
             {
                 // The range is checked against the bounds read at initialisation, including
                 // MinPosition.
-                if (position < MinPosition || position > MaxPosition)
+                if (filtersList == null || position < MinPosition || position > MaxPosition)
                 {
                     string message = Resources.GetString("positionOutOfRange") + position.ToString(CultureInfo.CurrentCulture);
                     throw new ArgumentOutOfRangeException(message);
