@@ -32,6 +32,21 @@ namespace VelmeTro.Tests
         }
 
         [Fact]
+        public void PredictiveFocusTakesTheTriangleThatHoldsThePoint()
+        {
+            // (15,30) lies in the triangle (10,20)-(0,40)-(40,40), on the line through the edge
+            // (0,0)-(10,20) of its neighbour but past that edge's end; only the first triangle counts.
+            var focus = new PredictiveFocus();
+            focus.SetPoints(new[]
+            {
+                new Point3D(0, 0, 0), new Point3D(10, 20, 0), new Point3D(40, 40, 0), new Point3D(0, 40, 100)
+            });
+            double z = 0;
+            Assert.True(focus.GetZ(15, 30, ref z));
+            Assert.Equal(25, z, 6);
+        }
+
+        [Fact]
         public void PredictiveFocusNeedsThreeDistinctPoints()
         {
             var focus = new PredictiveFocus();
