@@ -101,6 +101,7 @@ namespace VelmeTro.GUI
 
             Graphics graphics = System.Drawing.Graphics.FromHwnd(this.Handle);
             SizeF textSize = graphics.MeasureString(this.Text, this.Font).ToSize();
+            graphics.Dispose();
             float left = rClient.X + (rClient.Width - textSize.Width) / 2;
             float top = rClient.Y + (rClient.Height - textSize.Height) / 2;
 
