@@ -191,6 +191,26 @@ namespace VelmeTro.Tests
         }
 
         [Fact]
+        public void TrackBarThumbDraggedBesideItsCentreMovesByTheDrag()
+        {
+            using (var form = new Form { Size = new Size(300, 100) })
+            {
+                // 200 px wide, thumb 10: 1.8 px a unit, so a 36 px drag is 20 units
+                var track = new RALVONOTrackBar { Size = new Size(200, 24), Minimum = 0, Maximum = 100 };
+                form.Controls.Add(track);
+                form.Show();
+                track.Value = 50;
+                track.Refresh();
+                var thumb = (Rectangle)typeof(RALVONOTrackBar).GetField("trackerRect", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(track);
+                int x = thumb.Left + thumb.Width / 2 + 3, y = thumb.Top + thumb.Height / 2;
+                WindowsAPI.SendMessage(track.Handle, WM_LBUTTONDOWN, 1, Tools.MAKEWPARAM(x, y));
+                WindowsAPI.SendMessage(track.Handle, 0x0200, 1, Tools.MAKEWPARAM(x + 36, y));
+                WindowsAPI.SendMessage(track.Handle, WM_LBUTTONUP, 0, Tools.MAKEWPARAM(x + 36, y));
+                Assert.Equal(70, track.Value);
+            }
+        }
+
+        [Fact]
         public void ToolbarPushButtonsLatchToggleButtonsOnlyClickAndCallersButtonStyleActsAsPushButton()
         {
             using (var form = new Form { Size = new Size(400, 200) })
