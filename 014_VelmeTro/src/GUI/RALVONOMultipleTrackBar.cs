@@ -494,14 +494,14 @@ namespace VelmeTro.GUI
 				int mPos = LeftMarkerRect.Left + LeftMarkerRect.Width/2;
 				// The grab offset is kept so the marker does not jump its centre to the cursor
 				// while dragging.
-				offset = e.X - mPos;
+				offset = mPos - e.X;
 			}
 			else if (rLeftBottom.Contains( new Point(e.X, e.Y)))
 			{
 				m_bHitRightMarker = true;
 
 				int mPos = RightMarkerRect.Left + RightMarkerRect.Width / 2;
-				offset = e.X - mPos;
+				offset = mPos - e.X;
 			}
 
 			// A click off the tracker and both markers jumps the centre value straight to the
@@ -537,15 +537,15 @@ namespace VelmeTro.GUI
 						Cursor = Cursors.SizeWE;
 
 						int mPos = trackerRect.Left + trackerWidth/2;
-						offset = e.X - mPos;
+						offset = mPos - e.X;
 					}
 					else
 					{
 						Cursor = Cursors.SizeNS;
 
 						int mPos = trackerRect.Top + trackerWidth / 2;
-						// The vertical offset is stored with the opposite sign from the horizontal
-						// one, mpos minus e.Y.
+						// Both offsets are the marker centre minus the cursor, so adding them to the
+						// cursor while dragging gives the marker centre.
 						offset = mPos - e.Y;
 					}
 				}
