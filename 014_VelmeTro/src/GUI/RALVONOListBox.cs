@@ -286,6 +286,7 @@ namespace VelmeTro.GUI
 			Shadow shadow				= new Shadow(gp, Shadow.ShadowStyle.BottomRight);
 			shadow.Enabled				= this.Enabled;
 			shadow.Render(g);
+			shadow.Dispose();
 			g.SmoothingMode				= SmoothingMode.AntiAlias;
 			Draw.OutlinedRoundedRectangle(g, pen.GetGrayWhite(), pen.GetBlackBlue(), client, new Size(m_nRadius, m_nRadius));
 
