@@ -787,6 +787,7 @@ namespace VelmeTro.GUI
 						Shadow shadow = new Shadow(gPath, Shadow.ShadowStyle.BottomRight);
 						shadow.Enabled = Enabled;
 						shadow.Render(g, ralvonoColor.GetColor(Color.FromArgb(45, 49, 52)), ralvonoColor.GetColor(Color.FromArgb(12, 14, 13)));
+						shadow.Dispose();
 					}
 				}
 			}			
