@@ -246,6 +246,7 @@ namespace VelmeTro.GUI
 				Shadow roundedShadow = new Shadow(gp1, Shadow.ShadowStyle.BottomRight);
 				roundedShadow.Enabled = this.Enabled;
 				roundedShadow.Render(g);
+				roundedShadow.Dispose();
 			}
 
 			g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.None;
@@ -286,6 +287,7 @@ namespace VelmeTro.GUI
 				Shadow roundedShadow = new Shadow(gp2, Shadow.ShadowStyle.BottomRight);
 				roundedShadow.Enabled = this.Enabled;
 				roundedShadow.Render(g);
+				roundedShadow.Dispose();
 			}
 
 			g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.None;
@@ -361,6 +363,7 @@ namespace VelmeTro.GUI
 			Shadow roundedShadow = new Shadow(gp, Shadow.ShadowStyle.BottomRight);
 			roundedShadow.Enabled = this.Enabled;
 			roundedShadow.Render(g);
+			roundedShadow.Dispose();
 
 			po2.X++; po3.Y++; po4.X--;
 
@@ -420,6 +423,7 @@ namespace VelmeTro.GUI
 			Shadow roundedShadow = new Shadow(gp, Shadow.ShadowStyle.BottomRight);
 			roundedShadow.Enabled = this.Enabled;
 			roundedShadow.Render(g);
+			roundedShadow.Dispose();
 
 			g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.None;
 			po2.Y++; po3.X++; po4.Y--;
