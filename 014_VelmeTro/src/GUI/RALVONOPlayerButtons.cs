@@ -377,6 +377,7 @@ namespace VelmeTro.GUI
                 Shadow shadow = new Shadow(path, Shadow.ShadowStyle.BottomRight);
                 shadow.Enabled = this.Enabled;
                 shadow.Render(grafic);
+                shadow.Dispose();
 
 				// Width and height minus 2 + 1 leave room for the shadow and the 1-pixel outline;
 				// rounded corners on the top match the TopRound border of the first button in
@@ -418,6 +419,7 @@ namespace VelmeTro.GUI
                 Shadow shadow = new Shadow(path, Shadow.ShadowStyle.BottomRight);
                 shadow.Enabled = this.Enabled;
                 shadow.Render(grafic);
+                shadow.Dispose();
 
 				// The left side is rounded here to match the LeftRound border of BtnFirst, the
 				// first button in horizontal order.
