@@ -192,6 +192,7 @@ namespace VelmeTro.GUI
                 Shadow s = new Shadow(gp, Shadow.ShadowStyle.BottomRight);
                 s.Enabled = Enabled;
                 s.Render(g);
+                s.Dispose();
                 gp.Dispose();
             }
             else
