@@ -234,6 +234,7 @@ namespace VelmeTro.GUI
 				shadow.Render(g, Color.FromArgb(19, 19, 15), Color.FromArgb(10, 10, 8));
 			else
 				shadow.Render(g);
+			shadow.Dispose();
 			path.Dispose();
 
 			// rounded outline
