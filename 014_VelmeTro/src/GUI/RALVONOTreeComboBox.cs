@@ -681,6 +681,7 @@ namespace VelmeTro.GUI
 				Shadow shadow = new Shadow(gp,Shadow.ShadowStyle.BottomRight);
 				shadow.Enabled = this.Enabled;
 				shadow.Render(g);
+				shadow.Dispose();
 			}
 			else
 			{
@@ -741,6 +742,7 @@ namespace VelmeTro.GUI
 			gp = Regions.PathOfSpecialRoundedRect(r, new Size(m_nRadius, m_nRadius  ), RoundedCorner.Top );
 			Shadow shadow = new Shadow(gp,Shadow.ShadowStyle.BottomRight);
 			shadow.Render(g);
+			shadow.Dispose();
 
 			g.SmoothingMode = SmoothingMode.AntiAlias;
 			Draw.OutlinedSpecialRoundedRect(g, blackBlue, white, r, new Size( m_nRadius, m_nRadius ), RoundedCorner.Top);
