@@ -157,6 +157,7 @@ namespace VelmeTro.GUI
 				Shadow shadow = new Shadow(roundedRect, Shadow.ShadowStyle.BottomRight);
 				shadow.Enabled = this.Enabled;
 				shadow.Render(g);
+				shadow.Dispose();
 				roundedRect.Dispose();
 			}
 			else
