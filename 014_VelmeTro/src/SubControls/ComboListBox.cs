@@ -47,6 +47,7 @@ namespace VelmeTro.SubControls
 			Shadow ds = new Shadow(gp, Shadow.ShadowStyle.BottomRight);
 			ds.Enabled = Enabled;
 			ds.Render(g);
+			ds.Dispose();
             g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
 			Draw.OutlinedSpecialRoundedRect(g, color.GetBlackBlue(), color.GetWhite(), rc, new Size(m_nComboRadius, m_nComboRadius),
 				GUI.RoundedCorner.Bottom);
