@@ -125,6 +125,21 @@ namespace VelmeTro.Tests
         }
 
         [Fact]
+        public void RectangularPatternWithOverlappingFieldsBuildsTheColumnsAskedFor()
+        {
+            var pattern = new RectangularPattern(new SizeF(20, 10));
+            pattern.AddPoint(100, 50);
+            pattern.StepSize = new SizeF(15, 10);
+
+            // Four columns 15 apart with a 20-wide field span 65; the last field ends on the boundary.
+            pattern.Fields = new Size(4, 1);
+            Assert.Equal(new RectangleF(90, 45, 65, 10), pattern.PatternBoundary);
+            Assert.Equal(new Size(4, 1), pattern.Fields);
+            Assert.Equal(4, pattern.FieldsCollection.Count);
+            Assert.Equal(new RectangleF(135, 45, 20, 10), pattern.FieldsCollection[3]);
+        }
+
+        [Fact]
         public void RandomPatternRemovesTheFirstFieldContainingThePoint()
         {
             var pattern = new RandomPattern(new SizeF(20, 10));
