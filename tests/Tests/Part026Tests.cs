@@ -248,6 +248,19 @@ namespace VelmeTro.Tests
         }
 
         [Fact]
+        public void ConfigReaderFindsTheUnitWithTheGivenAttributeValue()
+        {
+            var doc = new System.Xml.XmlDocument();
+            doc.LoadXml("<ahmconfig><configurations><unit id=\"IMAGING-IMAGE-ACQUISITION\" name=\"simcam\"/>" +
+                "<unit id=\"MICROSCOPE\" name=\"detect-a-discovery\"/></configurations></ahmconfig>");
+            var reader = new ClassXMLConfigReader();
+            var configurations = reader.GetDeviceCoreNode(doc.DocumentElement, "configurations", "configurations");
+
+            Assert.Equal("detect-a-discovery",
+                reader.FindSubNodeWithAttribute(configurations, "unit", "id", "MICROSCOPE").GetAttribute("name"));
+        }
+
+        [Fact]
         public void HistogramFillsTheAreaUnderTheCurveUpToItsTallestBin()
         {
             using (var control = new ImageHistogramCtrl())
