@@ -95,7 +95,7 @@ namespace SVGControl
                 {                  
                     // The count is read before the loop and used again after RemoveAt. A value of
                     // 1 means the list held only this sink, so it is now empty.
-                    int iCount = m_aEventSinkHelpers.Count;                 
+                    int iCount = m_aEventSinkHelpers == null ? 0 : m_aEventSinkHelpers.Count;                 
         
                     for(int iCntr = 0; iCntr < iCount; iCntr++)                 
                     {                      
@@ -161,7 +161,7 @@ namespace SVGControl
                 {                   
                     // A count of 1 here means this is the last sink across all events, not just
                     // the last Hide handler.
-                    int iCount = m_aEventSinkHelpers.Count;               
+                    int iCount = m_aEventSinkHelpers == null ? 0 : m_aEventSinkHelpers.Count;               
         
                     for(int iCntr = 0; iCntr < iCount; iCntr++)              
                     {                  
@@ -215,7 +215,7 @@ namespace SVGControl
             {            
                 lock(this)             
                 {                   
-                    int iCount = m_aEventSinkHelpers.Count;               
+                    int iCount = m_aEventSinkHelpers == null ? 0 : m_aEventSinkHelpers.Count;               
         
                     for(int iCntr = 0; iCntr < iCount; iCntr++)              
                     {                  
@@ -268,7 +268,7 @@ namespace SVGControl
             {            
                 lock(this)             
                 {                   
-                    int iCount = m_aEventSinkHelpers.Count;               
+                    int iCount = m_aEventSinkHelpers == null ? 0 : m_aEventSinkHelpers.Count;               
         
                     for(int iCntr = 0; iCntr < iCount; iCntr++)              
                     {                  
@@ -318,7 +318,7 @@ namespace SVGControl
             {            
                 lock(this)             
                 {                   
-                    int iCount = m_aEventSinkHelpers.Count;               
+                    int iCount = m_aEventSinkHelpers == null ? 0 : m_aEventSinkHelpers.Count;               
         
                     for(int iCntr = 0; iCntr < iCount; iCntr++)              
                     {                  
@@ -367,7 +367,7 @@ namespace SVGControl
             {            
                 lock(this)             
                 {                   
-                    int iCount = m_aEventSinkHelpers.Count;               
+                    int iCount = m_aEventSinkHelpers == null ? 0 : m_aEventSinkHelpers.Count;               
         
                     for(int iCntr = 0; iCntr < iCount; iCntr++)              
                     {                  
@@ -416,7 +416,7 @@ namespace SVGControl
             {            
                 lock(this)             
                 {                   
-                    int iCount = m_aEventSinkHelpers.Count;               
+                    int iCount = m_aEventSinkHelpers == null ? 0 : m_aEventSinkHelpers.Count;               
         
                     for(int iCntr = 0; iCntr < iCount; iCntr++)              
                     {                  
@@ -465,7 +465,7 @@ namespace SVGControl
             {            
                 lock(this)             
                 {                   
-                    int iCount = m_aEventSinkHelpers.Count;               
+                    int iCount = m_aEventSinkHelpers == null ? 0 : m_aEventSinkHelpers.Count;               
         
                     for(int iCntr = 0; iCntr < iCount; iCntr++)              
                     {                  
@@ -514,7 +514,7 @@ namespace SVGControl
             {            
                 lock(this)             
                 {                   
-                    int iCount = m_aEventSinkHelpers.Count;               
+                    int iCount = m_aEventSinkHelpers == null ? 0 : m_aEventSinkHelpers.Count;               
         
                     for(int iCntr = 0; iCntr < iCount; iCntr++)              
                     {                  
@@ -563,7 +563,7 @@ namespace SVGControl
             {            
                 lock(this)             
                 {                   
-                    int iCount = m_aEventSinkHelpers.Count;               
+                    int iCount = m_aEventSinkHelpers == null ? 0 : m_aEventSinkHelpers.Count;               
         
                     for(int iCntr = 0; iCntr < iCount; iCntr++)              
                     {                  
@@ -613,7 +613,7 @@ namespace SVGControl
             {              
                 lock(this)              
                 {                  
-                    int iCount = m_aEventSinkHelpers.Count;                 
+                    int iCount = m_aEventSinkHelpers == null ? 0 : m_aEventSinkHelpers.Count;                 
         
                     for(int iCntr = 0; iCntr < iCount; iCntr++)                 
                     {                      
@@ -665,7 +665,7 @@ namespace SVGControl
             {              
                 lock(this)              
                 {                  
-                    int iCount = m_aEventSinkHelpers.Count;                 
+                    int iCount = m_aEventSinkHelpers == null ? 0 : m_aEventSinkHelpers.Count;                 
         
                     for(int iCntr = 0; iCntr < iCount; iCntr++)                 
                     {                      
@@ -715,7 +715,7 @@ namespace SVGControl
             {            
                 lock(this)             
                 {                   
-                    int iCount = m_aEventSinkHelpers.Count;               
+                    int iCount = m_aEventSinkHelpers == null ? 0 : m_aEventSinkHelpers.Count;               
         
                     for(int iCntr = 0; iCntr < iCount; iCntr++)              
                     {                  
@@ -764,7 +764,7 @@ namespace SVGControl
             {              
                 lock(this)              
                 {                  
-                    int iCount = m_aEventSinkHelpers.Count;                 
+                    int iCount = m_aEventSinkHelpers == null ? 0 : m_aEventSinkHelpers.Count;                 
         
                     for(int iCntr = 0; iCntr < iCount; iCntr++)                 
                     {                      
@@ -814,7 +814,7 @@ namespace SVGControl
             {            
                 lock(this)             
                 {                   
-                    int iCount = m_aEventSinkHelpers.Count;               
+                    int iCount = m_aEventSinkHelpers == null ? 0 : m_aEventSinkHelpers.Count;               
         
                     for(int iCntr = 0; iCntr < iCount; iCntr++)              
                     {                  
@@ -864,7 +864,7 @@ namespace SVGControl
             {              
                 lock(this)              
                 {                  
-                    int iCount = m_aEventSinkHelpers.Count;                 
+                    int iCount = m_aEventSinkHelpers == null ? 0 : m_aEventSinkHelpers.Count;                 
         
                     for(int iCntr = 0; iCntr < iCount; iCntr++)                 
                     {                      
@@ -914,7 +914,7 @@ namespace SVGControl
             {            
                 lock(this)             
                 {                   
-                    int iCount = m_aEventSinkHelpers.Count;               
+                    int iCount = m_aEventSinkHelpers == null ? 0 : m_aEventSinkHelpers.Count;               
         
                     for(int iCntr = 0; iCntr < iCount; iCntr++)              
                     {                  
@@ -963,7 +963,7 @@ namespace SVGControl
             {            
                 lock(this)             
                 {                   
-                    int iCount = m_aEventSinkHelpers.Count;               
+                    int iCount = m_aEventSinkHelpers == null ? 0 : m_aEventSinkHelpers.Count;               
         
                     for(int iCntr = 0; iCntr < iCount; iCntr++)              
                     {                  
