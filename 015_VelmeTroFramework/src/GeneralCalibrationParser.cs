@@ -98,8 +98,8 @@ namespace VelmeTro.Framework {
 						foreach ( XmlNode test in userChildList ) {
 							if ( test.LocalName == "CalibrationSetting" ) {								
 								if ( test.Attributes.GetNamedItem("Name").Value == name) {
-									test.Attributes.GetNamedItem("OnePixel").Value = XmlConvert.ToString(calibration.CalibrationValue);
-									test.Attributes.GetNamedItem("Units").Value = calibration.Units;
+									((XmlElement)test).SetAttribute("OnePixel", XmlConvert.ToString(calibration.CalibrationValue));
+									((XmlElement)test).SetAttribute("Units", calibration.Units);
 									found = true;
 									break;
 								}
