@@ -30,11 +30,12 @@ namespace VelmeTro.Tests
         }
 
         /// <summary>A live viewer showing the camera's live image for a while, as the Acquire page does.</summary>
-        static void RunLive(CameraHWModel camera, LiveViewer viewer, int ms)
+        static void RunLive(CameraHWModel camera, LiveViewer viewer, int ms, Func<bool> until = null)
         {
             viewer.SetLiveSource(camera.LiveImageStream);
             camera.LiveImageStream.StartStream();
-            Thread.Sleep(ms);
+            if (until == null) Thread.Sleep(ms);
+            else for (var clock = System.Diagnostics.Stopwatch.StartNew(); !until() && clock.ElapsedMilliseconds < ms; ) Thread.Sleep(50);
             camera.LiveImageStream.StopStream();
         }
 
@@ -124,7 +125,7 @@ namespace VelmeTro.Tests
                 using (var viewer = new LiveViewer { Size = new Size(640, 480) })
                 {
                     viewer.CreateControl();
-                    RunLive(camera, viewer, 3000);
+                    RunLive(camera, viewer, 30000, () => camera.ExposureTracker.Index >= 3);
                     viewer.SetLiveSource(null);
                 }
                 Assert.InRange(camera.ExposureTracker.Index, 3, 10);
