@@ -98,12 +98,12 @@ namespace VelmeTro.Framework.LiveAnnotation
 			_modelPlugIn = (LiveAnnotationModelPlugIn)pluginManager.CreatePlugin(typeof(LiveAnnotationModelPlugIn).Name, OwnerApp);
 			_presenter = new LiveAnnotationViewPresenter(this, _modelPlugIn.AnnotationSettings);
 
-			IntialisePreferencesView(pluginManager);
+			InitialisePreferencesView(pluginManager);
 
 			Log.TraceInfo(csName + " initialised.");
 		}
 
-		private void IntialisePreferencesView(IPluginManager pluginManager)
+		private void InitialisePreferencesView(IPluginManager pluginManager)
 		{
 			_preferencesView = pluginManager.CreatePlugin("PreferencesView", ownerApp) as PreferencesView;
 			_calibrationModel = pluginManager.CreatePlugin("CalibrationModel", OwnerApp) as CalibrationModel;
