@@ -118,7 +118,7 @@ namespace VelmeTro.Framework.LiveAnnotation
 
 		private void PreferencesViewOnOKButtonClick(object sender, EventArgs eventArgs)
 		{
-			EndCalibraionIntercation();
+			EndCalibrationInteraction();
 			ApplyCalibtation(false);
 		}
 
@@ -126,7 +126,7 @@ namespace VelmeTro.Framework.LiveAnnotation
 		/// Ends the calibration session for both OK and Cancel: it re-enables the panel, removes
 		/// the line, drops the subscriptions and restores the annotations.
 		/// </summary>
-		private void EndCalibraionIntercation()
+		private void EndCalibrationInteraction()
 		{
 			_uiControl.SetEnabled(true);
 			HideDistanceLine();
@@ -136,7 +136,7 @@ namespace VelmeTro.Framework.LiveAnnotation
 
 		private void PreferencesViewOnCancelButtonClick(object sender, EventArgs eventArgs)
 		{
-			EndCalibraionIntercation();
+			EndCalibrationInteraction();
 		}
 
 		private void _preferencesView_PreferencesAboutToBeShown(object sender, EventArgs e)
