@@ -119,7 +119,7 @@ namespace VelmeTro.Framework.LiveAnnotation
 		private void PreferencesViewOnOKButtonClick(object sender, EventArgs eventArgs)
 		{
 			EndCalibrationInteraction();
-			ApplyCalibtation(false);
+			ApplyCalibration(false);
 		}
 
 		/// <summary>
@@ -240,7 +240,7 @@ namespace VelmeTro.Framework.LiveAnnotation
 		{
 			_currentLength = e.Length;
 			SetDistatnceLabelText();
-			ApplyCalibtation(false);
+			ApplyCalibration(false);
 			CalculateDisplayCalibrationValue();
 		}
 
@@ -248,7 +248,7 @@ namespace VelmeTro.Framework.LiveAnnotation
 		{
 			// Calibration uses the newly chosen unit, passed explicitly, before that unit is
 			// written into the row.
-			ApplyCalibtation(false, e.Unit);
+			ApplyCalibration(false, e.Unit);
 			if (MagnificationView != null)
 			{
 				MagnificationView.Magnifications[_currentMagnificationIndex].Unit = e.Unit;
@@ -328,7 +328,7 @@ namespace VelmeTro.Framework.LiveAnnotation
 
 		private void _distanceLineSelectionController_LengthChanged(object sender, EventArgs e)
 		{
-			ApplyCalibtation(false);
+			ApplyCalibration(false);
 			CalculateDisplayCalibrationValue();
 		}
 
@@ -364,12 +364,12 @@ namespace VelmeTro.Framework.LiveAnnotation
 			_distanceLineAnnotation = null;
 		}
 
-		private void ApplyCalibtation(bool showErroMessage)
+		private void ApplyCalibration(bool showErroMessage)
 		{
-			ApplyCalibtation(showErroMessage, UnitStrings.UseSystemUnits);
+			ApplyCalibration(showErroMessage, UnitStrings.UseSystemUnits);
 		}
 
-		private void ApplyCalibtation(bool showErroMessage, UnitStrings unit)
+		private void ApplyCalibration(bool showErroMessage, UnitStrings unit)
 		{
 			if (CanApplyCalibration())
 			{
