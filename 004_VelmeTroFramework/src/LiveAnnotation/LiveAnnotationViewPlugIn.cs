@@ -176,7 +176,7 @@ namespace VelmeTro.Framework.LiveAnnotation
 			// The new line is selected straight away so the user can drag its ends; each length
 			// change recalibrates the row.
 			_distanceLineSelectionController.SetSelected(DistanceLineOverlay(_distanceLineAnnotation), true);
-			SetDistatnceLabelText();
+			SetDistanceLabelText();
 		}
 
 		private void MagnificationView_HideDistanceLine(object sender, EventArgs e)
@@ -239,7 +239,7 @@ namespace VelmeTro.Framework.LiveAnnotation
 		private void MagnificationView_LengthValueChanged(object sender, RowEventArgs e)
 		{
 			_currentLength = e.Length;
-			SetDistatnceLabelText();
+			SetDistanceLabelText();
 			ApplyCalibration(false);
 			CalculateDisplayCalibrationValue();
 		}
@@ -253,7 +253,7 @@ namespace VelmeTro.Framework.LiveAnnotation
 			{
 				MagnificationView.Magnifications[_currentMagnificationIndex].Unit = e.Unit;
 			}
-			SetDistatnceLabelText(e.Unit);
+			SetDistanceLabelText(e.Unit);
 			CalculateDisplayCalibrationValue();
 		}
 
@@ -271,7 +271,7 @@ namespace VelmeTro.Framework.LiveAnnotation
 			// Staying on the same row only refreshes the label, and only while a line is shown.
 			if (_distanceLineAnnotation != null)
 			{
-				SetDistatnceLabelText();
+				SetDistanceLabelText();
 			}
 		}
 
@@ -281,12 +281,12 @@ namespace VelmeTro.Framework.LiveAnnotation
 			_currentLength = e.Length;
 		}
 
-		private void SetDistatnceLabelText()
+		private void SetDistanceLabelText()
 		{
-			SetDistatnceLabelText(UnitStrings.UseSystemUnits);
+			SetDistanceLabelText(UnitStrings.UseSystemUnits);
 		}
 
-		private void SetDistatnceLabelText(UnitStrings unit)
+		private void SetDistanceLabelText(UnitStrings unit)
 		{
 			if (_distanceLineAnnotation != null)
 			{
