@@ -364,12 +364,12 @@ namespace VelmeTro.Framework.LiveAnnotation
 			_distanceLineAnnotation = null;
 		}
 
-		private void ApplyCalibration(bool showErroMessage)
+		private void ApplyCalibration(bool showErrorMessage)
 		{
-			ApplyCalibration(showErroMessage, UnitStrings.UseSystemUnits);
+			ApplyCalibration(showErrorMessage, UnitStrings.UseSystemUnits);
 		}
 
-		private void ApplyCalibration(bool showErroMessage, UnitStrings unit)
+		private void ApplyCalibration(bool showErrorMessage, UnitStrings unit)
 		{
 			if (CanApplyCalibration())
 			{
@@ -399,7 +399,7 @@ namespace VelmeTro.Framework.LiveAnnotation
 			{
 				// When calibration cannot be applied, the message is shown only if the caller asks
 				// for it. Every call here passes false, so the failure is silent.
-				if (showErroMessage)
+				if (showErrorMessage)
 				{
 					RALVONOMessageBox.Show(AnnotationViewStrings.DefineCalibrationError, AnnotationViewStrings.LASEzTitle,
 					MessageBoxButtons.OK, MessageBoxIcon.Information);
