@@ -464,7 +464,7 @@ namespace VelmeTro.Framework.LiveAnnotation
 			guiManager.AddCollapsiblePanel(WorkflowTopic.Acquisition, AcquireView.AcquirePageLabel, _uiControl.AnnotationPanel, OrderPanels.LiveAnnotation);
 
 			// The presenter is initialised before the drawing mode is set.
-			_presenter.Initiaise();
+			_presenter.Initialise();
 
 			SetDrawingMode();
 

@@ -35,7 +35,7 @@ namespace VelmeTro.Framework.LiveAnnotation
          _model = model;
       }
 
-      public void Initiaise()
+      public void Initialise()
       {
          _view.SelectedColour = _model.DefaultLineColour;
          _view.SelectedLineThickness = _model.DefaultLineThickness;
