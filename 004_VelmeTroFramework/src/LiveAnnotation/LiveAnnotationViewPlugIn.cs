@@ -1127,7 +1127,7 @@ namespace VelmeTro.Framework.LiveAnnotation
 			{
 				// The presenter is told first, and only when a distance line overlay is actually
 				// present.
-				_presenter.RemoveDistaceLineOverlay();
+				_presenter.RemoveDistanceLineOverlay();
 				LiveViewer.Overlays.Remove(overlay);
 			}
 		}

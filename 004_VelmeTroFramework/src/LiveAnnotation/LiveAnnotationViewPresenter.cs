@@ -161,7 +161,7 @@ namespace VelmeTro.Framework.LiveAnnotation
          }
       }
 
-      public void RemoveDistaceLineOverlay()
+      public void RemoveDistanceLineOverlay()
       {
          if(_model.Annotations == null)
             return;
