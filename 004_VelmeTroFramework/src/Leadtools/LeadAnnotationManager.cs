@@ -711,7 +711,7 @@ namespace VelmeTro.Framework.LeadtoolsAnnotation
 				{
 					fLeft = horizontalCoords[1] + (fTextHeight / 4);
 				}
-				this.SetLableTopLeft(hArrowLabel, fTextWidth, fTextHeight, fTop, fLeft);
+				this.SetLabelTopLeft(hArrowLabel, fTextWidth, fTextHeight, fTop, fLeft);
 				AnnotationContainer.EnableMethodErrors = bShowingMethodErrors;
 			}
 		}
@@ -762,7 +762,7 @@ namespace VelmeTro.Framework.LeadtoolsAnnotation
 						break;
 				}
 
-				this.SetLableTopLeft(hTextObject, fTextWidth, fTextHeight, fTop, fLeft);
+				this.SetLabelTopLeft(hTextObject, fTextWidth, fTextHeight, fTop, fLeft);
 			}
 		}
 
@@ -1026,7 +1026,7 @@ namespace VelmeTro.Framework.LeadtoolsAnnotation
 			return AnnotationContainer.get_AnnRectWidth(hAnnObject);
 		}
 
-		private void SetLableTopLeft(int hRulerLabelObject, float fWidth, float fHeight, float fLeft,
+		private void SetLabelTopLeft(int hRulerLabelObject, float fWidth, float fHeight, float fLeft,
 		                             float fTop)
 		{
 			AnnotationContainer.set_AnnRectWidth(hRulerLabelObject, fWidth);
@@ -2213,7 +2213,7 @@ namespace VelmeTro.Framework.LeadtoolsAnnotation
 				fTop = fRulerObjMiddleCoord;
 			}
 
-			this.SetLableTopLeft(hRulerLabelObject, fRulerLabelWidth, fRulerLabelHeight,
+			this.SetLabelTopLeft(hRulerLabelObject, fRulerLabelWidth, fRulerLabelHeight,
 				fRulerLabelLeft, fTop);
 		}
 
