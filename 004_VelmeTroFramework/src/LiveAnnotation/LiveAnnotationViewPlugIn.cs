@@ -706,7 +706,7 @@ namespace VelmeTro.Framework.LiveAnnotation
 		void _uiControl_LineThicknessChanged(object sender, EventArgs e)
 		{
 			_presenter.NotifySelectedLineThicknessChanged();
-			// update current active annotation - Mantis bug 0032535
+			// update current active annotation
 			if (_polylineCreator != null)
 			{
 				_polylineCreator.Overlay.Graphic.LineThickness = _uiControl.LineThickness;
@@ -717,7 +717,7 @@ namespace VelmeTro.Framework.LiveAnnotation
 		void _uiControl_SelectedColourChanged(object sender, EventArgs e)
 		{
 			_presenter.NotifySelectedColourChanged();
-			// update current active annotation - Mantis bug 0032535
+			// update current active annotation
 			if (_polylineCreator != null)
 			{
 				_polylineCreator.Overlay.Graphic.LineColour = _uiControl.SelectedColour;
