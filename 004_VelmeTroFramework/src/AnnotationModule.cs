@@ -400,7 +400,7 @@ namespace VelmeTro.Framework
             // Compute a more aesthetically pleasing size for the micron marker length.
 
             // Work out the order of magnitude of the required length
-            double exponent = (double)GetExponent(fCurrentMicronMarkerLengthValue);
+            double exponent = GetExponent(fCurrentMicronMarkerLengthValue);
 
             // Relate the computed length to a power of ten
             float tenToPower = (float)Math.Pow(10.0, exponent);
