@@ -38,8 +38,7 @@ public class DecompressCAB
 		{
 			num2 = 0;
 		}
-		bool result = num2 != 0;
-		return result;
+		return num2 != 0;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)] public unsafe bool DecompressSingleFile(string sCabName, string sPath, string sSingleFile)
