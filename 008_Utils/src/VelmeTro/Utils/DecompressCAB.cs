@@ -15,30 +15,30 @@ public class DecompressCAB
 	[return: MarshalAs(UnmanagedType.U1)] public unsafe bool DecompressAllFiles(string sCabName, string sPath)
 	{
 		void *fDiamondInfo;
-		int num = 0;
-		int num2;
+		int nExtractedFiles = 0;
+		int nResult;
 		if (Module.IsFileCabinet(Module.String2LPSTR(sCabName)) != 0)
 		{
 			// Two lists are created but only the second is kept and freed.
 			fDiamondInfo = Module.CreateStringList();
 			fDiamondInfo = Module.CreateStringList();
 			// A null file name asks for every file in the cabinet to be extracted.
-			num = Module.ExtractCabinet(Module.String2LPSTR(sCabName), Module.String2LPSTR(sPath), fDiamondInfo, null);
+			nExtractedFiles = Module.ExtractCabinet(Module.String2LPSTR(sCabName), Module.String2LPSTR(sPath), fDiamondInfo, null);
 			Module.FreeStringList(fDiamondInfo);
-			if (num > 0)
+			if (nExtractedFiles > 0)
 			{
-				num2 = 1;
+				nResult = 1;
 			}
 			else
 			{
-				num2 = 0;
+				nResult = 0;
 			}
 		}
 		else
 		{
-			num2 = 0;
+			nResult = 0;
 		}
-		return num2 != 0;
+		return nResult != 0;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)] public unsafe bool DecompressSingleFile(string sCabName, string sPath, string sSingleFile)
