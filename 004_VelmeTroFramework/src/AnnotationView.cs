@@ -1061,14 +1061,14 @@ namespace VelmeTro.Framework
             {
                 if (allowDecimalSeparator)
                 {
-                    string dummy = numberString.Substring(decSepPos + 1);
-                    if (dummy.Length > 0)
+                    string afterDecimalSeparator = numberString.Substring(decSepPos + 1);
+                    if (afterDecimalSeparator.Length > 0)
                     {
-                        isValidNumber = (dummy.IndexOf(localDecSep) < 0);
+                        isValidNumber = (afterDecimalSeparator.IndexOf(localDecSep) < 0);
                         if (isValidNumber)
                         {
                             string groupSep = NumberFormatInfo.CurrentInfo.NumberGroupSeparator;
-                            isValidNumber = (dummy.IndexOf(groupSep)) < 0;
+                            isValidNumber = (afterDecimalSeparator.IndexOf(groupSep)) < 0;
                         }
                     }
                 }
