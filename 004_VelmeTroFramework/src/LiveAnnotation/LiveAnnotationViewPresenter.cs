@@ -39,8 +39,8 @@ namespace VelmeTro.Framework.LiveAnnotation
       {
          _view.SelectedColour = _model.DefaultLineColour;
          _view.SelectedLineThickness = _model.DefaultLineThickness;
-         _view.MinimumLineThickness = 1;
-         _view.MaximumLineThickness = 25;
+         _view.MinimumLineThickness = PolylineAnnotation.MinimumLineThickness;
+         _view.MaximumLineThickness = PolylineAnnotation.MaximumLineThickness;
          // Annotations start hidden, and this flag is also what decides whether they are visible
          // when saved with a grabbed image.
          _view.IsAnnotationDisplayEnabled = false;
