@@ -456,7 +456,7 @@ namespace VelmeTro.Framework.LeadtoolsAnnotation
 					// Tags of 11000 and above are excluded here, along with the micron marker, so
 					// only user lines below the reserved band and the fixed calibration ruler
 					// toggle. A ruler's or arrow's label is toggled together with it.
-					if (this.SafeAnnGetTag(hObject) < 11000 && this.IsLine(hObject) && this.SafeAnnGetTag(hObject) != LeadAnnotationManager.MICRONMARKER_OBJECT_TAG)
+					if (this.SafeAnnGetTag(hObject) < AnnotationTagManager.MaximumFixedTag && this.IsLine(hObject) && this.SafeAnnGetTag(hObject) != LeadAnnotationManager.MICRONMARKER_OBJECT_TAG)
 					{
 						this.DoAnnSetVisible(hObject, true, 0, string.Empty);
 						LTANNLib.AnnObjectType annObjectType = this.DoAnnGetType(hObject);
@@ -474,7 +474,7 @@ namespace VelmeTro.Framework.LeadtoolsAnnotation
 
 				case AnnEnumerateActions.actHideAllLineObjects:
 
-					if (this.SafeAnnGetTag(hObject) < 11000 && this.IsLine(hObject) && this.SafeAnnGetTag(hObject) != LeadAnnotationManager.MICRONMARKER_OBJECT_TAG)
+					if (this.SafeAnnGetTag(hObject) < AnnotationTagManager.MaximumFixedTag && this.IsLine(hObject) && this.SafeAnnGetTag(hObject) != LeadAnnotationManager.MICRONMARKER_OBJECT_TAG)
 					{
 						this.DoAnnSetVisible(hObject, false, 0, string.Empty);
 						LTANNLib.AnnObjectType annObjectType = this.DoAnnGetType(hObject);
@@ -587,7 +587,7 @@ namespace VelmeTro.Framework.LeadtoolsAnnotation
 					// Only tags outside the reserved band count as user tags. Tags below 9994 and
 					// above 11000 qualify.
 					if (currentObjectTag < LeadAnnotationManager.MICRONMARKER_OBJECT_TAG ||
-					    currentObjectTag > 11000)
+					    currentObjectTag > AnnotationTagManager.MaximumFixedTag)
 					{
 						if (currentObjectTag > _maximumCurrentUserObjectTag)
 						{
@@ -1190,7 +1190,7 @@ namespace VelmeTro.Framework.LeadtoolsAnnotation
 			if (nLabelTag > 0)
 			{
 				if (nLabelTag >= LeadAnnotationManager.MICRONMARKER_OBJECT_TAG &&
-				    nLabelTag <= 11000)
+				    nLabelTag <= AnnotationTagManager.MaximumFixedTag)
 				{
 					if (nLabelTag == LeadAnnotationManager.MICRONMARKERLABEL_OBJECT_TAG)
 					{
