@@ -18,7 +18,7 @@ namespace VelmeTro.Framework.LiveAnnotation
       /// Snapshot taken by ClearCurrentAnnotations and consumed by RestoreAnnotations, which sets
       /// it back to null so a second restore has nothing to re-add.
       /// </summary>
-      private IAnnotation[] _temAnnotations;
+      private IAnnotation[] _tempAnnotations;
 
       public LiveAnnotationViewPresenter(ILiveAnnotationView view, ILiveAnnotationModel model)
       {
@@ -110,7 +110,7 @@ namespace VelmeTro.Framework.LiveAnnotation
       {         
          if(_model.Annotations != null)
          {             
-            _temAnnotations = _model.Annotations.ToArray();          
+            _tempAnnotations = _model.Annotations.ToArray();          
          }
       }
 
@@ -119,19 +119,19 @@ namespace VelmeTro.Framework.LiveAnnotation
          // The model is cleared even when there is no snapshot, so with no prior snapshot this
          // leaves it empty.
          _model.ClearAnnotation();
-         if(_temAnnotations == null)
+         if(_tempAnnotations == null)
          {
             if(_model.Annotations!=null)
                _view.SetAnnotations(_model.Annotations.ToArray());
             return;
          }
-         foreach(var annotation in _temAnnotations)
+         foreach(var annotation in _tempAnnotations)
          {
             _model.AddAnnotation(annotation);     
          }
          if(_model.Annotations!=null)
             _view.SetAnnotations(_model.Annotations.ToArray());
-         _temAnnotations = null;
+         _tempAnnotations = null;
       }
 
       public IAnnotation CreateScalebarAnnotation(System.Drawing.PointF[] vertices, System.Drawing.Color lineColor, int lineThickness)
