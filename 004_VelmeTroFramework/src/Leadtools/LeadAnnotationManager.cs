@@ -1353,8 +1353,8 @@ namespace VelmeTro.Framework.LeadtoolsAnnotation
 		private static float NearestAcceptableMicronMarkerLengthValue(float fCurrentMicronMarkerLengthValue)
 		{
 			double dMultiplier = Convert.ToDouble(GetExponent(Convert.ToDouble(fCurrentMicronMarkerLengthValue)));
-			float fBaseMultipler = Convert.ToSingle(Math.Pow(10.0, dMultiplier));
-			float fModifier = fCurrentMicronMarkerLengthValue / fBaseMultipler;
+			float fBaseMultiplier = Convert.ToSingle(Math.Pow(10.0, dMultiplier));
+			float fModifier = fCurrentMicronMarkerLengthValue / fBaseMultiplier;
 			// Get to here the exponent is correct, but the multipler needs to be 1, 2 or 5 as appropriate.
 
 			if (fModifier > 4.0F)
@@ -1372,7 +1372,7 @@ namespace VelmeTro.Framework.LeadtoolsAnnotation
 					fModifier = 1.0F;
 				}
 			}
-			return fModifier * fBaseMultipler;
+			return fModifier * fBaseMultiplier;
 		}
 
 		/// <summary>
