@@ -124,13 +124,13 @@ namespace VelmeTro.Framework
 
             if (ProcessView != null)
             {
-                theFramework.PluginManager.DestroyPlugin((IBasePlugin)ProcessView);
+                theFramework.PluginManager.DestroyPlugin(ProcessView);
                 ProcessView = null;
             }
 
             if (_liveAnnotationView != null)
             {
-                theFramework.PluginManager.DestroyPlugin((IBasePlugin)_liveAnnotationView);
+                theFramework.PluginManager.DestroyPlugin(_liveAnnotationView);
                 _liveAnnotationView = null;
             }
         }
