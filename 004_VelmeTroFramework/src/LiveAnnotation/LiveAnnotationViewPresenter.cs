@@ -154,8 +154,7 @@ namespace VelmeTro.Framework.LiveAnnotation
             if(_model.Annotations != null)
             {
                // Returns the first distance line found, or null when there is none.
-               var annotation = _model.Annotations.FirstOrDefault(p => p is DistanceLineAnnotation);
-               return annotation;
+               return _model.Annotations.FirstOrDefault(p => p is DistanceLineAnnotation);
             }
             return null;
          }
