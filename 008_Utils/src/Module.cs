@@ -154,8 +154,7 @@ internal unsafe partial class Module
 
 	public static uint StringLength(sbyte* _First)
 	{
-		uint length = strlen(_First);
-		return length;
+		return strlen(_First);
 	}
 
 	public static sbyte* CopyChars(sbyte* _First1, sbyte* _First2, uint _Count)
@@ -566,8 +565,7 @@ internal unsafe partial class Module
 
 	public static uint GetVectorMaxSize(std.s* vector)
 	{
-		uint maxSize = GetStringAllocatorMaxSize((std.z*)vector);
-		return maxSize;
+		return GetStringAllocatorMaxSize((std.z*)vector);
 	}
 
 	public static void DestroyElements(std.s* vector, std.k* _First, std.k* _Last)
@@ -676,8 +674,7 @@ internal unsafe partial class Module
 	/// </summary>
 	public static int IteratorDistance(std.s.const_iterator* iterator, std.s.const_iterator* _Right)
 	{
-		int distance = (*(int*)iterator - *(int*)_Right) / 28;
-		return distance;
+		return (*(int*)iterator - *(int*)_Right) / 28;
 	}
 
 	public static sbyte* AllocateChars(std.t* allocator, uint _Count)
