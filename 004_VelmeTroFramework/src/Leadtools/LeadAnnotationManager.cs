@@ -456,7 +456,7 @@ namespace VelmeTro.Framework.LeadtoolsAnnotation
 					// Tags of 11000 and above are excluded here, along with the micron marker, so
 					// only user lines below the reserved band and the fixed calibration ruler
 					// toggle. A ruler's or arrow's label is toggled together with it.
-					if (this.SafeAnnGetTag(hObject) < 11000 && this.IsLine(hObject) && this.SafeAnnGetTag(hObject) != LeadAnnotationManager.MICRONMARKER_OBJECT_TAG)
+					if (this.SafeAnnGetTag(hObject) < AnnotationTagManager.MaximumFixedTag && this.IsLine(hObject) && this.SafeAnnGetTag(hObject) != LeadAnnotationManager.MICRONMARKER_OBJECT_TAG)
 					{
 						this.DoAnnSetVisible(hObject, true, 0, string.Empty);
 						LTANNLib.AnnObjectType annObjectType = this.DoAnnGetType(hObject);
@@ -474,7 +474,7 @@ namespace VelmeTro.Framework.LeadtoolsAnnotation
 
 				case AnnEnumerateActions.actHideAllLineObjects:
 
-					if (this.SafeAnnGetTag(hObject) < 11000 && this.IsLine(hObject) && this.SafeAnnGetTag(hObject) != LeadAnnotationManager.MICRONMARKER_OBJECT_TAG)
+					if (this.SafeAnnGetTag(hObject) < AnnotationTagManager.MaximumFixedTag && this.IsLine(hObject) && this.SafeAnnGetTag(hObject) != LeadAnnotationManager.MICRONMARKER_OBJECT_TAG)
 					{
 						this.DoAnnSetVisible(hObject, false, 0, string.Empty);
 						LTANNLib.AnnObjectType annObjectType = this.DoAnnGetType(hObject);
@@ -587,7 +587,7 @@ namespace VelmeTro.Framework.LeadtoolsAnnotation
 					// Only tags outside the reserved band count as user tags. Tags below 9994 and
 					// above 11000 qualify.
 					if (currentObjectTag < LeadAnnotationManager.MICRONMARKER_OBJECT_TAG ||
-					    currentObjectTag > 11000)
+					    currentObjectTag > AnnotationTagManager.MaximumFixedTag)
 					{
 						if (currentObjectTag > _maximumCurrentUserObjectTag)
 						{
@@ -711,7 +711,7 @@ namespace VelmeTro.Framework.LeadtoolsAnnotation
 				{
 					fLeft = horizontalCoords[1] + (fTextHeight / 4);
 				}
-				this.SetLableTopLeft(hArrowLabel, fTextWidth, fTextHeight, fTop, fLeft);
+				this.SetLabelTopLeft(hArrowLabel, fTextWidth, fTextHeight, fTop, fLeft);
 				AnnotationContainer.EnableMethodErrors = bShowingMethodErrors;
 			}
 		}
@@ -762,7 +762,7 @@ namespace VelmeTro.Framework.LeadtoolsAnnotation
 						break;
 				}
 
-				this.SetLableTopLeft(hTextObject, fTextWidth, fTextHeight, fTop, fLeft);
+				this.SetLabelTopLeft(hTextObject, fTextWidth, fTextHeight, fTop, fLeft);
 			}
 		}
 
@@ -1026,7 +1026,7 @@ namespace VelmeTro.Framework.LeadtoolsAnnotation
 			return AnnotationContainer.get_AnnRectWidth(hAnnObject);
 		}
 
-		private void SetLableTopLeft(int hRulerLabelObject, float fWidth, float fHeight, float fLeft,
+		private void SetLabelTopLeft(int hRulerLabelObject, float fWidth, float fHeight, float fLeft,
 		                             float fTop)
 		{
 			AnnotationContainer.set_AnnRectWidth(hRulerLabelObject, fWidth);
@@ -1190,7 +1190,7 @@ namespace VelmeTro.Framework.LeadtoolsAnnotation
 			if (nLabelTag > 0)
 			{
 				if (nLabelTag >= LeadAnnotationManager.MICRONMARKER_OBJECT_TAG &&
-				    nLabelTag <= 11000)
+				    nLabelTag <= AnnotationTagManager.MaximumFixedTag)
 				{
 					if (nLabelTag == LeadAnnotationManager.MICRONMARKERLABEL_OBJECT_TAG)
 					{
@@ -1353,8 +1353,8 @@ namespace VelmeTro.Framework.LeadtoolsAnnotation
 		private static float NearestAcceptableMicronMarkerLengthValue(float fCurrentMicronMarkerLengthValue)
 		{
 			double dMultiplier = Convert.ToDouble(GetExponent(Convert.ToDouble(fCurrentMicronMarkerLengthValue)));
-			float fBaseMultipler = Convert.ToSingle(Math.Pow(10.0, dMultiplier));
-			float fModifier = fCurrentMicronMarkerLengthValue / fBaseMultipler;
+			float fBaseMultiplier = Convert.ToSingle(Math.Pow(10.0, dMultiplier));
+			float fModifier = fCurrentMicronMarkerLengthValue / fBaseMultiplier;
 			// Get to here the exponent is correct, but the multipler needs to be 1, 2 or 5 as appropriate.
 
 			if (fModifier > 4.0F)
@@ -1372,7 +1372,7 @@ namespace VelmeTro.Framework.LeadtoolsAnnotation
 					fModifier = 1.0F;
 				}
 			}
-			return fModifier * fBaseMultipler;
+			return fModifier * fBaseMultiplier;
 		}
 
 		/// <summary>
@@ -2213,7 +2213,7 @@ namespace VelmeTro.Framework.LeadtoolsAnnotation
 				fTop = fRulerObjMiddleCoord;
 			}
 
-			this.SetLableTopLeft(hRulerLabelObject, fRulerLabelWidth, fRulerLabelHeight,
+			this.SetLabelTopLeft(hRulerLabelObject, fRulerLabelWidth, fRulerLabelHeight,
 				fRulerLabelLeft, fTop);
 		}
 

@@ -98,12 +98,12 @@ namespace VelmeTro.Framework.LiveAnnotation
 			_modelPlugIn = (LiveAnnotationModelPlugIn)pluginManager.CreatePlugin(typeof(LiveAnnotationModelPlugIn).Name, OwnerApp);
 			_presenter = new LiveAnnotationViewPresenter(this, _modelPlugIn.AnnotationSettings);
 
-			IntialisePreferencesView(pluginManager);
+			InitialisePreferencesView(pluginManager);
 
 			Log.TraceInfo(csName + " initialised.");
 		}
 
-		private void IntialisePreferencesView(IPluginManager pluginManager)
+		private void InitialisePreferencesView(IPluginManager pluginManager)
 		{
 			_preferencesView = pluginManager.CreatePlugin("PreferencesView", ownerApp) as PreferencesView;
 			_calibrationModel = pluginManager.CreatePlugin("CalibrationModel", OwnerApp) as CalibrationModel;
@@ -118,15 +118,15 @@ namespace VelmeTro.Framework.LiveAnnotation
 
 		private void PreferencesViewOnOKButtonClick(object sender, EventArgs eventArgs)
 		{
-			EndCalibraionIntercation();
-			ApplyCalibtation(false);
+			EndCalibrationInteraction();
+			ApplyCalibration(false);
 		}
 
 		/// <summary>
 		/// Ends the calibration session for both OK and Cancel: it re-enables the panel, removes
 		/// the line, drops the subscriptions and restores the annotations.
 		/// </summary>
-		private void EndCalibraionIntercation()
+		private void EndCalibrationInteraction()
 		{
 			_uiControl.SetEnabled(true);
 			HideDistanceLine();
@@ -136,7 +136,7 @@ namespace VelmeTro.Framework.LiveAnnotation
 
 		private void PreferencesViewOnCancelButtonClick(object sender, EventArgs eventArgs)
 		{
-			EndCalibraionIntercation();
+			EndCalibrationInteraction();
 		}
 
 		private void _preferencesView_PreferencesAboutToBeShown(object sender, EventArgs e)
@@ -176,7 +176,7 @@ namespace VelmeTro.Framework.LiveAnnotation
 			// The new line is selected straight away so the user can drag its ends; each length
 			// change recalibrates the row.
 			_distanceLineSelectionController.SetSelected(DistanceLineOverlay(_distanceLineAnnotation), true);
-			SetDistatnceLabelText();
+			SetDistanceLabelText();
 		}
 
 		private void MagnificationView_HideDistanceLine(object sender, EventArgs e)
@@ -239,8 +239,8 @@ namespace VelmeTro.Framework.LiveAnnotation
 		private void MagnificationView_LengthValueChanged(object sender, RowEventArgs e)
 		{
 			_currentLength = e.Length;
-			SetDistatnceLabelText();
-			ApplyCalibtation(false);
+			SetDistanceLabelText();
+			ApplyCalibration(false);
 			CalculateDisplayCalibrationValue();
 		}
 
@@ -248,12 +248,12 @@ namespace VelmeTro.Framework.LiveAnnotation
 		{
 			// Calibration uses the newly chosen unit, passed explicitly, before that unit is
 			// written into the row.
-			ApplyCalibtation(false, e.Unit);
+			ApplyCalibration(false, e.Unit);
 			if (MagnificationView != null)
 			{
 				MagnificationView.Magnifications[_currentMagnificationIndex].Unit = e.Unit;
 			}
-			SetDistatnceLabelText(e.Unit);
+			SetDistanceLabelText(e.Unit);
 			CalculateDisplayCalibrationValue();
 		}
 
@@ -271,7 +271,7 @@ namespace VelmeTro.Framework.LiveAnnotation
 			// Staying on the same row only refreshes the label, and only while a line is shown.
 			if (_distanceLineAnnotation != null)
 			{
-				SetDistatnceLabelText();
+				SetDistanceLabelText();
 			}
 		}
 
@@ -281,12 +281,12 @@ namespace VelmeTro.Framework.LiveAnnotation
 			_currentLength = e.Length;
 		}
 
-		private void SetDistatnceLabelText()
+		private void SetDistanceLabelText()
 		{
-			SetDistatnceLabelText(UnitStrings.UseSystemUnits);
+			SetDistanceLabelText(UnitStrings.UseSystemUnits);
 		}
 
-		private void SetDistatnceLabelText(UnitStrings unit)
+		private void SetDistanceLabelText(UnitStrings unit)
 		{
 			if (_distanceLineAnnotation != null)
 			{
@@ -328,7 +328,7 @@ namespace VelmeTro.Framework.LiveAnnotation
 
 		private void _distanceLineSelectionController_LengthChanged(object sender, EventArgs e)
 		{
-			ApplyCalibtation(false);
+			ApplyCalibration(false);
 			CalculateDisplayCalibrationValue();
 		}
 
@@ -364,12 +364,12 @@ namespace VelmeTro.Framework.LiveAnnotation
 			_distanceLineAnnotation = null;
 		}
 
-		private void ApplyCalibtation(bool showErroMessage)
+		private void ApplyCalibration(bool showErrorMessage)
 		{
-			ApplyCalibtation(showErroMessage, UnitStrings.UseSystemUnits);
+			ApplyCalibration(showErrorMessage, UnitStrings.UseSystemUnits);
 		}
 
-		private void ApplyCalibtation(bool showErroMessage, UnitStrings unit)
+		private void ApplyCalibration(bool showErrorMessage, UnitStrings unit)
 		{
 			if (CanApplyCalibration())
 			{
@@ -399,7 +399,7 @@ namespace VelmeTro.Framework.LiveAnnotation
 			{
 				// When calibration cannot be applied, the message is shown only if the caller asks
 				// for it. Every call here passes false, so the failure is silent.
-				if (showErroMessage)
+				if (showErrorMessage)
 				{
 					RALVONOMessageBox.Show(AnnotationViewStrings.DefineCalibrationError, AnnotationViewStrings.LASEzTitle,
 					MessageBoxButtons.OK, MessageBoxIcon.Information);
@@ -464,7 +464,7 @@ namespace VelmeTro.Framework.LiveAnnotation
 			guiManager.AddCollapsiblePanel(WorkflowTopic.Acquisition, AcquireView.AcquirePageLabel, _uiControl.AnnotationPanel, OrderPanels.LiveAnnotation);
 
 			// The presenter is initialised before the drawing mode is set.
-			_presenter.Initiaise();
+			_presenter.Initialise();
 
 			SetDrawingMode();
 
@@ -706,7 +706,7 @@ namespace VelmeTro.Framework.LiveAnnotation
 		void _uiControl_LineThicknessChanged(object sender, EventArgs e)
 		{
 			_presenter.NotifySelectedLineThicknessChanged();
-			// update current active annotation - Mantis bug 0032535
+			// update current active annotation
 			if (_polylineCreator != null)
 			{
 				_polylineCreator.Overlay.Graphic.LineThickness = _uiControl.LineThickness;
@@ -717,7 +717,7 @@ namespace VelmeTro.Framework.LiveAnnotation
 		void _uiControl_SelectedColourChanged(object sender, EventArgs e)
 		{
 			_presenter.NotifySelectedColourChanged();
-			// update current active annotation - Mantis bug 0032535
+			// update current active annotation
 			if (_polylineCreator != null)
 			{
 				_polylineCreator.Overlay.Graphic.LineColour = _uiControl.SelectedColour;
@@ -1127,7 +1127,7 @@ namespace VelmeTro.Framework.LiveAnnotation
 			{
 				// The presenter is told first, and only when a distance line overlay is actually
 				// present.
-				_presenter.RemoveDistaceLineOverlay();
+				_presenter.RemoveDistanceLineOverlay();
 				LiveViewer.Overlays.Remove(overlay);
 			}
 		}
