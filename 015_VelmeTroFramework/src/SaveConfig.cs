@@ -53,14 +53,14 @@ namespace VelmeTro.Framework
 		private void configName_KeyPress(object sender, KeyPressEventArgs e)
 		{
 			// Setting Handled blocks the key. Backspace always gets through, and any other key
-			// gets through only when FileHelper.IsCharInvalid returns true for it.
-			e.Handled = (e.KeyChar != BACKSPACE) && (!FileHelper.IsCharInvalid(e.KeyChar));
+			// gets through only when FileHelper.IsCharValid returns true for it.
+			e.Handled = (e.KeyChar != BACKSPACE) && (!FileHelper.IsCharValid(e.KeyChar));
 		}
 
 		private void configName_TextChanged(object sender, System.EventArgs e)
 		{
 			// OK is enabled only for a non-empty name in which every character passes
-			// FileHelper.IsCharInvalid. This uses the same test as KeyPress, so pasted text is
+			// FileHelper.IsCharValid. This uses the same test as KeyPress, so pasted text is
 			// checked too.
 			bool enabled = true;
 
@@ -69,7 +69,7 @@ namespace VelmeTro.Framework
 			{
 				foreach (char nextTestChar in currentText)
 				{
-					if ( !FileHelper.IsCharInvalid(nextTestChar) )
+					if ( !FileHelper.IsCharValid(nextTestChar) )
 					{
 						enabled = false;
 						break;

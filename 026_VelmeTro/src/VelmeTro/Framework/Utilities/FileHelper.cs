@@ -159,7 +159,7 @@ namespace VelmeTro.Framework.Utilities
         /// <summary>
         /// Returns false when testChar is in InvalidChars and true otherwise.
         /// </summary>
-        public static bool IsCharInvalid(char testChar)
+        public static bool IsCharValid(char testChar)
         {
             bool bValid = true;
             foreach (Char badChar in InvalidChars)
