@@ -191,7 +191,7 @@ namespace VelmeTro.Framework
 				{
 					// Converts to the requested format. The 32bpp drawing surface is then
 					// disposed, and the caller owns only the returned bitmap.
-					Bitmap newBitmap = (Bitmap)image.Clone( new Rectangle( new Point(0,0), image.Size ), pixelFormat );
+					Bitmap newBitmap = image.Clone( new Rectangle( new Point(0,0), image.Size ), pixelFormat );
 					
 					image.Dispose();
 					
@@ -407,7 +407,7 @@ namespace VelmeTro.Framework
             {
                 // Red, green and blue are equal here, so the channel packing order in MAKERGB does
                 // not change any entry.
-                bitInfo.cols[i] = (uint)MAKERGB(i, i, i);
+                bitInfo.cols[i] = MAKERGB(i, i, i);
             }
 
             DIBitmap = CreateDIBSection(IntPtr.Zero, ref bitInfo, DIB_RGB_COLORS, out bits,
