@@ -262,7 +262,7 @@ namespace VelmeTro.Framework
                 else if (control.Visible)
                     controlHeights += control.Height;
 
-                controlHeights += 5;
+                controlHeights += offset;
             }
 
             if (controlHeights < totalHeight)
