@@ -70,8 +70,8 @@ namespace VelmeTro.Framework.Utilities
             {
                 // The cleaned disk string is used as the LogicalDisk instance name, such as "C:".
                 // A new counter is created on each call.
-                PerformanceCounter freeMegabyes = new PerformanceCounter(Category, CounterName, instance);
-                return freeMegabyes.NextValue(); 
+                PerformanceCounter freeMegabytes = new PerformanceCounter(Category, CounterName, instance);
+                return freeMegabytes.NextValue(); 
             }
 
             // Otherwise use P-invoke.
