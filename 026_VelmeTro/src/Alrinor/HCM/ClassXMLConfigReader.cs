@@ -82,7 +82,7 @@ namespace Alrinor.HCM
 
 			// read the xml foundation file 
 			XmlTextReader XmlText = new XmlTextReader(strDeviceConfigFile);
-			XmlDocument XmlReader = new XmlDocument();
+			XmlDocument XmlDoc = new XmlDocument();
 			XmlText.WhitespaceHandling = WhitespaceHandling.None;
 			// A null resolver stops external DTDs and entities from being fetched while reading.
 			XmlText.XmlResolver = null;
@@ -90,7 +90,7 @@ namespace Alrinor.HCM
 			try
 			{
 				// A load failure is shown in a message box and null is returned.
-				XmlReader.Load(XmlText);
+				XmlDoc.Load(XmlText);
 			}
 			catch (Exception e)
 			{
@@ -101,7 +101,7 @@ namespace Alrinor.HCM
 
 			// The reader is closed once the document is in memory; the file is not touched
 			// afterwards.
-			XmlElement device = XmlReader.DocumentElement;
+			XmlElement device = XmlDoc.DocumentElement;
 			XmlText.Close();
 			XmlElement section = null;
 			XmlElement property = null;
@@ -175,13 +175,13 @@ namespace Alrinor.HCM
 
 			// read the xml foundation file 
 			XmlTextReader XmlText = new XmlTextReader(strDeviceConfigFile);
-			XmlDocument XmlReader = new XmlDocument();
+			XmlDocument XmlDoc = new XmlDocument();
 			XmlText.WhitespaceHandling = WhitespaceHandling.None;
 			XmlText.XmlResolver = null;
 			XmlText.MoveToContent();
 			try
 			{
-				XmlReader.Load(XmlText);
+				XmlDoc.Load(XmlText);
 			}
 			catch (Exception e)
 			{
@@ -190,7 +190,7 @@ namespace Alrinor.HCM
 				return subnode;
 			}
 
-			XmlElement device = XmlReader.DocumentElement;
+			XmlElement device = XmlDoc.DocumentElement;
 			XmlElement section = null;
 			XmlElement property = null;
 
@@ -283,13 +283,13 @@ namespace Alrinor.HCM
 
 			// read the xml foundation file 
 			XmlTextReader XmlText = new XmlTextReader(strConfigFile);
-			XmlDocument XmlReader = new XmlDocument();
+			XmlDocument XmlDoc = new XmlDocument();
 			XmlText.WhitespaceHandling = WhitespaceHandling.None;
 			XmlText.XmlResolver = null;
 			XmlText.MoveToContent();
 			try
 			{
-				XmlReader.Load(XmlText);
+				XmlDoc.Load(XmlText);
 			}
 			catch (Exception e)
 			{
@@ -298,7 +298,7 @@ namespace Alrinor.HCM
 				return subnode;
 			}
 
-			XmlElement device = XmlReader.DocumentElement;
+			XmlElement device = XmlDoc.DocumentElement;
 
 			XmlElement section = null;
 			XmlElement property = null;
