@@ -325,8 +325,6 @@ namespace VelmeTro.Framework
 		{
 			try
 			{
-				DateTime t1 = DateTime.Now;
-
 				string DeskTopPath = Environment.GetFolderPath(Environment.SpecialFolder.Desktop);
 
 				//If the parent is DeskTop, add the myComputer
@@ -441,12 +439,6 @@ namespace VelmeTro.Framework
 
 				object[] pList = new object[] {this, new UpdateTreeEventArgs(null,deskTopNode,true)};
 				BeginInvoke(updateTreeViewHandler, pList);
-
-				DateTime t2 = DateTime.Now;
-				TimeSpan timeSincet1 = t2.Subtract(t1);
-				string sLogString = "Time taken to create tree view folders = ";
-				sLogString += timeSincet1.TotalMilliseconds.ToString();
-				sLogString += " ms";
 
 			}
 			catch (Exception exception)
