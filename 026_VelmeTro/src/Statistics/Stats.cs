@@ -272,10 +272,10 @@ namespace Statistics
 			}
 			else
 			{
-				bool bFinished;
+				bool bSwapped;
 				do
 				{
-					bFinished = false;
+					bSwapped = false;
 		
 					for (int count = 0; count < m_arrValues.Length-1; count++)
 					{
@@ -285,10 +285,10 @@ namespace Statistics
 							double dValue = m_arrValues[count+1];
 							m_arrValues[count+1] = m_arrValues[count];
 							m_arrValues[count] = dValue;
-							bFinished = true;
+							bSwapped = true;
 						}
 					}
-				} while (bFinished);
+				} while (bSwapped);
 
 				if ((m_arrValues.Length % 2 == 0))
 				{
@@ -328,10 +328,10 @@ namespace Statistics
 				}
 				else 
 				{
-					bool bFinished;
+					bool bSwapped;
 					do
 					{
-						bFinished = false;
+						bSwapped = false;
 						for (int i= 0; i < m_arrValues.Length-1; i++)
 						{
 							if (m_arrValues[i] > m_arrValues[i+1]) 
@@ -340,11 +340,11 @@ namespace Statistics
 								double dValue = m_arrValues[i+1];
 								m_arrValues[i+1] = m_arrValues[i];
 								m_arrValues[i] = dValue;
-								bFinished = true;
+								bSwapped = true;
 							}
 						}
 					}
-					while (bFinished);
+					while (bSwapped);
 
 					int nModes = 0;
 					int maxCount = 0;
