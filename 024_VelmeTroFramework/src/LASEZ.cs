@@ -1606,7 +1606,7 @@ namespace VelmeTro.Framework
 		/// <returns>True if the user selected and applied a magnification, otherwise false</returns>
 		private bool PromptUserForMagnification()
 		{
-			bool retunValue = false;
+			bool cancelled = false;
 
 			UnitStrings unit = this._imagePreferences.EZ4DCalibrationUnits;
 
@@ -1630,15 +1630,15 @@ namespace VelmeTro.Framework
 					}
 					else
 					{
-						// retunValue holds "cancel", and the method returns its negation. Closing
+						// The method returns the negation of cancelled. Closing
 						// the dialog without OK, or answering No to the warning, cancels the grab.
-						retunValue = true;
+						cancelled = true;
 					}
 				}
 			}
 			else if (RALVONOMessageBox.Show(this.MainForm, this._resourceManager.GetString("NoMagnificationsAvailableWarning"), this._resourceManager.GetString("NoMagnificationsAvailableWarningCaption"), MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No)
 			{
-				retunValue = true;
+				cancelled = true;
 			}
 			else
 			{
@@ -1647,7 +1647,7 @@ namespace VelmeTro.Framework
 				this.ResetCalibration();
 			}
 
-			return !retunValue;
+			return !cancelled;
 		}
 
 		/// <summary>
