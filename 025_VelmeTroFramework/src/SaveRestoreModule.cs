@@ -368,7 +368,7 @@ namespace VelmeTro.Framework
 		public void SaveHardwareSettings(int iType, Unit[] unitlist, String sFullFilename)
 		{
 			// store settings?
-			Boolean bRecallSettings = true; 
+			Boolean bSaveSettings = true; 
 
 			if (this.storeSettings == RecallSettings.Ask) 
 			{
@@ -379,17 +379,17 @@ namespace VelmeTro.Framework
 				DialogResult resultBtn = RALVONOMessageBox.Show(strMessage, hwNameStr, messageBtn, iconBtn);
 
 				if (resultBtn == DialogResult.No) {
-					bRecallSettings = false;
+					bSaveSettings = false;
 				}
 			} 
 			else if (this.storeSettings == RecallSettings.Never) 
 			{
-				bRecallSettings = false;
+				bSaveSettings = false;
 			}
 
 
 			// call wrapper save function
-			if (bRecallSettings == true)
+			if (bSaveSettings == true)
 			{
 				if(_theSRWrapper != null)
 				{
