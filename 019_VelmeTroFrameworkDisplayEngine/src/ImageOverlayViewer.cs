@@ -536,9 +536,8 @@ namespace VelmeTro.Framework.DisplayEngine
             for (int i = Overlays.Count; --i >= 0; )
             {
                 IOverlayItem item = Overlays[i];
-                // Only overlays with vertices are hit tested; CanHitTest returning true means the
-                // item is skipped.
-                if (!CanHitTest(item) && item.VertexCount > 0)
+                // Only overlays with vertices are hit tested.
+                if (!IsExcludedFromHitTest(item) && item.VertexCount > 0)
                 {
                     IMouseEventConsumer mouseTarget = (IMouseEventConsumer)item;
                     if (mouseTarget.HitTest(me))
@@ -566,7 +565,7 @@ namespace VelmeTro.Framework.DisplayEngine
         /// True for invisible items, for items that are not mouse consumers and for NullOverlay;
         /// callers skip these items.
         /// </summary>
-        private static bool CanHitTest(IOverlayItem item)
+        private static bool IsExcludedFromHitTest(IOverlayItem item)
         {
             return (!item.Visible || !(item is IMouseEventConsumer))
                    || item is NullOverlay;
