@@ -79,7 +79,7 @@ namespace VelmeTro.Framework
 
         private ToolTip toolTip1;
 
-        private RALVONOLabel IntsructionLabel2;
+        private RALVONOLabel InstructionLabel2;
 
         /// <summary>
         /// The calibration grid displays the valid and invalid magnifications and any
@@ -894,7 +894,7 @@ namespace VelmeTro.Framework
             this.tabControl = new System.Windows.Forms.TabControl();
             this.magnificationTabPage = new System.Windows.Forms.TabPage();
             this._calibDataView = new System.Windows.Forms.DataGridView();
-            this.IntsructionLabel2 = new global::VelmeTro.GUI.RALVONOLabel();
+            this.InstructionLabel2 = new global::VelmeTro.GUI.RALVONOLabel();
             this.toolTip1 = new System.Windows.Forms.ToolTip(this.components);
             this.tabControl.SuspendLayout();
             this.magnificationTabPage.SuspendLayout();
@@ -912,7 +912,7 @@ namespace VelmeTro.Framework
             // 
             this.magnificationTabPage.BackColor = System.Drawing.SystemColors.Control;
             this.magnificationTabPage.Controls.Add(this._calibDataView);
-            this.magnificationTabPage.Controls.Add(this.IntsructionLabel2);
+            this.magnificationTabPage.Controls.Add(this.InstructionLabel2);
             resources.ApplyResources(this.magnificationTabPage, "magnificationTabPage");
             this.magnificationTabPage.Name = "magnificationTabPage";
             this.toolTip1.SetToolTip(this.magnificationTabPage, resources.GetString("magnificationTabPage.ToolTip"));
@@ -939,11 +939,11 @@ namespace VelmeTro.Framework
             this._calibDataView.EnabledChanged += _calibDataView_EnabledChanged;
             this._calibDataView.KeyDown += _calibDataView_KeyDown;
             // 
-            // IntsructionLabel2
+            // InstructionLabel2
             // 
-            resources.ApplyResources(this.IntsructionLabel2, "IntsructionLabel2");
-            this.IntsructionLabel2.RALVONOContextMenu = null;
-            this.IntsructionLabel2.Name = "IntsructionLabel2";
+            resources.ApplyResources(this.InstructionLabel2, "InstructionLabel2");
+            this.InstructionLabel2.RALVONOContextMenu = null;
+            this.InstructionLabel2.Name = "InstructionLabel2";
             // 
             // MagnificationPreferencesControl
             // 
