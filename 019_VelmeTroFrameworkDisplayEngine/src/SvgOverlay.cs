@@ -301,7 +301,7 @@ namespace VelmeTro.Framework.DisplayEngine
                                                             (float)visRect.Width / destRect.Width,
                                                             (float)visRect.Height / destRect.Height);
 
-                  // Image only gets regenerated if visRect size changes (e.g. during zooming in/out)
+                  // Image only gets regenerated if a render is required, there is none yet or visRect size changes (e.g. during zooming in/out)
                   if (renderRequired || theImageRenderer.Image == null || newSourceRect.Size != theSourceRect.Size)
                   {
                     int imgWidth = destRect.Width, imgHeight = destRect.Height;
