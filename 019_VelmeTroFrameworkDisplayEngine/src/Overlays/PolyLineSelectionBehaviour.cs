@@ -59,8 +59,7 @@ namespace VelmeTro.Framework.DisplayEngine.Overlays
             // Thick lines get a small extra tolerance of 0.5 and thin lines 3, both display units
             // converted to local ones.
             float width = Polyline.LineThickness > 6 ? 0.5f : 3;
-            bool hit = ((IDrawable)Polyline).HitTest(MouseToLocal(e), DisplayToLocal(width), scaling);
-            return hit;
+            return ((IDrawable)Polyline).HitTest(MouseToLocal(e), DisplayToLocal(width), scaling);
         }
 
         public override void SetFocus()
