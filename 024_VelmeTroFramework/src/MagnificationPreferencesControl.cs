@@ -41,11 +41,11 @@ namespace VelmeTro.Framework
 
         private const UnitStrings DefaultUnits = UnitStrings.Microns;
 
-        private const int NameColumIndex = 0;
+        private const int NameColumnIndex = 0;
 
-        private const int MagnificationColumIndex = 1;
+        private const int MagnificationColumnIndex = 1;
 
-        private const int LengthColumIndex = 2;
+        private const int LengthColumnIndex = 2;
 
         private const int UnitColumnIndex = 3;
 
@@ -143,7 +143,7 @@ namespace VelmeTro.Framework
                     if (row == i)
                         continue;
 
-                    object cellValue = _calibDataView.Rows[i].Cells[NameColumIndex].Value;
+                    object cellValue = _calibDataView.Rows[i].Cells[NameColumnIndex].Value;
                     // Names are compared with ordinal, case-sensitive equality, so "x10" and "X10"
                     // are both allowed.
                     if (cellValue == null || cellValue.ToString() != name)
@@ -816,7 +816,7 @@ namespace VelmeTro.Framework
             SetCalibrationLineVisibility(e.ColumnIndex, e.RowIndex);
             switch (e.ColumnIndex)
             {
-                case MagnificationColumIndex:
+                case MagnificationColumnIndex:
                     // An empty magnification cell starts at 1, and a missing row length becomes 1
                     // with the micron unit used when no unit is set.
                     if (_calibDataView.CurrentCell.Value == null)
@@ -826,7 +826,7 @@ namespace VelmeTro.Framework
                     magnification.Length = magnification.Length ?? DefaultLengthValue;
                     RefreshMagnificationGrid();
                     break;
-                case NameColumIndex:
+                case NameColumnIndex:
                     var value = Magnifications[e.RowIndex];
                     // Starting to edit a name fills the row's missing factor, unit and length with
                     // 1, micron and 1, so the row becomes complete.
@@ -848,7 +848,7 @@ namespace VelmeTro.Framework
             {
                 // Only the Length column shows the distance line. The Unit column leaves the line
                 // as it is, and every other column hides it.
-                case LengthColumIndex:
+                case LengthColumnIndex:
                     DataGridViewCell cell = _calibDataView.CurrentCell;
                     if (cell.Value == null)
                     {
