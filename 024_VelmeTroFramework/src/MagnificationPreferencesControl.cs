@@ -421,18 +421,18 @@ namespace VelmeTro.Framework
                 _gridForeColor = _calibDataView.ForeColor;
                 _calibDataView.BackColor = Color.LightGray;
                 _calibDataView.ForeColor = Color.LightGray;
-                SetColoumHeaderForeColor(Color.LightGray);
+                SetColumnHeaderForeColor(Color.LightGray);
             }
             else
             {
                 _calibDataView.BackColor = _gridBackGround;
                 _calibDataView.ForeColor = _gridForeColor;
-                SetColoumHeaderForeColor(_gridForeColor);
+                SetColumnHeaderForeColor(_gridForeColor);
             }
 
         }
 
-        private void SetColoumHeaderForeColor(Color color)
+        private void SetColumnHeaderForeColor(Color color)
         {
             foreach (DataGridViewColumn col in _calibDataView.Columns)
             {
