@@ -44,7 +44,7 @@ namespace VelmeTro.Framework
 		private const string EZ4DCalibrationUnitsName = "EZ4DUnits";
 
 		private const string SetupView = "SetupView";
-		private const int AllowdMagnificationCount = 12;
+		private const int AllowedMagnificationCount = 12;
 
 		private readonly System.Resources.ResourceManager _resourceManager;
 
@@ -1366,7 +1366,7 @@ namespace VelmeTro.Framework
 			{
 			    // Falls back to the first entry when nothing was stored for this camera type. The
 			    // list is expected to be non-empty here because LoadAvailableMagnifications has
-			    // already run and padded it to AllowdMagnificationCount entries.
+			    // already run and padded it to AllowedMagnificationCount entries.
 			    this._lastSelectedMagnificationName = this._availableMagnifications[0].Name;
 			}
 		}
@@ -1558,12 +1558,12 @@ namespace VelmeTro.Framework
 		/// </summary>
 		private void LoadUndefinedMagnifications()
 		{
-			// Pads the list with undefined entries up to AllowdMagnificationCount (12) so the
+			// Pads the list with undefined entries up to AllowedMagnificationCount (12) so the
 			// preferences page always edits a full set. With 8 loaded entries the limit is 12 - 8
 			// = 4, so four are added. The limit is computed once before the loop, so the Add calls
 			// do not shift it. If 12 or more are already present the limit is zero or negative and
 			// nothing is added.
-			for (int count = 1, limit = AllowdMagnificationCount - this._availableMagnifications.Count; count <= limit; count++)
+			for (int count = 1, limit = AllowedMagnificationCount - this._availableMagnifications.Count; count <= limit; count++)
 			{
 				this._availableMagnifications.Add(MagnificationSetting.GetUndefined());
 			}
