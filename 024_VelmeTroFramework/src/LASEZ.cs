@@ -1142,7 +1142,7 @@ namespace VelmeTro.Framework
 			for (int index = 0; index < magnifications.Count; ++index)
 			{
 				string nameToAvoid = magnifications[index].Name;
-				int nameExtention = 0; // name extensions start at 1
+				int nameExtension = 0; // name extensions start at 1
 				
 				// Later entries that match the name at index get _1, _2 and so on, in order. For
 				// example, "A", "A", "A" becomes "A", "A_1", "A_2". A renamed entry is compared
@@ -1152,8 +1152,8 @@ namespace VelmeTro.Framework
 				{
 					if (magnifications[duplicateIndex].IsNameEqual(nameToAvoid))
 					{
-						++nameExtention;
-						magnifications[duplicateIndex].Name += string.Format("_{0}", nameExtention);
+						++nameExtension;
+						magnifications[duplicateIndex].Name += string.Format("_{0}", nameExtension);
 						retValue = true;
 					}
 				}
