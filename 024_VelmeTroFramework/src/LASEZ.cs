@@ -44,7 +44,7 @@ namespace VelmeTro.Framework
 		private const string EZ4DCalibrationUnitsName = "EZ4DUnits";
 
 		private const string SetupView = "SetupView";
-		private const int AllowdMagnificationCount = 12;
+		private const int AllowedMagnificationCount = 12;
 
 		private readonly System.Resources.ResourceManager _resourceManager;
 
@@ -1142,7 +1142,7 @@ namespace VelmeTro.Framework
 			for (int index = 0; index < magnifications.Count; ++index)
 			{
 				string nameToAvoid = magnifications[index].Name;
-				int nameExtention = 0; // name extensions start at 1
+				int nameExtension = 0; // name extensions start at 1
 				
 				// Later entries that match the name at index get _1, _2 and so on, in order. For
 				// example, "A", "A", "A" becomes "A", "A_1", "A_2". A renamed entry is compared
@@ -1152,8 +1152,8 @@ namespace VelmeTro.Framework
 				{
 					if (magnifications[duplicateIndex].IsNameEqual(nameToAvoid))
 					{
-						++nameExtention;
-						magnifications[duplicateIndex].Name += string.Format("_{0}", nameExtention);
+						++nameExtension;
+						magnifications[duplicateIndex].Name += string.Format("_{0}", nameExtension);
 						retValue = true;
 					}
 				}
@@ -1366,7 +1366,7 @@ namespace VelmeTro.Framework
 			{
 			    // Falls back to the first entry when nothing was stored for this camera type. The
 			    // list is expected to be non-empty here because LoadAvailableMagnifications has
-			    // already run and padded it to AllowdMagnificationCount entries.
+			    // already run and padded it to AllowedMagnificationCount entries.
 			    this._lastSelectedMagnificationName = this._availableMagnifications[0].Name;
 			}
 		}
@@ -1558,12 +1558,12 @@ namespace VelmeTro.Framework
 		/// </summary>
 		private void LoadUndefinedMagnifications()
 		{
-			// Pads the list with undefined entries up to AllowdMagnificationCount (12) so the
+			// Pads the list with undefined entries up to AllowedMagnificationCount (12) so the
 			// preferences page always edits a full set. With 8 loaded entries the limit is 12 - 8
 			// = 4, so four are added. The limit is computed once before the loop, so the Add calls
 			// do not shift it. If 12 or more are already present the limit is zero or negative and
 			// nothing is added.
-			for (int count = 1, limit = AllowdMagnificationCount - this._availableMagnifications.Count; count <= limit; count++)
+			for (int count = 1, limit = AllowedMagnificationCount - this._availableMagnifications.Count; count <= limit; count++)
 			{
 				this._availableMagnifications.Add(MagnificationSetting.GetUndefined());
 			}
@@ -1606,7 +1606,7 @@ namespace VelmeTro.Framework
 		/// <returns>True if the user selected and applied a magnification, otherwise false</returns>
 		private bool PromptUserForMagnification()
 		{
-			bool retunValue = false;
+			bool cancelled = false;
 
 			UnitStrings unit = this._imagePreferences.EZ4DCalibrationUnits;
 
@@ -1630,15 +1630,15 @@ namespace VelmeTro.Framework
 					}
 					else
 					{
-						// retunValue holds "cancel", and the method returns its negation. Closing
+						// The method returns the negation of cancelled. Closing
 						// the dialog without OK, or answering No to the warning, cancels the grab.
-						retunValue = true;
+						cancelled = true;
 					}
 				}
 			}
 			else if (RALVONOMessageBox.Show(this.MainForm, this._resourceManager.GetString("NoMagnificationsAvailableWarning"), this._resourceManager.GetString("NoMagnificationsAvailableWarningCaption"), MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No)
 			{
-				retunValue = true;
+				cancelled = true;
 			}
 			else
 			{
@@ -1647,7 +1647,7 @@ namespace VelmeTro.Framework
 				this.ResetCalibration();
 			}
 
-			return !retunValue;
+			return !cancelled;
 		}
 
 		/// <summary>

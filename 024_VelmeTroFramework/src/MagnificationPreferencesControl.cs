@@ -41,11 +41,11 @@ namespace VelmeTro.Framework
 
         private const UnitStrings DefaultUnits = UnitStrings.Microns;
 
-        private const int NameColumIndex = 0;
+        private const int NameColumnIndex = 0;
 
-        private const int MagnificationColumIndex = 1;
+        private const int MagnificationColumnIndex = 1;
 
-        private const int LengthColumIndex = 2;
+        private const int LengthColumnIndex = 2;
 
         private const int UnitColumnIndex = 3;
 
@@ -79,7 +79,7 @@ namespace VelmeTro.Framework
 
         private ToolTip toolTip1;
 
-        private RALVONOLabel IntsructionLabel2;
+        private RALVONOLabel InstructionLabel2;
 
         /// <summary>
         /// The calibration grid displays the valid and invalid magnifications and any
@@ -143,7 +143,7 @@ namespace VelmeTro.Framework
                     if (row == i)
                         continue;
 
-                    object cellValue = _calibDataView.Rows[i].Cells[NameColumIndex].Value;
+                    object cellValue = _calibDataView.Rows[i].Cells[NameColumnIndex].Value;
                     // Names are compared with ordinal, case-sensitive equality, so "x10" and "X10"
                     // are both allowed.
                     if (cellValue == null || cellValue.ToString() != name)
@@ -421,18 +421,18 @@ namespace VelmeTro.Framework
                 _gridForeColor = _calibDataView.ForeColor;
                 _calibDataView.BackColor = Color.LightGray;
                 _calibDataView.ForeColor = Color.LightGray;
-                SetColoumHeaderForeColor(Color.LightGray);
+                SetColumnHeaderForeColor(Color.LightGray);
             }
             else
             {
                 _calibDataView.BackColor = _gridBackGround;
                 _calibDataView.ForeColor = _gridForeColor;
-                SetColoumHeaderForeColor(_gridForeColor);
+                SetColumnHeaderForeColor(_gridForeColor);
             }
 
         }
 
-        private void SetColoumHeaderForeColor(Color color)
+        private void SetColumnHeaderForeColor(Color color)
         {
             foreach (DataGridViewColumn col in _calibDataView.Columns)
             {
@@ -816,7 +816,7 @@ namespace VelmeTro.Framework
             SetCalibrationLineVisibility(e.ColumnIndex, e.RowIndex);
             switch (e.ColumnIndex)
             {
-                case MagnificationColumIndex:
+                case MagnificationColumnIndex:
                     // An empty magnification cell starts at 1, and a missing row length becomes 1
                     // with the micron unit used when no unit is set.
                     if (_calibDataView.CurrentCell.Value == null)
@@ -826,7 +826,7 @@ namespace VelmeTro.Framework
                     magnification.Length = magnification.Length ?? DefaultLengthValue;
                     RefreshMagnificationGrid();
                     break;
-                case NameColumIndex:
+                case NameColumnIndex:
                     var value = Magnifications[e.RowIndex];
                     // Starting to edit a name fills the row's missing factor, unit and length with
                     // 1, micron and 1, so the row becomes complete.
@@ -848,7 +848,7 @@ namespace VelmeTro.Framework
             {
                 // Only the Length column shows the distance line. The Unit column leaves the line
                 // as it is, and every other column hides it.
-                case LengthColumIndex:
+                case LengthColumnIndex:
                     DataGridViewCell cell = _calibDataView.CurrentCell;
                     if (cell.Value == null)
                     {
@@ -894,7 +894,7 @@ namespace VelmeTro.Framework
             this.tabControl = new System.Windows.Forms.TabControl();
             this.magnificationTabPage = new System.Windows.Forms.TabPage();
             this._calibDataView = new System.Windows.Forms.DataGridView();
-            this.IntsructionLabel2 = new global::VelmeTro.GUI.RALVONOLabel();
+            this.InstructionLabel2 = new global::VelmeTro.GUI.RALVONOLabel();
             this.toolTip1 = new System.Windows.Forms.ToolTip(this.components);
             this.tabControl.SuspendLayout();
             this.magnificationTabPage.SuspendLayout();
@@ -912,7 +912,7 @@ namespace VelmeTro.Framework
             // 
             this.magnificationTabPage.BackColor = System.Drawing.SystemColors.Control;
             this.magnificationTabPage.Controls.Add(this._calibDataView);
-            this.magnificationTabPage.Controls.Add(this.IntsructionLabel2);
+            this.magnificationTabPage.Controls.Add(this.InstructionLabel2);
             resources.ApplyResources(this.magnificationTabPage, "magnificationTabPage");
             this.magnificationTabPage.Name = "magnificationTabPage";
             this.toolTip1.SetToolTip(this.magnificationTabPage, resources.GetString("magnificationTabPage.ToolTip"));
@@ -939,11 +939,11 @@ namespace VelmeTro.Framework
             this._calibDataView.EnabledChanged += _calibDataView_EnabledChanged;
             this._calibDataView.KeyDown += _calibDataView_KeyDown;
             // 
-            // IntsructionLabel2
+            // InstructionLabel2
             // 
-            resources.ApplyResources(this.IntsructionLabel2, "IntsructionLabel2");
-            this.IntsructionLabel2.RALVONOContextMenu = null;
-            this.IntsructionLabel2.Name = "IntsructionLabel2";
+            resources.ApplyResources(this.InstructionLabel2, "InstructionLabel2");
+            this.InstructionLabel2.RALVONOContextMenu = null;
+            this.InstructionLabel2.Name = "InstructionLabel2";
             // 
             // MagnificationPreferencesControl
             // 
