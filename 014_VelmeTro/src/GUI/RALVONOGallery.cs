@@ -343,7 +343,7 @@ namespace VelmeTro.GUI
 			if(select == 0)
 			{
 				if(Appearance == EnumAppearance.Horizontal) 
-					RecalculateHorzThumbnailLocaitons();
+					RecalculateHorzThumbnailLocations();
 				Panel.Refresh();
 			}
 		}
@@ -389,7 +389,7 @@ namespace VelmeTro.GUI
 			if(select == 0)
 			{
 				if(Appearance == EnumAppearance.Horizontal) 
-					RecalculateHorzThumbnailLocaitons();
+					RecalculateHorzThumbnailLocations();
 				Panel.Refresh();
 			}
 		}
@@ -794,7 +794,7 @@ namespace VelmeTro.GUI
 				HScrollbar.LargeChange = Panel.Width;		
 				HScrollbar.SmallChange = m_XStepWidth;
 				HScrollbar.Visible = true;
-				RecalculateHorzThumbnailLocaitons();
+				RecalculateHorzThumbnailLocations();
 			}
 			ResizeGallery();
 		}
@@ -839,12 +839,12 @@ namespace VelmeTro.GUI
 		// Redraws all thumbnails
 		private void HScrollbar_ValueChanged(object sender, EventArgs e)
 		{
-			RecalculateHorzThumbnailLocaitons();
+			RecalculateHorzThumbnailLocations();
 			Panel.Invalidate();
 			Panel.Update();
 		}
 
-		private void RecalculateHorzThumbnailLocaitons()
+		private void RecalculateHorzThumbnailLocations()
 		{
 			// The scroll value is a pixel offset, so the first visible index is offset / step;
 			// e.g. value 250 with 101-pixel steps gives index 2, and the last index drawn is 2 +
