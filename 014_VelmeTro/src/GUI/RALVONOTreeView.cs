@@ -643,26 +643,26 @@ namespace VelmeTro.GUI
 			// changes the tree height and so how many rows fit.
 			bool hiddenScroll = IsHScrollVisible;
 
-			vChanged = CalculateRequredVerticalSize(true);
-			hChanged = CalculateRequredHorizontalSize();
+			vChanged = CalculateRequiredVerticalSize(true);
+			hChanged = CalculateRequiredHorizontalSize();
 
 			// If the horizontal bar appeared or vanished, the vertical check is repeated against
 			// the new VisibleCount, reusing the cached row count instead of walking the nodes
 			// again.
 			if (hChanged != hiddenScroll)
 			{
-				vChanged = CalculateRequredVerticalSize(false);
+				vChanged = CalculateRequiredVerticalSize(false);
 			}
 		}
 		#endregion
 
-		#region private bool CalculateRequredVerticalSize(bool reCount)
+		#region private bool CalculateRequiredVerticalSize(bool reCount)
 		/// <summary>
 		/// Counts the rows an expanded tree would show: top-level nodes plus the children of every
 		/// expanded node, walked with a stack. With 3 roots, one expanded with 4 children, the
 		/// count is 7.
 		/// </summary>
-		private bool CalculateRequredVerticalSize(bool reCount)
+		private bool CalculateRequiredVerticalSize(bool reCount)
 		{
 			int count = 0;
 
@@ -704,13 +704,13 @@ namespace VelmeTro.GUI
 		}
 		#endregion
 
-		#region private bool CalculateRequredHorizontalSize()
+		#region private bool CalculateRequiredHorizontalSize()
 		/// <summary>
 		/// Finds the widest row in pixels over all rows that can be seen, that is the nodes under
 		/// expanded parents, using each node's left edge plus its measured text and the arrow
 		/// width.
 		/// </summary>
-		private bool CalculateRequredHorizontalSize()
+		private bool CalculateRequiredHorizontalSize()
 		{
 			int max = 0;
 			int pixelWidth = 0;
