@@ -104,7 +104,7 @@ namespace VelmeTro.GUI
             HeaderType = EnumHeaderType.None;
             
             //methods
-            Font = s_SaticFont8Reg;
+            Font = s_StaticFont8Reg;
             // Must come after the size is set, since it also sets BackColor and invalidates the
             // control.
             SetColorOptions();
@@ -144,7 +144,7 @@ namespace VelmeTro.GUI
             HeaderType = EnumHeaderType.None;
             m_iRow = iRow;
 			m_iColumn = iCol;
-			Font = s_SaticFont8Reg;
+			Font = s_StaticFont8Reg;
 			SetColorOptions();
 			InstallStandardEvents();
 		}         
@@ -1087,7 +1087,7 @@ namespace VelmeTro.GUI
         #region Static DefaultSettings
 
         //must be initialized before the constructor is called
-        private static Font s_SaticFont8Reg = VelmeTro.General.FontHelper.GetUnivers57Font(8f, FontStyle.Regular);
+        private static Font s_StaticFont8Reg = VelmeTro.General.FontHelper.GetUnivers57Font(8f, FontStyle.Regular);
     
 
         #endregion

@@ -23,7 +23,7 @@ namespace VelmeTro.GUI
 		/// One static font shared by every grid instance and assigned as the default Font in both
 		/// constructors.
 		/// </summary>
-		private static Font s_SaticFont8Reg = FontHelper.GetUnivers57Font(8,FontStyle.Regular);
+		private static Font s_StaticFont8Reg = FontHelper.GetUnivers57Font(8,FontStyle.Regular);
 
 		#region events+delegates
 		/// <summary>
@@ -339,7 +339,7 @@ namespace VelmeTro.GUI
 			BackColor = RALVONOColor.White;
 
 			GridLines = true;
-			Font = s_SaticFont8Reg;
+			Font = s_StaticFont8Reg;
 			
 			InstallControls();
 			OnInitialUpdate();
@@ -368,7 +368,7 @@ namespace VelmeTro.GUI
 			TextFormat.LineAlignment = StringAlignment.Center;
 			
 			GridLines = true;
-			Font = s_SaticFont8Reg;
+			Font = s_StaticFont8Reg;
 			
 			InstallControls();
 			OnInitialUpdate();
