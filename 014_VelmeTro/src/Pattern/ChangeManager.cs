@@ -17,7 +17,7 @@ namespace VelmeTro.Pattern
 		/// Starts at 0 while a Status starts at 1, so the first Update always notifies every
 		/// observer.
 		/// </summary>
-		private ulong				LastSubjectStaus; // Status value of last notification
+		private ulong				LastSubjectStatus; // Status value of last notification
 		private bool				bUpdateInProgress;	// recusrion block
 		#endregion
 
@@ -33,7 +33,7 @@ namespace VelmeTro.Pattern
 		{
 			OwnerSubject		= Subject;	
 			ObserverList		= new ArrayList();
-			LastSubjectStaus	= 0;
+			LastSubjectStatus	= 0;
 			bUpdateInProgress	= false;
 		}
 
@@ -104,9 +104,9 @@ namespace VelmeTro.Pattern
 			do
 			{
 				// Rounds repeat until one ends with the status unchanged.
-				if (LastSubjectStaus != OwnerSubject.Status) // changed since last notification
+				if (LastSubjectStatus != OwnerSubject.Status) // changed since last notification
 				{
-					LastSubjectStaus	= OwnerSubject.Status;
+					LastSubjectStatus	= OwnerSubject.Status;
 					// Handlers must not add or remove observers here, as the ArrayList enumerator
 					// throws when its list changes.
 					foreach(Observer OI in ObserverList) // notify all registered observers
