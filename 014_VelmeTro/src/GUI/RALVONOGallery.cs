@@ -497,12 +497,12 @@ namespace VelmeTro.GUI
 			ResizeGallery();
 		}
 
-		private void SetThumnailTooltip(string tooltip)
+		private void SetThumbnailTooltip(string tooltip)
 		{
 			m_tooltip.SetToolTip(this.Panel, tooltip);
 		}
 
-		private void ClearThumnailTooltip()
+		private void ClearThumbnailTooltip()
 		{
 			if(m_tooltip == null) 
 				return;
@@ -1484,13 +1484,13 @@ namespace VelmeTro.GUI
 				// again on every mouse move.
 				if(tn != m_currentTooltipTarget)
 				{
-					SetThumnailTooltip(tn.TooltipText);
+					SetThumbnailTooltip(tn.TooltipText);
 					m_currentTooltipTarget = tn;
 				}
 			}
 			else
 			{
-				ClearThumnailTooltip();
+				ClearThumbnailTooltip();
 				m_currentTooltipTarget = null;
 			}
 		}
