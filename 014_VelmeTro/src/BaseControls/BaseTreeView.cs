@@ -38,7 +38,7 @@ namespace VelmeTro.BaseControls
 
         public delegate bool TreeNodeIsSelectedCheck(TreeNode node);
         public TreeNodeIsSelectedCheck CheckNodeIsSelected = null;
-        public TreeNodeIsSelectedCheck CheckNodeIsPartialySelected = null;
+        public TreeNodeIsSelectedCheck CheckNodeIsPartiallySelected = null;
 
         private bool m_bCollapsible = true;
         private Color m_ColorSelection;
@@ -502,9 +502,9 @@ namespace VelmeTro.BaseControls
                 {
                     bIsSelected = node.IsSelected;
                 }
-                if (CheckNodeIsPartialySelected != null)
+                if (CheckNodeIsPartiallySelected != null)
                 {
-                    bIsPartiallySelected = CheckNodeIsPartialySelected(node);
+                    bIsPartiallySelected = CheckNodeIsPartiallySelected(node);
                 }
 
 

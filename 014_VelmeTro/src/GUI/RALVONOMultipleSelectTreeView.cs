@@ -74,7 +74,7 @@ namespace VelmeTro.GUI {
 		   this.BeforeSelect += new System.Windows.Forms.TreeViewCancelEventHandler(BeforeSelectEvent);
 
 		   m_TreeView.CheckNodeIsSelected += new BaseTreeView.TreeNodeIsSelectedCheck(NodeIsSelected);
-		   m_TreeView.CheckNodeIsPartialySelected += new BaseTreeView.TreeNodeIsSelectedCheck(NodeIsPartSelected);
+		   m_TreeView.CheckNodeIsPartiallySelected += new BaseTreeView.TreeNodeIsSelectedCheck(NodeIsPartSelected);
 
            this.InternalMouseDown      += new MouseEventHandler(OnInternalMouseDown);
 
