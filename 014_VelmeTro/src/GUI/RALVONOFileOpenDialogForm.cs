@@ -26,7 +26,7 @@ namespace VelmeTro.GUI
 
 		private RALVONOThumbnail m_PreviewThumb;
 		private TreeNode NodeSelected;
-		private RALVONOLabel LablelLookIn;
+		private RALVONOLabel LabelLookIn;
 		private RALVONOLabel LabelFileName;
 		private RALVONOLabel LabelFileType;
 		private RALVONOLabel LabelDescription;
@@ -145,7 +145,7 @@ namespace VelmeTro.GUI
 			LabelFileName = new RALVONOLabel();
 			LabelFileType = new RALVONOLabel();
 			LabelDescription = new RALVONOLabel();
-			LablelLookIn = new RALVONOLabel();
+			LabelLookIn = new RALVONOLabel();
 			BtnFolderUp = new RALVONOButton();
 			//
 			CheckPreview.Checked = true;
@@ -160,7 +160,7 @@ namespace VelmeTro.GUI
 			m_PreviewThumb.Selected =false;
 			m_PreviewThumb.IsSelectable=false;
 
-			LablelLookIn.Text = ResourceObjects.Instance.S_FileDialog_SearchIn;
+			LabelLookIn.Text = ResourceObjects.Instance.S_FileDialog_SearchIn;
 			LabelFileName.Text = ResourceObjects.Instance.S_FileDialog_FileName;
 			LabelFileType.Text = ResourceObjects.Instance.S_FileDialog_FileType;
 			LabelDescription.Text = ResourceObjects.Instance.S_FileDialog_Description;
@@ -183,7 +183,7 @@ namespace VelmeTro.GUI
 			Controls.Add(m_ComboTreeBox);
 			Controls.Add(ListBox);
 			Controls.Add(m_PreviewThumb);
-			Controls.Add(LablelLookIn);
+			Controls.Add(LabelLookIn);
 			Controls.Add(LabelFileType);
 			Controls.Add(LabelFileName);
 			Controls.Add(TBFileName);
@@ -489,17 +489,17 @@ namespace VelmeTro.GUI
 			
 			int top = CaptionRect.Height + topSpace;
 
-			ListBox.Location = new Point(leftSpace, top + LablelLookIn.Height);
+			ListBox.Location = new Point(leftSpace, top + LabelLookIn.Height);
 			ListBox.Size = new Size(440,300);
 			ListBox.VisibleItems = 10;
 			
-			LablelLookIn.Location = new Point(leftSpace,top);
-			LablelLookIn.AutoSize = true;
+			LabelLookIn.Location = new Point(leftSpace,top);
+			LabelLookIn.AutoSize = true;
 
-			m_ComboTreeBox.Location = new Point(62,LablelLookIn.Top - 2);
+			m_ComboTreeBox.Location = new Point(62,LabelLookIn.Top - 2);
 			m_ComboTreeBox.Size = new Size(270,m_ComboTreeBox.Height);
 			
-			BtnFolderUp.Location = new Point(m_ComboTreeBox.Right + 5,LablelLookIn.Top - 2);
+			BtnFolderUp.Location = new Point(m_ComboTreeBox.Right + 5,LabelLookIn.Top - 2);
 			BtnFolderUp.Size = new Size(ButtonWidth,BtnFolderUp.Height);
 
 			LabelFileName.AutoSize = true;

@@ -30,7 +30,7 @@ namespace VelmeTro.GUI
     /// <summary>
     /// 
     /// </summary>
-    private RALVONOLabel LablelLookIn;
+    private RALVONOLabel LabelLookIn;
     /// <summary>
     /// 
     /// </summary>
@@ -295,7 +295,7 @@ namespace VelmeTro.GUI
       LabelFileName = new RALVONOLabel();
       LabelFileType = new RALVONOLabel();
       LabelDescription = new RALVONOLabel();
-      LablelLookIn = new RALVONOLabel();
+      LabelLookIn = new RALVONOLabel();
       BtnFolderUp = new RALVONOButton();
 
       // initialize manually
@@ -310,7 +310,7 @@ namespace VelmeTro.GUI
       this.m_PreviewThumb.IsSelectable = false;
 
       // set Text to Components
-      this.LablelLookIn.Text = ResourceObjects.Instance.S_FileDialog_SearchIn;
+      this.LabelLookIn.Text = ResourceObjects.Instance.S_FileDialog_SearchIn;
       this.LabelFileName.Text = ResourceObjects.Instance.S_FileDialog_FileName;
       this.LabelFileType.Text = ResourceObjects.Instance.S_FileDialog_FileType;
       this.LabelDescription.Text = ResourceObjects.Instance.S_FileDialog_Description;
@@ -335,7 +335,7 @@ namespace VelmeTro.GUI
       Controls.Add(this.m_ComboTreeBox);
       Controls.Add(this.ListBox);
       Controls.Add(this.m_PreviewThumb);
-      Controls.Add(this.LablelLookIn);
+      Controls.Add(this.LabelLookIn);
       Controls.Add(this.LabelFileType);
       Controls.Add(this.LabelFileName);
       Controls.Add(this.TBFileName);
@@ -656,24 +656,24 @@ namespace VelmeTro.GUI
       int topPosition = this.CaptionRect.Height + this.topSpace;
 
       // ListBox situate in the middle between the top and the bottom
-      ListBox.Location = new Point(leftSpace, topPosition + LablelLookIn.Height);
+      ListBox.Location = new Point(leftSpace, topPosition + LabelLookIn.Height);
       // Sizes are fixed and larger than the 600 by 300 window set in the constructor, so layout
       // does not follow the window size.
       ListBox.Size = new Size(440, 300);
       ListBox.VisibleItems = 10;
 
       // labels
-      LablelLookIn.Location = new Point(leftSpace, topPosition);
-      LablelLookIn.AutoSize = true;
+      LabelLookIn.Location = new Point(leftSpace, topPosition);
+      LabelLookIn.AutoSize = true;
 
       // comboBox
-      m_ComboTreeBox.Location = new Point(62, LablelLookIn.Top - 2);
+      m_ComboTreeBox.Location = new Point(62, LabelLookIn.Top - 2);
       //correction for komponent heights not to small
       m_ComboTreeBox.Size = new Size(270,
                                      m_ComboTreeBox.Height
                                      );
       // buttons
-      BtnFolderUp.Location = new Point(m_ComboTreeBox.Right + 5, LablelLookIn.Top - 2);
+      BtnFolderUp.Location = new Point(m_ComboTreeBox.Right + 5, LabelLookIn.Top - 2);
       BtnFolderUp.Size = new Size(this.ButtonWidth, BtnFolderUp.Height);
 
       // labels
