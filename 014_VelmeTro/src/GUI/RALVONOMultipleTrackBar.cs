@@ -1183,7 +1183,7 @@ namespace VelmeTro.GUI
 		/// instance. Nothing in the code shown adds the panel to the control.
 		/// </summary>
 		[Browsable(false)]
-		public RALVONOBufferedPanel MiddelRangePanel
+		public RALVONOBufferedPanel MiddleRangePanel
 		{
 			get 
 			{
