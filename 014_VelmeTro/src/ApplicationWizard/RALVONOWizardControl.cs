@@ -25,8 +25,8 @@ namespace VelmeTro.ApplicationWizard
 			//where the pages are put
 			m_stepPanel.Location = new Point(1, m_CaptionHeight+1);
 			// With the designer values, the bar is at Y 656, so the panel height is 636.
-			int stepPanelHeigth = m_stepIndicatorBar.Location.Y - 20;
-			m_stepPanel.Size = new Size(this.ClientSize.Width - 2, stepPanelHeigth );
+			int stepPanelHeight = m_stepIndicatorBar.Location.Y - 20;
+			m_stepPanel.Size = new Size(this.ClientSize.Width - 2, stepPanelHeight );
 
 			m_wizardTitle.Size = new Size(this.ClientRectangle.Width - 10, (int)m_wizardTitle.Font.GetHeight());
 			
