@@ -217,7 +217,7 @@ namespace VelmeTro.GUI
 			ptPoint2 = new Point(trackerRect.Right, trackerRect.Top+4);
 			ptPoint3 = new Point(trackerRect.Right, trackerRect.Top+trackerHeight-2);
 			ptPoint4 = new Point(trackerRect.Left, trackerRect.Bottom-6);
-			Rectangle rectaosition = new Rectangle(trackerRect.Left, rRange.Top, 3, 2);
+			Rectangle rectaPosition = new Rectangle(trackerRect.Left, rRange.Top, 3, 2);
 			Point[] TrackerPosition = new Point[] {ptPoint1, ptPoint2, ptPoint3, ptPoint4, ptPoint1};
 
 			// The shared path is rebuilt at the current position on every paint, which keeps the
@@ -248,7 +248,7 @@ namespace VelmeTro.GUI
 			// is always drawn.
 			if(pos > rRange.Left)
 			{
-				g.FillRectangle(new System.Drawing.SolidBrush(cWhite), rectaosition);
+				g.FillRectangle(new System.Drawing.SolidBrush(cWhite), rectaPosition);
 			}
 			g.FillRectangle(new System.Drawing.SolidBrush(cWhite), rectaMaximumLine);
 		}
