@@ -344,10 +344,10 @@ namespace VelmeTro.GUI
 			m_CaptionRegion = new Region ();
 			m_ToggleRect = new Rectangle(0,0,0,0);
 
-			// Each new panel takes its Animation flag from the static AllowAnnimation switch at
+			// Each new panel takes its Animation flag from the static AllowAnimation switch at
 			// construction time. Changing the switch later does not change this per-instance flag,
 			// although TogglePanel also checks the switch directly.
-			m_bAnimation = AllowAnnimation;
+			m_bAnimation = AllowAnimation;
 			m_nSteps = 3;
 
 			CaptionLine = true;
@@ -1181,12 +1181,12 @@ namespace VelmeTro.GUI
 		///<summary>
 		/// Sets the animation state.
 		///</summary>
-		public static bool AllowAnnimation
+		public static bool AllowAnimation
 		{
-			get{ return s_allowAnnimation;}
-			set{ s_allowAnnimation = value;}
+			get{ return s_allowAnimation;}
+			set{ s_allowAnimation = value;}
 		}
-		private static bool s_allowAnnimation = true;
+		private static bool s_allowAnimation = true;
 		
 		#region help functions
 
@@ -1343,7 +1343,7 @@ namespace VelmeTro.GUI
 			if ( m_PanelState == ControlPanelState.Expanded )
 			{
 				// if animation is used then get the picture box ready and take a snap shot of the actual part of the screen
-				if ( AllowAnnimation)
+				if ( AllowAnimation)
 				{
 					// Before collapsing, a snapshot of the panel is taken and shown in the docked
 					// picture box. The animation then shows the captured image instead of laying
@@ -1367,7 +1367,7 @@ namespace VelmeTro.GUI
 				// Stepwise animation needs the static switch, the per-instance Animation flag and
 				// a docked (non-floating) panel. A floating panel jumps straight to the final
 				// size.
-				if ( AllowAnnimation && m_bAnimation && !FloatingState )
+				if ( AllowAnimation && m_bAnimation && !FloatingState )
 				{
 					
 					// test the collaps height to use bigger timer steps for high panels
@@ -1397,7 +1397,7 @@ namespace VelmeTro.GUI
 				// The collapsed height is always m_SmallHeight + 1, for example 20 + 4 + 1 = 25
 				// with the defaults. SendExtendedChangedEvent reports the same +1 value.
 				Size = new Size ( Width, m_SmallHeight + 1 );
-				if ( AllowAnnimation && m_bAnimation )
+				if ( AllowAnimation && m_bAnimation )
 					SendAnimationEvent(m_SmallHeight+1 - nDifferenceHeight);
 				SendExtendedChangedEvent(m_PanelState);
 			}
@@ -1422,7 +1422,7 @@ namespace VelmeTro.GUI
 					SendExtendedChangedEvent(m_PanelState);
 
 				// animated state toggle
-				if ( AllowAnnimation && m_bAnimation && !FloatingState )
+				if ( AllowAnimation && m_bAnimation && !FloatingState )
 				{
 					// test the collaps height to use bigger timer steps for high panels
 					int nInnerSteps = m_nSteps;

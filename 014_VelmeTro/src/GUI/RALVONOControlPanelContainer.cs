@@ -99,7 +99,7 @@ namespace VelmeTro.GUI
             // Without animation the whole height change is applied at once. With animation,
             // AnimationChanged delivers it step by step. Example: small 20 and extended 120 give
             // +100 on expand and -100 on collapse.
-            if (!RALVONOControlPanel.AllowAnnimation || !panel.Animation)
+            if (!RALVONOControlPanel.AllowAnimation || !panel.Animation)
             {
                 RALVONOControlPanel.ExtendedChangedArgs args = (RALVONOControlPanel.ExtendedChangedArgs)e;            
                 int nDifference = 0;

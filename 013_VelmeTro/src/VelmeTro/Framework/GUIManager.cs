@@ -969,7 +969,7 @@ namespace VelmeTro.Framework
         {
             // Panel animation is turned off for all RALVONOControlPanel instances before the main
             // form is first shown.
-            RALVONOControlPanel.AllowAnnimation = false;
+            RALVONOControlPanel.AllowAnimation = false;
             theForm.Show();
         }
 
