@@ -968,7 +968,7 @@ namespace VelmeTro.Framework
 				return;
 			}
 			HighSensitivityBinningCheckBox.CheckedChanged += highSensitivityBinningCheckBox_CheckedChanged;
-			Configurations.SelectionChangeComitted += configurations_SelectionChangeComitted;
+			Configurations.SelectionChangeCommitted += configurations_SelectionChangeComitted;
 			ColourDepthComboBox.SelectedIndexChanged += colourDepthComboBox_SelectedIndexChanged;
 			LiveFormatComboBox.SelectedIndexChanged += LiveFormatComboBox_SelectedIndexChanged;
 			CameraComboBox.SelectedIndexChanged += cameraComboBox_SelectedIndexChanged;
@@ -1028,7 +1028,7 @@ namespace VelmeTro.Framework
 				return;
 			}
 			HighSensitivityBinningCheckBox.CheckedChanged -= highSensitivityBinningCheckBox_CheckedChanged;
-			Configurations.SelectionChangeComitted -=configurations_SelectionChangeComitted;
+			Configurations.SelectionChangeCommitted -=configurations_SelectionChangeComitted;
 			ColourDepthComboBox.SelectedIndexChanged -= colourDepthComboBox_SelectedIndexChanged;
 			LiveFormatComboBox.SelectedIndexChanged -= LiveFormatComboBox_SelectedIndexChanged;
 			CameraComboBox.SelectedIndexChanged -= cameraComboBox_SelectedIndexChanged;

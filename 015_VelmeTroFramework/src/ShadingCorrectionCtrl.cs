@@ -646,7 +646,7 @@ namespace VelmeTro.Framework
             this._shadingReferenceComboBox.SelectedIndex = -1;
             this._shadingReferenceComboBox.SelectedIndexWithoutEvent = -1;
             this._shadingReferenceComboBox.SelectedItem = null;
-            this._shadingReferenceComboBox.SelectionChangeComitted += new System.EventHandler(this.shadingReferenceComboBox_SelectionChangeComitted);
+            this._shadingReferenceComboBox.SelectionChangeCommitted += new System.EventHandler(this.shadingReferenceComboBox_SelectionChangeComitted);
             // 
             // ShadingCorrectionCtrl
             // 

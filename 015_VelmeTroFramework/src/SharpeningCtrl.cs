@@ -156,7 +156,7 @@ namespace VelmeTro.Framework
             this.sharpenTypesComboBox.SelectedIndex = -1;
             this.sharpenTypesComboBox.SelectedIndexWithoutEvent = -1;
             this.sharpenTypesComboBox.SelectedItem = null;
-            this.sharpenTypesComboBox.SelectionChangeComitted += new System.EventHandler(this.sharpenTypesComboBox_SelectedIndexChanged);
+            this.sharpenTypesComboBox.SelectionChangeCommitted += new System.EventHandler(this.sharpenTypesComboBox_SelectedIndexChanged);
             // 
             // SharpeningCtrl
             // 

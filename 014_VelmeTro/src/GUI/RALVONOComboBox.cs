@@ -64,11 +64,11 @@ namespace VelmeTro.GUI
 		public event System.EventHandler SelectedIndexChanged;
 		#endregion
 
-		#region SelectionChangeComitted
+		#region SelectionChangeCommitted
 		[Description("Occurs when the selected item has changed and the dropdown box is closed.")]
 		[Browsable(true)]
 		[Category("Behavior")]
-		public event System.EventHandler SelectionChangeComitted;
+		public event System.EventHandler SelectionChangeCommitted;
 		#endregion
 
 		#region TextSubmitted
@@ -379,7 +379,7 @@ namespace VelmeTro.GUI
 
 		/// <summary>
 		/// Runs when the pop-up ends normally. The form is disposed here and not reused; ShowPopUp
-		/// builds a new one each time the list opens. SelectionChangeComitted fires on every normal
+		/// builds a new one each time the list opens. SelectionChangeCommitted fires on every normal
 		/// close, even when the index did not change.
 		/// </summary>
 		private void m_popupHelper_PopupClosed(object sender, PopupClosedEventArgs e)
@@ -893,10 +893,10 @@ namespace VelmeTro.GUI
 
 		private void FireSelectionChangeComitted() 
 		{
-			if (SelectionChangeComitted != null) 
+			if (SelectionChangeCommitted != null) 
 			{
 				System.EventArgs e = new System.EventArgs();
-				SelectionChangeComitted(this, e);
+				SelectionChangeCommitted(this, e);
 			}
 		}	
 		

@@ -134,7 +134,7 @@ namespace VelmeTro.GUI
 		[Description("Occurs when the selected node has changed and that change is committed.")]
 		[Category("Behavior")]
 		[Browsable(true)]
-		public event EventHandler SelectionChangeComitted;
+		public event EventHandler SelectionChangeCommitted;
 		#endregion
 		#region Constructor
 		public RALVONOTreeComboBox()
@@ -351,7 +351,7 @@ namespace VelmeTro.GUI
 			m_DropDownWidth = this.Width - 2;
 		}
 		/// <summary>
-		/// Every Text change raises SelectionChangeComitted and moves focus into this control. That
+		/// Every Text change raises SelectionChangeCommitted and moves focus into this control. That
 		/// includes changes made from code.
 		/// </summary>
 		private void RALVONOComboBox_TextChanged(object sender, EventArgs e)
@@ -807,10 +807,10 @@ namespace VelmeTro.GUI
 		}
 		private void FireSelectionChangeComitted()
 		{
-			if(SelectionChangeComitted != null)
+			if(SelectionChangeCommitted != null)
 			{
 				EventArgs e1 = new EventArgs();
-				this.SelectionChangeComitted(this, e1);
+				this.SelectionChangeCommitted(this, e1);
 			}
 		}
 		/// <summary>
@@ -951,7 +951,7 @@ namespace VelmeTro.GUI
 				if(value!=null)
 				{
 					// Setting Text runs RALVONOComboBox_TextChanged, which copies the text into the
-					// textbox and label and raises SelectionChangeComitted. That event fires
+					// textbox and label and raises SelectionChangeCommitted. That event fires
 					// before SelectedNodeChanged.
 					Text = TreeView.SelectedNode.Text;
 					FireSelectionNodeChange();

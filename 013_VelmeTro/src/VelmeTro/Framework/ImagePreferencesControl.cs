@@ -320,7 +320,7 @@ namespace VelmeTro.Framework
             this.defaultSaveFormat.SelectedIndex = -1;
             this.defaultSaveFormat.SelectedIndexWithoutEvent = -1;
             this.defaultSaveFormat.SelectedItem = null;
-            this.defaultSaveFormat.SelectionChangeComitted += new System.EventHandler(this.defaultSaveFormat_SelectionChangeComitted);
+            this.defaultSaveFormat.SelectionChangeCommitted += new System.EventHandler(this.defaultSaveFormat_SelectionChangeComitted);
             // 
             // formatLabel
             // 
