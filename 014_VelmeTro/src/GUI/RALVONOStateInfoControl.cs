@@ -132,8 +132,8 @@ namespace VelmeTro.GUI
             if (this.Focused == false)
             {
                 // draw a shadow around the shape when not focused
-                GraphicsPath oBackoundRoundedPath = Draw.OutlinedRoundedRectangle(g, this.BackColor, this.BackColor, oBounds, new Size(m_nButtonRadius, m_nButtonRadius));
-                Shadow oShadow = new Shadow(oBackoundRoundedPath, Shadow.ShadowStyle.BottomRight);
+                GraphicsPath oBackgroundRoundedPath = Draw.OutlinedRoundedRectangle(g, this.BackColor, this.BackColor, oBounds, new Size(m_nButtonRadius, m_nButtonRadius));
+                Shadow oShadow = new Shadow(oBackgroundRoundedPath, Shadow.ShadowStyle.BottomRight);
                 oShadow.Enabled = this.Enabled;
                 oShadow.Render(g);
                 oShadow.Dispose();
