@@ -780,7 +780,7 @@ namespace VelmeTro.BaseControls
             return image;
         }
 
-        private Bitmap LoadImageResource(String name, Color tranparent)
+        private Bitmap LoadImageResource(String name, Color transparent)
         {
             Type type = GetType();
             // Resources are looked up by this type's namespace plus the name. If the resource is
@@ -794,7 +794,7 @@ namespace VelmeTro.BaseControls
                     image = Image.FromStream(stream);
 
                     Bitmap bmp = new Bitmap(image);
-                    bmp.MakeTransparent(tranparent);
+                    bmp.MakeTransparent(transparent);
                     return bmp;
                 }
             }
