@@ -8,9 +8,9 @@ namespace VelmeTro.Pattern
 		/// <summary>
 		/// diverts the debugmessage
 		/// </summary>
-		/// <param name="TranceString">
+		/// <param name="TraceString">
 		/// debug message
 		/// </param>
-		void Trace(string TranceString);
+		void Trace(string TraceString);
 	}
 }
