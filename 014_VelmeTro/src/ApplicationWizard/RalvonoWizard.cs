@@ -173,7 +173,7 @@ namespace VelmeTro.ApplicationWizard
 		public Image StepImage
 		{
 			// The as-cast yields null whenever the image is not a Bitmap, for example a Metafile.
-			get { return (Image)m_Image.Image as Bitmap; }
+			get { return m_Image.Image as Bitmap; }
 			set { m_Image.Image = value; }
 		}
 

@@ -469,7 +469,7 @@ namespace VelmeTro.BaseControls
         {
             RALVONOColor RALVONOColors = new RALVONOColor(Enabled);
             NMTVCUSTOMDRAW nmtvcd = (NMTVCUSTOMDRAW)message.GetLParam(typeof(NMTVCUSTOMDRAW));
-            IntPtr hItem = (IntPtr)nmtvcd.nmcd.dwItemSpec;
+            IntPtr hItem = nmtvcd.nmcd.dwItemSpec;
 
             TreeNode node = null;
             node = TreeNode.FromHandle(this, hItem);

@@ -193,7 +193,7 @@ namespace VelmeTro.GUI
 
 				// The handler casts EventArgs back to ItemSaveStateArgs, so any other caller has
 				// to pass that type as well.
-				m_ItemSaveLocation(this, (EventArgs)args);
+				m_ItemSaveLocation(this, args);
 			}
 		}
 

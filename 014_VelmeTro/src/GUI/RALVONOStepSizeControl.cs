@@ -856,7 +856,7 @@ namespace VelmeTro.GUI
 			// top edge with Minimum 0 and Maximum 200 gives 0.15 px per unit. Minimum equal to
 			// Maximum makes the range zero and the factor infinite, so the result is not a usable
 			// pixel position.
-			double dPixelValue = (double)nWidth / (double)dValueRange;
+			double dPixelValue = (double)nWidth / dValueRange;
 
 			// Without ChangeOrientation, Minimum sits at the top edge and values grow downward.
 			// With it, Minimum sits at the bottom edge and values grow upward.
@@ -887,7 +887,7 @@ namespace VelmeTro.GUI
 			// This is the inverse of the factor in GetPixelPosition, giving value units per pixel.
 			// Example: range 200 over 30 px gives about 6.67 units per pixel moved. A cube height
 			// of zero divides by zero.
-			double dPixel = (double)dValueRange / (double)nWidth;
+			double dPixel = dValueRange / (double)nWidth;
 			double offset = (nPixel) * dPixel;
 
 			// Screen Y grows downward. When the orientation is flipped, a downward drag has to

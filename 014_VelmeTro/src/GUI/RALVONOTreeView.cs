@@ -986,7 +986,7 @@ namespace VelmeTro.GUI
 			// scroll bars are checked afterwards.
 			set
 			{
-				TreeNodeCollection nodes = (TreeNodeCollection) value;
+				TreeNodeCollection nodes = value;
 				for (int i = 0; i < nodes.Count; ++i)
 				{
 					m_TreeView.Nodes.Add(nodes[i]);
