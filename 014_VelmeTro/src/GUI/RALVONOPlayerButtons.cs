@@ -32,7 +32,7 @@ namespace VelmeTro.GUI
         /// Extra pixels reserved on the right or bottom so the drop shadow drawn in OnPaint is not
         /// clipped by the control size.
         /// </summary>
-        private const int nShadowWith = 2;
+        private const int nShadowWidth = 2;
         #endregion
 
         #region Class variables.
@@ -759,14 +759,14 @@ namespace VelmeTro.GUI
         {
             if (this.Appearance == EnumAppearance.Vertical)
             {
-                this.Height = this.m_StartDrawPoint.Y + this.AllButtonsHeight + nShadowWith;
-                this.Width = ButtonSize.Width + 2 + nShadowWith;
+                this.Height = this.m_StartDrawPoint.Y + this.AllButtonsHeight + nShadowWidth;
+                this.Width = ButtonSize.Width + 2 + nShadowWidth;
             }
 
             if (this.Appearance == EnumAppearance.Horizontal)
             {
-                this.Width = this.m_StartDrawPoint.X + this.AllButtonsWidth + nShadowWith;
-                this.Height = ButtonSize.Height + 2 + nShadowWith;
+                this.Width = this.m_StartDrawPoint.X + this.AllButtonsWidth + nShadowWidth;
+                this.Height = ButtonSize.Height + 2 + nShadowWidth;
             }
 
             this.Refresh();
