@@ -1057,7 +1057,7 @@ namespace VelmeTro.GUI
 			return 1;
 		}
 
-		public double TransScreenToWorldLenght_DX(double dXs)
+		public double TransScreenToWorldLength_DX(double dXs)
 		{
 			if (CalculateScalingFactor())
 			{
@@ -1068,7 +1068,7 @@ namespace VelmeTro.GUI
 			return 1;
 		}
 
-		public double TransWorldToScreenLenght_DX(double dXw)
+		public double TransWorldToScreenLength_DX(double dXw)
 		{
 			if (CalculateScalingFactor())
 			{

@@ -557,7 +557,7 @@ namespace VelmeTro.SubControls
 				// The offset is measured in screen coordinates from the press point, so it stays
 				// correct while the control itself moves under the cursor.
 				m_offset		= p.X - m_FirstPos.X;
-				m_Woffset		= MultipleRangeControl.TransScreenToWorldLenght_DX(m_offset);
+				m_Woffset		= MultipleRangeControl.TransScreenToWorldLength_DX(m_offset);
 
 				if (bCapturedLeft)
 				{
@@ -643,7 +643,7 @@ namespace VelmeTro.SubControls
 
 					// The width in data units is taken from the current pixel width, so a move
 					// keeps the size the bar has on screen.
-					double fWidth = MultipleRangeControl.TransScreenToWorldLenght_DX(Size.Width);
+					double fWidth = MultipleRangeControl.TransScreenToWorldLength_DX(Size.Width);
 					m_WorldX1 = (m_OldWorldX1 + m_Woffset);
                     m_WorldX2 = (m_WorldX1 + fWidth);
 
@@ -711,8 +711,8 @@ namespace VelmeTro.SubControls
 			base.OnMouseWheel (e);
 
 			// Each wheel notch moves the bar by 2 px, turned into data units; the width is kept.
-			double fOffsetX = MultipleRangeControl.TransScreenToWorldLenght_DX(2);
-			double fWidth= MultipleRangeControl.TransScreenToWorldLenght_DX(Width);
+			double fOffsetX = MultipleRangeControl.TransScreenToWorldLength_DX(2);
+			double fWidth= MultipleRangeControl.TransScreenToWorldLength_DX(Width);
 
 			if(e.Delta < 0)
 				fOffsetX *= (-1);
@@ -743,9 +743,9 @@ namespace VelmeTro.SubControls
 			{
 				// Arrow keys move the bar by 1 px, Page keys by 10 px, and Home or End jump to a
 				// limit. Left and Down move it left.
-				double fOffsetX = MultipleRangeControl.TransScreenToWorldLenght_DX(1.0);
-				double fPGDXOffset = MultipleRangeControl.TransScreenToWorldLenght_DX(10.0);
-				double fWidth= MultipleRangeControl.TransScreenToWorldLenght_DX(Width);
+				double fOffsetX = MultipleRangeControl.TransScreenToWorldLength_DX(1.0);
+				double fPGDXOffset = MultipleRangeControl.TransScreenToWorldLength_DX(10.0);
+				double fWidth= MultipleRangeControl.TransScreenToWorldLength_DX(Width);
 
 				if(keyData == Keys.Left || keyData == Keys.Down)
 					m_WorldX1 -= fOffsetX;
