@@ -960,7 +960,6 @@ namespace VelmeTro.GUI
 		{
 			TreeNode tnout = tn;
 			// The upward climb stops at the top of the tree.
-			int nStop = 10;
 			if(tnout.Parent!=null)
 			{
 
@@ -969,7 +968,6 @@ namespace VelmeTro.GUI
 				while (tnout.Parent != this.NodeDesktop && tnout.Parent != null)
 				{
 					tnout = tnout.Parent;
-					nStop--;
 				}
 				// Loop for hierarchy of "Mycomputer"
 				// if Item is "Mycomputer"
@@ -979,7 +977,6 @@ namespace VelmeTro.GUI
 					while (tnout.Parent != this.NodeMyComputer && tnout.Parent != null)
 					{
 						tnout = tnout.Parent;
-						nStop--;
 					}
 				}
 			}	
