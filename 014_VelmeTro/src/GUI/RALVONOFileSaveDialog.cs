@@ -75,8 +75,7 @@ namespace VelmeTro.GUI
 			{
 				// The caller's delegate receives this component, not the form, so it reads the
 				// path through PathName.
-				Image Image = m_DelegateCreateImage( this );
-				return Image;
+				return m_DelegateCreateImage( this );
 			}
 		}
 
