@@ -38,7 +38,7 @@ namespace VelmeTro.BaseControls
 
         public delegate bool TreeNodeIsSelectedCheck(TreeNode node);
         public TreeNodeIsSelectedCheck CheckNodeIsSelected = null;
-        public TreeNodeIsSelectedCheck CheckNodeIsPartialySelected = null;
+        public TreeNodeIsSelectedCheck CheckNodeIsPartiallySelected = null;
 
         private bool m_bCollapsible = true;
         private Color m_ColorSelection;
@@ -469,7 +469,7 @@ namespace VelmeTro.BaseControls
         {
             RALVONOColor RALVONOColors = new RALVONOColor(Enabled);
             NMTVCUSTOMDRAW nmtvcd = (NMTVCUSTOMDRAW)message.GetLParam(typeof(NMTVCUSTOMDRAW));
-            IntPtr hItem = (IntPtr)nmtvcd.nmcd.dwItemSpec;
+            IntPtr hItem = nmtvcd.nmcd.dwItemSpec;
 
             TreeNode node = null;
             node = TreeNode.FromHandle(this, hItem);
@@ -502,9 +502,9 @@ namespace VelmeTro.BaseControls
                 {
                     bIsSelected = node.IsSelected;
                 }
-                if (CheckNodeIsPartialySelected != null)
+                if (CheckNodeIsPartiallySelected != null)
                 {
-                    bIsPartiallySelected = CheckNodeIsPartialySelected(node);
+                    bIsPartiallySelected = CheckNodeIsPartiallySelected(node);
                 }
 
 
@@ -780,7 +780,7 @@ namespace VelmeTro.BaseControls
             return image;
         }
 
-        private Bitmap LoadImageResource(String name, Color tranparent)
+        private Bitmap LoadImageResource(String name, Color transparent)
         {
             Type type = GetType();
             // Resources are looked up by this type's namespace plus the name. If the resource is
@@ -794,7 +794,7 @@ namespace VelmeTro.BaseControls
                     image = Image.FromStream(stream);
 
                     Bitmap bmp = new Bitmap(image);
-                    bmp.MakeTransparent(tranparent);
+                    bmp.MakeTransparent(transparent);
                     return bmp;
                 }
             }

@@ -343,7 +343,7 @@ namespace VelmeTro.GUI
 			if(select == 0)
 			{
 				if(Appearance == EnumAppearance.Horizontal) 
-					RecalculateHorzThumbnailLocaitons();
+					RecalculateHorzThumbnailLocations();
 				Panel.Refresh();
 			}
 		}
@@ -389,7 +389,7 @@ namespace VelmeTro.GUI
 			if(select == 0)
 			{
 				if(Appearance == EnumAppearance.Horizontal) 
-					RecalculateHorzThumbnailLocaitons();
+					RecalculateHorzThumbnailLocations();
 				Panel.Refresh();
 			}
 		}
@@ -497,12 +497,12 @@ namespace VelmeTro.GUI
 			ResizeGallery();
 		}
 
-		private void SetThumnailTooltip(string tooltip)
+		private void SetThumbnailTooltip(string tooltip)
 		{
 			m_tooltip.SetToolTip(this.Panel, tooltip);
 		}
 
-		private void ClearThumnailTooltip()
+		private void ClearThumbnailTooltip()
 		{
 			if(m_tooltip == null) 
 				return;
@@ -794,7 +794,7 @@ namespace VelmeTro.GUI
 				HScrollbar.LargeChange = Panel.Width;		
 				HScrollbar.SmallChange = m_XStepWidth;
 				HScrollbar.Visible = true;
-				RecalculateHorzThumbnailLocaitons();
+				RecalculateHorzThumbnailLocations();
 			}
 			ResizeGallery();
 		}
@@ -839,12 +839,12 @@ namespace VelmeTro.GUI
 		// Redraws all thumbnails
 		private void HScrollbar_ValueChanged(object sender, EventArgs e)
 		{
-			RecalculateHorzThumbnailLocaitons();
+			RecalculateHorzThumbnailLocations();
 			Panel.Invalidate();
 			Panel.Update();
 		}
 
-		private void RecalculateHorzThumbnailLocaitons()
+		private void RecalculateHorzThumbnailLocations()
 		{
 			// The scroll value is a pixel offset, so the first visible index is offset / step;
 			// e.g. value 250 with 101-pixel steps gives index 2, and the last index drawn is 2 +
@@ -1484,13 +1484,13 @@ namespace VelmeTro.GUI
 				// again on every mouse move.
 				if(tn != m_currentTooltipTarget)
 				{
-					SetThumnailTooltip(tn.TooltipText);
+					SetThumbnailTooltip(tn.TooltipText);
 					m_currentTooltipTarget = tn;
 				}
 			}
 			else
 			{
-				ClearThumnailTooltip();
+				ClearThumbnailTooltip();
 				m_currentTooltipTarget = null;
 			}
 		}
