@@ -4,7 +4,7 @@ namespace VelmeTro.Framework.MicControl
 {
     /// <summary>
     /// The bounds that the device kit imposes on a Z drive, read by <see cref="Focus"/> through its
-    /// LimitEnforcer (Focus.2.cs); NaN stands for no bound. No device kit reports bounds in this
+    /// LimitEnforcer (Focus.LimitEnforcer.cs); NaN stands for no bound. No device kit reports bounds in this
     /// program (the focus classes read the hardware model's limits themselves), so none is imposed
     /// and Focus keeps its stored limits.
     /// </summary>
