@@ -1105,7 +1105,7 @@ namespace VelmeTro.Framework
 					// The "default" entry cannot be deleted.
 					deleteConfiguration.Enabled = (lastIndex == 0) ? false : true;
 					units.Enabled = true;
-					calibrationConfigurations.SelectedIndex = (int)lastIndex;
+					calibrationConfigurations.SelectedIndex = lastIndex;
 					enableAutoUpdate = true;
 					break;
 				default:
@@ -1118,7 +1118,7 @@ namespace VelmeTro.Framework
 			// calibration.
 			scaleBar.ActualLineLength = calibrationModel.LiveCalibration.CalibrationValue;
 			scaleBar.Units = calibrationModel.LiveCalibration.Units;
-			theFramework.UserManager.SaveUserPreference("CalibType", (int)calibrationType.SelectedIndex, "SetupView");
+			theFramework.UserManager.SaveUserPreference("CalibType", calibrationType.SelectedIndex, "SetupView");
 		}
 
 		void calibration_LiveCalibrationChanged(object sender, LiveCalibrationEventArgs e)
@@ -1358,7 +1358,7 @@ namespace VelmeTro.Framework
 				{
 					IxleNor.Trace(true, "Exception in SetupView/CalibrationControl.calibrationConfigurations_SelectedIndexChanged : " + except.Message);
 				}
-				theFramework.UserManager.SaveUserPreference("CalibConfig", (int)this.calibrationConfigurations.SelectedIndex, "SetupView");
+				theFramework.UserManager.SaveUserPreference("CalibConfig", this.calibrationConfigurations.SelectedIndex, "SetupView");
 			}
 			else
 			{

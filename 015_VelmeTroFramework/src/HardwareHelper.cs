@@ -2545,7 +2545,7 @@ namespace VelmeTro.Framework
                         {
                             // The speed mode value is the first entry of the PID_SpeedMode
                             // property group.
-                            mpcSpeedMode = (MicPropertyBaseClass)mpod.theProperties[0];
+                            mpcSpeedMode = mpod.theProperties[0];
                             m_sSpeedMode = ReadFocusSpeedMode();
                         }
                     }

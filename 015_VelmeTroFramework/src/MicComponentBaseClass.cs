@@ -885,7 +885,7 @@ namespace VelmeTro.Framework
                 if (_theMicComponentInterfaces.HasInterface((int)HardwareModel.TID.TID_CONTROL))
 				{
 					//define control interface
-					HardwareModel.Interface Control = _theMicComponentInterfaces.FindInterface((int)(int)HardwareModel.TID.TID_CONTROL);
+					HardwareModel.Interface Control = _theMicComponentInterfaces.FindInterface((int)HardwareModel.TID.TID_CONTROL);
 
 					// If the interface is supported, build the control object
 					if (Control != null)
@@ -906,7 +906,7 @@ namespace VelmeTro.Framework
                 if (_theMicComponentInterfaces.HasInterface((int)HardwareModel.TID.TID_SPECIAL_CONTROL))
 				{
 					//define special control interface
-					HardwareModel.Interface SpecialControl = _theMicComponentInterfaces.FindInterface((int)(int)HardwareModel.TID.TID_SPECIAL_CONTROL);
+					HardwareModel.Interface SpecialControl = _theMicComponentInterfaces.FindInterface((int)HardwareModel.TID.TID_SPECIAL_CONTROL);
 					// If the interface is supported, build the control object
 					if (SpecialControl != null)
 					{
@@ -926,7 +926,7 @@ namespace VelmeTro.Framework
 				if (_theMicComponentInterfaces.HasInterface((int)HardwareModel.TID.TID_METHODS_LOOK_AHEAD))
 				{
 					//define control interface
-					_theMethodsLookAheadControlInterface = _theMicComponentInterfaces.FindInterface((int)(int)HardwareModel.TID.TID_METHODS_LOOK_AHEAD);
+					_theMethodsLookAheadControlInterface = _theMicComponentInterfaces.FindInterface((int)HardwareModel.TID.TID_METHODS_LOOK_AHEAD);
 
 					// If the interface is supported, build the control object
 					if (_theMethodsLookAheadControlInterface != null)
@@ -947,7 +947,7 @@ namespace VelmeTro.Framework
 				if (_theMicComponentInterfaces.HasInterface((int)HardwareModel.TID.TID_MEMORY_CONTROL))
 				{
 					//define memory control interface
-					HardwareModel.Interface theMemControl = _theMicComponentInterfaces.FindInterface((int)(int)HardwareModel.TID.TID_MEMORY_CONTROL);
+					HardwareModel.Interface theMemControl = _theMicComponentInterfaces.FindInterface((int)HardwareModel.TID.TID_MEMORY_CONTROL);
 
 					// If the interface is supported, build the control object
 					if (theMemControl != null)
@@ -968,7 +968,7 @@ namespace VelmeTro.Framework
  				if (_theMicComponentInterfaces.HasInterface((int)HardwareModel.TID.TID_PROPERTIES))
 				{
 					//define property interface
-					_thePropertyInterface = _theMicComponentInterfaces.FindInterface((int)(int)HardwareModel.TID.TID_PROPERTIES);
+					_thePropertyInterface = _theMicComponentInterfaces.FindInterface((int)HardwareModel.TID.TID_PROPERTIES);
 
 					// If the interface is supported, set switch
 					if (_thePropertyInterface != null)
@@ -987,7 +987,7 @@ namespace VelmeTro.Framework
 				if (_theMicComponentInterfaces.HasInterface((int)HardwareModel.TID.TID_ADVANCED_EVENT))
 				{
 					//define advanced event interface
-					_theAdvancedEventInterface = _theMicComponentInterfaces.FindInterface((int)(int)HardwareModel.TID.TID_ADVANCED_EVENT);
+					_theAdvancedEventInterface = _theMicComponentInterfaces.FindInterface((int)HardwareModel.TID.TID_ADVANCED_EVENT);
 
 					// If the interface is supported, set switch
 					if (_theAdvancedEventInterface != null)
@@ -1002,7 +1002,7 @@ namespace VelmeTro.Framework
 				if (_theMicComponentInterfaces.HasInterface((int)HardwareModel.TID.TID_EVENT))
 				{
 					//define event interface
-					_theEventInterface = _theMicComponentInterfaces.FindInterface((int)(int)HardwareModel.TID.TID_EVENT);
+					_theEventInterface = _theMicComponentInterfaces.FindInterface((int)HardwareModel.TID.TID_EVENT);
 
 					// If the interface is supported, set switch
 					if (_theEventInterface != null)
@@ -1022,7 +1022,7 @@ namespace VelmeTro.Framework
 				{
 					//define defined control values interface
 					_bHasDefinedControlValues = false;
-					HardwareModel.Interface defControlValueIF = _theMicComponentInterfaces.FindInterface((int)(int)HardwareModel.TID.TID_DEFINEDCONTROLVALUES);
+					HardwareModel.Interface defControlValueIF = _theMicComponentInterfaces.FindInterface((int)HardwareModel.TID.TID_DEFINEDCONTROLVALUES);
 					if (defControlValueIF != null)
 					{
 						_theDefinedControlValues = (VelmeTro.HardwareModel.DefinedControlValues)defControlValueIF.GetObject();
@@ -1038,7 +1038,7 @@ namespace VelmeTro.Framework
 				if (_theMicComponentInterfaces.HasInterface((int)HardwareModel.TID.TID_LIMITCONTROLVALUE))
 				{
 					//define limit control value interface
-					HardwareModel.Interface limitControlValueIF = _theMicComponentInterfaces.FindInterface((int)(int)HardwareModel.TID.TID_LIMITCONTROLVALUE);
+					HardwareModel.Interface limitControlValueIF = _theMicComponentInterfaces.FindInterface((int)HardwareModel.TID.TID_LIMITCONTROLVALUE);
 					if (limitControlValueIF != null)
 					{
 						_theLimitControlValue = (VelmeTro.HardwareModel.LimitControlValue)limitControlValueIF.GetObject();

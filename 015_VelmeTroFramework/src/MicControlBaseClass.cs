@@ -697,7 +697,7 @@ namespace VelmeTro.Framework
 
 			try
 			{
-				int iThreadID = (int)Thread.CurrentThread.GetHashCode();
+				int iThreadID = Thread.CurrentThread.GetHashCode();
 				String strThreadID = iThreadID.ToString();
                 IxleNor.Enter(theTraceSwitcher.TraceVerbose, 
 							"MicControlBaseClass.ManualControlValueUpdate() --> Unit: {0}  /  ThreadID: {1}",

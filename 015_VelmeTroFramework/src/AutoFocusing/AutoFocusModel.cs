@@ -134,7 +134,7 @@ namespace VelmeTro.Framework.AutoFocusing {
 			HardwareAutoFocus method = new HardwareAutoFocus();
 
 			if(hwModelWrp != null) {
-				method.Initialise((CameraHWModel)m_imageSource, hwModelWrp);
+				method.Initialise(m_imageSource, hwModelWrp);
 			} else {
 				IxleNor.Trace(m_trace.TraceError, "Create HWModelWrp FAILED.");
 			}

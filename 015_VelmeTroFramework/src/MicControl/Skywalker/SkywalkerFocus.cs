@@ -473,7 +473,7 @@ namespace VelmeTro.Framework.MicControl.Skywalker
         /// <returns>value in micron.</returns>
         protected double MachineUnitsToMicrons(int machineValue)
         {
-            return this.focusComponent.theControl.theActiveMetricsConverter.GetMetricsValue((int)machineValue);
+            return this.focusComponent.theControl.theActiveMetricsConverter.GetMetricsValue(machineValue);
         }
 
         /// <summary>
