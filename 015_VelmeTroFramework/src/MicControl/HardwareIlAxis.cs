@@ -16,7 +16,7 @@ namespace VelmeTro.Framework.MicControl
 	public class ILAxis
 	{
 		private RgbFilterWheel m_ifw;					/** Reference to FilterWheel */
-        private FuloIntensityManager m_fim;                  /** Reference to FIM object */
+        private FluoIntensityManager m_fim;                  /** Reference to FIM object */
         private ExcitationManager m_exMan;                   /** Reference to ExMan object */
         private FilterTurret m_filterTurret;
 
@@ -77,7 +77,7 @@ namespace VelmeTro.Framework.MicControl
                     subComponent = m_ilAxis.theSubComponents.GetByTID((int)TID.TILLUM_FIM);
                     if (subComponent != null)
                     {
-                        m_fim = new FuloIntensityManager(subComponent, TID.TILLUM_FIM);
+                        m_fim = new FluoIntensityManager(subComponent, TID.TILLUM_FIM);
                         AddComponent(m_fim);
                     }
                     subComponent = m_ilAxis.theSubComponents.GetByTID((int)TID.TILLUM_EXMAN);
@@ -152,10 +152,10 @@ namespace VelmeTro.Framework.MicControl
         }
 
         /// <summary>
-        /// Access to the underlying FuloIntensityManager on the ILAxis. Typically has three states:
+        /// Access to the underlying FluoIntensityManager on the ILAxis. Typically has three states:
         /// DIA, DIC and FLUO
         /// </summary>
-        public FuloIntensityManager Fim
+        public FluoIntensityManager Fim
         {
             get
             {

@@ -9,12 +9,12 @@ namespace VelmeTro.Framework.MicControl
     // FluoIntensityManager represents a specialized alternating component hardware.
     // </summary>
 
-    public class FuloIntensityManager : AlternatingComponent
+    public class FluoIntensityManager : AlternatingComponent
     {
 	    /// <summary>
 	    /// Behaves like any alternating component and differs only in its reported mode.
 	    /// </summary>
-	    public FuloIntensityManager(MicComponentBaseClass fim, TID tid)
+	    public FluoIntensityManager(MicComponentBaseClass fim, TID tid)
 		   :base(fim,tid)
 	    {
 	    }
@@ -28,6 +28,6 @@ namespace VelmeTro.Framework.MicControl
             }
 	    }
 
-    } // END CLASS DEFINITION FuloIntensityManager
+    } // END CLASS DEFINITION FluoIntensityManager
 
 } // END NAMESPACE VelmeTro.Framework.MicControl
