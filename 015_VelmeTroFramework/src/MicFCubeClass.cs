@@ -241,7 +241,7 @@ namespace VelmeTro.Framework
                 return (_sFirstMethod);
             }
         }
-        public string EnmitterBands
+        public string EmitterBands
         {
             get
             {

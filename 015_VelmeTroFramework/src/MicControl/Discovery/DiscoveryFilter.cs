@@ -176,7 +176,7 @@ namespace VelmeTro.Framework.MicControl.Discovery
         {
             get
             {
-                return this.filterCube.EnmitterBands;
+                return this.filterCube.EmitterBands;
             }
         }
 
