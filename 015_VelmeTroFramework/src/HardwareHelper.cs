@@ -2104,7 +2104,7 @@ namespace VelmeTro.Framework
 			return retVal;
 		}
 
-		public bool StopFocusMovemement()
+		public bool StopFocusMovement()
 		{
 			bool retVal = false;;
 			try
@@ -2126,7 +2126,7 @@ namespace VelmeTro.Framework
 
 		/// <summary>
 		/// Sets the speed, clamped, and starts a move towards the maximum or minimum limit, which
-		/// goes on until StopFocusMovemement halts it.
+		/// goes on until StopFocusMovement halts it.
 		/// </summary>
 		public bool MoveFocusContinuous(ContinuousMovementDirection direction, int speed)
 		{
@@ -3267,7 +3267,7 @@ namespace VelmeTro.Framework
 			return retVal;
 		}
 
-		public bool StopZoomMovemement()
+		public bool StopZoomMovement()
 		{
 			bool retVal = false;;
 			try
