@@ -740,7 +740,7 @@ namespace VelmeTro.Framework
                             // The stereo path picks up its units through the hardware map, so it
                             // depends on the TID_PHSI_ZOOM, TID_IRIS_DIAPHRAGM and TID_Z_FOCUS
                             // entries added above.
-                            hasDiaphragm = InitaliseDiaphragm();
+                            hasDiaphragm = InitialiseDiaphragm();
                             hasZDrive = InitialiseFocus();
                             hasMotorZoom = InitialiseMotorZoom();
                             hasShutter = InitialiseShutter();
@@ -3756,7 +3756,7 @@ namespace VelmeTro.Framework
 		/// Fetches the iris diaphragm control and state from the hardware map; the result is true
 		/// if either object was obtained.
 		/// </summary>
-		private bool InitaliseDiaphragm()
+		private bool InitialiseDiaphragm()
 		{
 			bool bResult = false;
 

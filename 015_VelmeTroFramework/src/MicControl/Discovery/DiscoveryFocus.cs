@@ -129,7 +129,7 @@ namespace VelmeTro.Framework.MicControl.Discovery
 
 						// A failed initialisation is torn down at once, so no half-built singleton
 						// is ever returned.
-						if (!m_instance.Initalise(root))
+						if (!m_instance.Initialise(root))
 						{
 							m_instance.Destroy();
 							m_instance = null;
@@ -146,7 +146,7 @@ namespace VelmeTro.Framework.MicControl.Discovery
 		/// </summary>
 		/// <param name="root">The root object of the microscope.</param>
 		/// <returns>True if the focus was successfully initalised, otherwise false.</returns>
-		private bool Initalise(MicroscopeBaseClass root)
+		private bool Initialise(MicroscopeBaseClass root)
 		{
 			// Without a focus component, false is returned and Create discards the instance.
 			focusComponent = root.theMainComponents.GetByTID((int)DiscoveryApi.MicMainComponentType.mctFocus);
