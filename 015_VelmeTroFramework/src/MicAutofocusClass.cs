@@ -8,7 +8,7 @@ namespace VelmeTro.Framework
     /// </summary>
     public class MicAutofocusClass
     {
-        private bool _bIntialized = false;
+        private bool _bInitialized = false;
         private HardwareModel.DCAutofocusInit _DCAFInitObject = null;
         private HardwareModel.Autofocus _DCAFObject = null;
         private MicroscopeBaseClass _theMicroscope = null;
@@ -39,7 +39,7 @@ namespace VelmeTro.Framework
         /// </summary>
         public bool IsInitialized
         {
-            get { return _bIntialized; }
+            get { return _bInitialized; }
         }
 
         /// <summary>
@@ -149,7 +149,7 @@ namespace VelmeTro.Framework
                             // Set only on this path; any earlier return or caught exception leaves
                             // IsInitialized false, though the interface objects fetched so far
                             // stay stored.
-                            _bIntialized = true;
+                            _bInitialized = true;
                             return true; //initialization successful
                         }
                         else
