@@ -70,7 +70,7 @@ namespace VelmeTro.Framework
 		/// <summary>True = component support limit values</summary>
 		protected bool		_bHasLimitControlValue			= false;
 		/// <summary>True = component supports methods look ahead functions</summary>
-		protected bool		_bHasMethodLoookAheadControlInterface = false;
+		protected bool		_bHasMethodLookAheadControlInterface = false;
 		/// <summary>True = event notification is enabled</summary>
 		protected bool		_bSubscribed					= false;
 		/// <summary>The exposed interface of this object</summary>
@@ -364,7 +364,7 @@ namespace VelmeTro.Framework
 		/// </summary>
 		public bool SupportsMethodsLookAheadControl
 		{
-			get { return _bHasMethodLoookAheadControlInterface; }
+			get { return _bHasMethodLookAheadControlInterface; }
 		}
 
 		/// <summary>
@@ -933,16 +933,16 @@ namespace VelmeTro.Framework
 					{
 						// Instantiate the control object
 						_theMethodLookAheadControl = new MicMethodsLookAheadControlClass(_theMethodsLookAheadControlInterface);
-						_bHasMethodLoookAheadControlInterface = true;
+						_bHasMethodLookAheadControlInterface = true;
 					}
 					else
 					{
-						_bHasMethodLoookAheadControlInterface = false;
+						_bHasMethodLookAheadControlInterface = false;
 					}
 				}
 				else
 				{
-					_bHasMethodLoookAheadControlInterface = false;
+					_bHasMethodLookAheadControlInterface = false;
 				}
 				if (_theMicComponentInterfaces.HasInterface((int)HardwareModel.TID.TID_MEMORY_CONTROL))
 				{
