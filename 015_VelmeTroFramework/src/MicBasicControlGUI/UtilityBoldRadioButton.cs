@@ -22,7 +22,7 @@ namespace VelmeTro.Framework.MicBasicControlGUI
 		private System.Drawing.Font _ftRegular;
 		private System.Windows.Forms.ImageList _imgList;
 		private bool _bBlink;
-		private System.Drawing.Color _origBackgound;
+		private System.Drawing.Color _origBackground;
 		private int _iXOffset = 2;
 		private int _imgListIndexLeft = -1;
 		private int _imgListIndexRight = -1;
@@ -220,7 +220,7 @@ namespace VelmeTro.Framework.MicBasicControlGUI
 		private void SetBlinkState(bool bState)
 		{
 			if (bState)
-				_origBackgound = this.BackColor;
+				_origBackground = this.BackColor;
 
 			_timer.Interval = _iBlinkInterval;
 			_timer.Enabled = bState;
