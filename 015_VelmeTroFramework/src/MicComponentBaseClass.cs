@@ -1292,8 +1292,8 @@ namespace VelmeTro.Framework
 									for (j = 0; j < num; j++)
 									{
 										//buildup the ports component informations
-										ComponentPropertyIndexer theInternalCcollection = (ComponentPropertyIndexer)theInternalProperty.ValueArrayList[j];
-										MicPortsClass theItem = new MicPortsClass(j + 1, theInternalCcollection);
+										ComponentPropertyIndexer theInternalCollection = (ComponentPropertyIndexer)theInternalProperty.ValueArrayList[j];
+										MicPortsClass theItem = new MicPortsClass(j + 1, theInternalCollection);
 										theItems.Add(theItem);
 									}
 								}
@@ -1307,8 +1307,8 @@ namespace VelmeTro.Framework
 									for (j = 0; j < num; j++)
 									{
 										//buildup the port state informations
-										ComponentPropertyIndexer theInternalCcollection = (ComponentPropertyIndexer)theInternalProperty.ValueArrayList[j];
-										MicPortStateClass theItem = new MicPortStateClass(j + 1, theInternalCcollection);
+										ComponentPropertyIndexer theInternalCollection = (ComponentPropertyIndexer)theInternalProperty.ValueArrayList[j];
+										MicPortStateClass theItem = new MicPortStateClass(j + 1, theInternalCollection);
 										// Port states go into the second item list, kept parallel
 										// to theItems by the shared one-based numbering.
 										theSecondItems.Add(theItem);
