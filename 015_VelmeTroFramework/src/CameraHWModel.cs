@@ -1993,7 +1993,7 @@ namespace VelmeTro.Framework
                 bool supported = true;
                 var sharpeningMethod = this.SupportedSharpeningMethod;
 
-                if (sharpeningMethod == SharpeningMethodSupportted.None)
+                if (sharpeningMethod == SharpeningMethodSupported.None)
                 {
                     supported = false;
                 }
@@ -2005,7 +2005,7 @@ namespace VelmeTro.Framework
         /// <summary>
         /// Gets the sharpening method supported by the camera.
         /// </summary>
-        public SharpeningMethodSupportted SupportedSharpeningMethod
+        public SharpeningMethodSupported SupportedSharpeningMethod
         {
             get
             {
@@ -2015,7 +2015,7 @@ namespace VelmeTro.Framework
                 // not writable.
                 if (IsImageSourcePropertySupported(propID, Property.EAccessRights.EAR_WRITE))
                 {
-                    return SharpeningMethodSupportted.OnOff;
+                    return SharpeningMethodSupported.OnOff;
                 }
                 else
                 {
@@ -2023,11 +2023,11 @@ namespace VelmeTro.Framework
 
                     if (IsImageSourcePropertySupported(propID, Property.EAccessRights.EAR_WRITE))
                     {
-                        return SharpeningMethodSupportted.Levels;
+                        return SharpeningMethodSupported.Levels;
                     }
                 }
 
-                return SharpeningMethodSupportted.None;
+                return SharpeningMethodSupported.None;
             }
         }
 

@@ -42,7 +42,7 @@ namespace VelmeTro.Framework
 	/// <summary>
 	/// Tells whether sharpening is unsupported, a simple switch, or adjustable in levels.
 	/// </summary>
-	public enum SharpeningMethodSupportted
+	public enum SharpeningMethodSupported
 	{
 		None,
 		OnOff,

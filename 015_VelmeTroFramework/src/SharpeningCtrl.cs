@@ -62,13 +62,13 @@ namespace VelmeTro.Framework
             applySharpenToLiveCheckBox.Enabled = true;
             switch (this.camera.SupportedSharpeningMethod)
             {
-                case SharpeningMethodSupportted.None:
+                case SharpeningMethodSupported.None:
                     // No sharpening: only Off is listed and nothing can be changed, and the
                     // selection is left as the Clear left it.
                     sharpenTypesComboBox.Enabled = false;
                     applySharpenToLiveCheckBox.Enabled = false;
                     break;
-                case SharpeningMethodSupportted.OnOff:
+                case SharpeningMethodSupported.OnOff:
                     sharpenTypesComboBox.Items.Add(AcquireViewStrings.sharpenOn);
                     if (camera.SharpeningEnabled)
                     {
@@ -79,7 +79,7 @@ namespace VelmeTro.Framework
                         sharpenTypesComboBox.SelectedIndex = 0;
                     }
                     break;
-                case SharpeningMethodSupportted.Levels:
+                case SharpeningMethodSupported.Levels:
                     sharpenTypesComboBox.Items.Add(AcquireViewStrings.sharpenLow);
                     sharpenTypesComboBox.Items.Add(AcquireViewStrings.sharpenMedium);
                     sharpenTypesComboBox.Items.Add(AcquireViewStrings.sharpenHard);
@@ -186,10 +186,10 @@ namespace VelmeTro.Framework
                     {
                         switch (this.camera.SupportedSharpeningMethod)
                         {
-                            case SharpeningMethodSupportted.OnOff:
+                            case SharpeningMethodSupported.OnOff:
                                 bSharpeningOn = this.camera.SharpeningEnabled;
                                 break;
-                            case SharpeningMethodSupportted.Levels:
+                            case SharpeningMethodSupported.Levels:
                                 // Any level above Off allows live sharpening.
                                 bSharpeningOn = (this.camera.SharpeningLevel > 0);
                                 break;
@@ -211,10 +211,10 @@ namespace VelmeTro.Framework
             {
                 switch (this.camera.SupportedSharpeningMethod)
                 {
-                    case SharpeningMethodSupportted.OnOff:
+                    case SharpeningMethodSupported.OnOff:
                         this.camera.SharpeningEnabled = (sharpenTypesComboBox.SelectedIndex == 1);
                         break;
-                    case SharpeningMethodSupportted.Levels:
+                    case SharpeningMethodSupported.Levels:
                         this.camera.SharpeningLevel = sharpenTypesComboBox.SelectedIndex;
                         break;
                 }
