@@ -740,7 +740,7 @@ namespace VelmeTro.Framework
                             // The stereo path picks up its units through the hardware map, so it
                             // depends on the TID_PHSI_ZOOM, TID_IRIS_DIAPHRAGM and TID_Z_FOCUS
                             // entries added above.
-                            hasDiaphragm = InitaliseDiaphragm();
+                            hasDiaphragm = InitialiseDiaphragm();
                             hasZDrive = InitialiseFocus();
                             hasMotorZoom = InitialiseMotorZoom();
                             hasShutter = InitialiseShutter();
@@ -2104,7 +2104,7 @@ namespace VelmeTro.Framework
 			return retVal;
 		}
 
-		public bool StopFocusMovemement()
+		public bool StopFocusMovement()
 		{
 			bool retVal = false;;
 			try
@@ -2126,7 +2126,7 @@ namespace VelmeTro.Framework
 
 		/// <summary>
 		/// Sets the speed, clamped, and starts a move towards the maximum or minimum limit, which
-		/// goes on until StopFocusMovemement halts it.
+		/// goes on until StopFocusMovement halts it.
 		/// </summary>
 		public bool MoveFocusContinuous(ContinuousMovementDirection direction, int speed)
 		{
@@ -2545,7 +2545,7 @@ namespace VelmeTro.Framework
                         {
                             // The speed mode value is the first entry of the PID_SpeedMode
                             // property group.
-                            mpcSpeedMode = (MicPropertyBaseClass)mpod.theProperties[0];
+                            mpcSpeedMode = mpod.theProperties[0];
                             m_sSpeedMode = ReadFocusSpeedMode();
                         }
                     }
@@ -3267,7 +3267,7 @@ namespace VelmeTro.Framework
 			return retVal;
 		}
 
-		public bool StopZoomMovemement()
+		public bool StopZoomMovement()
 		{
 			bool retVal = false;;
 			try
@@ -3756,7 +3756,7 @@ namespace VelmeTro.Framework
 		/// Fetches the iris diaphragm control and state from the hardware map; the result is true
 		/// if either object was obtained.
 		/// </summary>
-		private bool InitaliseDiaphragm()
+		private bool InitialiseDiaphragm()
 		{
 			bool bResult = false;
 

@@ -70,7 +70,7 @@ namespace VelmeTro.Framework
 		/// <summary>True = component support limit values</summary>
 		protected bool		_bHasLimitControlValue			= false;
 		/// <summary>True = component supports methods look ahead functions</summary>
-		protected bool		_bHasMethodLoookAheadControlInterface = false;
+		protected bool		_bHasMethodLookAheadControlInterface = false;
 		/// <summary>True = event notification is enabled</summary>
 		protected bool		_bSubscribed					= false;
 		/// <summary>The exposed interface of this object</summary>
@@ -364,7 +364,7 @@ namespace VelmeTro.Framework
 		/// </summary>
 		public bool SupportsMethodsLookAheadControl
 		{
-			get { return _bHasMethodLoookAheadControlInterface; }
+			get { return _bHasMethodLookAheadControlInterface; }
 		}
 
 		/// <summary>
@@ -885,7 +885,7 @@ namespace VelmeTro.Framework
                 if (_theMicComponentInterfaces.HasInterface((int)HardwareModel.TID.TID_CONTROL))
 				{
 					//define control interface
-					HardwareModel.Interface Control = _theMicComponentInterfaces.FindInterface((int)(int)HardwareModel.TID.TID_CONTROL);
+					HardwareModel.Interface Control = _theMicComponentInterfaces.FindInterface((int)HardwareModel.TID.TID_CONTROL);
 
 					// If the interface is supported, build the control object
 					if (Control != null)
@@ -906,7 +906,7 @@ namespace VelmeTro.Framework
                 if (_theMicComponentInterfaces.HasInterface((int)HardwareModel.TID.TID_SPECIAL_CONTROL))
 				{
 					//define special control interface
-					HardwareModel.Interface SpecialControl = _theMicComponentInterfaces.FindInterface((int)(int)HardwareModel.TID.TID_SPECIAL_CONTROL);
+					HardwareModel.Interface SpecialControl = _theMicComponentInterfaces.FindInterface((int)HardwareModel.TID.TID_SPECIAL_CONTROL);
 					// If the interface is supported, build the control object
 					if (SpecialControl != null)
 					{
@@ -926,28 +926,28 @@ namespace VelmeTro.Framework
 				if (_theMicComponentInterfaces.HasInterface((int)HardwareModel.TID.TID_METHODS_LOOK_AHEAD))
 				{
 					//define control interface
-					_theMethodsLookAheadControlInterface = _theMicComponentInterfaces.FindInterface((int)(int)HardwareModel.TID.TID_METHODS_LOOK_AHEAD);
+					_theMethodsLookAheadControlInterface = _theMicComponentInterfaces.FindInterface((int)HardwareModel.TID.TID_METHODS_LOOK_AHEAD);
 
 					// If the interface is supported, build the control object
 					if (_theMethodsLookAheadControlInterface != null)
 					{
 						// Instantiate the control object
 						_theMethodLookAheadControl = new MicMethodsLookAheadControlClass(_theMethodsLookAheadControlInterface);
-						_bHasMethodLoookAheadControlInterface = true;
+						_bHasMethodLookAheadControlInterface = true;
 					}
 					else
 					{
-						_bHasMethodLoookAheadControlInterface = false;
+						_bHasMethodLookAheadControlInterface = false;
 					}
 				}
 				else
 				{
-					_bHasMethodLoookAheadControlInterface = false;
+					_bHasMethodLookAheadControlInterface = false;
 				}
 				if (_theMicComponentInterfaces.HasInterface((int)HardwareModel.TID.TID_MEMORY_CONTROL))
 				{
 					//define memory control interface
-					HardwareModel.Interface theMemControl = _theMicComponentInterfaces.FindInterface((int)(int)HardwareModel.TID.TID_MEMORY_CONTROL);
+					HardwareModel.Interface theMemControl = _theMicComponentInterfaces.FindInterface((int)HardwareModel.TID.TID_MEMORY_CONTROL);
 
 					// If the interface is supported, build the control object
 					if (theMemControl != null)
@@ -968,7 +968,7 @@ namespace VelmeTro.Framework
  				if (_theMicComponentInterfaces.HasInterface((int)HardwareModel.TID.TID_PROPERTIES))
 				{
 					//define property interface
-					_thePropertyInterface = _theMicComponentInterfaces.FindInterface((int)(int)HardwareModel.TID.TID_PROPERTIES);
+					_thePropertyInterface = _theMicComponentInterfaces.FindInterface((int)HardwareModel.TID.TID_PROPERTIES);
 
 					// If the interface is supported, set switch
 					if (_thePropertyInterface != null)
@@ -987,7 +987,7 @@ namespace VelmeTro.Framework
 				if (_theMicComponentInterfaces.HasInterface((int)HardwareModel.TID.TID_ADVANCED_EVENT))
 				{
 					//define advanced event interface
-					_theAdvancedEventInterface = _theMicComponentInterfaces.FindInterface((int)(int)HardwareModel.TID.TID_ADVANCED_EVENT);
+					_theAdvancedEventInterface = _theMicComponentInterfaces.FindInterface((int)HardwareModel.TID.TID_ADVANCED_EVENT);
 
 					// If the interface is supported, set switch
 					if (_theAdvancedEventInterface != null)
@@ -1002,7 +1002,7 @@ namespace VelmeTro.Framework
 				if (_theMicComponentInterfaces.HasInterface((int)HardwareModel.TID.TID_EVENT))
 				{
 					//define event interface
-					_theEventInterface = _theMicComponentInterfaces.FindInterface((int)(int)HardwareModel.TID.TID_EVENT);
+					_theEventInterface = _theMicComponentInterfaces.FindInterface((int)HardwareModel.TID.TID_EVENT);
 
 					// If the interface is supported, set switch
 					if (_theEventInterface != null)
@@ -1022,7 +1022,7 @@ namespace VelmeTro.Framework
 				{
 					//define defined control values interface
 					_bHasDefinedControlValues = false;
-					HardwareModel.Interface defControlValueIF = _theMicComponentInterfaces.FindInterface((int)(int)HardwareModel.TID.TID_DEFINEDCONTROLVALUES);
+					HardwareModel.Interface defControlValueIF = _theMicComponentInterfaces.FindInterface((int)HardwareModel.TID.TID_DEFINEDCONTROLVALUES);
 					if (defControlValueIF != null)
 					{
 						_theDefinedControlValues = (VelmeTro.HardwareModel.DefinedControlValues)defControlValueIF.GetObject();
@@ -1038,7 +1038,7 @@ namespace VelmeTro.Framework
 				if (_theMicComponentInterfaces.HasInterface((int)HardwareModel.TID.TID_LIMITCONTROLVALUE))
 				{
 					//define limit control value interface
-					HardwareModel.Interface limitControlValueIF = _theMicComponentInterfaces.FindInterface((int)(int)HardwareModel.TID.TID_LIMITCONTROLVALUE);
+					HardwareModel.Interface limitControlValueIF = _theMicComponentInterfaces.FindInterface((int)HardwareModel.TID.TID_LIMITCONTROLVALUE);
 					if (limitControlValueIF != null)
 					{
 						_theLimitControlValue = (VelmeTro.HardwareModel.LimitControlValue)limitControlValueIF.GetObject();
@@ -1292,8 +1292,8 @@ namespace VelmeTro.Framework
 									for (j = 0; j < num; j++)
 									{
 										//buildup the ports component informations
-										ComponentPropertyIndexer theInternalCcollection = (ComponentPropertyIndexer)theInternalProperty.ValueArrayList[j];
-										MicPortsClass theItem = new MicPortsClass(j + 1, theInternalCcollection);
+										ComponentPropertyIndexer theInternalCollection = (ComponentPropertyIndexer)theInternalProperty.ValueArrayList[j];
+										MicPortsClass theItem = new MicPortsClass(j + 1, theInternalCollection);
 										theItems.Add(theItem);
 									}
 								}
@@ -1307,8 +1307,8 @@ namespace VelmeTro.Framework
 									for (j = 0; j < num; j++)
 									{
 										//buildup the port state informations
-										ComponentPropertyIndexer theInternalCcollection = (ComponentPropertyIndexer)theInternalProperty.ValueArrayList[j];
-										MicPortStateClass theItem = new MicPortStateClass(j + 1, theInternalCcollection);
+										ComponentPropertyIndexer theInternalCollection = (ComponentPropertyIndexer)theInternalProperty.ValueArrayList[j];
+										MicPortStateClass theItem = new MicPortStateClass(j + 1, theInternalCollection);
 										// Port states go into the second item list, kept parallel
 										// to theItems by the shared one-based numbering.
 										theSecondItems.Add(theItem);
