@@ -16,7 +16,7 @@ namespace VelmeTro.HardwareModel
 		{ m_pnogc = pnogc; }
 
 		public unsafe BootLoader()
-		{ m_pnogc = (IBootLoader*)null; }
+		{ m_pnogc = null; }
 
 		private unsafe IBootLoader* m_pnogc;
 	}

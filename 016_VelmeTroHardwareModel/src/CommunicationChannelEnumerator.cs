@@ -13,7 +13,7 @@ namespace VelmeTro.HardwareModel
 		{ m_pnogcUniversalChannelEnumerator = pnogcUniversalChannelEnumerator; }
 
 		public unsafe CommunicationChannelEnumerator()
-		{ m_pnogcUniversalChannelEnumerator = (IUniversalChannelEnumerator*)null; }
+		{ m_pnogcUniversalChannelEnumerator = null; }
 
 		/// <summary>
 		/// Passing 0 to the overload enumerates all channels.

@@ -22,7 +22,7 @@ namespace VelmeTro.HardwareModel
 		/// </summary>
 		public unsafe DirectExactZFocus()
 		{
-			m_pnogcDirectExactZFocus = (ahm.DirectExactZFocus*)null;
+			m_pnogcDirectExactZFocus = null;
 			m_nVersion = 1;
 		}
 

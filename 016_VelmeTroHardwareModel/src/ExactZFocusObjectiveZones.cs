@@ -18,7 +18,7 @@ namespace VelmeTro.HardwareModel
 		{ m_pnogcExactZFocusObjectiveZones = pnogcExactZFocusObjectiveZones; }
 
 		public unsafe ExactZFocusObjectiveZones()
-		{ m_pnogcExactZFocusObjectiveZones = (ahm.ExactZFocusObjectiveZones*)null; }
+		{ m_pnogcExactZFocusObjectiveZones = null; }
 
 		private unsafe ahm.ExactZFocusObjectiveZones* m_pnogcExactZFocusObjectiveZones;
 	}

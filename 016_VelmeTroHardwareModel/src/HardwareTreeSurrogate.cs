@@ -18,7 +18,7 @@ namespace VelmeTro.HardwareModel
 		{ m_pnogcHardwareTreeSurrogate = pnogcHardwareTreeSurrogate; }
 
 		public unsafe HardwareTreeSurrogate()
-		{ m_pnogcHardwareTreeSurrogate = (ahm.HardwareTreeSurrogate*)null; }
+		{ m_pnogcHardwareTreeSurrogate = null; }
 
 		private unsafe ahm.HardwareTreeSurrogate* m_pnogcHardwareTreeSurrogate;
 	}

@@ -22,7 +22,7 @@ namespace VelmeTro.HardwareModel
 		/// The parameterless form leaves the native pointer null, so nothing here is wrapped.
 		/// </summary>
 		public unsafe MicroscopeContrastingMethods()
-		{ m_pnogcMicroscopeContrastingMethods = (ahm.MicroscopeContrastingMethods*)null; }
+		{ m_pnogcMicroscopeContrastingMethods = null; }
 
 		private unsafe ahm.MicroscopeContrastingMethods* m_pnogcMicroscopeContrastingMethods;
 	}

@@ -18,7 +18,7 @@ namespace VelmeTro.HardwareModel
 		/// The parameterless form wraps nothing and leaves the native pointer null.
 		/// </summary>
 		public unsafe MicroscopeContrastingMethodsLookahead()
-		{ m_pnogcMicroscopeContrastingMethodsLookahead = (ahm.MicroscopeContrastingMethodsLookahead*)null; }
+		{ m_pnogcMicroscopeContrastingMethodsLookahead = null; }
 
 		private unsafe ahm.MicroscopeContrastingMethodsLookahead* m_pnogcMicroscopeContrastingMethodsLookahead;
 	}

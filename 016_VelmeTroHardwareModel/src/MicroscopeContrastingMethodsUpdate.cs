@@ -15,7 +15,7 @@ namespace VelmeTro.HardwareModel
 		{ m_pnogcMicroscopeContrastingMethodsUpdate = pnogcMicroscopeContrastingMethodsUpdate; }
 
 		public unsafe MicroscopeContrastingMethodsUpdate()
-		{ m_pnogcMicroscopeContrastingMethodsUpdate = (ahm.MicroscopeContrastingMethodsUpdate*)null; }
+		{ m_pnogcMicroscopeContrastingMethodsUpdate = null; }
 
 		private unsafe ahm.MicroscopeContrastingMethodsUpdate* m_pnogcMicroscopeContrastingMethodsUpdate;
 	}

@@ -18,7 +18,7 @@ namespace VelmeTro.HardwareModel
 		{ m_pnogcMicroscopeDVMAutofocus = pnogcMicroscopeDVMAutofocus; }
 
 		public unsafe MicroscopeDVMAutofocus()
-		{ m_pnogcMicroscopeDVMAutofocus = (ahm.MicroscopeDVMAutofocus*)null; }
+		{ m_pnogcMicroscopeDVMAutofocus = null; }
 
 		private unsafe ahm.MicroscopeDVMAutofocus* m_pnogcMicroscopeDVMAutofocus;
 	}

@@ -18,7 +18,7 @@ namespace VelmeTro.HardwareModel
 		{ m_pnogcMicroscopeFilesObjectives = pnogcMicroscopeFilesObjectives; }
 
 		public unsafe MicroscopeFilesObjectives()
-		{ m_pnogcMicroscopeFilesObjectives = (ahm.MicroscopeFilesObjectives*)null; }
+		{ m_pnogcMicroscopeFilesObjectives = null; }
 
 		private unsafe ahm.MicroscopeFilesObjectives* m_pnogcMicroscopeFilesObjectives;
 	}

@@ -18,7 +18,7 @@ namespace VelmeTro.HardwareModel
 		{ m_pnogcMicroscopeReflection = pnogcMicroscopeReflection; }
 
 		public unsafe MicroscopeReflection()
-		{ m_pnogcMicroscopeReflection = (ahm.MicroscopeReflection*)null; }
+		{ m_pnogcMicroscopeReflection = null; }
 
 		private unsafe ahm.MicroscopeReflection* m_pnogcMicroscopeReflection;
 	}

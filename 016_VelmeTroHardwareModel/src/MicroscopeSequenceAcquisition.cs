@@ -16,7 +16,7 @@ namespace VelmeTro.HardwareModel
 		{ m_pnogcMicroscopeSceneSequence = pnogcMicroscopeSceneSequence; }
 
 		public unsafe MicroscopeSceneSequence()
-		{ m_pnogcMicroscopeSceneSequence = (ahm.MicroscopeSceneSequence*)null; }
+		{ m_pnogcMicroscopeSceneSequence = null; }
 
 		private unsafe ahm.MicroscopeSceneSequence* m_pnogcMicroscopeSceneSequence;
 	}
@@ -31,7 +31,7 @@ namespace VelmeTro.HardwareModel
 		{ m_pnogcMicroscopeSequencerTimestamps = pnogcMicroscopeSequencerTimestamps; }
 
 		public unsafe MicroscopeSequencerTimestamps()
-		{ m_pnogcMicroscopeSequencerTimestamps = (ahm.MicroscopeSequencerTimestamps*)null; }
+		{ m_pnogcMicroscopeSequencerTimestamps = null; }
 
 		private unsafe ahm.MicroscopeSequencerTimestamps* m_pnogcMicroscopeSequencerTimestamps;
 	}

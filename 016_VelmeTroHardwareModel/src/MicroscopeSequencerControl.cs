@@ -12,7 +12,7 @@ namespace VelmeTro.HardwareModel
 		{ m_pnogcMicroscopeSequencerControl = pnogcMicroscopeSequencerControl; }
 
 		public unsafe MicroscopeSequencerControl()
-		{ m_pnogcMicroscopeSequencerControl = (ahm.MicroscopeSequencerControl*)null; }
+		{ m_pnogcMicroscopeSequencerControl = null; }
 
 		private unsafe ahm.MicroscopeSequencerControl* m_pnogcMicroscopeSequencerControl;
 		/// <summary>

@@ -14,7 +14,7 @@ namespace VelmeTro.HardwareModel
 		{ m_pnogcShearingEntry = pnogcShearingEntry; }
 
 		public unsafe ShearingEntry()
-		{ m_pnogcShearingEntry = (ahm.ShearingEntry*)null; }
+		{ m_pnogcShearingEntry = null; }
 
 		private unsafe ahm.ShearingEntry* m_pnogcShearingEntry;
 	}
@@ -26,7 +26,7 @@ namespace VelmeTro.HardwareModel
 		{ m_pnogcShearingTable = pnogcShearingTable; }
 
 		public unsafe ShearingTable()
-		{ m_pnogcShearingTable = (ahm.ShearingTable*)null; }
+		{ m_pnogcShearingTable = null; }
 
 		/// <summary>
 		/// Returns the raw native table pointer to code inside this assembly; it may be null.
@@ -47,7 +47,7 @@ namespace VelmeTro.HardwareModel
 		{ m_pnogcMicroscopeShearing = pnogcMicroscopeShearing; }
 
 		public unsafe MicroscopeShearing()
-		{ m_pnogcMicroscopeShearing = (ahm.MicroscopeShearing*)null; }
+		{ m_pnogcMicroscopeShearing = null; }
 
 		private unsafe ahm.MicroscopeShearing* m_pnogcMicroscopeShearing;
 	}

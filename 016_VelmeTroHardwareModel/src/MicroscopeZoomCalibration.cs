@@ -19,7 +19,7 @@ namespace VelmeTro.HardwareModel
 		{ m_pnogcMicroscopeZoomCalibration = pnogcMicroscopeZoomCalibration; }
 
 		public unsafe MicroscopeZoomCalibration()
-		{ m_pnogcMicroscopeZoomCalibration = (ahm.MicroscopeZoomCalibration*)null; }
+		{ m_pnogcMicroscopeZoomCalibration = null; }
 
 		private unsafe ahm.MicroscopeZoomCalibration* m_pnogcMicroscopeZoomCalibration;
 	}

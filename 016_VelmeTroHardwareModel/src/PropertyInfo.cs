@@ -83,7 +83,7 @@ namespace VelmeTro.HardwareModel
 
 		public PropertyValue GetOption(int index)
 		{
-			return (PropertyValue)null;
+			return null;
 		}
 
 		public void SetCurrentOption(int index)
