@@ -91,8 +91,7 @@ namespace VelmeTro.HardwareModel
 		{
 			get
 			{
-				Int32 retVal = __wrapped();
-				return retVal;
+				return __wrapped();
 			}
 		} 
 		/// <summary>
@@ -134,21 +133,18 @@ namespace VelmeTro.HardwareModel
 			{
 				bFlag = 0;
 			}
-			bool retVal = bFlag != 0;
-			return retVal;
+			return bFlag != 0;
 		}
 		internal static unsafe PropertyValue __WrapFactory(ahm.PropertyValue * pnogcPropertyValue)
 		{
 			// The non-clone factory. It passes false as the flag, so the WrappedPropertyValue
 			// variant is used.
-			PropertyValue pVal = PropertyValue.__WrapFactory(pnogcPropertyValue, false);
-			return pVal;
+			return PropertyValue.__WrapFactory(pnogcPropertyValue, false);
 		}
 		internal static unsafe PropertyValue __WrapFactoryClone(ahm.PropertyValue * pnogcPropertyValue)
 		{
 			// The clone factory passes true, which makes the wrapper WrappedPropertyValueClone.
-			PropertyValue pVal = PropertyValue.__WrapFactory(pnogcPropertyValue, true);
-			return pVal;
+			return PropertyValue.__WrapFactory(pnogcPropertyValue, true);
 		}
 		private protected IWrappedPropertyValue m_pPropertyValue;
 	}

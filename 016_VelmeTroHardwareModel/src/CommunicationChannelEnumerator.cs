@@ -20,8 +20,7 @@ namespace VelmeTro.HardwareModel
 		/// </summary>
 		public string[] EnumerateChannels()
 		{
-			string[] sa = EnumerateChannels(0);
-			return sa;
+			return EnumerateChannels(0);
 		}
 
 		/// <summary>
@@ -29,8 +28,7 @@ namespace VelmeTro.HardwareModel
 		/// </summary>
 		public string[] EnumerateNotBusyChannels()
 		{
-			string[] sa = EnumerateChannels(1);
-			return sa;
+			return EnumerateChannels(1);
 		}
 
 		private unsafe IUniversalChannelEnumerator* m_pnogcUniversalChannelEnumerator;

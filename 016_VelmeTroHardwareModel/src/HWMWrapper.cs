@@ -156,8 +156,7 @@ namespace VelmeTro.HardwareModel
 		{
 			get 
 			{
-				IntPtr retVal = new System.IntPtr(m_pnogcUnit);
-				return retVal;
+				return new System.IntPtr(m_pnogcUnit);
 			}
 		}
 		internal unsafe ahm.Unit * __wrapped()
@@ -284,8 +283,7 @@ namespace VelmeTro.HardwareModel
 		{
 			get 
 			{
-				IntPtr retVal = new System.IntPtr(m_pnogcHardwareModel);
-				return retVal;
+				return new System.IntPtr(m_pnogcHardwareModel);
 			}
 		}
 		private unsafe ahm.HardwareModel * m_pnogcHardwareModel;
@@ -1008,26 +1006,22 @@ namespace VelmeTro.HardwareModel
 			{
 				// Both result overloads forward to TypeConversion2 so that all string conversions
 				// go through one place.
-				string retval = TypeConversion2.GetSystemString(pnogcResult);
-				return retval;
+				return TypeConversion2.GetSystemString(pnogcResult);
 			}
 			public static unsafe string GetSystemString(ahm.StringResult* pnogcStringResult)
 			{
-				string retval = TypeConversion2.GetSystemString(pnogcStringResult);
-				return retval;
+				return TypeConversion2.GetSystemString(pnogcStringResult);
 			}
 			// toolbox function of C++: assume a null terminated string is stored in a CppUnicodeString
 			// for adapting C++ strings: we need a method, which converts a std::wstring to a System::String^
 			public static unsafe string GetSystemString(char* wsz)
 			{
-				string retval = TypeConversion2.GetSystemString(wsz);
-				return retval;
+				return TypeConversion2.GetSystemString(wsz);
 			}
 			// toolbox function of C++: assume a null terminated string is stored in a CppASCIIString
 			public static unsafe string GetSystemString(sbyte* sz)
 			{
-				string retval = TypeConversion2.GetSystemString(sz);
-				return retval;
+				return TypeConversion2.GetSystemString(sz);
 			}
 			public static unsafe sbyte * GetString(string sysstr)
 			{

@@ -46,8 +46,7 @@ namespace VelmeTro.HardwareModel.ImageSource
         public VelmeTro.Imaging.IImage GrabImage()
         {
             // A null argument selects the default grab behaviour of the overload.
-            VelmeTro.Imaging.IImage pimgImage = GrabImage(null);
-            return pimgImage;
+            return GrabImage(null);
         }
 
 		#region Properties
@@ -58,7 +57,7 @@ namespace VelmeTro.HardwareModel.ImageSource
 		{
 			// Support is worked out from the version given at construction, not by asking the
 			// device.
-			get { bool ret = (m_interfaceVersion >= AcquisitionCallbacksMinInterfaceVersion); return ret; }
+			get { return m_interfaceVersion >= AcquisitionCallbacksMinInterfaceVersion; }
 		}
 		/// <summary>
 		/// Returns true if a ImageReadoutCallback is supported for this ImageGrabber, false otherwise.
@@ -66,7 +65,7 @@ namespace VelmeTro.HardwareModel.ImageSource
 		/// </summary>
 		public bool IsReadoutCallbackSupported
 		{
-			get { bool ret = (m_interfaceVersion >= ReadoutCallbackMinInterfaceVersion); return ret; }
+			get { return m_interfaceVersion >= ReadoutCallbackMinInterfaceVersion; }
 		}
 		#endregion
 	}

@@ -67,8 +67,7 @@ namespace VelmeTro.HardwareModel.ImageSource
 		{
 			// Exposes the raw native pointer; the caller must not use it after the native object
 			// is gone.
-			IntPtr ipnogcPerformanceLogging = new IntPtr(m_pnogcPerformanceLogging);
-			return ipnogcPerformanceLogging;
+			return new IntPtr(m_pnogcPerformanceLogging);
 		}
 	}
 

@@ -38,8 +38,7 @@ namespace VelmeTro.HardwareModel.Extensions
 		{
 			// Inclusive range, so every id from 8192 to 8206 is accepted, including 8200 for the
 			// acquire UI, which is declared last in IID.
-			bool supportIId = (iid >= this.MinIId) && (iid <= this.MaxIId);
-			return supportIId;
+			return (iid >= this.MinIId) && (iid <= this.MaxIId);
 		}
 		/// <summary>
 		/// Unified name of this extension.
