@@ -38,8 +38,5 @@ namespace VelmeTro.HardwareModel
 	{
 		AFMODE_FLAG_SEEK_LOCAL = 2,
 		AFMODE_FLAG_START_GLOBAL = 1,
-		// the names the framework's hardware autofocus (part 015) uses
-		AM_ONLY_LOCAL = AFMODE_FLAG_SEEK_LOCAL,
-		AM_ONLY_GLOBAL = AFMODE_FLAG_START_GLOBAL,
 	}
 }
