@@ -13,15 +13,14 @@ namespace VelmeTro.HardwareModel
 		{ m_pnogcUniversalChannelEnumerator = pnogcUniversalChannelEnumerator; }
 
 		public unsafe CommunicationChannelEnumerator()
-		{ m_pnogcUniversalChannelEnumerator = (IUniversalChannelEnumerator*)null; }
+		{ m_pnogcUniversalChannelEnumerator = null; }
 
 		/// <summary>
 		/// Passing 0 to the overload enumerates all channels.
 		/// </summary>
 		public string[] EnumerateChannels()
 		{
-			string[] sa = EnumerateChannels(0);
-			return sa;
+			return EnumerateChannels(0);
 		}
 
 		/// <summary>
@@ -29,8 +28,7 @@ namespace VelmeTro.HardwareModel
 		/// </summary>
 		public string[] EnumerateNotBusyChannels()
 		{
-			string[] sa = EnumerateChannels(1);
-			return sa;
+			return EnumerateChannels(1);
 		}
 
 		private unsafe IUniversalChannelEnumerator* m_pnogcUniversalChannelEnumerator;

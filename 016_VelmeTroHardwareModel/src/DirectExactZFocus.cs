@@ -22,7 +22,7 @@ namespace VelmeTro.HardwareModel
 		/// </summary>
 		public unsafe DirectExactZFocus()
 		{
-			m_pnogcDirectExactZFocus = (ahm.DirectExactZFocus*)null;
+			m_pnogcDirectExactZFocus = null;
 			m_nVersion = 1;
 		}
 
@@ -38,8 +38,5 @@ namespace VelmeTro.HardwareModel
 	{
 		AFMODE_FLAG_SEEK_LOCAL = 2,
 		AFMODE_FLAG_START_GLOBAL = 1,
-		// the names the framework's hardware autofocus (part 015) uses
-		AM_ONLY_LOCAL = AFMODE_FLAG_SEEK_LOCAL,
-		AM_ONLY_GLOBAL = AFMODE_FLAG_START_GLOBAL,
 	}
 }
