@@ -41,7 +41,7 @@ namespace VelmeTro.Framework
         //"shell"
         const string _shellKeyName = "shell";
         const string _exeExtensionName = ".exe";
-        const string _rundll32ExcutableName = "rundll32.exe";
+        const string _rundll32ExecutableName = "rundll32.exe";
         const string _shelldll32DllName = "shell32.dll";
         #endregion
 
@@ -56,7 +56,7 @@ namespace VelmeTro.Framework
             // The file path is passed without quotes, so a path containing spaces reaches
             // OpenAs_RunDLL as separate words.
             string args = string.Format(" {0}, OpenAs_RunDLL {1}", Path.Combine(system, _shelldll32DllName), file);
-            Process.Start(new ProcessStartInfo(Path.Combine(system, _rundll32ExcutableName), args));
+            Process.Start(new ProcessStartInfo(Path.Combine(system, _rundll32ExecutableName), args));
         }
 
         /// <summary>
@@ -211,7 +211,7 @@ namespace VelmeTro.Framework
             {
                 // For a rundll32 command, the arguments are the registered command minus the
                 // executable name, with %1 swapped for the file path.
-                string dllCommand = command.Substring(command.IndexOf(_rundll32ExcutableName, StringComparison.Ordinal) + _rundll32ExcutableName.Length).TrimStart('"');
+                string dllCommand = command.Substring(command.IndexOf(_rundll32ExecutableName, StringComparison.Ordinal) + _rundll32ExecutableName.Length).TrimStart('"');
                 programPath = dllEXEPath;
                 file = dllCommand.Replace("%1", file);
             }
@@ -546,7 +546,7 @@ namespace VelmeTro.Framework
                 if (index > 0)
                 {
                     programPath = programPath.Substring(0, Math.Min(index + _exeExtensionName.Length, programPath.Length));
-                    programPath = programPath.Replace(_rundll32ExcutableName, "");
+                    programPath = programPath.Replace(_rundll32ExecutableName, "");
                     // Short 8.3 names are expanded; if expansion fails and returns empty, the
                     // trimmed path is used as is.
                     string longPath = GetLongFilePathName(programPath);
@@ -564,10 +564,10 @@ namespace VelmeTro.Framework
         {
             // Matching is case-sensitive, so "RUNDLL32.EXE" is not recognised as a rundll32
             // command.
-            if (openCommand.Contains(_rundll32ExcutableName))
+            if (openCommand.Contains(_rundll32ExecutableName))
             {
                 string system = Environment.GetFolderPath(Environment.SpecialFolder.System);
-                return Path.Combine(system, _rundll32ExcutableName);
+                return Path.Combine(system, _rundll32ExecutableName);
             }
             return string.Empty;
         }
