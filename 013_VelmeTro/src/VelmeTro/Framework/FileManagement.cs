@@ -364,12 +364,12 @@ namespace VelmeTro.Framework
             // A null or empty extension yields an empty list without touching the registry.
             if (!string.IsNullOrEmpty(fileExtension))
             {
-                RegistryKey systenDefaultKey = GetSystemDefaultFileAssociationKey(fileExtension);
+                RegistryKey systemDefaultKey = GetSystemDefaultFileAssociationKey(fileExtension);
                 // The user and class keys are read only when a SystemFileAssociations key exists
                 // for the content type; otherwise the list stays empty.
-                if (systenDefaultKey != null)
+                if (systemDefaultKey != null)
                 {
-                    ApplicationNamesFromKey(applicationNames, systenDefaultKey);
+                    ApplicationNamesFromKey(applicationNames, systemDefaultKey);
 
                     // Names from the three sources are appended in order with no removal of
                     // duplicates.
