@@ -673,13 +673,13 @@ namespace VelmeTro.Framework
                 theForm.SequenceModeChanged += theForm_SequenceModeChanged;
 
                 // restore next sequence
-                string previouSequence = _framework.UserManager.GetUserPreference("LastSequence", _resourceManager.GetString("Sequence.DisplayName"), null)
+                string previousSequence = _framework.UserManager.GetUserPreference("LastSequence", _resourceManager.GetString("Sequence.DisplayName"), null)
                                          as string;
                 // Only the first mode whose display name matches is restored. If none matches, the
                 // form keeps its current mode.
                 foreach(SequenceMode mode in _sequenceModes.Values)
                 {
-                    if (mode.Sequence.DisplayName == previouSequence)
+                    if (mode.Sequence.DisplayName == previousSequence)
                     {
                         theForm.SetSequenceMode(mode);
                         _previousActiveTabPage = (SequenceManager as SequenceManager).ActivateSequenceTab(ActiveWorkflowItem);
