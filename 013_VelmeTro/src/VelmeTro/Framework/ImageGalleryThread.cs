@@ -75,7 +75,7 @@ namespace VelmeTro.Framework
         /// </summary>
         volatile int m_syncKey = 0;
         string m_rootFileSearchPath;
-        bool m_recurseiveFileSearch;
+        bool m_recursiveFileSearch;
         const int PAUSE_TIME = 10;
 
         StopWatch searchTime = new StopWatch("Gallery");
@@ -148,7 +148,7 @@ namespace VelmeTro.Framework
             using (TimedLock.Lock(m_searchLock))
             {
                 m_rootFileSearchPath = root;
-                m_recurseiveFileSearch = recursive;
+                m_recursiveFileSearch = recursive;
             }
 
             // Fire a search event
@@ -269,7 +269,7 @@ namespace VelmeTro.Framework
                     using (TimedLock.Lock(m_searchLock))
                     {
                         rootFile = m_rootFileSearchPath;
-                        includeSubdirs = m_recurseiveFileSearch;
+                        includeSubdirs = m_recursiveFileSearch;
                     }
 
                     // Null until AddImagesFromFolder has stored a path.
