@@ -481,7 +481,7 @@ namespace VelmeTro.GUI
 
 			Rectangle r = new Rectangle((int)rectf.X, (int)rectf.Y, (int)rectf.Width, (int)rectf.Height);
 			Rectangle AreaImageDescription = new Rectangle(r.X  + Padding, r.Y, r.Width-Padding, r.Height);
-			int AvaibleWidth = AreaImageDescription.Width - (MinSpaceLeft * 2);
+			int AvailableWidth = AreaImageDescription.Width - (MinSpaceLeft * 2);
 			SolidBrush textBrush = new SolidBrush(LMSc.GetWhite());
 			StringFormat sf = new StringFormat();
 
@@ -509,8 +509,8 @@ namespace VelmeTro.GUI
 
 				// Text wider than the available width is shortened to fit, because NoWrap is set
 				// and it would otherwise run past the strip.
-				if(StringSize.Width > AvaibleWidth)
-					szDescription = StringHelpers.TruncateString(szDescription, AvaibleWidth, g, this.Font);
+				if(StringSize.Width > AvailableWidth)
+					szDescription = StringHelpers.TruncateString(szDescription, AvailableWidth, g, this.Font);
 			}
 
 			g.DrawString(szDescription,this.Font, textBrush, AreaImageDescription, sf);
