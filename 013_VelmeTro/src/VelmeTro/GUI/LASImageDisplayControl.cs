@@ -21,7 +21,7 @@ namespace VelmeTro.GUI
 		protected Rectangle					ResizeRect;
 		
 		protected Rectangle					ToolBarRectRight;
-		protected Rectangle					ImageSilderRect;
+		protected Rectangle					ImageSliderRect;
 
 		protected Rectangle					ViewerControlRect;
 				
@@ -362,7 +362,7 @@ namespace VelmeTro.GUI
 		
         /// <summary>
         /// Creates the window frame. Its centre is moved
-        /// right so that it touches ImageSilderRect.
+        /// right so that it touches ImageSliderRect.
         /// </summary>
 		private void CreateWindowRegion()
 		{
@@ -430,7 +430,7 @@ namespace VelmeTro.GUI
 											 ViewerControlRect.Top + 35,
 											 ImageSliderWidth,
 											 ViewerControlRect.Height - 40);	
-			ImageSilderRect = new Rectangle(
+			ImageSliderRect = new Rectangle(
 				boundary + 10,
 				aRect.Bottom- 25,
 				aRect.Width - boundary -20,
