@@ -370,7 +370,7 @@ namespace VelmeTro.Framework
         string DisplayedImageFilename { get; }
         void ShowImage(string fileName, UserErrorMessageOption option);
         void ShowImage(string fileName, bool canChangeState);
-        void ShowImage(Leadtools.RasterImage image, string assoicatedFileName);
+        void ShowImage(Leadtools.RasterImage image, string associatedFileName);
         bool IsStillImageDisplayed { get; }
         Leadtools.RasterImage GetCurrentStillImage();
         Size GetCurrentStillImageSize();

@@ -531,7 +531,7 @@ namespace VelmeTro.Framework
             ShowImage(fileName, false, canChangeState);
         }
 
-        public void ShowImage(RasterImage image, string assoicatedFileName)
+        public void ShowImage(RasterImage image, string associatedFileName)
         {
             if (image == null)
             {
@@ -552,7 +552,7 @@ namespace VelmeTro.Framework
             // The load can leave large image buffers behind, and this forces them to be collected.
             GC.Collect();
 
-            DisplayedImageFilename = assoicatedFileName;
+            DisplayedImageFilename = associatedFileName;
             OnLoadedStillImage(EventArgs.Empty);
         }
 
