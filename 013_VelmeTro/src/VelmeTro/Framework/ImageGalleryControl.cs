@@ -1605,14 +1605,14 @@ namespace VelmeTro.Framework
         /// <summary>
         /// Selects (or deselects) all of the thumbnail controls.
         /// </summary>
-        /// <param name="isSeleted">
-        /// The is Seleted.
+        /// <param name="isSelected">
+        /// The is Selected.
         /// </param>
-        private void SelectAllThumbnailControls(bool isSeleted)
+        private void SelectAllThumbnailControls(bool isSelected)
         {
             foreach (RALVONOThumbnail thumbnail in Thumbnails)
             {
-                MakeThumbnailSelected(thumbnail, isSeleted);
+                MakeThumbnailSelected(thumbnail, isSelected);
             }
 
             RaiseOnThumbnailSelected(SelectedThumbnails.Count);
