@@ -17,9 +17,9 @@ namespace VelmeTro.Framework
     {
         private Font _font;
         private Color _color;
-        private String _leftTextDefintion;
-        private String _centreTextDefintion;
-        private String _rightTextDefintion;
+        private String _leftTextDefinition;
+        private String _centreTextDefinition;
+        private String _rightTextDefinition;
         private IUserManager _userManager;
 
         protected String _prefix;
@@ -49,20 +49,20 @@ namespace VelmeTro.Framework
 
         public String LeftTextDefinition
         {
-            set { _leftTextDefintion = value; }
-            get { return _leftTextDefintion; }
+            set { _leftTextDefinition = value; }
+            get { return _leftTextDefinition; }
         }
 
         public String RightTextDefinition
         {
-            set { _rightTextDefintion = value; }
-            get { return _rightTextDefintion; }
+            set { _rightTextDefinition = value; }
+            get { return _rightTextDefinition; }
         }
 
         public String CentreTextDefinition
         {
-            set { _centreTextDefintion = value; }
-            get { return _centreTextDefintion; }
+            set { _centreTextDefinition = value; }
+            get { return _centreTextDefinition; }
         }
 
         public String FontDescription
@@ -119,9 +119,9 @@ namespace VelmeTro.Framework
             this._font = new Font(fontName, fontSize, fontStyle);
             // Colour is kept as a packed ARGB int, so black is -16777216 (0xFF000000).
             this._color = Color.FromArgb((int)_userManager.GetUserPreference(_prefix + "fontColour", Color.Black.ToArgb(), null));
-            this._leftTextDefintion = (String)_userManager.GetUserPreference(_prefix + "leftTextDefinition", String.Empty, null);
-            this._centreTextDefintion = (String)_userManager.GetUserPreference(_prefix + "centreTextDefinition", String.Empty, null);
-            this._rightTextDefintion = (String)_userManager.GetUserPreference(_prefix + "rightTextDefinition", String.Empty, null);
+            this._leftTextDefinition = (String)_userManager.GetUserPreference(_prefix + "leftTextDefinition", String.Empty, null);
+            this._centreTextDefinition = (String)_userManager.GetUserPreference(_prefix + "centreTextDefinition", String.Empty, null);
+            this._rightTextDefinition = (String)_userManager.GetUserPreference(_prefix + "rightTextDefinition", String.Empty, null);
         }
 
         public void StoreSettings()
@@ -132,9 +132,9 @@ namespace VelmeTro.Framework
             _userManager.SaveUserPreference(_prefix + "fontStyle", this._font.Style, null);
             _userManager.SaveUserPreference(_prefix + "fontSize", this._font.Size, null);
             _userManager.SaveUserPreference(_prefix + "fontColour", Convert.ToInt32(this._color.ToArgb()), null);
-            _userManager.SaveUserPreference(_prefix + "leftTextDefinition", this._leftTextDefintion, null);
-            _userManager.SaveUserPreference(_prefix + "centreTextDefinition", this._centreTextDefintion, null);
-            _userManager.SaveUserPreference(_prefix + "rightTextDefinition", this._rightTextDefintion, null);
+            _userManager.SaveUserPreference(_prefix + "leftTextDefinition", this._leftTextDefinition, null);
+            _userManager.SaveUserPreference(_prefix + "centreTextDefinition", this._centreTextDefinition, null);
+            _userManager.SaveUserPreference(_prefix + "rightTextDefinition", this._rightTextDefinition, null);
         }
     }
 
