@@ -48,7 +48,7 @@ namespace VelmeTro.Tests
             foreach (PluginInfo info in manager.GetPluginList())
                 if (info.Name == "PreferencesView") prefs = info;
             Assert.Null(prefs.Type);
-            prefs.GetTypeInfomation();
+            prefs.GetTypeInformation();
             Assert.Equal(typeof(PreferencesView), prefs.Type);
         }
     }

@@ -48,7 +48,7 @@ namespace VelmeTro.Framework
         /// Reloads the type from its assembly file, e.g. after the info was read back from the
         /// serialised plugin list.
         /// </summary>
-        public void GetTypeInfomation()
+        public void GetTypeInformation()
         {
             type = Assembly.LoadFrom(location).GetType(fullTypeName);
         }

@@ -499,7 +499,7 @@ namespace VelmeTro.Framework
                     {
                         if( pluginInfo.Type == null )
                         {
-                            pluginInfo.GetTypeInfomation();
+                            pluginInfo.GetTypeInformation();
                         }
                         Assembly plgin = Assembly.LoadFrom(pluginInfo.Location);
 
