@@ -120,8 +120,8 @@ using VelmeTro.Framework.Utilities;
 				{
 					try
 					{
-						char directorySeperator = Path.DirectorySeparatorChar;
-						string directorySeprators = directorySeperator.ToString();
+						char directorySeparator = Path.DirectorySeparatorChar;
+						string directorySeparators = directorySeparator.ToString();
 					
 						// The full value keeps its trailing separator. Only the displayed text is
 						// trimmed.
@@ -130,9 +130,9 @@ using VelmeTro.Framework.Utilities;
 						// character, remove it when appending the to the MRU list.
 						// This eliminates the appearance of duplciate paths being
 						// displayed to the users.
-						if(value.EndsWith(directorySeprators))
+						if(value.EndsWith(directorySeparators))
 						{
-							stringToTrim = value.Substring(0, value.LastIndexOf(directorySeprators));
+							stringToTrim = value.Substring(0, value.LastIndexOf(directorySeparators));
 						}
 						
 						// Must trim the new folder and add it to the top of the list
