@@ -463,8 +463,8 @@ namespace VelmeTro.Framework
             {
                 // The "-" text marks a separator line between the listed programs and Choose
                 // Program.
-                MenuCommand seperator = new MenuCommand("-");
-                openWithMenuItem.MenuCommands.Add(seperator);
+                MenuCommand separator = new MenuCommand("-");
+                openWithMenuItem.MenuCommands.Add(separator);
 
                 // Choose Program is added even when no image is selected; its handler then does
                 // nothing.
