@@ -119,7 +119,7 @@ namespace ConfData1
 				int cntIndex = 0;
 
 				cntIndex = m_alConfigs.Count;
-				cfg.ID = (int)cntIndex;
+				cfg.ID = cntIndex;
 				return m_alConfigs.Add (cfg);
 			}
 			public bool Replace (DataclassConfig cfg)
@@ -164,7 +164,7 @@ namespace ConfData1
 
 				cntConfigs = m_alConfigs.Count;
 				for (i = 0; i < cntConfigs; i++) {
-					((DataclassConfig)m_alConfigs[i]).ID = (int)i;
+					((DataclassConfig)m_alConfigs[i]).ID = i;
 				}// ~for
 			}// RenameAllIDs
 		}// Configs

@@ -112,7 +112,7 @@ namespace VelmeTro.Framework
             // and empty texts.
             string fontName = (String)_userManager.GetUserPreference(_prefix + "fontName", "Arial", null);
             float fontSize = (float)_userManager.GetUserPreference(_prefix + "fontSize", 11.0F, null);
-            int style = (int)0;
+            int style = 0;
             // The default is a boxed int. Unboxing it to FontStyle works because int is the enum's
             // underlying type.
             FontStyle fontStyle = (FontStyle)_userManager.GetUserPreference(_prefix + "fontStyle", style, null);

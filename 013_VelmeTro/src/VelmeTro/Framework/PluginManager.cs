@@ -599,7 +599,7 @@ namespace VelmeTro.Framework
             bool instanceFound = false;
             for (int i = 0; i < runningPlugins.Count; i++)
             {
-                RunningPlugin entry = (RunningPlugin) runningPlugins[i];
+                RunningPlugin entry = runningPlugins[i];
                 if (plugin == entry.Plugin)
                 {					
                     instanceFound = true;
@@ -637,7 +637,7 @@ namespace VelmeTro.Framework
 
             for (int i = 0; i < runningPlugins.Count; i++)
             {
-                RunningPlugin entry = (RunningPlugin) runningPlugins[i];
+                RunningPlugin entry = runningPlugins[i];
                 if (plugin.IsSameInstance(entry.Plugin))
                 {					
                     if (plugin.IsSameInstance(activeApplication))
@@ -703,7 +703,7 @@ namespace VelmeTro.Framework
 
             for (int i = 0; i < runningPlugins.Count; i++)
             {
-                RunningPlugin entry = (RunningPlugin) runningPlugins[i];
+                RunningPlugin entry = runningPlugins[i];
                 if (entry.Plugin.Name == name)
                 {
                     plugin = entry.Plugin;
