@@ -55,8 +55,7 @@ namespace VelmeTro.Framework
 				// control sits furthest right.
 				this.ralvonoPanelTabArea.Controls.SetChildIndex(ralvonoDivider, 0);
 
-				// This matches dividerWidth (5 pixels), but is written as a literal.
-				ralvonoDivider.Width = 5;
+				ralvonoDivider.Width = dividerWidth;
 				ralvonoDivider.Dock = System.Windows.Forms.DockStyle.Left;
 			this.ralvonoPanelTabArea.ResumeLayout();
 		}
