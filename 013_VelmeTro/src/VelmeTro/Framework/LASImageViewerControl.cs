@@ -1075,7 +1075,6 @@ namespace VelmeTro.Framework
                     _displayAnnotation = value;
                     OnDisplayAnnotationChanged();
                 }
-                _displayAnnotation = value;
             }
         }
 
