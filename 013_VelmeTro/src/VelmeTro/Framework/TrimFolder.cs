@@ -40,13 +40,13 @@ namespace VelmeTro.Framework
 
          // Leaves a 10-pixel margin inside the control's width.
          int deltaToMake = controlToFit.Width - 10;
-         string foo = folder;
+         string trimmed = folder;
          int index = 0;
          bool keepTrimming = true;
          IFormatProvider fmtProvider = CultureInfo.CurrentUICulture;
          using ( Graphics g = controlToFit.CreateGraphics() )
          {
-            SizeF size = g.MeasureString( foo, controlToFit.Font );
+            SizeF size = g.MeasureString( trimmed, controlToFit.Font );
 
             // Cut the text by backslashes until it fits.
             while ( size.Width > deltaToMake && keepTrimming != false )
@@ -57,18 +57,18 @@ namespace VelmeTro.Framework
                // still points at the kept separator, so the next search lands on the one after
                // "..". Each pass therefore replaces the next folder, e.g. "C:\a\b\c" becomes
                // "C:\..\b\c" and then "C:\..\..\c".
-               index = foo.IndexOf( backslash, index + 1 );
+               index = trimmed.IndexOf( backslash, index + 1 );
                if ( index > -1 )
                {
-                  int nextBackslash = foo.IndexOf( backslash, index + 1 );
+                  int nextBackslash = trimmed.IndexOf( backslash, index + 1 );
                   // The last name, the one after the final separator, is never replaced, so the
                   // result can still be wider than the control when the loop stops.
                   if ( nextBackslash > -1 )
                   {
                      // Replace the folder name between the two backslashes.
-                     string remainder = foo.Substring( nextBackslash );
-                     foo = string.Format( fmtProvider, "{0}..{1}", foo.Substring( 0, index + 1 ), remainder );
-                     size = g.MeasureString( foo, controlToFit.Font );
+                     string remainder = trimmed.Substring( nextBackslash );
+                     trimmed = string.Format( fmtProvider, "{0}..{1}", trimmed.Substring( 0, index + 1 ), remainder );
+                     size = g.MeasureString( trimmed, controlToFit.Font );
                   }
                   else
                   {
@@ -81,7 +81,7 @@ namespace VelmeTro.Framework
                }
             }
          }
-         return foo;
+         return trimmed;
       }
 
       #endregion
