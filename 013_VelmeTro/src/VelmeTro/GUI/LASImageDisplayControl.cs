@@ -21,7 +21,7 @@ namespace VelmeTro.GUI
 		protected Rectangle					ResizeRect;
 		
 		protected Rectangle					ToolBarRectRight;
-		protected Rectangle					ImageSilderRect;
+		protected Rectangle					ImageSliderRect;
 
 		protected Rectangle					ViewerControlRect;
 				
@@ -362,7 +362,7 @@ namespace VelmeTro.GUI
 		
         /// <summary>
         /// Creates the window frame. Its centre is moved
-        /// right so that it touches ImageSilderRect.
+        /// right so that it touches ImageSliderRect.
         /// </summary>
 		private void CreateWindowRegion()
 		{
@@ -430,7 +430,7 @@ namespace VelmeTro.GUI
 											 ViewerControlRect.Top + 35,
 											 ImageSliderWidth,
 											 ViewerControlRect.Height - 40);	
-			ImageSilderRect = new Rectangle(
+			ImageSliderRect = new Rectangle(
 				boundary + 10,
 				aRect.Bottom- 25,
 				aRect.Width - boundary -20,
@@ -481,7 +481,7 @@ namespace VelmeTro.GUI
 
 			Rectangle r = new Rectangle((int)rectf.X, (int)rectf.Y, (int)rectf.Width, (int)rectf.Height);
 			Rectangle AreaImageDescription = new Rectangle(r.X  + Padding, r.Y, r.Width-Padding, r.Height);
-			int AvaibleWidth = AreaImageDescription.Width - (MinSpaceLeft * 2);
+			int AvailableWidth = AreaImageDescription.Width - (MinSpaceLeft * 2);
 			SolidBrush textBrush = new SolidBrush(LMSc.GetWhite());
 			StringFormat sf = new StringFormat();
 
@@ -509,8 +509,8 @@ namespace VelmeTro.GUI
 
 				// Text wider than the available width is shortened to fit, because NoWrap is set
 				// and it would otherwise run past the strip.
-				if(StringSize.Width > AvaibleWidth)
-					szDescription = StringHelpers.TruncateString(szDescription, AvaibleWidth, g, this.Font);
+				if(StringSize.Width > AvailableWidth)
+					szDescription = StringHelpers.TruncateString(szDescription, AvailableWidth, g, this.Font);
 			}
 
 			g.DrawString(szDescription,this.Font, textBrush, AreaImageDescription, sf);
