@@ -250,7 +250,7 @@ namespace VelmeTro.Framework
         {
             // An IImageViewer replacement becomes the form's viewer itself and counts as visible.
             // Any other control is hosted in the viewer area, and the live viewer is paused first.
-            if (replacementControl is IImageViewer) // Allow IImageViewer useage LAS-6630
+            if (replacementControl is IImageViewer) // Allow IImageViewer useage
             {
                 this.theForm.ImageViewer = replacementControl;
                 this._isImageViewerVisible = true;
@@ -755,7 +755,7 @@ namespace VelmeTro.Framework
                     // the viewer goes back into the panel, and the earlier gallery state is
                     // restored.
                     _viewerForm.Controls.Remove(theForm.panelImageViewer);
-                    theForm.panelImageViewer.Dock = DockStyle.None; // LAS-3093
+                    theForm.panelImageViewer.Dock = DockStyle.None;
                     // re-add image viewer to panel
                     ImageViewer.ShowGallery = _galleryWasShown;
                     theForm.panelImageViewer.Controls.Add(theForm.ImageViewer);
@@ -1011,7 +1011,7 @@ namespace VelmeTro.Framework
                 ApplicationStarted = null;
             }
 
-            //LAS-2695 happens there, otherwise it will be overwritten in application
+            // Done here, otherwise it will be overwritten in application
             Capture.Enabled = ActiveTabPage != null && ActiveTabPage.IsAlrinorActionButtonSubscribedTo();
             Capture.Text = AlrinorActionButtonName;
         }
