@@ -372,7 +372,7 @@ namespace VelmeTro.Framework
 			PopulateImageFormatOptionsList();
 		}
 
-		private void configurations_SelectionChangeComitted(object sender, EventArgs e)
+		private void configurations_SelectionChangeCommitted(object sender, EventArgs e)
 		{
 			if (_updateFromCamera)
 			{
@@ -968,7 +968,7 @@ namespace VelmeTro.Framework
 				return;
 			}
 			HighSensitivityBinningCheckBox.CheckedChanged += highSensitivityBinningCheckBox_CheckedChanged;
-			Configurations.SelectionChangeCommitted += configurations_SelectionChangeComitted;
+			Configurations.SelectionChangeCommitted += configurations_SelectionChangeCommitted;
 			ColourDepthComboBox.SelectedIndexChanged += colourDepthComboBox_SelectedIndexChanged;
 			LiveFormatComboBox.SelectedIndexChanged += LiveFormatComboBox_SelectedIndexChanged;
 			CameraComboBox.SelectedIndexChanged += cameraComboBox_SelectedIndexChanged;
@@ -1028,7 +1028,7 @@ namespace VelmeTro.Framework
 				return;
 			}
 			HighSensitivityBinningCheckBox.CheckedChanged -= highSensitivityBinningCheckBox_CheckedChanged;
-			Configurations.SelectionChangeCommitted -=configurations_SelectionChangeComitted;
+			Configurations.SelectionChangeCommitted -=configurations_SelectionChangeCommitted;
 			ColourDepthComboBox.SelectedIndexChanged -= colourDepthComboBox_SelectedIndexChanged;
 			LiveFormatComboBox.SelectedIndexChanged -= LiveFormatComboBox_SelectedIndexChanged;
 			CameraComboBox.SelectedIndexChanged -= cameraComboBox_SelectedIndexChanged;

@@ -460,7 +460,7 @@ namespace VelmeTro.Framework
 			}
 		}
 
-		private void shadingReferenceComboBox_SelectionChangeComitted(object sender, EventArgs e)
+		private void shadingReferenceComboBox_SelectionChangeCommitted(object sender, EventArgs e)
 		{
             bool bError = false;
 
@@ -646,7 +646,7 @@ namespace VelmeTro.Framework
             this._shadingReferenceComboBox.SelectedIndex = -1;
             this._shadingReferenceComboBox.SelectedIndexWithoutEvent = -1;
             this._shadingReferenceComboBox.SelectedItem = null;
-            this._shadingReferenceComboBox.SelectionChangeCommitted += new System.EventHandler(this.shadingReferenceComboBox_SelectionChangeComitted);
+            this._shadingReferenceComboBox.SelectionChangeCommitted += new System.EventHandler(this.shadingReferenceComboBox_SelectionChangeCommitted);
             // 
             // ShadingCorrectionCtrl
             // 

@@ -56,7 +56,7 @@ namespace VelmeTro.Tests
         static void Choose(RALVONOComboBox box, object item)
         {
             box.SelectedIndex = box.Items.IndexOf(item);
-            typeof(RALVONOComboBox).GetMethod("FireSelectionChangeComitted", Any).Invoke(box, null);
+            typeof(RALVONOComboBox).GetMethod("FireSelectionChangeCommitted", Any).Invoke(box, null);
         }
 
         /// <summary>The camera panel and the shading control as LAS EZ sets them up, over the simulated camera.</summary>

@@ -390,7 +390,7 @@ namespace VelmeTro.GUI
 			m_bDroppedDown = false;
 			Invalidate();
 			Update();
-			FireSelectionChangeComitted();
+			FireSelectionChangeCommitted();
 		}
 
 		/// <summary>
@@ -649,7 +649,7 @@ namespace VelmeTro.GUI
 							SelectedIndex += 1;
 							if (SelectedIndex != tmpIndex) 
 							{
-								FireSelectionChangeComitted();
+								FireSelectionChangeCommitted();
 							}
 						}
 						return true;
@@ -672,7 +672,7 @@ namespace VelmeTro.GUI
 							SelectedIndex -= 1;
 							if (SelectedIndex != tmpIndex) 
 							{
-								FireSelectionChangeComitted();
+								FireSelectionChangeCommitted();
 							}
 						}
 						return true;
@@ -891,7 +891,7 @@ namespace VelmeTro.GUI
 			}
 		}
 
-		private void FireSelectionChangeComitted() 
+		private void FireSelectionChangeCommitted() 
 		{
 			if (SelectionChangeCommitted != null) 
 			{

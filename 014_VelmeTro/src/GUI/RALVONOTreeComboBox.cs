@@ -365,7 +365,7 @@ namespace VelmeTro.GUI
 				textbox.Focus();
 				textbox.SelectAll();
 			}
-			FireSelectionChangeComitted();
+			FireSelectionChangeCommitted();
 		}
 		private void RALVONOComboBox_ForeColorChanged(object sender, EventArgs e)
 		{
@@ -805,7 +805,7 @@ namespace VelmeTro.GUI
 				this.SelectedNodeChanged(this, e1);
 			}
 		}
-		private void FireSelectionChangeComitted()
+		private void FireSelectionChangeCommitted()
 		{
 			if(SelectionChangeCommitted != null)
 			{

@@ -320,7 +320,7 @@ namespace VelmeTro.Framework
             this.defaultSaveFormat.SelectedIndex = -1;
             this.defaultSaveFormat.SelectedIndexWithoutEvent = -1;
             this.defaultSaveFormat.SelectedItem = null;
-            this.defaultSaveFormat.SelectionChangeCommitted += new System.EventHandler(this.defaultSaveFormat_SelectionChangeComitted);
+            this.defaultSaveFormat.SelectionChangeCommitted += new System.EventHandler(this.defaultSaveFormat_SelectionChangeCommitted);
             // 
             // formatLabel
             // 
@@ -580,8 +580,8 @@ namespace VelmeTro.Framework
         }
         #endregion
 
-        #region DefaultSaveFormat_SelectionChangeComitted
-        private void defaultSaveFormat_SelectionChangeComitted(object sender, System.EventArgs e)
+        #region DefaultSaveFormat_SelectionChangeCommitted
+        private void defaultSaveFormat_SelectionChangeCommitted(object sender, System.EventArgs e)
         {
             FillBitDepthOptions();
         }
