@@ -199,14 +199,13 @@ namespace VelmeTro.Framework
             formResized = false;
         }
 
+        /// <summary>
+        /// Releasing the mouse on the window frame raises no MouseUp on the form, so the end of a
+        /// resize announces the region as Form_MouseUp does.
+        /// </summary>
         private void Form_ResizeEnd(Object sender, EventArgs e)
         {
-            if (formResized)
-            {
-                PreviewRegion = ValidateRegion(CalculateRegion());
-                OnPreviewRegionChanged(this, EventArgs.Empty);
-            }
-            formResized = false;
+            Form_MouseUp(sender, null);
         }
 
         private void Form_Resize(Object sender, EventArgs e)
