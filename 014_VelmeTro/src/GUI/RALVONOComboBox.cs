@@ -891,6 +891,18 @@ namespace VelmeTro.GUI
 			}
 		}
 
+		/// <summary>
+		/// The DisplayMember property or field of the DataSource element at index when DataSource
+		/// is an IList, else of the item itself.
+		/// </summary>
+		private object GetDisplayMemberValue(int index, object item)
+		{
+			IList itemsTemp = this.DataSource as IList;
+			object source = itemsTemp != null ? itemsTemp[index] : item;
+			PropertyDescriptor prop = TypeDescriptor.GetProperties(source).Find(this.DisplayMember, true);
+			return prop != null ? prop.GetValue(source) : source.GetType().InvokeMember(this.DisplayMember, System.Reflection.BindingFlags.GetProperty | System.Reflection.BindingFlags.GetField, null, source, new object[0]);
+		}
+
 		private void FireSelectionChangeCommitted() 
 		{
 			if (SelectionChangeCommitted != null) 
@@ -958,11 +970,7 @@ namespace VelmeTro.GUI
 					} 
 					else if (this.DisplayMember != string.Empty) 
 					{
-						IList itemsTemp = this.DataSource as IList;
-						object source = itemsTemp != null ? itemsTemp[val] : item;
-						PropertyDescriptor prop = TypeDescriptor.GetProperties(source).Find(this.DisplayMember, true);
-						object member = prop != null ? prop.GetValue(source) : source.GetType().InvokeMember(this.DisplayMember, System.Reflection.BindingFlags.GetProperty | System.Reflection.BindingFlags.GetField, null, source, new object[0]);
-						s = member.ToString();
+						s = GetDisplayMemberValue(val, item).ToString();
 					} 
 					else 
 					{
@@ -1003,11 +1011,7 @@ namespace VelmeTro.GUI
 					} 
 					else if (this.DisplayMember != string.Empty) 
 					{
-						IList itemsTemp = this.DataSource as IList;
-						object source = itemsTemp != null ? itemsTemp[val] : item;
-						PropertyDescriptor prop = TypeDescriptor.GetProperties(source).Find(this.DisplayMember, true);
-						object member = prop != null ? prop.GetValue(source) : source.GetType().InvokeMember(this.DisplayMember, System.Reflection.BindingFlags.GetProperty | System.Reflection.BindingFlags.GetField, null, source, new object[0]);
-						s = member.ToString();
+						s = GetDisplayMemberValue(val, item).ToString();
 					} 
 					else 
 					{
