@@ -96,9 +96,7 @@ namespace VelmeTro.GUI
 			ToolBarBtn newButton = m_Buttons[index];
 
 			newButton.BtnSize = ButtonSize;
-			newButton.Click += new EventHandler(toolbarbtn_Click);
-			newButton.MouseDown += new MouseEventHandler(toolbarbtn_MouseDown);
-			newButton.MouseUp += new MouseEventHandler(toolbarbtn_MouseUp);
+			AttachButton(newButton);
 
 			CheckNewSize();
 			RecalculateButtons();	
@@ -111,12 +109,26 @@ namespace VelmeTro.GUI
 
 			this.Controls.Remove(newButton);
 
-			// Removing a freshly created delegate works because delegates compare equal by target
-			// and method. Handlers are detached before removal, while m_Buttons[index] still
-			// returns the button.
-			newButton.Click -= new EventHandler(toolbarbtn_Click);
-			newButton.MouseDown -= new MouseEventHandler(toolbarbtn_MouseDown);
-			newButton.MouseUp -= new MouseEventHandler(toolbarbtn_MouseUp);
+			// Handlers are detached before removal, while m_Buttons[index] still returns the button.
+			DetachButton(newButton);
+		}
+
+		private void AttachButton(ToolBarBtn button)
+		{
+			button.Click += new EventHandler(toolbarbtn_Click);
+			button.MouseDown += new MouseEventHandler(toolbarbtn_MouseDown);
+			button.MouseUp += new MouseEventHandler(toolbarbtn_MouseUp);
+		}
+
+		/// <summary>
+		/// Removing a freshly created delegate works because delegates compare equal by target
+		/// and method.
+		/// </summary>
+		private void DetachButton(ToolBarBtn button)
+		{
+			button.Click -= new EventHandler(toolbarbtn_Click);
+			button.MouseDown -= new MouseEventHandler(toolbarbtn_MouseDown);
+			button.MouseUp -= new MouseEventHandler(toolbarbtn_MouseUp);
 		}
 
 		protected void OnRemovedItem(int index, object sender)
@@ -133,9 +145,7 @@ namespace VelmeTro.GUI
 				ToolBarBtn oldButton = Controls[i] as ToolBarBtn;
 				if (oldButton != null)
 				{
-					oldButton.Click -= new EventHandler(toolbarbtn_Click);
-					oldButton.MouseDown -= new MouseEventHandler(toolbarbtn_MouseDown);
-					oldButton.MouseUp -= new MouseEventHandler(toolbarbtn_MouseUp);
+					DetachButton(oldButton);
 					Controls.RemoveAt(i);
 				}
 			}
@@ -787,12 +797,8 @@ namespace VelmeTro.GUI
 
 				foreach (ToolBarBtn button in m_Buttons)
 				{
-					button.Click -= new EventHandler(toolbarbtn_Click);
-					button.MouseDown -= new MouseEventHandler(toolbarbtn_MouseDown);
-					button.MouseUp -= new MouseEventHandler(toolbarbtn_MouseUp);
-					button.Click += new EventHandler(toolbarbtn_Click);
-					button.MouseDown += new MouseEventHandler(toolbarbtn_MouseDown);
-					button.MouseUp += new MouseEventHandler(toolbarbtn_MouseUp);
+					DetachButton(button);
+					AttachButton(button);
 				}
 
 				CheckNewSize();
