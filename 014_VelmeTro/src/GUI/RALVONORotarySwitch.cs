@@ -162,11 +162,8 @@ namespace VelmeTro.GUI
 			{
 				if(k == index) continue;
 				RotaryItem other = m_Items[k];
-				double fAngle = (360*j)/remaining;
-				fAngle = (fAngle*Math.PI) / 180;
-				int px = rIconCircle.X + rIconCircle.Width/2 + (int)(Math.Cos(fAngle)*(rIconCircle.Width/2));
-				int py = rIconCircle.Y + rIconCircle.Height/2 + (int)(Math.Sin(fAngle)*(rIconCircle.Height/2));
-				other.Location = new Point(px - other.Width/2, py - other.Height/2);
+				Point pos = getIconPosition(j, remaining);
+				other.Location = new Point(pos.X - other.Width/2, pos.Y - other.Height/2);
 				j++;
 			}
 			Invalidate();
@@ -448,10 +445,18 @@ namespace VelmeTro.GUI
 
 		private Point getIconPosition(int index)
 		{
+			return getIconPosition(index, RotaryItems.Count);
+		}
+
+		/// <summary>
+		/// The position of icon index when count icons share the circle.
+		/// </summary>
+		private Point getIconPosition(int index, int count)
+		{
 			// The degree value is computed in integer arithmetic before becoming a double. With 7
 			// items, index 1 sits at 51 degrees, not 51.43. Callers only reach this with at least
 			// one item.
-			double fAngle = (360*index)/RotaryItems.Count;
+			double fAngle = (360*index)/count;
 			fAngle = (fAngle*Math.PI) / 180;  
 			Point _p = new Point();
 			_p.X = rIconCircle.X + rIconCircle.Width/2 + (int)(Math.Cos(fAngle)*(rIconCircle.Width/2));
