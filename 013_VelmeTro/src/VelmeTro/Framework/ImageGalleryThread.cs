@@ -382,20 +382,18 @@ namespace VelmeTro.Framework
 
         SyncedFiles DequeueFiles()
         {
-            // Sync -1 never equals a live key, and Files is empty, so the caller sees
-            // end-of-queue.
-            SyncedFiles files = new SyncedFiles(-1);
-
             using (TimedLock.Lock(m_fileQueueLock))
             {
                 while (m_fileQueue.Count > 0)
                 {
-                    files = m_fileQueue.Dequeue();
+                    SyncedFiles files = m_fileQueue.Dequeue();
                     if (files.Sync == SyncKey)
                         return files;
                 }
             }
 
+            // Sync -1 never equals a live key, and Files is empty, so the caller sees
+            // end-of-queue.
             return new SyncedFiles(-1);
         }
 
