@@ -5674,15 +5674,15 @@ namespace VelmeTro.Framework
         {
             string filename = this.GetConfigFilename(configName);
 
-            // The existing file is deleted before saving, so a failed save leaves no file and the
-            // next LoadOrCreateLastUsedConfig creates a new one.
-            if (File.Exists(filename) && this._configurationHelper != null && this._imageSourceUnit != null)
-            {
-                File.Delete(filename);
-            }
-
             if (this._configurationHelper != null && this._imageSourceUnit != null)
             {
+                // The existing file is deleted before saving, so a failed save leaves no file and the
+                // next LoadOrCreateLastUsedConfig creates a new one.
+                if (File.Exists(filename))
+                {
+                    File.Delete(filename);
+                }
+
                 try
                 {
                     // Only the active image source unit is written; errors are logged, and
