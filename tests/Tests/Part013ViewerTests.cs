@@ -1,9 +1,7 @@
-using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Reflection;
-using System.Threading;
 using System.Windows.Forms;
 using Leadtools;
 using VelmeTro.Framework;
@@ -62,8 +60,7 @@ namespace VelmeTro.Tests
                 try
                 {
                     gallery.AddFilesFromList(new List<string> { Path.Combine(folder, "gone.png"), image });
-                    for (DateTime until = DateTime.Now.AddSeconds(20); gallery.Thumbnails.Count < 1 && DateTime.Now < until; Thread.Sleep(20))
-                        Application.DoEvents();
+                    Part014GalleryTests.WaitFor(() => gallery.Thumbnails.Count >= 1);
                     Assert.Equal(1, gallery.Thumbnails.Count);
                 }
                 finally { gallery.Destroy(); }

@@ -74,7 +74,7 @@ namespace VelmeTro.Tests
             }
         }
 
-        static void WaitFor(Func<bool> condition)
+        internal static void WaitFor(Func<bool> condition)
         {
             for (DateTime until = DateTime.Now.AddSeconds(20); !condition() && DateTime.Now < until; System.Threading.Thread.Sleep(20))
                 Application.DoEvents();
