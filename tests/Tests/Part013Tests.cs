@@ -159,6 +159,20 @@ namespace VelmeTro.Tests
             Assert.Equal(300, reader.GetUserPreference("zoom", 100, "Viewer"));
             Assert.Equal(100, reader.GetUserPreference("zoom", 100, "Gallery"));
         }
+
+        [Fact]
+        public void AUnitTakesItsNameIdAndDriverFromItsAttributesAndSavesThem()
+        {
+            Alrinor.HCM.DataclassUnit unit = new Alrinor.HCM.DataclassUnit();
+            unit.SetCommonParameters(new System.Collections.ArrayList { "name", "stand", "id", "7", "driver", "ahm.dll" });
+            Assert.Equal(new[] { "stand", "7", "ahm.dll" }, new[] { unit.Name, unit.OMICI_ID, unit.Driver });
+
+            StringWriter text = new StringWriter();
+            System.Xml.XmlTextWriter writer = new System.Xml.XmlTextWriter(text);
+            Assert.True(unit.Save(writer));
+            writer.Flush();
+            Assert.Equal("<unit name=\"stand\" id=\"7\" driver=\"ahm.dll\" />", text.ToString());
+        }
     }
 }
 

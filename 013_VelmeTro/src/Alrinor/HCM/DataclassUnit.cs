@@ -354,8 +354,8 @@ namespace Alrinor.HCM
 		}
 
 		/// <summary>
-		/// Name, OMICI_ID and Driver are picked up only at fixed positions: name from index 2 when
-		/// index 1 is "name", id from 4 when index 3 is "id", driver from 6 when index 5 is
+		/// Name, OMICI_ID and Driver are picked up only at fixed positions: name from index 1 when
+		/// index 0 is "name", id from 3 when index 2 is "id", driver from 5 when index 4 is
 		/// "driver". Anything elsewhere stays only in the attribute lists.
 		/// </summary>
 		public void SetCommonParameters (ArrayList al)
@@ -372,15 +372,15 @@ namespace Alrinor.HCM
 			} // for
 
 			// Namen zuweisen, falls vorhanden. 
-			if (al.Count >= 3 && al[1].ToString() == "name")
-				Name = al[2].ToString();
+			if (al.Count >= 2 && al[0].ToString() == "name")
+				Name = al[1].ToString();
 			// Das "id"-Attribut war nicht in der CDL beschrieben - steht aber einfach mit drin.
-			if (al.Count >= 5 && al[3].ToString() == "id")
-				OMICI_ID = al[4].ToString();
+			if (al.Count >= 4 && al[2].ToString() == "id")
+				OMICI_ID = al[3].ToString();
 			// Interpretation vorhandener DLLs - der Ordnung wegen. Achtung: Alle Informationen stehen in den Attributlisten schon
 			// zur Verfügung. 
-			if (al.Count >= 7 && al[5].ToString() == "driver")
-				Driver = al[6].ToString();
+			if (al.Count >= 6 && al[4].ToString() == "driver")
+				Driver = al[5].ToString();
 			
 		}
 
