@@ -173,6 +173,26 @@ namespace VelmeTro.Tests
             writer.Flush();
             Assert.Equal("<unit name=\"stand\" id=\"7\" driver=\"ahm.dll\" />", text.ToString());
         }
+
+        [Fact]
+        public void DrawingAListEntryDisposesTheFontItReplaces()
+        {
+            Type type = typeof(BasePlugin).Assembly.GetType("VelmeTro.Framework.LasToolStripComboBox");
+            using (ToolStrip strip = new ToolStrip())
+            using (System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(190, 52))
+            using (System.Drawing.Graphics graphics = System.Drawing.Graphics.FromImage(bitmap))
+            {
+                strip.Items.Add((ToolStripItem)Activator.CreateInstance(type, true));
+                System.Drawing.Font font = new System.Drawing.Font(strip.Font, System.Drawing.FontStyle.Regular);
+                object[] args = { new DrawItemEventArgs(graphics, font, new System.Drawing.Rectangle(0, 0, 190, 52), 0, DrawItemState.None),
+                    new ApplicationDropdownItem("LASEZ", "", null, null), "LASEZ", font, System.Drawing.SizeF.Empty, 0f, 0f, false };
+                type.GetMethod("DrawDropDownItem", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(strip.Items[0], args);
+                ((System.Drawing.Font)args[3]).Dispose();
+
+                Assert.NotSame(font, args[3]);
+                Assert.Throws<ArgumentException>(() => font.GetHeight(graphics));
+            }
+        }
     }
 }
 

@@ -168,8 +168,8 @@ namespace VelmeTro.Framework
             #region draw text at combobox base control and dropdown menu items
             // intitially determine size of displayed application name
             string displayText = sel.ApplicationName;
-            // This font is disposed at the end, but DrawDropDownItem may replace it through ref,
-            // so the font created here is then never disposed.
+            // This font is disposed at the end; DrawDropDownItem disposes it before replacing it
+            // through ref.
             Font f = new Font(Owner.Font, FontStyle.Regular);
             SizeF stringSize = e.Graphics.MeasureString(displayText, f);
 
@@ -263,6 +263,7 @@ namespace VelmeTro.Framework
             #endregion
 
             #region regulate fonts depending on item's state
+            f.Dispose();
             // underlined application name text in case of focused item
             if (focused)
                 f = new Font(Owner.Font.FontFamily, 11, FontStyle.Underline);
