@@ -54,7 +54,13 @@ namespace VelmeTro.Tests
             // factor is 1): 500 um / 322 pixels, and 6.45 / (500 / 322) = 4.1538.
             Assert.Equal(500.0 / 322, rows[0].CalibrationValue, 6);
             Assert.Equal(4.1538, rows[0].MagnificationFactor);
-            mainForm.OwnedForms[0].Close();
+
+            // The row's magnification retyped (its calibration zeroed, the line gone), the line shown again for a
+            // 250 um length, and OK clicked: OK calibrates the row with that line.
+            page.Raise(p => p.MagnificationTextChanged += null, new RowEventArgs(0, 0));
+            page.Raise(p => p.ShowDistanceLine += null, new RowEventArgs(0, 250));
+            ((Button)mainForm.OwnedForms[0].AcceptButton).PerformClick();
+            Assert.Equal(250.0 / 322, rows[0].CalibrationValue, 6);
         }
     }
 }

@@ -118,8 +118,8 @@ namespace VelmeTro.Framework.LiveAnnotation
 
 		private void PreferencesViewOnOKButtonClick(object sender, EventArgs eventArgs)
 		{
-			EndCalibrationInteraction();
 			ApplyCalibration(false);
+			EndCalibrationInteraction();
 		}
 
 		/// <summary>
