@@ -649,9 +649,9 @@ namespace VelmeTro.Framework
         private void RaiseCalibrationModeChanged(CalibrationModeOption mode)
         {
             EventHandler<CustomEventArgs> eh = OnCalibrationModeChanged;
+            this.CalibrationMode = mode;
             if (eh != null)
             {
-                this.CalibrationMode = mode;
                 CustomEventArgs args = new CustomEventArgs(this.CalibrationMode);
                 eh(this, args);
             }

@@ -34,6 +34,17 @@ namespace VelmeTro.Tests
         }
 
         [Fact]
+        public void ResettingTheCalibrationModeToStoredLeavesManualMode()
+        {
+            // The Annotation tab measuring in Manual mode; a still image loaded resets the mode to Stored.
+            var view = new VelmeTro.Framework.AnnotationView();
+            view.Initialise();
+            view.CalibrationMode = VelmeTro.Framework.CalibrationModeOption.Manual;
+            view.SetCalibrationMode(VelmeTro.Framework.CalibrationModeOption.Stored);
+            Assert.Equal(VelmeTro.Framework.CalibrationModeOption.Stored, view.CalibrationMode);
+        }
+
+        [Fact]
         public void AnEmptyDescriptionReadsBackEmpty()
         {
             // Shown in the Annotation tab's description box and label.
