@@ -540,6 +540,22 @@ namespace VelmeTro.Tests
         }
 
         [Fact]
+        public void RoundedPanelKeepsWhatItsPaintHandlersDraw()
+        {
+            using (var form = new Form { BackColor = Color.Black })
+            using (var bitmap = new Bitmap(100, 60))
+            {
+                var panel = new RALVONOPanel { CornerStyle = RALVONOPanel.CornerStyles.Rounded, Size = bitmap.Size, BackColor = Color.White };
+                panel.Paint += (s, e) => e.Graphics.FillRectangle(Brushes.Red, 40, 20, 20, 20);
+                form.Controls.Add(panel);
+                panel.DrawToBitmap(bitmap, new Rectangle(Point.Empty, bitmap.Size));
+                Assert.Equal(Color.Red.ToArgb(), bitmap.GetPixel(50, 30).ToArgb());
+                Assert.Equal(Color.White.ToArgb(), bitmap.GetPixel(20, 30).ToArgb());
+                Assert.Equal(Color.Black.ToArgb(), bitmap.GetPixel(0, 0).ToArgb());
+            }
+        }
+
+        [Fact]
         public void ModeSelectorStartsWithTheFirstModeAndReportsThePreviousOneWhenCleared()
         {
             var selector = new ModeSelector();

@@ -74,7 +74,6 @@ namespace VelmeTro.GUI
 		/// <param name="e">Paint Event Args</param>
 		protected override void OnPaint (PaintEventArgs e)
 		{
-			base.OnPaint (e);
 			if (m_CornerStyle == CornerStyles.Rounded)
 			{
 				Graphics g = e.Graphics;
@@ -88,6 +87,8 @@ namespace VelmeTro.GUI
 					Draw.FillRoundedRectangle(g, BackColor, ClientRectangle, new Size(25, 25), true);
 				}
 			}
+			// The Paint handlers draw last, over the corner fill.
+			base.OnPaint (e);
 		}
 		#endregion
 
