@@ -556,6 +556,23 @@ namespace VelmeTro.Tests
         }
 
         [Fact]
+        public void WorkflowBarLaysOutTheItemsLeftAfterARemovalThroughTheList()
+        {
+            using (var bar = new RALVONOWorkflowBar { Size = new Size(860, 48) })
+            {
+                var items = new[] { "Acquire", "Browse", "Process" }.Select(t => new WorkflowItem { Text = t }).ToArray();
+                bar.WorkflowItems.Add(items[0]);
+                bar.WorkflowItems.Add(items[2]);
+                Point twoItems = bar.ConnectionPoint;
+                bar.WorkflowItems.Insert(1, items[1]);
+                Assert.NotEqual(twoItems, bar.ConnectionPoint);
+
+                ((IList)bar.WorkflowItems).Remove(items[1]);
+                Assert.Equal(twoItems, bar.ConnectionPoint);
+            }
+        }
+
+        [Fact]
         public void ModeSelectorStartsWithTheFirstModeAndReportsThePreviousOneWhenCleared()
         {
             var selector = new ModeSelector();

@@ -111,11 +111,11 @@ namespace VelmeTro.GUI
 			//
 
             m_Items                  = new VelmeTro.Collections.WorkflowItemCollection(this);
-            // Inserting, inserting-done, removing and clearing all rebuild the regions, so every
+            // Inserting, inserting-done, removal-done and clearing all rebuild the regions, so every
             // item has shapes before it can be painted or hit-tested.
             m_Items.Inserted        += new VelmeTro.Collections.CollectionWithEvents.CollectionChange( this.OnInsertedItem );
             m_Items.Inserting       += new VelmeTro.Collections.CollectionWithEvents.CollectionChange( this.OnInsertingItem );
-            m_Items.Removing        += new VelmeTro.Collections.CollectionWithEvents.CollectionChange( this.OnRemovingItem );
+            m_Items.Removed         += new VelmeTro.Collections.CollectionWithEvents.CollectionChange( this.OnRemovingItem );
             m_Items.Cleared         += new VelmeTro.Collections.CollectionWithEvents.CollectionClear( this.OnClearedItems );
 
             BackColor				 = RALVONOColor.GrayWhite;
@@ -900,7 +900,7 @@ namespace VelmeTro.GUI
 				 {
 				     m_Items.Inserted  -= new VelmeTro.Collections.CollectionWithEvents.CollectionChange( this.OnInsertedItem );
 				     m_Items.Inserting -= new VelmeTro.Collections.CollectionWithEvents.CollectionChange( this.OnInsertingItem );
-				     m_Items.Removing  -= new VelmeTro.Collections.CollectionWithEvents.CollectionChange( this.OnRemovingItem );
+				     m_Items.Removed   -= new VelmeTro.Collections.CollectionWithEvents.CollectionChange( this.OnRemovingItem );
 				     m_Items.Cleared   -= new VelmeTro.Collections.CollectionWithEvents.CollectionClear( this.OnClearedItems );
 				 }
 				 m_Items = value;
@@ -908,7 +908,7 @@ namespace VelmeTro.GUI
 				 {
 				     m_Items.Inserted  += new VelmeTro.Collections.CollectionWithEvents.CollectionChange( this.OnInsertedItem );
 				     m_Items.Inserting += new VelmeTro.Collections.CollectionWithEvents.CollectionChange( this.OnInsertingItem );
-				     m_Items.Removing  += new VelmeTro.Collections.CollectionWithEvents.CollectionChange( this.OnRemovingItem );
+				     m_Items.Removed   += new VelmeTro.Collections.CollectionWithEvents.CollectionChange( this.OnRemovingItem );
 				     m_Items.Cleared   += new VelmeTro.Collections.CollectionWithEvents.CollectionClear( this.OnClearedItems );
 				 }
 				 CalculateItemRegions();
