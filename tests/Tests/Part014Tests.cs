@@ -540,6 +540,39 @@ namespace VelmeTro.Tests
         }
 
         [Fact]
+        public void RoundedPanelKeepsWhatItsPaintHandlersDraw()
+        {
+            using (var form = new Form { BackColor = Color.Black })
+            using (var bitmap = new Bitmap(100, 60))
+            {
+                var panel = new RALVONOPanel { CornerStyle = RALVONOPanel.CornerStyles.Rounded, Size = bitmap.Size, BackColor = Color.White };
+                panel.Paint += (s, e) => e.Graphics.FillRectangle(Brushes.Red, 40, 20, 20, 20);
+                form.Controls.Add(panel);
+                panel.DrawToBitmap(bitmap, new Rectangle(Point.Empty, bitmap.Size));
+                Assert.Equal(Color.Red.ToArgb(), bitmap.GetPixel(50, 30).ToArgb());
+                Assert.Equal(Color.White.ToArgb(), bitmap.GetPixel(20, 30).ToArgb());
+                Assert.Equal(Color.Black.ToArgb(), bitmap.GetPixel(0, 0).ToArgb());
+            }
+        }
+
+        [Fact]
+        public void WorkflowBarLaysOutTheItemsLeftAfterARemovalThroughTheList()
+        {
+            using (var bar = new RALVONOWorkflowBar { Size = new Size(860, 48) })
+            {
+                var items = new[] { "Acquire", "Browse", "Process" }.Select(t => new WorkflowItem { Text = t }).ToArray();
+                bar.WorkflowItems.Add(items[0]);
+                bar.WorkflowItems.Add(items[2]);
+                Point twoItems = bar.ConnectionPoint;
+                bar.WorkflowItems.Insert(1, items[1]);
+                Assert.NotEqual(twoItems, bar.ConnectionPoint);
+
+                ((IList)bar.WorkflowItems).Remove(items[1]);
+                Assert.Equal(twoItems, bar.ConnectionPoint);
+            }
+        }
+
+        [Fact]
         public void ModeSelectorStartsWithTheFirstModeAndReportsThePreviousOneWhenCleared()
         {
             var selector = new ModeSelector();
