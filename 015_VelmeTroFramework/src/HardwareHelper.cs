@@ -1248,7 +1248,7 @@ namespace VelmeTro.Framework
 					hasFieldDiaphragm = true;
 				}
 
-				theApertureDiaphragm = theTL.theSubComponents.GetByTID((int)TID.TID_FIELD_ILLUMINATION);
+				theApertureDiaphragm = theTL.theSubComponents.GetByTID((int)TID.MICROSCOPE_APERTURE_DIAPHRAGM);
 				if (theApertureDiaphragm != null)
 				{
 					m_nApertureDiaphragmMin = theApertureDiaphragm.theControl.MinValue;
