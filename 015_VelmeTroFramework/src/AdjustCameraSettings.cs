@@ -486,11 +486,11 @@ namespace VelmeTro.Framework
             if (this.CanAddButton(button))
             {
                 adjustCameraToolbar.Buttons.Add(button);
-            }
 
-            if (adjustCameraToolbar.Buttons.Count <= adjustCameraToolbar.MaxColumnCount)
-            {
-                adjustCameraToolbar.Columns++;
+                if (adjustCameraToolbar.Buttons.Count <= adjustCameraToolbar.MaxColumnCount)
+                {
+                    adjustCameraToolbar.Columns++;
+                }
             }
 
 		    CentreToolbar();

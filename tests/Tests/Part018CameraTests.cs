@@ -105,6 +105,18 @@ namespace VelmeTro.Tests
         }
 
         [Fact]
+        public void CameraPanelWithItsToolbarHiddenTakesNoButton()
+        {
+            IFrameworkServices framework;
+            CameraHWModel camera = Camera(new Mock<IGUIManager>().Object, out framework);
+            // with the toolbar hidden none is built, and a button has nowhere to go
+            var panel = new AdjustCameraSettings { ShowToolbar = false };
+            panel.SetCameraHWModel(camera);
+            panel.AddToolbarButton(new ToolBarBtn());
+            Assert.Null(typeof(AdjustCameraSettings).GetField("adjustCameraToolbar", Any).GetValue(panel));
+        }
+
+        [Fact]
         public void EducationalPanelsAutoBrightnessBrightensADarkLiveImageAndItsButtonsSetTheModes()
         {
             IFrameworkServices framework;
