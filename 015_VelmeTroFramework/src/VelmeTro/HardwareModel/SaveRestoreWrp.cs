@@ -722,8 +722,8 @@ namespace VelmeTro.HardwareModel
                 {
                     this._saveProgress(this, 2, this._sSaveCustomerToFile);
                 }
-                // A failed read is only traced. The file is still written from whatever the
-                // snapshot holds, and the caller gets no error event.
+                // A failed read writes no file: it goes to the save error event, or to the caller
+                // when nothing is subscribed, as a failed restore does.
                 try
                 {
                     CurrentSnapshot.ReadFromUnitList(iType, snapshotlist);
@@ -731,6 +731,12 @@ namespace VelmeTro.HardwareModel
                 catch (Exception e)
                 {
                     IxleNor.Trace(this.theTraceSwitcher.TraceError, "Error ReadFromUnitList.\n{0}", e.ToString());
+                    if (this._saveError != null)
+                    {
+                        this._saveError(e, e.GetErrorCode(), e.GetErrorText());
+                        return;
+                    }
+                    throw;
                 }
                 if (iType == 1)
                 {
