@@ -128,9 +128,9 @@ namespace VelmeTro.Framework.MicControl.Discovery
                             }
                         }
 
-                        // The non-short-circuit '|' evaluates both flags. Either one alone is
-                        // enough to start polling and to subscribe to value changes.
-                        if (this.coded | this.motorised)
+                        // Polling and the value-change handlers need the control, which only a
+                        // coded turret has, whether motorised or not.
+                        if (this.coded)
                         {
                             // The flag is set before polling starts, so Destroy knows it has to
                             // stop polling.
