@@ -2,9 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
+using System.Reflection;
+using HardwareSim;
 using Triangulation.Mathematics;
 using VelmeTro.Framework;
 using VelmeTro.Framework.MicControl;
+using VelmeTro.Framework.MicControl.Discovery;
 using VelmeTro.GUI;
 using Xunit;
 
@@ -157,6 +160,40 @@ namespace VelmeTro.Tests
             for (int i = 0; i < 300 && focus.IsMoving; i++) System.Threading.Thread.Sleep(10);
             focus.EnforceLimits = false;
             focus.UseHardwareLimits = false;
+        }
+
+        /// <summary>The microscope model of the simulated stand, built as the hardware model gives it now.</summary>
+        private static MicroscopeBaseClass SimulatedMicroscope()
+        {
+            var root = VelmeTro.HardwareModel.HardwareModel.TheHardwareModelLAS().GetUnit("detect-a-discovery");
+            return new MicroscopeBaseClass(root, null,
+                new System.Resources.ResourceManager("VelmeTro.Framework.Resources.HWModelWrpStrings", typeof(MicroscopeBaseClass).Assembly));
+        }
+
+        [Fact]
+        public void FilterTurretWithoutControlIsBuiltAndKeepsThePositionItIsGiven()
+        {
+            SimUnit filters = SimWorld.Find("il-turret");
+            SimInterface control = filters.Ifs[0x100];
+            // motorized, but it neither reports nor takes a position
+            filters.Ifs.Remove(0x100);
+            FilterTurret turret = null;
+            FilterTurret.PositionChangedEventHandler listener = (sender, e) => { };
+            try
+            {
+                turret = (FilterTurret)typeof(DiscoveryFilterTurret).GetMethod("GetObject", BindingFlags.NonPublic | BindingFlags.Static)
+                    .Invoke(null, new object[] { SimulatedMicroscope() });
+                Assert.True(turret.IsMotorized);
+                turret.Position = 2;
+                FilterTurret.PositionChanged += listener;
+                Assert.Equal(2, turret.Position);
+            }
+            finally
+            {
+                FilterTurret.PositionChanged -= listener;
+                if (turret != null) turret.Destroy();
+                filters.Ifs[0x100] = control;
+            }
         }
 
         private class TestTarget : IIndexTracker

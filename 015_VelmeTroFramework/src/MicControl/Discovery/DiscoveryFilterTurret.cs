@@ -293,9 +293,10 @@ namespace VelmeTro.Framework.MicControl.Discovery
             {
                 int position = 0;
 
-                // With a subscriber present, the value is read live from the hardware. Without
-                // one, the value cached from the last set or hardware event is returned.
-                if (PositionChangedEventSubscribedTo)
+                // With a subscriber present, a coded turret's value is read live from the
+                // hardware. Otherwise the value cached from the last set or hardware event is
+                // returned.
+                if (PositionChangedEventSubscribedTo && this.coded)
                     position = this.turret.CurrentValue;
                 else
                     position = this.currentPosition;
@@ -305,9 +306,11 @@ namespace VelmeTro.Framework.MicControl.Discovery
             set
             {
                 // The cache is updated before the hardware command is sent. The event that follows
-                // for the same value is then suppressed as a duplicate.
+                // for the same value is then suppressed as a duplicate. A turret that is not coded
+                // has no control to send it to, and only keeps the value.
                 this.currentPosition = value;
-                this.turret.CurrentValue = value;
+                if (this.coded)
+                    this.turret.CurrentValue = value;
             }
         }
 
