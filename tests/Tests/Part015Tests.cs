@@ -196,6 +196,34 @@ namespace VelmeTro.Tests
             }
         }
 
+        [Fact]
+        public void ShutterWithoutControlIsNotHandedOut()
+        {
+            Type discoveryShutter = typeof(Shutter).Assembly.GetType("VelmeTro.Framework.MicControl.Discovery.DiscoveryShutter");
+            FieldInfo shutters = discoveryShutter.GetField("_shutters", BindingFlags.NonPublic | BindingFlags.Static);
+            SimUnit unit = SimWorld.Find("il-shutter");
+            SimInterface control = unit.Ifs[0x100];
+            int[] types = unit.Types;
+            unit.Ifs.Remove(0x100);
+            try
+            {
+                // motorized and coded as the stand says, and with neither
+                foreach (int[] isa in new[] { types, new int[0] })
+                {
+                    unit.Types = isa;
+                    shutters.SetValue(null, null);
+                    Assert.Null(discoveryShutter.GetMethod("Create", BindingFlags.NonPublic | BindingFlags.Static)
+                        .Invoke(null, new object[] { SimulatedMicroscope(), null }));
+                }
+            }
+            finally
+            {
+                shutters.SetValue(null, null);
+                unit.Types = types;
+                unit.Ifs[0x100] = control;
+            }
+        }
+
         private class TestTarget : IIndexTracker
         {
             private readonly VelmeTro.Framework.Range range;

@@ -114,16 +114,16 @@ namespace VelmeTro.Framework.MicControl.Discovery
 					shutter = shutterComponent.theControl;
 				}
 
-				// The handler is attached through theControl even when only motorised.
-				if (coded | motorised)
+				// The handler is attached through theControl, which only a coded shutter has.
+				if (coded)
 				{
 					shutterComponent.StartAutoUpdate();
 					shutterComponent.theControl.OnCurrentValueChanged += new MicControlBaseClass.CurrentValueChanged(theControl_OnCurrentValueChanged);
 				}
 			}
 			
-			// Success only depends on finding the component, not on it being coded.
-			return shutterComponent != null;
+			// Success needs the control as well, which State and SetShutterStateAsync act on.
+			return shutter != null;
 		}
 
 		private void theControl_OnCurrentValueChanged(object sender, int newControlValue)
