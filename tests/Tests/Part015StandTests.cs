@@ -44,6 +44,26 @@ namespace VelmeTro.Tests
             });
         }
 
+        [Fact]
+        public void StageWhoseAxesHaveNoMotorIsBuiltAndNotMovedByATypedPosition()
+        {
+            SimUnit x = SimWorld.Find("stage-x"), y = SimWorld.Find("stage-y");
+            int[] types = x.Types;
+            // coded axes without a motor (MICROSCOPE_CODED_UNIT only)
+            x.Types = y.Types = new[] { 4099 };
+            try
+            {
+                WithMicControl((module, panel) =>
+                {
+                    Assert.NotNull(typeof(MicControlModule).GetField("stage", Any).GetValue(module));
+                    int at = SimWorld.X.Value;
+                    Part015MicTests.Type(panel, "txtXPosition", "35");
+                    Assert.Equal(at, SimWorld.X.Value);
+                });
+            }
+            finally { x.Types = y.Types = types; }
+        }
+
         static void Press(Control button, string handler)
         {
             typeof(Control).GetMethod(handler, Any).Invoke(button, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0) });

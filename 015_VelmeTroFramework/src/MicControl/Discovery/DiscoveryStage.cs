@@ -200,8 +200,12 @@ namespace VelmeTro.Framework.MicControl.Discovery
                             stageY.SetMetricsConverter(MetricUnits.MetricsConverter_um);
                         }
                     }
-                    // Auto update and handler wiring run even when the stage is not controllable,
-                    // but they dereference stageX and stageY, so both controls must exist here.
+                    // Auto update and handler wiring need both controls, so a stage that is not
+                    // controllable is returned without them.
+                    if (!controllable)
+                    {
+                        return true;
+                    }
                     stageXComponent.StartAutoUpdate();
                     stageYComponent.StartAutoUpdate();
 
@@ -270,9 +274,9 @@ namespace VelmeTro.Framework.MicControl.Discovery
         /// </summary>
         public override void Destroy()
         {
-            // Unhooking only happens when both components were resolved; Destroy can run after a
-            // failed Initialise, where they may be null.
-            if (this.stageXComponent != null && this.stageYComponent != null)
+            // Unhooking only happens when Initialise hooked up both controls, that is when the
+            // stage is controllable; Destroy can run after a failed Initialise.
+            if (controllable)
             {
                 stageXComponent.StopAutoUpdate();
                 stageYComponent.StopAutoUpdate();
@@ -731,8 +735,9 @@ namespace VelmeTro.Framework.MicControl.Discovery
         {
             get {
                 // While polling is active, the limits seen by callers can be up to
-                // LimitsChangedTimerFreq ms old.
-                if (limitsChangedTimer != null && limitsChangedTimer.Enabled)
+                // LimitsChangedTimerFreq ms old. A stage that is not controllable has no
+                // controls to ask, and its limits stay 0.
+                if (!controllable || (limitsChangedTimer != null && limitsChangedTimer.Enabled))
                 {
                     return maxX;
                 }
@@ -749,7 +754,7 @@ namespace VelmeTro.Framework.MicControl.Discovery
         public override double MinPositionX
         {
             get {
-                if (limitsChangedTimer != null && limitsChangedTimer.Enabled)
+                if (!controllable || (limitsChangedTimer != null && limitsChangedTimer.Enabled))
                 {
                     return minX;
                 }
@@ -766,7 +771,7 @@ namespace VelmeTro.Framework.MicControl.Discovery
         public override double MaxPositionY
         {
             get {
-                if (limitsChangedTimer != null && limitsChangedTimer.Enabled)
+                if (!controllable || (limitsChangedTimer != null && limitsChangedTimer.Enabled))
                 {
                     return maxY;
                 }
@@ -783,7 +788,7 @@ namespace VelmeTro.Framework.MicControl.Discovery
         public override double MinPositionY
         {
             get {
-                if (limitsChangedTimer != null && limitsChangedTimer.Enabled)
+                if (!controllable || (limitsChangedTimer != null && limitsChangedTimer.Enabled))
                 {
                     return minY;
                 }
