@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -62,6 +63,28 @@ namespace VelmeTro.Tests
                 });
             }
             finally { x.Types = y.Types = types; }
+        }
+
+        [Fact]
+        public void StageWithoutDirectedMovesGoesToATypedPositionAndFreesTheBox()
+        {
+            var directed = new List<SimInterface>();
+            foreach (SimAxis axis in new[] { SimWorld.X, SimWorld.Y })
+            {
+                directed.Add(axis.Unit.Ifs[0x10C]);
+                axis.Unit.Ifs.Remove(0x10C);
+            }
+            try
+            {
+                WithMicControl((module, panel) =>
+                {
+                    var x = (TextBox)panel.Controls.Find("txtXPosition", true)[0];
+                    int target = SimWorld.X.Value == 35000 ? 45000 : 35000;
+                    Part015MicTests.Type(panel, "txtXPosition", (target / 1000).ToString());
+                    Assert.True(Part015MicTests.WaitFor(() => SimWorld.X.Value == target && !x.ReadOnly), SimWorld.X.Value + " " + x.ReadOnly);
+                });
+            }
+            finally { foreach (SimInterface i in directed) i.Unit.Ifs[i.Iid] = i; }
         }
 
         static void Press(Control button, string handler)

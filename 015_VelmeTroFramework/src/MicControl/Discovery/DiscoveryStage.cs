@@ -35,8 +35,7 @@ namespace VelmeTro.Framework.MicControl.Discovery
         /// </summary>
         private static object m_lock = new object();
         /// <summary>
-        /// Both async timers exist only when both axes support directed async control; otherwise
-        /// they stay null.
+        /// Both async timers exist only when the stage is controllable; otherwise they stay null.
         /// </summary>
         private Timer timerAsyncX;
         private Timer timerAsyncY;
@@ -217,14 +216,15 @@ namespace VelmeTro.Framework.MicControl.Discovery
                     this.positionX = MachineUnitsToMicronsX(stageX.CurrentValue);
                     this.positionY = MachineUnitsToMicronsY(stageY.CurrentValue);
 
+                    // The async timers serve MoveToXAsync and MoveToYAsync with events turned on,
+                    // which need async control only, directed or not.
+                    timerAsyncX = new Timer(TimerFrequency);    // timer to constantly refresh the position
+                    timerAsyncX.SynchronizingObject = MicControlModel.TimerSynchronizationObject;
+                    timerAsyncY = new Timer(TimerFrequency);    // timer to constantly refresh the position
+                    timerAsyncY.SynchronizingObject = MicControlModel.TimerSynchronizationObject;
+
                     if (stageX.SupportDirectedAsyncControl && stageY.SupportDirectedAsyncControl)
                     {
-                        // The async timers are only created here, so MoveToXAsync and MoveToYAsync
-                        // with events turned on need this branch to have run.
-                        timerAsyncX = new Timer(TimerFrequency);    // timer to constantly refresh the position
-                        timerAsyncX.SynchronizingObject = MicControlModel.TimerSynchronizationObject;
-                        timerAsyncY = new Timer(TimerFrequency);    // timer to constantly refresh the position
-                        timerAsyncY.SynchronizingObject = MicControlModel.TimerSynchronizationObject;
                         Interfaces infs = stageXComponent.theUnit.GetInterfaces();
                         if (infs != null)
                         {
