@@ -109,8 +109,8 @@ namespace VelmeTro.Framework.MicControl.Discovery
 			}
 
 			// Only starts the move; Position keeps the old value until the change callback reports
-			// the new slot.
-			set {turret.CurrentValue = value;}
+			// the new slot. A turret that is not coded has no control and cannot be moved.
+			set {if (coded) turret.CurrentValue = value;}
 		}
 
         /// <summary>
