@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -42,6 +43,48 @@ namespace VelmeTro.Tests
                 Assert.Equal(20, turret[4].Magnification);
                 Assert.StartsWith("10x/", turret[3].Description);
             });
+        }
+
+        [Fact]
+        public void StageWhoseAxesHaveNoMotorIsBuiltAndNotMovedByATypedPosition()
+        {
+            SimUnit x = SimWorld.Find("stage-x"), y = SimWorld.Find("stage-y");
+            int[] types = x.Types;
+            // coded axes without a motor (MICROSCOPE_CODED_UNIT only)
+            x.Types = y.Types = new[] { 4099 };
+            try
+            {
+                WithMicControl((module, panel) =>
+                {
+                    Assert.NotNull(typeof(MicControlModule).GetField("stage", Any).GetValue(module));
+                    int at = SimWorld.X.Value;
+                    Part015MicTests.Type(panel, "txtXPosition", "35");
+                    Assert.Equal(at, SimWorld.X.Value);
+                });
+            }
+            finally { x.Types = y.Types = types; }
+        }
+
+        [Fact]
+        public void StageWithoutDirectedMovesGoesToATypedPositionAndFreesTheBox()
+        {
+            var directed = new List<SimInterface>();
+            foreach (SimAxis axis in new[] { SimWorld.X, SimWorld.Y })
+            {
+                directed.Add(axis.Unit.Ifs[0x10C]);
+                axis.Unit.Ifs.Remove(0x10C);
+            }
+            try
+            {
+                WithMicControl((module, panel) =>
+                {
+                    var x = (TextBox)panel.Controls.Find("txtXPosition", true)[0];
+                    int target = SimWorld.X.Value == 35000 ? 45000 : 35000;
+                    Part015MicTests.Type(panel, "txtXPosition", (target / 1000).ToString());
+                    Assert.True(Part015MicTests.WaitFor(() => SimWorld.X.Value == target && !x.ReadOnly), SimWorld.X.Value + " " + x.ReadOnly);
+                });
+            }
+            finally { foreach (SimInterface i in directed) i.Unit.Ifs[i.Iid] = i; }
         }
 
         static void Press(Control button, string handler)

@@ -128,9 +128,9 @@ namespace VelmeTro.Framework.MicControl.Discovery
                             }
                         }
 
-                        // The non-short-circuit '|' evaluates both flags. Either one alone is
-                        // enough to start polling and to subscribe to value changes.
-                        if (this.coded | this.motorised)
+                        // Polling and the value-change handlers need the control, which only a
+                        // coded turret has, whether motorised or not.
+                        if (this.coded)
                         {
                             // The flag is set before polling starts, so Destroy knows it has to
                             // stop polling.
@@ -293,9 +293,10 @@ namespace VelmeTro.Framework.MicControl.Discovery
             {
                 int position = 0;
 
-                // With a subscriber present, the value is read live from the hardware. Without
-                // one, the value cached from the last set or hardware event is returned.
-                if (PositionChangedEventSubscribedTo)
+                // With a subscriber present, a coded turret's value is read live from the
+                // hardware. Otherwise the value cached from the last set or hardware event is
+                // returned.
+                if (PositionChangedEventSubscribedTo && this.coded)
                     position = this.turret.CurrentValue;
                 else
                     position = this.currentPosition;
@@ -305,9 +306,11 @@ namespace VelmeTro.Framework.MicControl.Discovery
             set
             {
                 // The cache is updated before the hardware command is sent. The event that follows
-                // for the same value is then suppressed as a duplicate.
+                // for the same value is then suppressed as a duplicate. A turret that is not coded
+                // has no control to send it to, and only keeps the value.
                 this.currentPosition = value;
-                this.turret.CurrentValue = value;
+                if (this.coded)
+                    this.turret.CurrentValue = value;
             }
         }
 
