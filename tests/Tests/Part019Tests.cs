@@ -1,6 +1,10 @@
+using System.Collections.Generic;
 using System.Drawing;
+using System.Reflection;
 using System.Windows.Forms;
+using Microsoft.DirectX.Direct3D;
 using VelmeTro.Framework.DisplayEngine;
+using VelmeTro.Framework.DisplayEngine.Drawing;
 using VelmeTro.Framework.DisplayEngine.Overlays;
 using Xunit;
 
@@ -17,6 +21,14 @@ namespace Tests
             viewer.BackgroundImageSettings.SetPixelSize(0.5, 0.5);
             Assert.NotNull(viewer.DisplayEngine);
             return viewer;
+        }
+
+        /// <summary>A drawing context on a 640x480 device over the viewer, drawing in image pixels; back is the device's back buffer.</summary>
+        static DxDrawingContext Context(ImageOverlayViewer viewer, out Device device, out Bitmap back)
+        {
+            device = new Device(0, DeviceType.Hardware, viewer, CreateFlags.SoftwareVertexProcessing, new PresentParameters { BackBufferWidth = 640, BackBufferHeight = 480 });
+            back = (Bitmap)typeof(Device).GetField("backBuffer", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(device);
+            return new DxDrawingContext(device, OverlayUtils.GetCoordinateInfo(viewer.DisplayEngine), CoordinateSystems.Model);
         }
 
         static MouseEventArgs At(float x, float y)
@@ -76,6 +88,27 @@ namespace Tests
 
                 // 80 units at 0.5 units per pixel are 160 image pixels, 320 display pixels at zoom 2; the line adds 2
                 Assert.Equal(322.0, overlay.Graphic.Length);
+            }
+        }
+
+        [Fact]
+        public void PolylineDrawnAgainNextFrameKeepsItsPlaceAndTheCallersVertices()
+        {
+            using (var viewer = Viewer())
+            {
+                Device device;
+                Bitmap back;
+                var context = Context(viewer, out device, out back);
+                var vertices = new List<PointF> { new PointF(50, 50), new PointF(150, 50) };
+
+                context.DrawPolyline(vertices, Color.Red, 2);
+                device.Clear(ClearFlags.Target, Color.Black, 1, 0);
+                context.DrawPolyline(vertices, Color.Red, 2);
+
+                // zoom 2: display row 100 from 100 to 300
+                Assert.Equal(Color.Red.ToArgb(), back.GetPixel(200, 100).ToArgb());
+                Assert.Equal(new[] { new PointF(50, 50), new PointF(150, 50) }, vertices);
+                device.Dispose();
             }
         }
     }

@@ -374,8 +374,8 @@ namespace VelmeTro.Framework.DisplayEngine.Drawing
 
             if (applyRenderTransform)
             {
-                // This transforms the caller's list in place, so the caller's vertices end up in
-                // render coordinates.
+                // The vertices are copied so the in-place transform does not change the caller's list.
+                vertices = vertices.ToArray();
                 RenderTransform.Transform(vertices);
                 lineThickness = LineThicknessToRenderUnits(lineThickness);
             }
