@@ -111,5 +111,23 @@ namespace Tests
                 device.Dispose();
             }
         }
+
+        [Fact]
+        public void RectangleIsFilledInsideItsBorder()
+        {
+            using (var viewer = Viewer())
+            {
+                Device device;
+                Bitmap back;
+                var context = Context(viewer, out device, out back);
+
+                context.DrawRectangle(new RectangleF(50, 50, 100, 50), Color.Blue, Color.Red, 2);
+
+                // display (100, 100) to (300, 200)
+                Assert.Equal(Color.Blue.ToArgb(), back.GetPixel(200, 150).ToArgb());
+                Assert.Equal(Color.Red.ToArgb(), back.GetPixel(101, 150).ToArgb());
+                device.Dispose();
+            }
+        }
     }
 }

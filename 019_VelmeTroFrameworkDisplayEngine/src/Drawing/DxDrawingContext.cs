@@ -207,7 +207,8 @@ namespace VelmeTro.Framework.DisplayEngine.Drawing
                 var rectInner = System.Drawing.RectangleF.Inflate(rect, -borderThickness, -borderThickness);
 
                 // The helper gets the outer and inner rects together and returns twelve vertices;
-                // the first six take the fill colour and the last six the border colour below.
+                // the first six (outer) take the border colour and the last six (inner) the fill
+                // colour below, drawn on top.
                 var vertices = DxRenderingUtilities.CalculateTransformedTriangleList(new[] { rect, rectInner });
 
                 var fillColArgb = fillColour.ToArgb();
@@ -215,20 +216,20 @@ namespace VelmeTro.Framework.DisplayEngine.Drawing
 
                 var cv = new CustomVertex.TransformedColored[]
                 {
+                    // border, draw outer rect
+                    new CustomVertex.TransformedColored(vertices[0], borderColArgb),
+                    new CustomVertex.TransformedColored(vertices[1], borderColArgb),
+                    new CustomVertex.TransformedColored(vertices[2], borderColArgb),
+                    new CustomVertex.TransformedColored(vertices[3], borderColArgb),
+                    new CustomVertex.TransformedColored(vertices[4], borderColArgb),
+                    new CustomVertex.TransformedColored(vertices[5], borderColArgb),
                     // fill, draw inner rect
-                    new CustomVertex.TransformedColored(vertices[0], fillColArgb),
-                    new CustomVertex.TransformedColored(vertices[1], fillColArgb),
-                    new CustomVertex.TransformedColored(vertices[2], fillColArgb),
-                    new CustomVertex.TransformedColored(vertices[3], fillColArgb),
-                    new CustomVertex.TransformedColored(vertices[4], fillColArgb),
-                    new CustomVertex.TransformedColored(vertices[5], fillColArgb),
-                    // draw outer rect
-                    new CustomVertex.TransformedColored(vertices[6], borderColArgb),
-                    new CustomVertex.TransformedColored(vertices[7], borderColArgb),
-                    new CustomVertex.TransformedColored(vertices[8], borderColArgb),
-                    new CustomVertex.TransformedColored(vertices[9], borderColArgb),
-                    new CustomVertex.TransformedColored(vertices[10], borderColArgb),
-                    new CustomVertex.TransformedColored(vertices[11], borderColArgb)
+                    new CustomVertex.TransformedColored(vertices[6], fillColArgb),
+                    new CustomVertex.TransformedColored(vertices[7], fillColArgb),
+                    new CustomVertex.TransformedColored(vertices[8], fillColArgb),
+                    new CustomVertex.TransformedColored(vertices[9], fillColArgb),
+                    new CustomVertex.TransformedColored(vertices[10], fillColArgb),
+                    new CustomVertex.TransformedColored(vertices[11], fillColArgb)
                 };
 
                 GraphicsDevice.VertexFormat = VertexFormats.Diffuse | VertexFormats.Transformed;
