@@ -416,18 +416,19 @@ namespace VelmeTro.Framework.DisplayEngine
 			RectangleF limits = GetCoordinateLimits(context, coordSystem);
 
 			// The trigger is the rotated bounds, but the trimming below uses the unrotated edges,
-			// so a rotated rectangle whose own edges lie within the limits is left unchanged. X
-			// and Y are never moved; only the width and height shrink, so the left and top clamps
-			// cut the size while the origin stays outside the limits.
+			// so a rotated rectangle whose own edges lie within the limits is left unchanged. An
+			// edge outside the limits is moved onto them and the size shrinks by the same amount.
 			if (!limits.Contains(boundingRect))
 			{
 				if (rect.X < limits.Left)
 				{
 					rect.Width -= limits.Left - rect.X;
+					rect.X = limits.Left;
 				}
 				if (rect.Y < limits.Top)
 				{
 					rect.Height -= limits.Top - rect.Y;
+					rect.Y = limits.Top;
 				}
 				if (rect.Right > limits.Right)
 				{

@@ -129,5 +129,18 @@ namespace Tests
                 device.Dispose();
             }
         }
+
+        [Fact]
+        public void ResizePastTheLeftAndTopLimitsStopsAtThem()
+        {
+            using (var viewer = Viewer())
+            {
+                var rect = new RectangleF(-20, -10, 100, 50);
+
+                OverlayUtils.AdjustResizeToLimits(viewer.DisplayEngine, CoordinateSystems.Model, false, ref rect, 0);
+
+                Assert.Equal(new RectangleF(0, 0, 80, 40), rect);
+            }
+        }
     }
 }
