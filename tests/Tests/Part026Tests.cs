@@ -152,6 +152,16 @@ namespace VelmeTro.Tests
         }
 
         [Fact]
+        public void FieldsCollectionCopiesItsRectanglesIntoAnArray()
+        {
+            var fields = new FieldsCollection();
+            fields.Add(new RectangleF(95, 47, 20, 10));
+            var array = new RectangleF[2];
+            fields.CopyTo(array, 1);
+            Assert.Equal(new RectangleF(95, 47, 20, 10), array[1]);
+        }
+
+        [Fact]
         public void GreyHistogramCountsGreyPixelsByLevel()
         {
             using (var bitmap = new Bitmap(4, 2, PixelFormat.Format24bppRgb))

@@ -90,7 +90,7 @@ namespace VelmeTro.Framework.StageViewer
             return r;
         }
 
-        public void CopyTo(ScanPatternBase[] array, int index)
+        public void CopyTo(RectangleF[] array, int index)
         {
             ((ICollection)this).CopyTo(array, index);
         }
