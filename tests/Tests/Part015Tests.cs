@@ -140,9 +140,7 @@ namespace VelmeTro.Tests
         [Fact]
         public void DiscoveryFocusKeepsToTheHardwareLimitsWhenAskedTo()
         {
-            var root = VelmeTro.HardwareModel.HardwareModel.TheHardwareModelLAS().GetUnit("detect-a-discovery");
-            var microscope = new MicroscopeBaseClass(root, null,
-                new System.Resources.ResourceManager("VelmeTro.Framework.Resources.HWModelWrpStrings", typeof(MicroscopeBaseClass).Assembly));
+            var microscope = SimulatedMicroscope();
             Type discoveryFocus = typeof(Focus).Assembly.GetType("VelmeTro.Framework.MicControl.Discovery.DiscoveryFocus");
             var focus = (Focus)discoveryFocus.GetMethod("Create", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)
                 .Invoke(null, new object[] { microscope, Focus.DefaultComponentType });
