@@ -173,13 +173,40 @@ namespace VelmeTro.Tests
                 }
                 Assert.True(ImageUtilities.IsGrayScale(bitmap));
                 bitmap.SetPixel(3, 1, Color.FromArgb(200, 10, 30));
+                bitmap.SetPixel(2, 1, Color.FromArgb(200, 200, 30));
                 Assert.False(ImageUtilities.IsGrayScale(bitmap));
 
                 int[] histogram = new int[256];
                 ImageUtilities.GreyHistogram(bitmap, histogram);
                 Assert.Equal(4, histogram[10]);
-                Assert.Equal(3, histogram[200]);
-                Assert.Equal(7, histogram.Sum());
+                Assert.Equal(2, histogram[200]);
+                Assert.Equal(6, histogram.Sum());
+            }
+        }
+
+        [Fact]
+        public void IndexedBitmapFromAFileWithAShortPaletteIsCopiedWithItsColours()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "h026pal" + Guid.NewGuid().ToString("N") + ".gif");
+            using (var drawn = new Bitmap(4, 4))
+            {
+                drawn.SetPixel(1, 1, Color.Red);
+                drawn.Save(file, ImageFormat.Gif);
+            }
+            try
+            {
+                using (var loaded = new Bitmap(file))
+                using (Bitmap copy = ImageUtilities.CopyBitmap(loaded))
+                {
+                    Assert.True(loaded.Palette.Entries.Length < 256);
+                    Assert.Equal(loaded.PixelFormat, copy.PixelFormat);
+                    Assert.Equal(loaded.GetPixel(1, 1), copy.GetPixel(1, 1));
+                    Assert.Equal(loaded.GetPixel(0, 0), copy.GetPixel(0, 0));
+                }
+            }
+            finally
+            {
+                File.Delete(file);
             }
         }
 

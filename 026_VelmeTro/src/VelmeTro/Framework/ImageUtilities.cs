@@ -493,7 +493,7 @@ namespace VelmeTro.Framework
 			ColorPalette stolenPalette = temp.Palette;
 			temp.Dispose();
 			
-			int entries = stolenPalette.Entries.Length;
+			int entries = Math.Min( stolenPalette.Entries.Length, source.Palette.Entries.Length );
 			
 			for( int i = 0; i < entries; i++ )
 			{
@@ -833,7 +833,7 @@ namespace VelmeTro.Framework
 			            PixelData* pixel = bmp.PixelAt(0, i);
 			            for (int j = 0; j < w; j++)
 			            {
-			                if (pixel->red == pixel->green ||
+			                if (pixel->red == pixel->green &&
 			                    pixel->green == pixel->blue)
 			                {
 			                    // The red channel alone selects the bucket.
